@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections.Generic;
+using msg_class;
+
+public class SeasonMatchData
+{
+	public ushort hisgrade;
+	public ushort hisstar;
+	public ushort nowgrade;
+	public ushort nowstar;
+	public ushort hisrankno;
+	public List<ShowItem> list = new List<ShowItem>();
+}
+
+public class SeasonMatchMgr : MonoBehaviour
+{	
+	private static SeasonMatchMgr m_instance;
+	private SeasonMatchData smd;
+	public bool isLoginOpen = true;
+
+	public static SeasonMatchMgr Instance()
+	{
+		if (m_instance == null)
+			m_instance.Awake();
+		
+		return m_instance;
+	}
+
+	void Awake()
+	{
+		m_instance = this;
+	}
+
+	public  void SaveData(SeasonMatchData d)
+	{
+		// A new object is built each time, but the item list is shared with the caller rather than
+		// copied.
+		smd=new SeasonMatchData();
+		smd.hisgrade=d.hisgrade;
+		smd.hisstar=d.hisstar;
+		smd.nowgrade=d.nowgrade;
+		smd.nowstar=d.nowstar;
+		smd.hisrankno=d.hisrankno;
+		smd.list=d.list;
+	}
+	public void RefreshSeasonData()
+	{
+		// Stored data is shown once and then dropped; with nothing stored, the settlement
+		// procedure advances to its next step instead.
+		if (smd!=null) {
+			SeasonSettlementPanel.Instance().Refresh(smd);
+			smd=null;	
+		} 
+		else
+		{
+			if(ProceduresSettlementMgr.Instance().IsDoing())
+				ProceduresSettlementMgr.Instance().GoNext();
+		}
+	}
+}

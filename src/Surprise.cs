@@ -1,0 +1,232 @@
+using UnityEngine;
+
+public class Surprise : MonoBehaviour {
+
+    private ushort m_nBallID                                    = 0;
+    /// <summary>
+    /// Default weight is 10, against 1 for a spore.
+    /// </summary>
+    private float m_nWeight                                     = 10;
+    /// <summary>
+    /// Set while the pickup overlaps the matching arena edge trigger; only then does
+    /// CorrectPosition clamp on that side.
+    /// </summary>
+    private bool m_bBoundLeft                                   = false;
+    private bool m_bBoundRight                                  = false;
+    private bool m_bBoundTop                                    = false;
+    private bool m_bBoundBottom                                 = false;
+    GameObject m_obj                                            = null;
+    private float m_fSpeed                                      = 0;
+    private Vector2 m_v2Dir                                     = Vector2.zero;
+    private Vector2 m_v2EndPos                                  = Vector2.zero;
+    private Vector2 v2Cur                                       = Vector2.zero;
+    private Vector3 finalPosTemp                                = Vector3.zero;
+
+    public ushort BallID
+    {
+        get{ return m_nBallID;}
+        set{ m_nBallID = value;}
+    }
+    public float Weight
+    {
+        get { return m_nWeight; }
+        set { m_nWeight = value; }
+    }
+
+    public void InitPosition(float x, float y)
+    {
+        transform.position = new Vector3(x, y, GameDefine.GetSporeZWithWeight());
+    }
+    void Awake()
+    {
+    }
+    void Start(){
+        InitPhysics();
+		
+        InitImage();
+    }
+    /// <summary>
+    /// Moves only after MoveTo gave a positive speed and a non-zero direction. Step per frame is
+    /// dir * speed * deltaTime, e.g. dir (1,0), speed 5 at 0.02 s moves 0.1 units right.
+    /// </summary>
+    void Update()
+    {
+        if (m_fSpeed <= 0)
+            return;
+        if (m_v2Dir == Vector2.zero)
+            return;
+
+        Vector3 v3Pos = transform.position;
+		v2Cur.Set(v3Pos.x, v3Pos.y);
+        // Within 0.1 units of the target it stops advancing but keeps clamping each frame; speed
+        // is never reset, so Update keeps running this check.
+        if (Vector2.Distance(v2Cur, m_v2EndPos) < 0.1f)
+        {
+            CorrectPosition();
+            return;
+        }
+        v3Pos.x += m_v2Dir.x * m_fSpeed * Time.deltaTime;
+        v3Pos.y += m_v2Dir.y * m_fSpeed * Time.deltaTime;
+        transform.position = v3Pos;
+        CorrectPosition();
+    }
+    void InitPhysics(){
+		
+        if (gameObject.GetComponent<Collider>() == null)
+        {
+            BoxCollider b = gameObject.AddComponent<BoxCollider>();
+            b.center = Vector3.zero;
+            b.size = Vector3.one;
+            b.isTrigger = true;
+        }
+        else
+        {
+            //reset
+            gameObject.GetComponent<Collider>().enabled = true;
+        }
+    }
+    /// <summary>
+    /// Reused from the pool: re-enables physics and picks a fresh random look.
+    /// </summary>
+    public void Restart()
+    {
+        InitPhysics();
+        InitImage();
+    }
+    public void DisablePhysics()
+    {
+        Collider c = gameObject.GetComponent<Collider>();
+        if(c!=null)
+        {
+            c.enabled = false;
+        }
+    }
+    void InitImage()
+    {
+        // Removes the previous model first so a restarted pickup does not carry two children.
+        if (m_obj != null)
+        {
+            Destroy(m_obj);
+            m_obj = null;
+        }
+
+        // Range with int bounds excludes the top, so the index is 0, 1 or 2, giving names
+        // surprise_00 to surprise_02.
+        int nImg = UnityEngine.Random.Range(0, 3);
+        string strName = "surprise_0" + nImg;
+
+        ResLoadMgr.Instance().LoadRes(strName, BundleResType.BundleResType_Prefab, delegate(BundleRes br)
+        {
+            GameObject obj = Instantiate(br.m_resObj) as GameObject;
+            obj.transform.parent = this.transform;
+            obj.transform.localPosition = Vector3.zero;
+            obj.transform.rotation = Quaternion.identity;
+            m_obj = obj;
+        });
+    }
+    /// <summary>
+    /// Direction is used as given and not normalised, so its length scales the actual speed.
+    /// </summary>
+    public void MoveTo(Vector2 v2EndPos,Vector2 v2Dir,float fSpeed)
+    {
+        m_v2EndPos = v2EndPos;
+        m_v2Dir = v2Dir;
+        m_fSpeed = fSpeed;
+    }
+    /// <summary>
+    /// Each side clamps only while its bound flag is set; the arena spans 0..SCENE_WITH in x and
+    /// 0..SCENE_HEIGHT in y.
+    /// </summary>
+    void CorrectPosition(){
+        if(m_bBoundLeft)
+        {
+            if(transform.position.x<0)
+            {
+                finalPosTemp.Set(0,transform.position.y,transform.position.z);
+                transform.position = finalPosTemp;
+            }
+        }
+        if(m_bBoundRight)
+        {
+            if(transform.position.x>GameDefine.SCENE_WITH)
+            {
+                finalPosTemp.Set(GameDefine.SCENE_WITH,transform.position.y,transform.position.z);
+                transform.position = finalPosTemp;
+            }
+        }
+        if(m_bBoundTop)
+        {
+            if(transform.position.y>GameDefine.SCENE_HEIGHT)
+            {
+                finalPosTemp.Set(transform.position.x,GameDefine.SCENE_HEIGHT,transform.position.z);
+                transform.position = finalPosTemp;
+            }
+
+        }
+        if(m_bBoundBottom){
+            if (transform.position.y < 0)
+            {
+                finalPosTemp.Set(transform.position.x, 0, transform.position.z);
+                transform.position = finalPosTemp;
+            }
+        }
+    }
+    /// <summary>
+    /// Bound triggers are told apart by object name, so the edge objects must carry exactly the
+    /// BOUND_* names.
+    /// </summary>
+    void OnTriggerEnter(Collider c)
+    {
+        if (c.gameObject.CompareTag(GameDefine.TAG_BOUND))
+        {
+            if (c.transform.name.Equals(GameDefine.BOUND_LEFT))
+            {
+                m_bBoundLeft = true;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_RIGHT))
+            {
+                m_bBoundRight = true;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_TOP))
+            {
+                m_bBoundTop = true;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_BOTTOM))
+            {
+                m_bBoundBottom = true;
+            }
+            else
+            {
+            }
+        }
+    }
+    /// <summary>
+    /// Unity never calls a method with this name, so these flags are only cleared here if something
+    /// invokes it directly.
+    /// </summary>
+    void OnTriggerOut(Collider c)
+    {
+        if (c.gameObject.CompareTag(GameDefine.TAG_BOUND))
+        {
+            if (c.transform.name.Equals(GameDefine.BOUND_LEFT))
+            {
+                m_bBoundLeft = false;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_RIGHT))
+            {
+                m_bBoundRight = false;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_TOP))
+            {
+                m_bBoundTop = false;
+            }
+            else if (c.transform.name.Equals(GameDefine.BOUND_BOTTOM))
+            {
+                m_bBoundBottom = false;
+            }
+            else
+            {
+            }
+        }
+    }
+}

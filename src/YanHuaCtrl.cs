@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using msg_class;
+using System.Security.Cryptography;
+using System.IO;
+
+/// <summary>
+/// Firework picker: one button for the current choice and a drop-down list built once from the
+/// firework table.
+/// </summary>
+public class YanHuaCtrl : MonoBehaviour {
+    private Button m_btnCur; // 当前选择
+    private Button m_btnMore; // 看看还有什么别的烟花呀
+    private Transform m_tfScorllRect;
+    private Transform m_tfParent;
+    private Transform m_tfTempleta;
+    private Image m_imgCur;
+
+    private Text m_textCur;
+    private Text m_textLeftMoney;
+    private float m_fHeigt;
+    private float m_fWidth;
+    private bool m_bInit;
+    private Dictionary<int, Protofireworks> m_dicData = new Dictionary<int, Protofireworks>();
+    private Dictionary<int, Button> m_dicDrop = new Dictionary<int, Button>();
+    /// <summary>
+    /// Firework id selected by default; it is expected to be a key in the table.
+    /// </summary>
+    private int m_nCurSelect = 1;
+
+    void Awake()
+    {
+        m_bInit = false;
+
+        m_btnCur = transform.Find("ButtonCur").GetComponent<Button>();
+        m_btnCur.onClick.AddListener(OnClickCur);
+        m_imgCur = m_btnCur.GetComponent<Image>();
+
+        m_textCur = transform.Find("ButtonCur/Label").GetComponent<Text>();
+        m_textLeftMoney = transform.Find("Left/LabelNum").GetComponent<Text>();
+
+        m_btnMore = transform.Find("ButtonMore").GetComponent<Button>();
+        m_btnMore.onClick.AddListener(OnClickMore);
+
+        m_tfScorllRect = transform.Find("Scroll View");
+        m_tfParent = m_tfScorllRect.Find("Viewport/Content");
+        m_tfTempleta = m_tfParent.Find("Button");
+        LayoutElement le = m_tfTempleta.GetComponent<LayoutElement>();
+        // The template's minimum size is used to size the drop-down to fit every entry.
+        m_fHeigt = le.minHeight;
+        m_fWidth = le.minWidth;
+        m_tfTempleta.gameObject.SetActive(false);
+
+        AccountInfoMgr.Instance().m_eventMoneyChange += OnMoneyChange;
+    }
+
+	void Start () {
+	
+	}
+
+    void OnDestroy()
+    {
+        AccountInfoMgr.Instance().m_eventMoneyChange -= OnMoneyChange;
+    }
+
+    public void Init()
+    {
+        // The list is built only once; later calls do nothing.
+        if (m_bInit)
+            return;
+        m_textLeftMoney.text = AccountInfoMgr.Instance().Gold.ToString();
+        m_dicData = Singleton<ProtoManager>.instance.ProtoFireWorkTable.get();
+        if (m_dicData == null)
+        {
+            // A missing table hides the picker, but the foreach below still runs on the null
+            // dictionary.
+            gameObject.SetActive(false);
+        }
+        else
+        {
+            gameObject.SetActive(true);
+        }
+        foreach (KeyValuePair<int, Protofireworks> pair in m_dicData)
+        {
+            GameObject go = GameObject.Instantiate<GameObject>(m_tfTempleta.gameObject);
+            go.SetActive(true);
+            // The scale is restored after reparenting, since SetParent keeps world scale by
+            // default.
+            Vector3 lastScale = go.transform.localScale;
+            go.transform.SetParent(m_tfParent);
+            go.transform.localScale = lastScale;
+            // Copies the key so each click handler keeps its own id.
+            int nLocalID = pair.Key;
+            Button btn = go.GetComponent<Button>();
+            btn.onClick.AddListener(()=>{OnClickButton(nLocalID);});
+            Image img = go.GetComponent<Image>();
+            
+            Text text = go.transform.Find("Label").GetComponent<Text>();
+            text.text = pair.Value.money.ToString();
+
+            if (m_nCurSelect == pair.Key)
+            {
+                m_textCur.text = pair.Value.money.ToString();
+            }
+            ResLoadMgr.Instance().LoadRes(pair.Value.icon, BundleResType.BundleResType_Icon, (BundleRes br) =>
+            {
+                Texture2D t = br.m_resObj as Texture2D;
+                if (t == null)
+                    return;
+
+                Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+
+                img.sprite = sprite;
+                // Icons load asynchronously, so the current choice takes its sprite only once its
+                // icon arrives.
+                if (m_nCurSelect == nLocalID)
+                {
+                    m_imgCur.sprite = sprite;
+                }
+            });
+            
+            m_dicDrop.Add(pair.Key, btn);
+        }
+
+        RectTransform rtf = m_tfScorllRect.GetComponent<RectTransform>();
+        // Height is one entry per firework plus 20, e.g. 4 entries of 40 give 180.
+        rtf.sizeDelta = new Vector2(m_fWidth + 10, m_fHeigt * m_dicData.Count + 20);
+        m_tfScorllRect.gameObject.SetActive(false);
+
+        m_bInit = true;
+    }
+
+    void OnMoneyChange()
+    {
+        m_textLeftMoney.text = AccountInfoMgr.Instance().Gold.ToString();
+    }
+
+    public void OnClickMore()
+    {
+        if(m_tfScorllRect.gameObject.activeSelf)
+        {
+            m_tfScorllRect.gameObject.SetActive(false);
+        }
+        else
+        {
+            GamePanel.Instance().ResetFocus();
+            m_tfScorllRect.gameObject.SetActive(true);
+            transform.SetAsLastSibling();
+        }
+        // Every interaction restarts the parent's idle timer.
+        SendMessageUpwards("ResetIdleTime");
+    }
+
+    public void OnClickCur()
+    {
+        m_tfScorllRect.gameObject.SetActive(false);
+        Protofireworks pro = m_dicData[m_nCurSelect];
+        // Gold is checked here before sending, and a short balance shows notice 102 instead.
+        if (pro.money > AccountInfoMgr.Instance().Gold)
+        {
+            NoticeMgr.Instance().Notice(102);
+            return;
+        }
+        // Shows the expected balance at once; OnMoneyChange replaces it when the account's gold
+        // changes.
+        m_textLeftMoney.text = (AccountInfoMgr.Instance().Gold - pro.money).ToString();
+        ServerMsgMgr.Instance().RequestFirework(m_nCurSelect);
+        SendMessageUpwards("ResetIdleTime");
+    }
+
+    private void OnClickButton(int  id)
+    {
+        // Unknown ids or the current choice only close the list.
+        if (m_dicData.ContainsKey(id) && m_nCurSelect != id)
+        {
+            m_nCurSelect = id;
+
+            Button btn = m_dicDrop[id];
+            Image img = btn.GetComponent<Image>();
+            m_imgCur.sprite = img.sprite;
+
+            m_textCur.text = m_dicData[id].money.ToString();
+        }
+
+        m_tfScorllRect.gameObject.SetActive(false);
+        SendMessageUpwards("ResetIdleTime");
+    }
+
+    public void LoseFocus()
+    {
+        m_tfScorllRect.gameObject.SetActive(false);
+    }
+
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+namespace msg_class {
+	/// <summary>
+	/// Protocol for message 720, sent by the client; the layout is msgid, auth, then delroleid as a
+	/// UInt64.
+	/// </summary>
+	public class del_all_message_c2s : IProtocol
+	{
+	    public  static readonly System.UInt16 MSGID = 720;
+	    public  static System.UInt16 GetMsgId() 
+	    {
+	        return MSGID;
+	    }
+
+	    public del_all_message_c2s() 
+		{
+		}
+
+		private OctetsStream ummarshalOct = new OctetsStream();
+		private event ProtocolDelegate onReciveEvent;
+		public void AddReciveListener(ProtocolDelegate p)
+		{
+			onReciveEvent += p;
+		}
+		public void RemoveReciveListener(ProtocolDelegate p)
+		{
+			onReciveEvent -= p;
+		}
+		public void Process(object data)
+		{
+			if(onReciveEvent != null)
+				onReciveEvent(data);
+			else
+				UnityEngine.Debug.LogError("!!!!!!!! error: s2c " + " msgname:" + "del_all_message_c2s" + " no handle ");
+		}
+
+		public byte[] Marshal (object data) 
+		{
+			var os = new OctetsStream();
+			((Data)data).Marshal(os);
+			return os.GetBytes();
+		}
+
+		public object Unmarshal (byte[] stream) 
+		{
+			// Each call decodes into a new Data.
+			var data = new Data();
+			ummarshalOct.Replace(stream);
+			ummarshalOct.Init();
+			 data.Unmarshal(ummarshalOct);
+			 return data;
+		}
+
+
+
+
+        /// <summary>
+        /// The field order here must match del_all_message_s2c only in its shared fields; the reply
+        /// puts result before delroleid.
+        /// </summary>
+        public class Data : IMarshal {
+            public System.UInt16 msgid;
+            public http_auth auth;
+            public System.UInt64 delroleid;
+            private OctetsStream _os_ = new OctetsStream();
+            public Data() 
+            {
+                this.msgid  =  720;
+		// The auth is fetched at construction using msgid 720.
+		auth = LuaFramework.NetworkManager.Instance().GetHttpAuth(msgid);
+	  delroleid  =  0;
+            }
+
+            public Data(  System.UInt64 delroleid ) 
+            {
+                this.msgid  =  720;
+		auth = LuaFramework.NetworkManager.Instance().GetHttpAuth(msgid);
+		 this.delroleid = delroleid;
+            }
+
+		        public OctetsStream Marshal(OctetsStream os) {
+		            os.Marshal(msgid);
+		os.Marshal(auth);
+			 os.Marshal( delroleid );
+		
+		            return os;
+		        }
+
+		        public OctetsStream Unmarshal(OctetsStream os) {
+		            msgid = os.Unmarshal_ushort();
+		// The auth is filled in place before delroleid, matching the write order in Marshal.
+		auth.Unmarshal(os);
+			 delroleid = os.Unmarshal_ulong();
+		
+		            return os;
+		        }
+		
+			public byte[] ToBytes()
+			{
+				_os_.Clear();
+				_os_.Init();
+				Marshal( _os_ );
+				return _os_.GetBytes();
+			}
+		        public override string ToString() {
+		            StringBuilder s = new StringBuilder();
+		            s.Append('(');
+		            s.Append( msgid ).Append( ',' );
+			s.Append( auth ).Append( ',' );
+			s.Append( delroleid ).Append( ',' );
+			            s.Append( ')' );
+            return s.ToString();
+          }
+		}
+	}
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+namespace msg_class {
+	/// <summary>
+	/// Protocol for message 1004, sent by the client; the layout is msgid, auth, then roleid as a
+	/// UInt64.
+	/// </summary>
+	public class del_black_role_c2s : IProtocol
+	{
+	    public  static readonly System.UInt16 MSGID = 1004;
+	    public  static System.UInt16 GetMsgId() 
+	    {
+	        return MSGID;
+	    }
+
+	    public del_black_role_c2s() 
+		{
+		}
+
+		private OctetsStream ummarshalOct = new OctetsStream();
+		private event ProtocolDelegate onReciveEvent;
+		public void AddReciveListener(ProtocolDelegate p)
+		{
+			onReciveEvent += p;
+		}
+		public void RemoveReciveListener(ProtocolDelegate p)
+		{
+			onReciveEvent -= p;
+		}
+		public void Process(object data)
+		{
+			if(onReciveEvent != null)
+				onReciveEvent(data);
+			else
+				UnityEngine.Debug.LogError("!!!!!!!! error: s2c " + " msgname:" + "del_black_role_c2s" + " no handle ");
+		}
+
+		public byte[] Marshal (object data) 
+		{
+			var os = new OctetsStream();
+			((Data)data).Marshal(os);
+			return os.GetBytes();
+		}
+
+		public object Unmarshal (byte[] stream) 
+		{
+			// Each call decodes into a new Data.
+			var data = new Data();
+			ummarshalOct.Replace(stream);
+			ummarshalOct.Init();
+			 data.Unmarshal(ummarshalOct);
+			 return data;
+		}
+
+
+
+
+        public class Data : IMarshal {
+            public System.UInt16 msgid;
+            public http_auth auth;
+            public System.UInt64 roleid;
+            private OctetsStream _os_ = new OctetsStream();
+            public Data() 
+            {
+                this.msgid  =  1004;
+		// The auth is fetched for msgid 1004 at construction.
+		auth = LuaFramework.NetworkManager.Instance().GetHttpAuth(msgid);
+	  roleid  =  0;
+            }
+
+            public Data(  System.UInt64 roleid ) 
+            {
+                this.msgid  =  1004;
+		auth = LuaFramework.NetworkManager.Instance().GetHttpAuth(msgid);
+		 this.roleid = roleid;
+            }
+
+		        public OctetsStream Marshal(OctetsStream os) {
+		            os.Marshal(msgid);
+		os.Marshal(auth);
+			 os.Marshal( roleid );
+		
+		            return os;
+		        }
+
+		        public OctetsStream Unmarshal(OctetsStream os) {
+		            msgid = os.Unmarshal_ushort();
+		// The auth is read in place, before roleid, matching Marshal.
+		auth.Unmarshal(os);
+			 roleid = os.Unmarshal_ulong();
+		
+		            return os;
+		        }
+		
+			public byte[] ToBytes()
+			{
+				_os_.Clear();
+				_os_.Init();
+				Marshal( _os_ );
+				return _os_.GetBytes();
+			}
+		        public override string ToString() {
+		            StringBuilder s = new StringBuilder();
+		            s.Append('(');
+		            s.Append( msgid ).Append( ',' );
+			s.Append( auth ).Append( ',' );
+			s.Append( roleid ).Append( ',' );
+			            s.Append( ')' );
+            return s.ToString();
+          }
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 753. The request carries only the msgid and an http_auth block.
+    /// </summary>
+    public class end_send_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 753;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                // This text says s2c even for this c2s message.
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:end_send_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+        
+        
+    /// <summary>
+    /// The default constructor takes auth from NetworkManager for this msgid, so NetworkManager
+    /// must be ready before this Data is built.
+    /// </summary>
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 753;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+        }
+
+        
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            // Auth is written directly after msgid. The server reads it in that position.
+            os.Marshal(auth);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            // Decodes into the auth object built by the constructor, so auth must not be null at
+            // this point.
+            auth.Unmarshal(os);
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
