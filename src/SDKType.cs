@@ -1,0 +1,7 @@
+/// <summary>
+/// Which platform SDK the build signs in with.
+/// </summary>
+public enum SDKType
+{
+    eType_NoSDK,
+}

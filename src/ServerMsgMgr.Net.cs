@@ -1,0 +1,26 @@
+using msg_class;
+
+/// <summary>
+/// ServerMsgMgr's core: the registration of every server message handler and the server list.
+/// </summary>
+public partial class ServerMsgMgr
+{
+    private void InitMsg()
+    {
+    }
+
+    /// <summary>
+    /// Joins a handler to the server message with this id.
+    /// </summary>
+    private void RegisterMsg(ushort msgId, ProtocolDelegate handler)
+    {
+        IProtocol protocol;
+        MessageManager.Instance().GetMsg(msgId, out protocol);
+        protocol.AddReciveListener(handler);
+    }
+
+    public void ClearServerList()
+    {
+        m_listServer.Clear();
+    }
+}
