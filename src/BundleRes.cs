@@ -1,0 +1,7 @@
+/// <summary>
+/// A loaded asset, as ResLoadMgr hands it to its callback.
+/// </summary>
+public class BundleRes
+{
+    public UnityEngine.Object m_resObj;
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Scene component for badges: each frame it asks every registered check and shows or hides its tag.
+/// </summary>
+public class FocusMgr : MonoBehaviour
+{
+    class FocusData
+    {
+        public Transform m_tfTag;
+        public FunctionCheck m_check;
+    }
+
+    private static FocusMgr m_instance = null;
+
+    private Dictionary<uint, FocusData> m_dicFocus = new Dictionary<uint, FocusData>();
+    private uint m_uIndex = 0;
+
+    public static FocusMgr Instance()
+    {
+        return m_instance;
+    }
+
+    void Awake()
+    {
+        m_instance = this;
+    }
+
+    /// <summary>
+    /// Returns the badge's id, never 0.
+    /// </summary>
+    public uint RegisterFocusNotice(Transform tfTag, FunctionCheck check, FocusType type)
+    {
+        FocusData data = new FocusData();
+        data.m_tfTag = tfTag;
+        data.m_check = check;
+        m_dicFocus.Add(++m_uIndex, data);
+        return m_uIndex;
+    }
+
+    public void RemoveFocusNotice(uint uID)
+    {
+        FocusData data;
+        if (m_dicFocus.TryGetValue(uID, out data))
+        {
+            data.m_tfTag.gameObject.SetActive(false);
+            m_dicFocus.Remove(uID);
+        }
+    }
+
+    void Update()
+    {
+        foreach (var i in m_dicFocus)
+        {
+            i.Value.m_tfTag.gameObject.SetActive(i.Value.m_check());
+        }
+    }
+}
