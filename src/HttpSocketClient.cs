@@ -60,6 +60,7 @@ public class HttpSocketClient : MonoBehaviour
         {
             return;
         }
+        _httpmsgque[msgid] = msgid;
 
         // These ids post without the waiting panel. For other ids it is hidden on success or after
         // the last retry fails.

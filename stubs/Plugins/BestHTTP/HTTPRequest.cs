@@ -1,8 +1,7 @@
-// Stand-in for the BestHTTP plug-in's request: posts for real with System.Net.Http and calls back
-// on the main thread in a later frame, as BestHTTP does.
+// Stand-in for the BestHTTP plug-in's request: posts for real with System.Net.Http on a background
+// thread and calls back on the main thread in a later frame, as BestHTTP does.
 using System;
 using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 
 namespace BestHTTP
@@ -46,15 +45,15 @@ namespace BestHTTP
             {
                 m_message.Content = new ByteArrayContent(RawData);
             }
-            Task.Run(async () =>
+            StandIn.Background(() =>
             {
                 HTTPResponse response = null;
                 HTTPRequestStates state;
                 try
                 {
-                    using (HttpResponseMessage reply = await s_client.SendAsync(m_message))
+                    using (HttpResponseMessage reply = s_client.Send(m_message))
                     {
-                        response = new HTTPResponse((int)reply.StatusCode, await reply.Content.ReadAsByteArrayAsync());
+                        response = new HTTPResponse((int)reply.StatusCode, reply.Content.ReadAsByteArrayAsync().Result);
                     }
                     state = HTTPRequestStates.Finished;
                 }
@@ -63,11 +62,11 @@ namespace BestHTTP
                     Debug.LogWarning("HTTPRequest " + m_uri + ": " + e.Message);
                     state = HTTPRequestStates.Error;
                 }
-                StandIn.Post(() =>
+                return () =>
                 {
                     State = state;
                     m_callback(this, response);
-                });
+                };
             });
         }
     }

@@ -1,0 +1,78 @@
+using System;
+using GameServer;
+using LuaFramework;
+using msg_class;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TransportTests : IDisposable
+{
+    HallServer m_server = new HallServer();
+    int m_refusals;
+
+    public TransportTests()
+    {
+        StandIn.Reset();
+        m_server.Start();
+        AppConst.HttpUrl = m_server.Url;
+        GameObject scene = new GameObject("Scene");
+        scene.AddComponent<ProtoManager>();
+        scene.AddComponent<NetworkManager>();
+        GameObject panel = new GameObject("DiscontinuedPanel");
+        panel.AddComponent<DiscontinuedPanel>();
+        panel.SetActive(false);
+        StandIn.LogMessage += CountRefusal;
+        StandIn.RunFrame();
+    }
+
+    public void Dispose()
+    {
+        StandIn.LogMessage -= CountRefusal;
+        m_server.Stop();
+        StandIn.Reset();
+    }
+
+    void CountRefusal(string message, string stack, LogType type)
+    {
+        if (message.StartsWith("best http post"))
+            m_refusals++;
+    }
+
+    [Fact]
+    public void HeartBeatPostIsAnsweredAndSetsTheServerTime()
+    {
+        TimeSynchronization.ServerTimestamp = 0;
+        ulong now = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+        NetworkManager.Instance().SendHttpHeartBeat();
+
+        Assert.True(StandIn.RunUntil(() => TimeSynchronization.ServerTimestamp >= now, 5));
+    }
+
+    [Fact]
+    public void RefusedPostIsSentAgainThreeTimesThenNotice5007()
+    {
+        NetworkManager.Instance().SendHttpMsg(end_send_c2s.MSGID, new end_send_c2s.Data().ToBytes());
+
+        StandIn.RunFrames(6);
+
+        Assert.Equal(4, m_refusals);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(5007), GameObject.Find("Notice").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void WithoutHeartBeatRepliesTheHeartBeatStopsAndDiscontinuedPanelOpens()
+    {
+        NetworkManager.Instance().SendHttpMsg(role_join_game_c2s.MSGID, new role_join_game_c2s.Data().ToBytes());
+        StandIn.RunFrames(2);
+        m_server.Stop();
+
+        StandIn.RunFrames((int)((GameDefine.MAX_HEART_BEAT + GameDefine.CONFIG_HEART_BEAT) / StandIn.FrameDelta) + 2);
+
+        Assert.True(DiscontinuedPanel.Instance().gameObject.activeSelf);
+        int failedPosts = m_refusals;
+        StandIn.RunFrames((int)(GameDefine.CONFIG_HEART_BEAT * 2 / StandIn.FrameDelta));
+        Assert.Equal(failedPosts, m_refusals);
+    }
+}
