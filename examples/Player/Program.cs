@@ -1,0 +1,153 @@
+// The start: does what the Unity player does for this game and no more. It starts the server
+// stand-in on 127.0.0.1, builds the scene (one object per scene component, one per panel from its
+// view), runs frames, prints what is on screen after each command and reads typed commands.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using GameServer;
+using LuaFramework;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Program
+{
+    // The components that sit in the scene, each on its own object.
+    static readonly string[] SceneComponents =
+    {
+        "NetworkManager", "ProtoManager", "Timer", "FocusMgr", "ResLoadMgr", "AudioMgr", "GameStateMgr",
+    };
+
+    // The panels of the scene, built from src/Views/<Class>.txt (or bare); a view whose root is
+    // marked hidden starts hidden, once its Awake has run.
+    static readonly string[] Panels =
+    {
+        "LoadingPanel", "LoginPanel", "GuidePanel", "DiscontinuedPanel", "WaitPanel",
+    };
+
+    static readonly List<GameObject> s_panels = new List<GameObject>();
+
+    static void Main()
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        StandIn.LogToConsole = false;
+        var hall = new HallServer();
+        hall.Start();
+        AppConst.HttpUrl = hall.Url;
+
+        var hidden = new List<GameObject>();
+        foreach (string name in SceneComponents)
+        {
+            StandIn.AddToScene(StandIn.BuildPanel(name));
+        }
+        foreach (string name in Panels)
+        {
+            GameObject panel = StandIn.BuildPanel(name);
+            bool startsHidden = !panel.activeSelf;
+            panel.SetActive(true);
+            StandIn.AddToScene(panel);
+            s_panels.Add(panel);
+            if (startsHidden)
+                hidden.Add(panel);
+        }
+        foreach (GameObject panel in hidden)
+        {
+            panel.SetActive(false);
+        }
+
+        StandIn.RunFrames(10);
+        Show();
+        string line;
+        while (!StandIn.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            if (!Run(line.Trim()))
+                break;
+            Show();
+        }
+        hall.Stop();
+    }
+
+    // One typed command; false ends the program.
+    static bool Run(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0] == "show")
+            return true;
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "frames":
+                StandIn.RunFrames(int.Parse(words[1]));
+                return true;
+            case "click":
+            case "toggle":
+            case "type":
+                GameObject target = Find(words.Length > 1 ? words[1] : "");
+                if (target == null)
+                    Console.WriteLine("no such object: " + (words.Length > 1 ? words[1] : ""));
+                else if (words[0] == "type")
+                    StandIn.Type(target.GetComponent<InputField>(), words.Length > 2 ? words[2] : "");
+                else
+                    StandIn.Click(target);
+                StandIn.RunFrames(10);
+                return true;
+            default:
+                Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, frames <n>, show, quit");
+                return true;
+        }
+    }
+
+    // <Panel>/<path>: a panel of the scene and an object under it.
+    static GameObject Find(string path)
+    {
+        int slash = path.IndexOf('/');
+        string panelName = slash < 0 ? path : path.Substring(0, slash);
+        foreach (GameObject panel in s_panels)
+        {
+            if (panel.name != panelName)
+                continue;
+            if (slash < 0)
+                return panel;
+            Transform child = panel.transform.Find(path.Substring(slash + 1));
+            return child == null ? null : child.gameObject;
+        }
+        return null;
+    }
+
+    // The active panels and, under each, its active texts, fields, toggles and buttons.
+    static void Show()
+    {
+        var screen = new StringBuilder();
+        foreach (GameObject panel in s_panels)
+        {
+            if (!panel.activeInHierarchy)
+                continue;
+            screen.AppendLine("[" + panel.name + "]");
+            Describe(panel.transform, "", screen);
+        }
+        Console.Write(screen.Append("> ").ToString());
+    }
+
+    static void Describe(Transform parent, string path, StringBuilder screen)
+    {
+        foreach (Transform child in parent)
+        {
+            if (!child.gameObject.activeSelf)
+                continue;
+            string childPath = path + child.name;
+            InputField field = child.GetComponent<InputField>();
+            Toggle toggle = child.GetComponent<Toggle>();
+            Text text = child.GetComponent<Text>();
+            if (field != null)
+                screen.AppendLine("  " + childPath + " [" + field.text + "]");
+            else if (toggle != null)
+                screen.AppendLine("  " + childPath + (toggle.isOn ? " (on)" : " (off)"));
+            else if (child.GetComponent<Button>() != null)
+                screen.AppendLine("  " + childPath + " <button>" + (child.GetComponent<Button>().interactable ? "" : " (off)"));
+            else if (text != null && !string.IsNullOrEmpty(text.text))
+                screen.AppendLine("  " + childPath + ": " + text.text);
+            if (field == null)
+                Describe(child, childPath + "/", screen);
+        }
+    }
+}
