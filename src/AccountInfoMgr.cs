@@ -15,4 +15,6 @@ public class AccountInfoMgr
         }
         return m_instance;
     }
+
+    public ulong PlayerID;              //角色id
 }

@@ -15,4 +15,35 @@ public static class GameDefine
     // PlayerPrefs keys of the settings.
     public const string KEY_SET_SOUNDMUTE = "SetSoundMute";
     public const string KEY_SET_MUSICMUTE = "SetMusicMute";
+
+    /// <summary>
+    /// Fits a panel to the screen. Views carry no sizes here, so there is nothing to fit.
+    /// </summary>
+    public static void UIScreenReset(UnityEngine.Transform tf)
+    {
+    }
+
+    /// <summary>
+    /// Seconds as "hh:mm:ss".
+    /// </summary>
+    public static string TransLateLeftTime(ulong uSeconds)
+    {
+        return string.Format("{0:D2}:{1:D2}:{2:D2}", uSeconds / 3600, uSeconds / 60 % 60, uSeconds % 60);
+    }
+
+    /// <summary>
+    /// The join condition of a team: 0 anyone, 1 the leader's approval, 2 a grade at least needgrade.
+    /// </summary>
+    public static string GetConditionString(ushort chktype, ushort needgrade)
+    {
+        switch (chktype)
+        {
+            case 0:
+                return "无限制";
+            case 1:
+                return "需要审核";
+            default:
+                return string.Format("等级达到{0}级", needgrade);
+        }
+    }
 }

@@ -1,0 +1,226 @@
+using System;
+using System.Linq;
+using GameServer;
+using LuaFramework;
+using msg_class;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TeamTests : IDisposable
+{
+    HallServer m_server = new HallServer();
+    GameObject m_yulan;
+
+    public TeamTests()
+    {
+        StandIn.Reset();
+        m_server.Start();
+        AppConst.HttpUrl = m_server.Url;
+        TimeSynchronization.ServerTimestamp = 1000000;
+    }
+
+    // The hall after login as that role of that team. The team id comes first: ZDYulanPanel can
+    // take an id change only once it has been opened (its pages are made then).
+    void Start(ulong roleId, ulong teamId)
+    {
+        GameObject scene = new GameObject("Scene");
+        scene.AddComponent<ProtoManager>();
+        scene.AddComponent<ResLoadMgr>();
+        scene.AddComponent<FocusMgr>();
+        scene.AddComponent<NetworkManager>();
+        Login(roleId, teamId);
+        foreach (string panel in new[] { "ZDViewRecuitInfoPanel", "SurePanel", "NoticePanel", "ZDMemberOperPanel", "ZDMemRecruitPanel", "ZDYulanPanel" })
+        {
+            m_yulan = StandIn.BuildPanel(panel);
+            StandIn.AddToScene(m_yulan);
+            m_yulan.SetActive(false);
+        }
+    }
+
+    public void Dispose()
+    {
+        m_server.Stop();
+        StandIn.Reset();
+    }
+
+    // What the login leaves behind: the role and its team id (as the server's push sets it).
+    static void Login(ulong roleId, ulong teamId)
+    {
+        AccountInfoMgr.Instance().PlayerID = roleId;
+        NetworkManager.Instance().m_uAuthRoleID = roleId;
+        IProtocol push;
+        MessageManager.Instance().GetMsg(zhandui_id_change_s2c.MSGID, out push);
+        ServerMsgMgr.Instance();
+        push.Process(new zhandui_id_change_s2c.Data(teamId));
+    }
+
+    void Open()
+    {
+        if (m_yulan == null)
+            Start(0, 0);
+        ZDYulanPanel.Instance().SetEnable(true);
+        StandIn.RunFrames(3);
+    }
+
+    bool Shown(string path)
+    {
+        return m_yulan.transform.Find(path).gameObject.activeInHierarchy;
+    }
+
+    static Transform Profile(string path)
+    {
+        return ZDViewRecuitInfoPanel.Instance().transform.Find(path);
+    }
+
+    static string ProfileText(string path)
+    {
+        return Profile(path).GetComponent<Text>().text;
+    }
+
+    static void ViewTeam(ulong id)
+    {
+        RecruitItem row = ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>()
+            .First(r => r.transform.Find("ID").GetComponent<Text>().text == id.ToString());
+        StandIn.Click(row);
+        StandIn.RunFrames(3);
+    }
+
+    [Fact]
+    public void WithoutTeamTheScreenOffersJoinCreateAndFollowWithOneInfoMembersAndHonours()
+    {
+        Open();
+        Assert.True(Shown("bg/Group/TgJoin") && Shown("bg/Group/TgCreate") && Shown("bg/Group/TgCare"));
+        Assert.False(Shown("bg/Group/TgInfo") || Shown("bg/Group/TgMember") || Shown("bg/Group/TgHonor"));
+        Assert.True(ZDRecruitPanel.Instance().gameObject.activeInHierarchy);
+
+        Login(10002, 1001);
+        StandIn.RunFrames(3);
+
+        Assert.False(Shown("bg/Group/TgJoin") || Shown("bg/Group/TgCreate"));
+        Assert.True(Shown("bg/Group/TgInfo") && Shown("bg/Group/TgMember") && Shown("bg/Group/TgHonor") && Shown("bg/Group/TgCare"));
+        Assert.True(ZDInfoPanel.Instance().gameObject.activeInHierarchy);
+        Assert.False(ZDRecruitPanel.Instance().gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void RecruitListShowsTheServersTeamsAndOpeningOneShowsItsProfile()
+    {
+        Open();
+        string[] names = ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>()
+            .Select(r => r.transform.Find("Name").GetComponent<Text>().text).ToArray();
+        Assert.Equal(new[] { "星辰战队", "疾风", "大胃王" }, names);
+
+        ViewTeam(1001);
+
+        Assert.True(ZDViewRecuitInfoPanel.Instance().gameObject.activeSelf);
+        Assert.Equal("星辰战队", ProfileText("bg/Info/ZDName"));
+        Assert.Equal("3/30", ProfileText("bg/Info/MemberNum"));
+        Assert.Equal("12", ProfileText("bg/Info/Fans"));
+        Assert.Equal(2, Profile("bg/Honor").GetComponentsInChildren<ZDHonorContainer>().Length);
+        Assert.True(Profile("bg/ButtonApply").gameObject.activeSelf);
+
+        ViewTeam(1002);
+        Assert.Equal("未上榜", ProfileText("bg/Info/Rank"));
+        Assert.Empty(Profile("bg/Honor").GetComponentsInChildren<ZDHonorContainer>());
+    }
+
+    [Fact]
+    public void FollowingAndUnfollowingMoveTheFansCountAndSwapTheButtons()
+    {
+        Open();
+        ViewTeam(1001);
+        Assert.True(Profile("bg/ButtonCare").gameObject.activeSelf);
+        Assert.False(Profile("bg/ButtonCancel").gameObject.activeSelf);
+
+        StandIn.Click(Profile("bg/ButtonCare").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Equal("13", ProfileText("bg/Info/Fans"));
+        Assert.False(Profile("bg/ButtonCare").gameObject.activeSelf);
+        Assert.True(Profile("bg/ButtonCancel").gameObject.activeSelf);
+
+        StandIn.Click(Profile("bg/ButtonCancel").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Equal("12", ProfileText("bg/Info/Fans"));
+        Assert.True(Profile("bg/ButtonCare").gameObject.activeSelf);
+        Assert.False(Profile("bg/ButtonCancel").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ApplyingDuringTheCoolDownGivesNotice13018AndAfterItSendsTheRequest()
+    {
+        Open();
+        ViewTeam(1002);
+        GameObject apply = Profile("bg/ButtonApply").gameObject;
+        StandIn.Click(apply);
+        StandIn.RunFrames(3);
+        Assert.True(ZDMgr.Instance().GetLeftCoolTime() > 0);
+
+        StandIn.Click(apply);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13018), GameObject.Find("/Notice").GetComponent<Text>().text);
+        StandIn.RunFrames(35);
+        Assert.True(ZDRecruitPanel.Instance().transform.Find("CoolTime").gameObject.activeSelf);
+
+        TimeSynchronization.ServerTimestamp += ZDMgr.Instance().GetLeftCoolTime();
+        Assert.Equal(0ul, ZDMgr.Instance().GetLeftCoolTime());
+        StandIn.Click(apply);
+        StandIn.RunFrames(3);
+        Assert.True(ZDMgr.Instance().GetLeftCoolTime() > 0);
+    }
+
+    [Fact]
+    public void MemberListShowsTheMembersAndGivesManageAndRecruitToTheLeaderOnly()
+    {
+        Start(10001, 1001);
+        foreach (ulong role in new ulong[] { 10001, 10002 })
+        {
+            Open();
+            Login(role, 1001);
+            StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
+            StandIn.RunFrames(3);
+
+            ZDMemberPanel members = ZDMemberPanel.Instance();
+            string[] rows = members.GetComponentsInChildren<ZDMemberContainer>()
+                .Select(c => c.transform.Find("Name").GetComponent<Text>().text + " " + c.transform.Find("Post").GetComponent<Text>().text).ToArray();
+            Assert.Equal(new[] { "小球王 队长", "圆滚滚 队员", "吃货 队员" }, rows);
+            bool leader = role == 10001;
+            Assert.Equal(leader, members.transform.Find("ButtonManage").GetComponent<Button>().interactable);
+            Assert.Equal(leader, members.transform.Find("ButtonBroadRecruit").GetComponent<Button>().interactable);
+            Assert.True(members.transform.Find("ButtonExit").GetComponent<Button>().interactable);
+            // The leader's red dot: one application waits.
+            Assert.Equal(leader, members.transform.Find("ButtonManage/FocusTag").gameObject.activeSelf);
+            ZDYulanPanel.Instance().SetEnable(false);
+        }
+    }
+
+    [Fact]
+    public void ALeaderWithMembersCannotLeaveAndAMemberConfirmsAndLeaves()
+    {
+        Start(10001, 1001);
+        Open();
+        StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
+        StandIn.RunFrames(3);
+        StandIn.Click(ZDMemberPanel.Instance().transform.Find("ButtonExit").gameObject);
+        Assert.True(NoticePanel.Instance().gameObject.activeSelf);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13021), NoticePanel.Instance().transform.Find("Text").GetComponent<Text>().text);
+        Assert.False(SurePanel.Instance().gameObject.activeSelf);
+        ZDYulanPanel.Instance().SetEnable(false);
+
+        Login(10002, 1001);
+        Open();
+        StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
+        StandIn.RunFrames(3);
+        StandIn.Click(ZDMemberPanel.Instance().transform.Find("ButtonExit").gameObject);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13019), SurePanel.Instance().transform.Find("Info").GetComponent<Text>().text);
+        StandIn.Click(SurePanel.Instance().transform.Find("ButtonSure").gameObject);
+        Assert.False(ZDYulanPanel.Instance().gameObject.activeSelf);
+        StandIn.RunFrames(3);
+        Assert.Equal(0ul, ZDMgr.Instance().GetMyID());
+
+        Login(10001, 1001);
+        Open();
+        StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Equal(2, ZDMemberPanel.Instance().GetComponentsInChildren<ZDMemberContainer>().Length);
+    }
+}
