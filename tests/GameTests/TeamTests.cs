@@ -147,6 +147,26 @@ public class TeamTests : IDisposable
     }
 
     [Fact]
+    public void FollowTabListsTheFollowedTeamsAndTheProfileRemovesAndAddsThem()
+    {
+        Open();
+        StandIn.Click(m_yulan.transform.Find("bg/Group/TgCare").gameObject);
+        StandIn.RunFrames(3);
+        ZDCareItem row = ZDCarePanel.Instance().GetComponentsInChildren<ZDCareItem>().Single();
+        Assert.Equal("疾风", row.transform.Find("Name").GetComponent<Text>().text);
+
+        StandIn.Click(row);
+        StandIn.RunFrames(3);
+        StandIn.Click(Profile("bg/ButtonCancel").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Empty(ZDCarePanel.Instance().GetComponentsInChildren<ZDCareItem>());
+
+        StandIn.Click(Profile("bg/ButtonCare").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Equal("3", ZDCarePanel.Instance().GetComponentsInChildren<ZDCareItem>().Single().transform.Find("Fans").GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void ApplyingDuringTheCoolDownGivesNotice13018AndAfterItSendsTheRequest()
     {
         Open();
