@@ -15,4 +15,44 @@ public class AccountInfoMgr
         }
         return m_instance;
     }
+
+    public delegate void EventDelSkin(ushort uID);
+    public EventDelSkin m_eventDelSkin;
+
+    public delegate void EventAttrChange(msg_class.kv msgKV);
+    public EventAttrChange m_eventAttrChange;
+
+    // Set at login while the mystery store / daily top-up gift have news; emptied when opened.
+    public string MysteryLoginTime = string.Empty;
+    public string FirstLoginTime = string.Empty;
+
+    public int Money
+    {
+        get { return m_attr.nMoney; }
+        set { m_attr.nMoney = value; }
+    }
+
+    public int Gold
+    {
+        get { return m_attr.nGold; }
+        set { m_attr.nGold = value; }
+    }
+
+    public int Token
+    {
+        get { return m_attr.nTokey; }
+        set { m_attr.nTokey = value; }
+    }
+
+    /// <summary>
+    /// A skin is owned while the account holds its item.
+    /// </summary>
+    public bool IsHasSkin(int nID)
+    {
+        return ItemsMgr.Instance().GetItemCount(nID) > 0;
+    }
+
+    // The day sign-in state and the equipped emojis, as the server last reported them.
+    public ushort DaySign;
+    public System.Collections.Generic.List<int> m_listEquipEmoji = new System.Collections.Generic.List<int>();
 }

@@ -15,4 +15,27 @@ public static class GameDefine
     // PlayerPrefs keys of the settings.
     public const string KEY_SET_SOUNDMUTE = "SetSoundMute";
     public const string KEY_SET_MUSICMUTE = "SetMusicMute";
+
+    // PlayerPrefs key of the day the survival guide was last shown.
+    public const string KEY_GUIDEACTIVE0 = "GuideActive0";
+
+    // Room types (the modes of the timed activities).
+    public const ushort ROOMTYPE_SHENGCUN = 0;
+    public const ushort ROOMTYPE_HONGBAO = 2;
+
+    /// <summary>
+    /// Fits a panel to the screen; the stand-in's screen needs no change.
+    /// </summary>
+    public static void UIScreenReset(UnityEngine.Transform tf)
+    {
+    }
+
+    /// <summary>
+    /// The local time of a server timestamp in seconds.
+    /// </summary>
+    public static System.DateTime ConvertIntDatetime(ulong uTime)
+    {
+        System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+        return dtStart.AddSeconds(uTime);
+    }
 }

@@ -61,7 +61,7 @@ public class ProgressNode : MonoBehaviour
     {
         // Requires SetData to have run first, since the state is looked up from m_ptData.
         m_eState = DailyMissonMgr.Instance().GetRewardState(m_ptData);
-        if (m_eState==eActiveItemState.eActiveItemState_CanReceiveReward)
+        if (m_eState==eActiveItemState.eActiveItemState_can)
         {
             m_tfFlag.gameObject.SetActive(true);
             m_anima.Play("actbox");

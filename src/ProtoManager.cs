@@ -6,6 +6,12 @@ public class ProtoManager : Singleton<ProtoManager>
     public ProtoTable<Protoaudio> ProtoAudioTable;
     public ProtoTable<Protoitem> ProtoItemTable;
     public ProtoTable<Protonotice> ProtoNoticeTable;
+    public ProtoTable<Protoskin> ProtoskinMgrTable;
+    public ProtoTable<Protohbexchange> ProtoHbExchangeTable;
+    public ProtoTable<Protoquest> ProtoQuestTable;
+    public ProtoTable<Protocondition_data> ProtoConditionTable;
+    public ProtoTable<Protosevenland> ProtoSevenLandTable;
+    public ProtoTable<Protoactive_reward> ProtoActRewardTable;
 
     protected override void Awake()
     {
@@ -13,7 +19,29 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoAudioTable = new ProtoTable<Protoaudio>("audio");
         ProtoItemTable = new ProtoTable<Protoitem>("item");
         ProtoNoticeTable = new ProtoTable<Protonotice>("notice");
+        ProtoskinMgrTable = new ProtoTable<Protoskin>("skin");
+        ProtoHbExchangeTable = new ProtoTable<Protohbexchange>("hbexchange");
+        ProtoQuestTable = new ProtoTable<Protoquest>("quest");
+        ProtoConditionTable = new ProtoTable<Protocondition_data>("condition");
+        ProtoSevenLandTable = new ProtoTable<Protosevenland>("sevenland");
+        ProtoActRewardTable = new ProtoTable<Protoactive_reward>("active_reward");
         // The tables are the config: sounds wait for it (see AutoSoundButton).
         ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice" });
+    }
+
+    /// <summary>
+    /// The skins of one tab of the skin panel, by id.
+    /// </summary>
+    public System.Collections.Generic.Dictionary<int, Protoskin> GetTypedSkin(int nType)
+    {
+        System.Collections.Generic.Dictionary<int, Protoskin> dic = new System.Collections.Generic.Dictionary<int, Protoskin>();
+        foreach (var i in ProtoskinMgrTable.get())
+        {
+            if (i.Value.type == nType)
+            {
+                dic.Add(i.Key, i.Value);
+            }
+        }
+        return dic;
     }
 }

@@ -28,4 +28,12 @@ public class ProtoTable<T>
         m_dicData.TryGetValue(nID, out data);
         return data;
     }
+
+    /// <summary>
+    /// All the rows by id, in the file's order.
+    /// </summary>
+    public Dictionary<int, T> get()
+    {
+        return m_dicData;
+    }
 }

@@ -7,4 +7,7 @@ public class Protoitem
     public int time_limit;
     public string icon;
     public byte quality;
+    // The item's kind (1 = skin), and for a fragment how many of it make one piece of that kind.
+    public int type;
+    public int synthesisnum;
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// The explanations TipPanel shows.
+/// </summary>
+public enum EInfoTip
+{
+    GoodGift,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// One line of the red-packet ticker: who exchanged how many yuan.
+/// </summary>
+public class ExchangeHongBaoNew
+{
+    public string roleName;
+    public uint exchangermb;
+}

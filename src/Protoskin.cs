@@ -1,0 +1,19 @@
+/// <summary>
+/// A row of the skin table. type is the skin panel's tab (1 to 5); limit_time above 0 marks a
+/// time-limited skin and limit_id is the time-limited copy of a skin; limitsale not 0 marks a
+/// limited sale. evolution is the skin it evolves into (0 = none), for evolution_num of the item
+/// evolution_item.
+/// </summary>
+public class Protoskin
+{
+    public int id;
+    public string name;
+    public int type;
+    public int sortid;
+    public int limit_time;
+    public int limit_id;
+    public int limitsale;
+    public int evolution;
+    public int evolution_item;
+    public int evolution_num;
+}
