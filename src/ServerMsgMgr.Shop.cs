@@ -30,6 +30,7 @@ public partial class ServerMsgMgr
         RegisterMsg(equip_emoji_s2c.MSGID, OnEquipEmoji);
     }
 
+    // Requests go through the scene's NetworkManager of the moment.
     public void SecretShop()
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(secret_shop_c2s.MSGID, new secret_shop_c2s.Data().ToBytes());
