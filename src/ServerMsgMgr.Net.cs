@@ -8,6 +8,7 @@ public partial class ServerMsgMgr
     private void InitMsg()
     {
         InitTeamMsg();
+        InitShopMsg();
     }
 
     /// <summary>

@@ -39,6 +39,7 @@ namespace GameServer
             On(role_join_game_c2s.MSGID, (request, replies) => { });
             On(role_logout_c2s.MSGID, (request, replies) => { });
             InitTeam();
+            InitShop();
         }
 
         void On(ushort msgId, Handler handler)
