@@ -15,4 +15,51 @@ public static class GameDefine
     // PlayerPrefs keys of the settings.
     public const string KEY_SET_SOUNDMUTE = "SetSoundMute";
     public const string KEY_SET_MUSICMUTE = "SetMusicMute";
+
+    // PlayerPrefs key of the day the survival guide was last shown.
+    public const string KEY_GUIDEACTIVE0 = "GuideActive0";
+
+    // Room types (the modes of the timed activities).
+    public const ushort ROOMTYPE_SHENGCUN = 0;
+    public const ushort ROOMTYPE_HONGBAO = 2;
+
+    /// <summary>
+    /// Fits a panel to the screen. Views carry no sizes here, so there is nothing to fit.
+    /// </summary>
+    public static void UIScreenReset(UnityEngine.Transform tf)
+    {
+    }
+
+    /// <summary>
+    /// Seconds as "hh:mm:ss".
+    /// </summary>
+    public static string TransLateLeftTime(ulong uSeconds)
+    {
+        return string.Format("{0:D2}:{1:D2}:{2:D2}", uSeconds / 3600, uSeconds / 60 % 60, uSeconds % 60);
+    }
+
+    /// <summary>
+    /// The join condition of a team: 0 anyone, 1 the leader's approval, 2 a grade at least needgrade.
+    /// </summary>
+    public static string GetConditionString(ushort chktype, ushort needgrade)
+    {
+        switch (chktype)
+        {
+            case 0:
+                return "无限制";
+            case 1:
+                return "需要审核";
+            default:
+                return string.Format("等级达到{0}级", needgrade);
+        }
+    }
+
+    /// <summary>
+    /// The local time of a server timestamp in seconds.
+    /// </summary>
+    public static System.DateTime ConvertIntDatetime(ulong uTime)
+    {
+        System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+        return dtStart.AddSeconds(uTime);
+    }
 }

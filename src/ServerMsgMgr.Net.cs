@@ -7,6 +7,8 @@ public partial class ServerMsgMgr
 {
     private void InitMsg()
     {
+        InitTeamMsg();
+        InitShopMsg();
     }
 
     /// <summary>
