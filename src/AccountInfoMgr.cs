@@ -56,4 +56,131 @@ public class AccountInfoMgr
     // The day sign-in state and the equipped emojis, as the server last reported them.
     public ushort DaySign;
     public System.Collections.Generic.List<int> m_listEquipEmoji = new System.Collections.Generic.List<int>();
+    // PlayerPrefs keys of the login that a later start logs in with again.
+    const string KEY_LOGINMODEL = "LoginModel";
+    const string KEY_GUESTID = "GuestID";
+    const string KEY_MEMBERID = "MemberID";
+    const string KEY_MEMBERPWD = "MemberPwd";
+    const string KEY_LASTNOTICEDATE = "LastNoticeDate";
+
+    public short LoginModel
+    {
+        get { return (short)UnityEngine.PlayerPrefs.GetInt(KEY_LOGINMODEL, 0); }
+    }
+
+    public string GuestID
+    {
+        get { return UnityEngine.PlayerPrefs.GetString(KEY_GUESTID, string.Empty); }
+    }
+
+    public string MemberID
+    {
+        get { return UnityEngine.PlayerPrefs.GetString(KEY_MEMBERID, string.Empty); }
+    }
+
+    public string MemberPwd
+    {
+        get { return UnityEngine.PlayerPrefs.GetString(KEY_MEMBERPWD, string.Empty); }
+    }
+
+    /// <summary>
+    /// The day the guest notice was last shown.
+    /// </summary>
+    public string LastNoticeDate
+    {
+        get { return UnityEngine.PlayerPrefs.GetString(KEY_LASTNOTICEDATE, string.Empty); }
+        set { UnityEngine.PlayerPrefs.SetString(KEY_LASTNOTICEDATE, value); }
+    }
+
+    public string Name
+    {
+        get { return m_attr.strName; }
+    }
+
+    /// <summary>
+    /// The account's own id, as its login knows it: the guest id or the member id.
+    /// </summary>
+    public string AccountID
+    {
+        get { return LoginModel == GameDefine.LOGIN_TAG_GUEST ? GuestID : MemberID; }
+    }
+
+    // The red packet won in the current match.
+    public int CurHongBao;
+
+    public string RoomName = string.Empty;
+    public string JoinRoomKey = string.Empty;
+
+    public delegate void EventActivity(ushort uSlot);
+    public EventActivity m_eventAddActivity;
+    public EventActivity m_eventDelActivity;
+
+    public delegate void EventMoneyChange();
+    public EventMoneyChange m_eventMoneyChange;
+
+    private System.Collections.Generic.List<ushort> m_listActivityBoxSlot = new System.Collections.Generic.List<ushort>();
+
+    public System.Collections.Generic.List<ushort> GetActivityBoxSlotList()
+    {
+        return m_listActivityBoxSlot;
+    }
+
+    /// <summary>
+    /// Keeps an accepted login, so that the next start logs in the same way.
+    /// </summary>
+    public void SetLogin(short nLoginModel, string strGuestID, string strMemberID, string strMemberPwd)
+    {
+        UnityEngine.PlayerPrefs.SetInt(KEY_LOGINMODEL, nLoginModel);
+        UnityEngine.PlayerPrefs.SetString(KEY_GUESTID, strGuestID);
+        UnityEngine.PlayerPrefs.SetString(KEY_MEMBERID, strMemberID);
+        UnityEngine.PlayerPrefs.SetString(KEY_MEMBERPWD, strMemberPwd);
+    }
+
+    /// <summary>
+    /// Forgets the role; the next start shows the login screen. The guest id stays, so a guest
+    /// logs in to the same account again.
+    /// </summary>
+    public void LogOut()
+    {
+        PlayerID = 0;
+        UnityEngine.PlayerPrefs.SetInt(KEY_LOGINMODEL, 0);
+    }
+
+    /// <summary>
+    /// Applies an attribute that the server changed, then tells the listeners.
+    /// </summary>
+    public void SetAttr(msg_class.kv attr)
+    {
+        switch ((AccoutAttributeType)attr.key)
+        {
+            case AccoutAttributeType.AccoutAttributeType_NickName:
+                m_attr.strName = attr._value_string;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_HeadicnID:
+                m_attr.sHeadIconID = attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_Level:
+                m_attr.sLevel = attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_Star:
+                m_attr.sStar = attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_FirstChargeState:
+                m_attr.sFirstChargeState = (sbyte)attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_Grade:
+                m_attr.sGrade = attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_ExchangeTimes:
+                m_attr.nExchangeTimes = attr._value_short;
+                break;
+            case AccoutAttributeType.AccoutAttributeType_HongBao:
+                m_attr.nHongBao = attr._value_int;
+                break;
+        }
+        if (m_eventAttrChange != null)
+        {
+            m_eventAttrChange(attr);
+        }
+    }
 }

@@ -62,4 +62,20 @@ public static class GameDefine
         System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
         return dtStart.AddSeconds(uTime);
     }
+    // How the account logs in; 0 is no saved login.
+    public const short LOGIN_TAG_GUEST = 1;
+    public const short LOGIN_TAG_PLATFORM = 2;
+    public const short LOGIN_TAG_ACCOUNT = 3;
+
+    // A returning player logs in with the saved login at start.
+    public const bool USE_FAST_LOGIN = true;
+
+    // PlayerPrefs key: 1 once the player has been through the guide.
+    public const string KEY_FIRSTGUIDE = "FirstGuide";
+
+    // Seconds between asking for the place in the login queue.
+    public const float QUEUEQUERYTIME = 5f;
+
+    // The slot of the activity chest in the hall.
+    public const ushort ACTIVITY_BOX_SLOT = 0;
 }

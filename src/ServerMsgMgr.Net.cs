@@ -9,6 +9,7 @@ public partial class ServerMsgMgr
     {
         InitTeamMsg();
         InitShopMsg();
+        InitLoginMsg();
     }
 
     /// <summary>

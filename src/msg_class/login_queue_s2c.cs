@@ -4,7 +4,7 @@ using LuaFramework;
 
 namespace msg_class {
     /// <summary>
-    /// Message 107: the role's place in the login queue.
+    /// Message 107: the role's place in the login queue; 0 when it may enter.
     /// </summary>
     public class login_queue_s2c : IProtocol {
 
@@ -49,19 +49,28 @@ namespace msg_class {
 
     public class Data : IMarshal {
         public ushort msgid;
+        public uint queuenum;
 
         OctetsStream _os_ = new OctetsStream();
         public Data() {
             msgid = 107;
+            queuenum = 0;
+        }
+
+        public Data(uint queuenum) {
+            msgid = 107;
+            this.queuenum = queuenum;
         }
         
         public OctetsStream Marshal(OctetsStream os) {
             os.Marshal(msgid);
+            os.Marshal(queuenum);
             return os;
         }
 
         public OctetsStream Unmarshal(OctetsStream os) {
             msgid = os.Unmarshal_ushort();
+            queuenum = os.Unmarshal_uint();
 
             return os;
         }
@@ -78,6 +87,7 @@ namespace msg_class {
             StringBuilder builder = new StringBuilder();
             builder.Append('(');
             builder.Append(msgid).Append(',');
+            builder.Append(queuenum).Append(',');
             builder.Append(')');
 
             return builder.ToString();

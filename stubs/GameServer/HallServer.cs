@@ -37,9 +37,9 @@ namespace GameServer
             On(http_heart_beat_c2s.MSGID, (request, replies) =>
                 replies.Add(new http_heart_beat_s2c.Data((ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())));
             On(role_join_game_c2s.MSGID, (request, replies) => { });
-            On(role_logout_c2s.MSGID, (request, replies) => { });
             InitTeam();
             InitShop();
+            InitLogin();
         }
 
         void On(ushort msgId, Handler handler)

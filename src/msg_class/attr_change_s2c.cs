@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 112: attributes of the account that changed.
+    /// </summary>
+    public class attr_change_s2c : IProtocol {
+
+        public static readonly ushort MSGID = 112;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:attr_change_s2c no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public List<kv> attrs;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 112;
+            attrs = new List<kv>();
+        }
+
+        public Data(List<kv> attrs) {
+            msgid = 112;
+            this.attrs = attrs;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal((ushort)attrs.Count);
+            foreach(var _iter_ in attrs)
+            {
+                os.Marshal(_iter_);
+            }
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            attrs.Clear();
+            for(int len = os.Unmarshal_ushort();len > 0;len --)
+            {
+                kv v = new kv();
+                v.Unmarshal(os);
+                attrs.Add(v);
+            }
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append('[');
+            foreach(var _iter_ in attrs)
+            {
+                builder.Append(_iter_).Append(',');
+            }
+            builder.Append(']');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
