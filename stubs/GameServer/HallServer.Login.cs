@@ -20,7 +20,7 @@ namespace GameServer
 
         void InitLogin()
         {
-            m_loginSeed = Seed("login");
+            m_loginSeed = Seed.Get("login");
             On(role_login_c2s.MSGID, (request, replies) =>
             {
                 m_queueNum = (uint)(int)m_loginSeed["queue"];
