@@ -15,4 +15,29 @@ public class AccountInfoMgr
         }
         return m_instance;
     }
+
+    public delegate void EventMoneyChange();
+    public EventMoneyChange m_eventMoneyChange;
+
+    public ulong PlayerID;
+
+    public string Name
+    {
+        get { return m_attr.strName; }
+    }
+
+    public int Money
+    {
+        get { return m_attr.nMoney; }
+    }
+
+    public int Gold
+    {
+        get { return m_attr.nGold; }
+    }
+
+    public int Token
+    {
+        get { return m_attr.nTokey; }
+    }
 }

@@ -4,4 +4,5 @@
 public class BundleRes
 {
     public UnityEngine.Object m_resObj;
+    public string m_strResName;
 }

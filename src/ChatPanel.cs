@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using LORD;
 using BestHTTP.JSON;
 using System.Runtime.InteropServices;
 public class ChatPanel : UIPanel

@@ -15,4 +15,79 @@ public static class GameDefine
     // PlayerPrefs keys of the settings.
     public const string KEY_SET_SOUNDMUTE = "SetSoundMute";
     public const string KEY_SET_MUSICMUTE = "SetMusicMute";
+
+    // Notice table ids shown by name.
+    public static class Notice
+    {
+        public const int TIPS_8007 = 8007;     // 复制成功
+        public const int TIPS_8008 = 8008;     // 复制失败
+    }
+
+    // Head icon id (low byte of the icon code) that stands for the player's own photo.
+    public const short CustomHeadIcon = 99;
+
+    // Sorting orders of the profile screens, the one in front high.
+    public const int PANEL_HIGH_ORDER = 20;
+    public const int PANEL_LOW_ORDER = 10;
+
+    // Rows asked of the server at a time by paged lists.
+    public const uint NUM_SCROLLSIGMENT = 5;
+
+    // Colour of the replied-to name in a guestbook reply.
+    public const string REPLY_NAME_COLOR = "FFB400FF";
+
+    // What the server puts in place of a text it masked.
+    public const string MASKWORD_SERVER = "****";
+
+    // Words that RepMaskChar masks.
+    public static readonly string[] MASKWORDS = { "fuck", "shit", "傻逼" };
+
+    /// <summary>
+    /// Fits a full-screen panel to the screen.
+    /// </summary>
+    public static void UIScreenReset(UnityEngine.Transform tf)
+    {
+        UnityEngine.RectTransform rt = tf as UnityEngine.RectTransform;
+        if (rt != null)
+        {
+            rt.sizeDelta = new UnityEngine.Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
+        }
+    }
+
+    /// <summary>
+    /// The text with each mask word replaced by as many '*'.
+    /// </summary>
+    public static string RepMaskChar(string strText)
+    {
+        foreach (string word in MASKWORDS)
+        {
+            strText = System.Text.RegularExpressions.Regex.Replace(strText, System.Text.RegularExpressions.Regex.Escape(word),
+                new string('*', word.Length), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        }
+        return strText;
+    }
+
+    /// <summary>
+    /// Local date and time of a time in seconds since 1970.
+    /// </summary>
+    public static string GetDateTime(ulong uSeconds)
+    {
+        return System.DateTimeOffset.FromUnixTimeSeconds((long)uSeconds).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+    }
+
+    /// <summary>
+    /// The title of a place in the face-score ranking.
+    /// </summary>
+    public static string GetFaceScoreDiscirbe(uint uRankNo)
+    {
+        if (uRankNo == 1)
+        {
+            return "颜值之王";
+        }
+        if (uRankNo <= 3)
+        {
+            return "颜值担当";
+        }
+        return "颜值达人";
+    }
 }

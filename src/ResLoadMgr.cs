@@ -30,6 +30,7 @@ public class ResLoadMgr : MonoBehaviour
     {
         yield return null;
         BundleRes br = new BundleRes();
+        br.m_strResName = strName;
         br.m_resObj = Resources.Load(strName, type == BundleResType.BundleResType_Audio ? typeof(AudioClip) : typeof(Texture2D));
         callBack(br);
     }

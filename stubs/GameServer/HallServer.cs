@@ -38,6 +38,7 @@ namespace GameServer
                 replies.Add(new http_heart_beat_s2c.Data((ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())));
             On(role_join_game_c2s.MSGID, (request, replies) => { });
             On(role_logout_c2s.MSGID, (request, replies) => { });
+            InitChat();
         }
 
         void On(ushort msgId, Handler handler)

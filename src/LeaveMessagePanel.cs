@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Your guestbook, a page of AccountInfoPanel: one MessageItem row a message of the open board
+/// (LeaveMessageMgr.CurOwner). A row's click starts a reply to it (OnInputStart).
+/// </summary>
+public class LeaveMessagePanel : MonoBehaviour
+{
+    static LeaveMessagePanel m_instance;
+
+    protected Transform m_tfItemParent;
+    protected Object m_objItem;
+    protected List<MessageItem> m_listItem = new List<MessageItem>();
+    // 回复的留言ID
+    protected string m_strReplyID = string.Empty;
+
+    public static LeaveMessagePanel Instance()
+    {
+        return m_instance;
+    }
+
+    protected virtual void Awake()
+    {
+        m_instance = this;
+        Init();
+    }
+
+    protected void Init()
+    {
+        m_tfItemParent = transform.Find("SV/Viewport/Content");
+        m_objItem = Resources.Load("UI/MessageItem");
+        LeaveMessageMgr.Instance().m_eventMessageChange += OnMessageChange;
+        LeaveMessageMgr.Instance().m_eventFabulousChange += OnFabulousChange;
+    }
+
+    void OnDestroy()
+    {
+        LeaveMessageMgr.Instance().m_eventMessageChange -= OnMessageChange;
+        LeaveMessageMgr.Instance().m_eventFabulousChange -= OnFabulousChange;
+    }
+
+    public void SetEnable(bool bEnable)
+    {
+        gameObject.SetActive(bEnable);
+        if (bEnable)
+        {
+            LeaveMessageMgr.Instance().RequestMessage();
+        }
+    }
+
+    void OnMessageChange()
+    {
+        if (!gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        for (int i = 0; i < m_listItem.Count; i++)
+        {
+            Destroy(m_listItem[i].gameObject);
+        }
+        m_listItem.Clear();
+        foreach (LeaveMessage data in LeaveMessageMgr.Instance().GetMessageList())
+        {
+            GameObject go = Instantiate(m_objItem) as GameObject;
+            go.transform.SetParent(m_tfItemParent);
+            go.transform.localScale = Vector3.one;
+            MessageItem item = go.GetComponent<MessageItem>();
+            item.SetData(data);
+            item.RefreshData();
+            m_listItem.Add(item);
+        }
+    }
+
+    void OnFabulousChange(string strID, bool bLike)
+    {
+        for (int i = 0; i < m_listItem.Count; i++)
+        {
+            if (m_listItem[i].GetDataID() == strID)
+            {
+                m_listItem[i].RefreshLikeState(bLike);
+            }
+        }
+    }
+
+    void OnInputStart(string strID)
+    {
+        m_strReplyID = strID;
+    }
+}

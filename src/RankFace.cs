@@ -1,0 +1,11 @@
+/// <summary>
+/// A row of the face-score ranking.
+/// </summary>
+public class RankFace
+{
+    public uint uRankNo;
+    public string strName;
+    public uint uFaceScroe;
+    public ulong uRoleID;
+    public ushort uIconID;
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// The guestbook of the player open in RankInfoPanel; rows as in LeaveMessagePanel.
+/// </summary>
+public class RankLeaveMessagePanel : LeaveMessagePanel
+{
+    static RankLeaveMessagePanel m_instance;
+
+    public static new RankLeaveMessagePanel Instance()
+    {
+        return m_instance;
+    }
+
+    protected override void Awake()
+    {
+        m_instance = this;
+        Init();
+    }
+
+    /// <summary>
+    /// The profile changed: the board open is now that player's.
+    /// </summary>
+    public void Refresh()
+    {
+        if (gameObject.activeSelf)
+        {
+            LeaveMessageMgr.Instance().CurOwner = RankPersonInfoMgr.Instance().PlayerID;
+            LeaveMessageMgr.Instance().RequestMessage();
+        }
+    }
+
+    // 打开时要回复的留言
+    public void PreSetReplyID(string strID)
+    {
+        m_strReplyID = strID;
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 3505: puts a player on the blacklist.
+    /// </summary>
+    public class add_black_role_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 3505;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:add_black_role_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+        public ulong roleid;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 3505;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            roleid = 0;
+        }
+
+        public Data(ulong roleid) {
+            msgid = 3505;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            this.roleid = roleid;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(auth);
+            os.Marshal(roleid);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            auth.Unmarshal(os);
+            roleid = os.Unmarshal_ulong();
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(roleid).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}

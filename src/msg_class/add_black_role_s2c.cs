@@ -1,0 +1,100 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 3506: the player is now on the blacklist.
+    /// </summary>
+    public class add_black_role_s2c : IProtocol {
+
+        public static readonly ushort MSGID = 3506;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:add_black_role_s2c no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public ulong roleid;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 3506;
+            roleid = 0;
+        }
+
+        public Data(ulong roleid) {
+            msgid = 3506;
+            this.roleid = roleid;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(roleid);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            roleid = os.Unmarshal_ulong();
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(roleid).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}

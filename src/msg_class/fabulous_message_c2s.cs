@@ -1,0 +1,112 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 3507: likes (1) or unlikes (0) a guestbook message.
+    /// </summary>
+    public class fabulous_message_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 3507;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:fabulous_message_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+        public string strid;
+        public ushort like;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 3507;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            strid = "";
+            like = 0;
+        }
+
+        public Data(string strid, ushort like) {
+            msgid = 3507;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            this.strid = strid;
+            this.like = like;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(auth);
+            os.Marshal(strid);
+            os.Marshal(like);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            auth.Unmarshal(os);
+            strid = os.Unmarshal_string();
+            like = os.Unmarshal_ushort();
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(strid).Append(',');
+            builder.Append(like).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}

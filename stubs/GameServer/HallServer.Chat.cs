@@ -1,0 +1,180 @@
+// The hall server stand-in's chat and social part: profiles, follows, blacklists, guestbooks and
+// their likes, the replies to you, trumpet lines and tickets, charm rankings and head icons, seeded
+// from the "chat" key of seed.json. The player asking is the role of the request's auth block.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using msg_class;
+
+namespace GameServer
+{
+    public partial class HallServer
+    {
+        class ChatRole
+        {
+            public ulong roleid;
+            public string name;
+            public ushort iconid;
+            public ushort sex;
+            public string signature;
+            public uint playcounts;
+        }
+
+        class GuestEntry
+        {
+            public ulong owner;
+            public leavemsg message;
+        }
+
+        class CharmEntry
+        {
+            public ulong owner;
+            public ushort type;
+            public charmfriendly row;
+        }
+
+        class ChatSeed
+        {
+            public uint trumpets;
+            public List<ChatRole> roles;
+            public List<GuestEntry> guestbook;
+            public List<leavemsg> replies;
+            public List<CharmEntry> charm;
+        }
+
+        ChatSeed m_chat;
+        readonly Dictionary<ulong, HashSet<string>> m_likes = new Dictionary<ulong, HashSet<string>>();
+        readonly Dictionary<ulong, HashSet<ulong>> m_blacks = new Dictionary<ulong, HashSet<ulong>>();
+        readonly Dictionary<ulong, HashSet<ulong>> m_follows = new Dictionary<ulong, HashSet<ulong>>();
+        readonly Dictionary<ulong, uint> m_trumpets = new Dictionary<ulong, uint>();
+        readonly Dictionary<ulong, ushort> m_icons = new Dictionary<ulong, ushort>();
+
+        void InitChat()
+        {
+            JsonData seed = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+            m_chat = JsonMapper.ToObject<ChatSeed>(seed["chat"].ToJson());
+
+            On(view_role_c2s.MSGID, (request, replies) =>
+            {
+                var req = (view_role_c2s.Data)request;
+                ChatRole role = m_chat.roles.Find(r => r.roleid == req.roleid);
+                if (role != null)
+                    replies.Add(new view_role_s2c.Data(role.roleid, role.name, role.iconid, role.sex, role.signature, role.playcounts));
+            });
+            On(attention_role_c2s.MSGID, (request, replies) =>
+            {
+                var req = (attention_role_c2s.Data)request;
+                Set(m_follows, req.auth.roleid).Add(req.roleid);
+                replies.Add(new attention_role_s2c.Data(req.roleid));
+            });
+            On(del_attention_c2s.MSGID, (request, replies) =>
+            {
+                var req = (del_attention_c2s.Data)request;
+                Set(m_follows, req.auth.roleid).Remove(req.delroleid);
+                replies.Add(new del_attention_s2c.Data(0, req.delroleid));
+            });
+            On(add_black_role_c2s.MSGID, (request, replies) =>
+            {
+                var req = (add_black_role_c2s.Data)request;
+                Set(m_blacks, req.auth.roleid).Add(req.roleid);
+                replies.Add(new add_black_role_s2c.Data(req.roleid));
+            });
+            On(del_black_role_c2s.MSGID, (request, replies) =>
+            {
+                var req = (del_black_role_c2s.Data)request;
+                Set(m_blacks, req.auth.roleid).Remove(req.roleid);
+                replies.Add(new del_black_role_s2c.Data(req.roleid));
+            });
+            On(get_leave_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (get_leave_message_c2s.Data)request;
+                var list = new List<leavemsg>();
+                foreach (GuestEntry e in m_chat.guestbook)
+                    if (e.owner == req.owner) list.Add(e.message);
+                replies.Add(new get_leave_message_s2c.Data(req.owner, list, new List<string>(Set(m_likes, req.auth.roleid))));
+            });
+            On(fabulous_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (fabulous_message_c2s.Data)request;
+                GuestEntry entry = m_chat.guestbook.Find(e => e.message.id == req.strid);
+                HashSet<string> likes = Set(m_likes, req.auth.roleid);
+                if (entry == null || (req.like == 1) == likes.Contains(req.strid)) return;
+                if (req.like == 1)
+                {
+                    likes.Add(req.strid);
+                    entry.message.fabulous++;
+                }
+                else
+                {
+                    likes.Remove(req.strid);
+                    entry.message.fabulous--;
+                }
+                replies.Add(new fabulous_message_s2c.Data(req.strid, req.like));
+            });
+            On(del_leave_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (del_leave_message_c2s.Data)request;
+                // Only the board's owner or the message's author deletes it.
+                int n = m_chat.guestbook.RemoveAll(e => e.owner == req.owner && e.message.id == req.strid
+                    && (req.auth.roleid == req.owner || req.auth.roleid == e.message.playerid));
+                if (n > 0) replies.Add(new del_leave_message_s2c.Data(req.owner, req.strid));
+            });
+            On(del_all_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (del_all_message_c2s.Data)request;
+                m_chat.guestbook.RemoveAll(e => e.owner == req.auth.roleid && e.message.playerid == req.delroleid);
+                replies.Add(new del_all_message_s2c.Data(0, req.delroleid));
+            });
+            On(complaint_message_c2s.MSGID, (request, replies) => { });
+            On(get_reply_me_c2s.MSGID, (request, replies) =>
+            {
+                var req = (get_reply_me_c2s.Data)request;
+                int start = (int)Math.Min(req.start, (uint)m_chat.replies.Count);
+                int count = (int)Math.Min(req.count, (uint)(m_chat.replies.Count - start));
+                replies.Add(new get_reply_me_s2c.Data((uint)m_chat.replies.Count, req.start, m_chat.replies.GetRange(start, count)));
+            });
+            On(get_charm_list_c2s.MSGID, (request, replies) =>
+            {
+                var req = (get_charm_list_c2s.Data)request;
+                var list = new List<charmfriendly>();
+                uint charm = 0, self = 0;
+                foreach (CharmEntry e in m_chat.charm)
+                {
+                    if (e.owner != req.roleid || e.type != req.type) continue;
+                    list.Add(e.row);
+                    charm += e.row.friendly;
+                    if (e.row.roleid == req.auth.roleid) self = e.row.friendly;
+                }
+                replies.Add(new get_charm_list_s2c.Data(req.roleid, req.type, charm, self, list));
+            });
+            // A trumpet line spends a ticket if the sender has one (the client checks the money).
+            On(chat_trumpet_c2s.MSGID, (request, replies) =>
+            {
+                var req = (chat_trumpet_c2s.Data)request;
+                uint tickets;
+                if (!m_trumpets.TryGetValue(req.auth.roleid, out tickets)) tickets = m_chat.trumpets;
+                if (tickets > 0) tickets--;
+                m_trumpets[req.auth.roleid] = tickets;
+                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
+                ushort icon;
+                if (!m_icons.TryGetValue(req.auth.roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
+                replies.Add(new chat_trumpet_s2c.Data(req.auth.roleid, icon, role == null ? "" : role.name, req.message,
+                    (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), tickets));
+            });
+            On(update_icon_c2s.MSGID, (request, replies) =>
+            {
+                var req = (update_icon_c2s.Data)request;
+                m_icons[req.auth.roleid] = req.iconid;
+                replies.Add(new update_icon_s2c.Data(req.iconid));
+            });
+        }
+
+        static HashSet<T> Set<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleid)
+        {
+            HashSet<T> set;
+            if (!sets.TryGetValue(roleid, out set)) sets[roleid] = set = new HashSet<T>();
+            return set;
+        }
+    }
+}

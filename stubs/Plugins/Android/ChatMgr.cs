@@ -1,0 +1,159 @@
+// Stand-in for the chat SDK's Java class com.mivenix.XXqqkp.ChatMgr. CallChatMethod takes a function
+// id and a JSON packet; the SDK keeps the conversations (by the other party's user name) and their
+// messages in memory, and answers as the SDK does, through the game object "AndroidInterface"'s
+// ReceiveChatCallBack on a later frame, with {"CallBack": kind, "Data": {...}}: "Receive" for a
+// message sent or received, "History" for each stored message asked for, "Conversation" for a
+// conversation created. Receive stands for a message from another player arriving from the chat
+// service.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
+
+namespace com.mivenix.XXqqkp
+{
+    public class ChatMgr
+    {
+        public const int FUN_SEND = 21;
+        public const int FUN_DELETE_CONV = 25;
+        public const int FUN_ENTER_CONV = 28;
+        public const int FUN_ENTER_GROUP = 29;
+        public const int FUN_EXIT_CONV = 30;
+        public const int FUN_HISTORY = 34;
+        public const int FUN_RESET_UNREAD = 49;
+        public const int FUN_CREATE_CONV = 52;
+
+        class Conversation
+        {
+            public string ConvID;
+            public string ConvType;
+            public List<Dictionary<string, string>> Messages = new List<Dictionary<string, string>>();
+            public int Unread;
+        }
+
+        static Dictionary<string, Conversation> s_convs = new Dictionary<string, Conversation>();
+        static string s_current;
+        static long s_lastDate;
+        static int s_convCount;
+
+        // Every call made, as (function id, packet).
+        public static readonly List<KeyValuePair<int, string>> Calls = new List<KeyValuePair<int, string>>();
+
+        public static void CallChatMethod(com.unity3d.player.UnityPlayerActivity activity, int funId, string args)
+        {
+            Calls.Add(new KeyValuePair<int, string>(funId, args));
+            Dictionary<string, string> p = args == null ? new Dictionary<string, string>()
+                : JsonSerializer.Deserialize<Dictionary<string, string>>(args);
+            string userName = Get(p, "UserName");
+            switch (funId)
+            {
+                case FUN_SEND:
+                    Store(userName, Get(p, "ConvType"), Get(p, "FromUserName"), Get(p, "Text"), Get(p, "ExtraValue"), false);
+                    break;
+                case FUN_DELETE_CONV:
+                    s_convs.Remove(userName);
+                    break;
+                case FUN_ENTER_CONV:
+                case FUN_ENTER_GROUP:
+                    s_current = userName;
+                    break;
+                case FUN_EXIT_CONV:
+                    s_current = null;
+                    break;
+                case FUN_HISTORY:
+                    Conversation history;
+                    if (s_convs.TryGetValue(userName, out history))
+                    {
+                        foreach (Dictionary<string, string> m in history.Messages)
+                        {
+                            Dictionary<string, string> copy = new Dictionary<string, string>(m);
+                            copy["ReqType"] = Get(p, "ReqType");
+                            Answer("History", copy);
+                        }
+                    }
+                    break;
+                case FUN_RESET_UNREAD:
+                    Conversation conv;
+                    if (s_convs.TryGetValue(userName, out conv)) conv.Unread = 0;
+                    break;
+                case FUN_CREATE_CONV:
+                    Conversation created = Conv(userName, Get(p, "ConvType"));
+                    Dictionary<string, string> target = new Dictionary<string, string>();
+                    target["ConvID"] = created.ConvID;
+                    target["ConvType"] = created.ConvType;
+                    target["UserName"] = userName;
+                    target["GroupID"] = Get(p, "GroupId");
+                    target["GroupName"] = Get(p, "GroupName");
+                    target["CreateConvType"] = Get(p, "CreateConvType");
+                    Answer("Conversation", target);
+                    break;
+            }
+        }
+
+        // A message from another player reaches this device.
+        public static void Receive(string fromUserName, string text, string extraValue)
+        {
+            Store(fromUserName, "single", fromUserName, text, extraValue, fromUserName != s_current);
+        }
+
+        // The unread count of a conversation.
+        public static int Unread(string userName)
+        {
+            Conversation conv;
+            return s_convs.TryGetValue(userName, out conv) ? conv.Unread : 0;
+        }
+
+        // A fresh install: no conversations, no calls.
+        public static void Reset()
+        {
+            s_convs.Clear();
+            s_current = null;
+            s_convCount = 0;
+            Calls.Clear();
+        }
+
+        static void Store(string convUser, string convType, string fromUserName, string text, string extraValue, bool unread)
+        {
+            Conversation conv = Conv(convUser, convType);
+            // Times are in milliseconds and never repeat.
+            s_lastDate = Math.Max(s_lastDate + 1, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            Dictionary<string, string> m = new Dictionary<string, string>();
+            m["Date"] = s_lastDate.ToString();
+            m["FromUserName"] = fromUserName;
+            m["ExtraValue"] = extraValue ?? string.Empty;
+            m["Text"] = text;
+            m["ConvID"] = conv.ConvID;
+            m["ConvType"] = conv.ConvType;
+            conv.Messages.Add(m);
+            if (unread) conv.Unread++;
+            Answer("Receive", m);
+        }
+
+        static Conversation Conv(string userName, string convType)
+        {
+            Conversation conv;
+            if (!s_convs.TryGetValue(userName, out conv))
+            {
+                conv = new Conversation();
+                conv.ConvID = "conv" + (++s_convCount);
+                conv.ConvType = string.IsNullOrEmpty(convType) ? "single" : convType;
+                s_convs[userName] = conv;
+            }
+            return conv;
+        }
+
+        static string Get(Dictionary<string, string> p, string key)
+        {
+            string v;
+            return p.TryGetValue(key, out v) ? v : string.Empty;
+        }
+
+        static void Answer(string kind, Dictionary<string, string> data)
+        {
+            Dictionary<string, object> answer = new Dictionary<string, object>();
+            answer["CallBack"] = kind;
+            answer["Data"] = data;
+            StandIn.UnitySendMessage("AndroidInterface", "ReceiveChatCallBack", JsonSerializer.Serialize(answer));
+        }
+    }
+}
