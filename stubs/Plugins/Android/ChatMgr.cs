@@ -96,13 +96,6 @@ namespace com.mivenix.XXqqkp
             Store(fromUserName, "single", fromUserName, text, extraValue, fromUserName != s_current);
         }
 
-        // The unread count of a conversation.
-        public static int Unread(string userName)
-        {
-            Conversation conv;
-            return s_convs.TryGetValue(userName, out conv) ? conv.Unread : 0;
-        }
-
         // A fresh install: no conversations, no calls.
         public static void Reset()
         {

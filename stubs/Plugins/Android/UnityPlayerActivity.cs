@@ -6,7 +6,7 @@ namespace com.unity3d.player
 {
     public class UnityPlayerActivity
     {
-        public const string PACKAGE_NAME = "com.mivenix.XXqqkp";
+        public const string PACKAGE_NAME = "com.example.ballgame";
 
         // The intents given to startActivity.
         public readonly List<android.content.Intent> StartedIntents = new List<android.content.Intent>();
