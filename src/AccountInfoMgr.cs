@@ -27,6 +27,14 @@ public class AccountInfoMgr
     public string MysteryLoginTime = string.Empty;
     public string FirstLoginTime = string.Empty;
 
+    public delegate void EventMoneyChange();
+    public EventMoneyChange m_eventMoneyChange;
+
+    public string Name
+    {
+        get { return m_attr.strName; }
+    }
+
     public int Money
     {
         get { return m_attr.nMoney; }

@@ -40,6 +40,7 @@ namespace GameServer
             On(role_logout_c2s.MSGID, (request, replies) => { });
             InitTeam();
             InitShop();
+            InitChat();
         }
 
         void On(ushort msgId, Handler handler)
