@@ -5,4 +5,5 @@ public enum BundleResType
 {
     BundleResType_Icon,
     BundleResType_Audio,
+    BundleResType_Prefab,
 }

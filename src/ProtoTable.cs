@@ -28,4 +28,12 @@ public class ProtoTable<T>
         m_dicData.TryGetValue(nID, out data);
         return data;
     }
+
+    /// <summary>
+    /// Every row, keyed by id.
+    /// </summary>
+    public Dictionary<int, T> get()
+    {
+        return m_dicData;
+    }
 }

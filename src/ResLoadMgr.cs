@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Scene component that loads assets by name asynchronously: the callback gets the asset a frame later.
-/// Icons load as Texture2D, audio as AudioClip.
+/// Icons load as Texture2D, audio as AudioClip, prefabs as GameObject.
 /// </summary>
 public class ResLoadMgr : MonoBehaviour
 {
@@ -30,7 +30,8 @@ public class ResLoadMgr : MonoBehaviour
     {
         yield return null;
         BundleRes br = new BundleRes();
-        br.m_resObj = Resources.Load(strName, type == BundleResType.BundleResType_Audio ? typeof(AudioClip) : typeof(Texture2D));
+        br.m_resObj = Resources.Load(strName, type == BundleResType.BundleResType_Audio ? typeof(AudioClip)
+            : type == BundleResType.BundleResType_Prefab ? typeof(GameObject) : typeof(Texture2D));
         callBack(br);
     }
 }

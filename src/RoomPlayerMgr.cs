@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using msg_class;
-using Debugger;
 
 /// <summary>
 /// 房间玩家管理器

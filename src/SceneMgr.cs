@@ -1,6 +1,5 @@
 using UnityEngine;
 using msg_class;
-using Debugger;
 
 public class SceneMgr : MonoBehaviour
 {

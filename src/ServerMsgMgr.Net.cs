@@ -7,6 +7,7 @@ public partial class ServerMsgMgr
 {
     private void InitMsg()
     {
+        InitRoomMsg();
     }
 
     /// <summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using msg_class;
 
@@ -59,6 +63,104 @@ namespace LuaFramework {
 
         public void DisConnect(int reason) {
             m_httpClient.stop_heart_beat();
+        }
+    
+
+        // ---- the room: a TCP connection whose bytes are framed and dispatched on the main thread ----
+
+        public delegate void ConnectCallBack(bool bConnected);
+
+        private TcpClient m_roomClient;
+        private SocketBuffer m_roomBuffer;
+        private ConnectCallBack m_roomConnectCallBack;
+        private volatile int m_nRoomConnectResult;   // set by the connecting thread: 1 connected, -1 failed
+        private ConcurrentQueue<byte[]> m_roomReceived = new ConcurrentQueue<byte[]>();
+
+        public bool RoomConnected {
+            get { return m_roomClient != null && m_roomClient.Connected; }
+        }
+
+        /// <summary>
+        /// Connects to the room server in the background; the callback runs on the main thread.
+        /// </summary>
+        public void ConnectRoom(string ip, int port, ConnectCallBack callBack) {
+            DisConnectRoom();
+            m_roomBuffer = new SocketBuffer();
+            m_roomReceived = new ConcurrentQueue<byte[]>();
+            m_roomConnectCallBack = callBack;
+            m_nRoomConnectResult = 0;
+            ConcurrentQueue<byte[]> received = m_roomReceived;
+            TcpClient client = new TcpClient();
+            m_roomClient = client;
+            client.BeginConnect(ip, port, (IAsyncResult ar) => {
+                try {
+                    client.EndConnect(ar);
+                    new Thread(() => ReceiveRoom(client, received)) { IsBackground = true }.Start();
+                    m_nRoomConnectResult = 1;
+                }
+                catch (Exception) {
+                    m_nRoomConnectResult = -1;
+                }
+            }, null);
+        }
+
+        /// <summary>
+        /// Runs on its own thread: hands what arrives to the main thread, until the connection closes.
+        /// </summary>
+        void ReceiveRoom(TcpClient client, ConcurrentQueue<byte[]> received) {
+            byte[] bytes = new byte[4096];
+            try {
+                NetworkStream stream = client.GetStream();
+                int n;
+                while ((n = stream.Read(bytes, 0, bytes.Length)) > 0) {
+                    byte[] chunk = new byte[n];
+                    Array.Copy(bytes, chunk, n);
+                    received.Enqueue(chunk);
+                }
+            }
+            catch (Exception) {
+            }
+        }
+
+        /// <summary>
+        /// Frames a message and sends it to the room server; nothing is sent while not connected.
+        /// </summary>
+        public void SendRoomMsg(byte[] msgbin) {
+            if (!RoomConnected) {
+                return;
+            }
+            byte[] packet = m_roomBuffer.EncodePacketHead(msgbin);
+            try {
+                m_roomClient.GetStream().Write(packet, 0, packet.Length);
+            }
+            catch (Exception) {
+                Debug.LogWarning("room send error");
+            }
+        }
+
+        public void DisConnectRoom() {
+            if (m_roomClient != null) {
+                m_roomClient.Close();
+                m_roomClient = null;
+            }
+            m_roomConnectCallBack = null;
+        }
+
+        void Update() {
+            if (m_nRoomConnectResult != 0) {
+                bool bConnected = m_nRoomConnectResult > 0;
+                m_nRoomConnectResult = 0;
+                if (m_roomConnectCallBack != null) {
+                    m_roomConnectCallBack(bConnected);
+                }
+            }
+            byte[] chunk;
+            while (m_roomReceived.TryDequeue(out chunk)) {
+                m_roomBuffer.WriteBytes(chunk);
+            }
+            if (m_roomBuffer != null) {
+                m_roomBuffer.Dispatch();
+            }
         }
     }
 }

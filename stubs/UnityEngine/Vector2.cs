@@ -13,6 +13,7 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
+        public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
         public void Set(float newX, float newY) { x = newX; y = newY; }
 

@@ -1,0 +1,24 @@
+/// <summary>
+/// The panel of the match.
+/// </summary>
+public class GamePanel : UIPanel
+{
+    private static GamePanel m_instance;
+
+    public static GamePanel Instance()
+    {
+        return m_instance;
+    }
+
+    void Awake()
+    {
+        m_instance = this;
+    }
+
+    /// <summary>
+    /// Takes the focus back from the panel's pickers.
+    /// </summary>
+    public void ResetFocus()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A row of the clothes table: the vestment model, the skill it gives and its wear priority.
+/// </summary>
+public class Protoclothes
+{
+    public string prefab;
+    public int skillid;
+    public int weight;
+}

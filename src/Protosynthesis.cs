@@ -1,0 +1,6 @@
+/// <summary>
+/// A row of the synthesis table.
+/// </summary>
+public class Protosynthesis
+{
+}

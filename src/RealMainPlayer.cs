@@ -1,0 +1,6 @@
+/// <summary>
+/// The player that this client controls.
+/// </summary>
+public class RealMainPlayer : MainRoomPlayer
+{
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 2307 to the room server: these balls spit a spore each.
+    /// </summary>
+    public class spit_ball_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 2307;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:spit_ball_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public List<spit_ball> balls;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 2307;
+            balls = new List<spit_ball>();
+        }
+
+        public Data(List<spit_ball> balls) {
+            msgid = 2307;
+            this.balls = balls;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal((ushort)balls.Count);
+            foreach(var _iter_ in balls)
+            {
+                os.Marshal(_iter_);
+            }
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            balls.Clear();
+            for(int len = os.Unmarshal_ushort();len > 0;len --)
+            {
+                spit_ball v = new spit_ball();
+                v.Unmarshal(os);
+                balls.Add(v);
+            }
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append('[');
+            foreach(var _iter_ in balls)
+            {
+                builder.Append(_iter_).Append(',');
+            }
+            builder.Append(']');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
