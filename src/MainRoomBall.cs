@@ -6,13 +6,13 @@ using UnityEngine;
 public class MainRoomBall : RoomBall
 {
     /// <summary>
-    /// Called by RoomBallMgr every frame. The speed falls with the ball's size and follows the
-    /// player's hide-skill speed factor; the ball stays on the map.
+    /// Called by RoomBallMgr every frame. Without an aim the ball stands; the speed falls with the
+    /// ball's size and follows the player's hide-skill speed factor; the ball stays on the map.
     /// </summary>
     public void Move()
     {
         MainRoomPlayer mrp = RoomPlayer as MainRoomPlayer;
-        if (mrp == null)
+        if (mrp == null || mrp.ForceDir == Vector2.zero)
         {
             return;
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using msg_class;
-using DG.Tweening;
 
 public class PlayerInfo : MonoBehaviour
 {

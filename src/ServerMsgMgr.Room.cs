@@ -34,7 +34,7 @@ public partial class ServerMsgMgr
     {
         m_strLastIP = strIP;
         m_nLastPort = nPort;
-        m_netServer.ConnectRoom(strIP, nPort, callBack);
+        LuaFramework.NetworkManager.Instance().ConnectRoom(strIP, nPort, callBack);
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public partial class ServerMsgMgr
     public void DisConnectActive(int nReason)
     {
         Debug.Log("room disconnect, reason " + nReason);
-        m_netServer.DisConnectRoom();
+        LuaFramework.NetworkManager.Instance().DisConnectRoom();
     }
 
     // ---- requests ----
@@ -52,7 +52,7 @@ public partial class ServerMsgMgr
     {
         AccountInfoMgr account = AccountInfoMgr.Instance();
         join_room_c2s.Data msg = new join_room_c2s.Data(account.PlayerID, account.m_attr.strName ?? "", nRoomID);
-        m_netServer.SendRoomMsg(msg.ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(msg.ToBytes());
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public partial class ServerMsgMgr
             WaitPanel.Instance().SetEnable(true);
         }
         reconnect_room_c2s.Data msg = new reconnect_room_c2s.Data(AccountInfoMgr.Instance().PlayerID, AccountInfoMgr.Instance().JoinRoomKey);
-        m_netServer.SendRoomMsg(msg.ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(msg.ToBytes());
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public partial class ServerMsgMgr
     public void HeartBeat()
     {
         m_fHeartBeatSendTime = Time.realtimeSinceStartup;
-        m_netServer.SendRoomMsg(new room_heart_beat_c2s.Data().ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new room_heart_beat_c2s.Data().ToBytes());
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public partial class ServerMsgMgr
                 m_listSkillBalls.Add(sb);
         }
         if (m_listSkillBalls.Count > 0)
-            m_netServer.SendRoomMsg(new split_ball_c2s.Data(m_listSkillBalls).ToBytes());
+            LuaFramework.NetworkManager.Instance().SendRoomMsg(new split_ball_c2s.Data(m_listSkillBalls).ToBytes());
     }
 
     /// <summary>
@@ -132,37 +132,37 @@ public partial class ServerMsgMgr
                 m_listSpitBalls.Add(sb);
         }
         if (m_listSpitBalls.Count > 0)
-            m_netServer.SendRoomMsg(new spit_ball_c2s.Data(m_listSpitBalls).ToBytes());
+            LuaFramework.NetworkManager.Instance().SendRoomMsg(new spit_ball_c2s.Data(m_listSpitBalls).ToBytes());
     }
 
     public void UseSkillBlastEnemy(ushort ballID, Vector3 position, List<ushort> listTargets)
     {
-        m_netServer.SendRoomMsg(new blast_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new blast_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
     }
 
     public void UseSkillFireEnemy(ushort ballID, Vector3 position, List<ushort> listTargets)
     {
-        m_netServer.SendRoomMsg(new fire_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new fire_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
     }
 
     public void UseThunderSkillEnemy(ushort ballID, Vector3 position, List<ushort> listTargets)
     {
-        m_netServer.SendRoomMsg(new thunder_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new thunder_enemy_c2s.Data(ballID, new pos(position.x, position.y), listTargets).ToBytes());
     }
 
     public void RequestUseSkill(short skillID, sbyte state)
     {
-        m_netServer.SendRoomMsg(new use_skill_c2s.Data(skillID, state).ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new use_skill_c2s.Data(skillID, state).ToBytes());
     }
 
     public void RequestFirework(int nFireworkID)
     {
-        m_netServer.SendRoomMsg(new firework_c2s.Data(nFireworkID).ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new firework_c2s.Data(nFireworkID).ToBytes());
     }
 
     public void RequestLeaveRoom()
     {
-        m_netServer.SendRoomMsg(new leave_room_c2s.Data().ToBytes());
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(new leave_room_c2s.Data().ToBytes());
     }
 
     // ---- handlers ----

@@ -67,6 +67,19 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
+        // The active components of type T in the scene.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new System.Collections.Generic.List<T>();
+            foreach (GameObject go in Engine.s_objects)
+            {
+                if (go.m_destroyed || !go.m_live || !go.activeInHierarchy) continue;
+                foreach (Component c in go.m_components)
+                    if (c is T t && !c.m_destroyed) found.Add(t);
+            }
+            return found.ToArray();
+        }
+
         // Destroy is deferred to the end of the frame (or t seconds later), as in Unity.
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
