@@ -33,6 +33,7 @@ namespace LuaFramework {
         }
 
         void OnDestroy() {
+            DisConnectRoom();
             IProtocol heartBeat;
             MessageManager.Instance().GetMsg(http_heart_beat_s2c.MSGID, out heartBeat);
             heartBeat.RemoveReciveListener(m_httpClient.handle_heart_beat_s2c);

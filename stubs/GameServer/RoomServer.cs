@@ -121,6 +121,7 @@ namespace GameServer
                     byte[] body = new byte[frame.Length - 2];
                     Array.Copy(frame, 2, body, 0, body.Length);
                     ushort msgId = (ushort)(body[0] << 8 | body[1]);
+                    if (!m_protocols.ContainsKey(msgId)) continue;
                     lock (this)
                     {
                         IProtocol protocol = (IProtocol)Activator.CreateInstance(m_protocols[msgId]);
