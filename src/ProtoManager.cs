@@ -13,6 +13,11 @@ public class ProtoManager : Singleton<ProtoManager>
     public ProtoTable<Protocondition_data> ProtoConditionTable;
     public ProtoTable<Protosevenland> ProtoSevenLandTable;
     public ProtoTable<Protoactive_reward> ProtoActRewardTable;
+    public ProtoTable<Protoclothes> ProtoClothesMrgTable;
+    public ProtoTable<Protoskill> ProtoSkillMgrTable;
+    public ProtoTable<Protoclienteffect> ProtoClientEffectTable;
+    public ProtoTable<Protofireworks> ProtoFireWorkTable;
+    public ProtoTable<Protosynthesis> ProtoSynthesisTable;
 
     protected override void Awake()
     {
@@ -29,8 +34,13 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoActRewardTable = new ProtoTable<Protoactive_reward>("active_reward");
         ProtoHeadIconTable = new ProtoTable<Protoheadicon>("headicon");
         ProtoGradeTable = new ProtoTable<Protograde>("grade");
+        ProtoClothesMrgTable = new ProtoTable<Protoclothes>("clothes");
+        ProtoSkillMgrTable = new ProtoTable<Protoskill>("skill");
+        ProtoClientEffectTable = new ProtoTable<Protoclienteffect>("clienteffect");
+        ProtoFireWorkTable = new ProtoTable<Protofireworks>("fireworks");
+        ProtoSynthesisTable = new ProtoTable<Protosynthesis>("synthesis");
         // The tables are the config: sounds wait for it (see AutoSoundButton).
-        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice", "headicon", "grade" });
+        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice", "headicon", "grade", "skin", "clothes", "skill", "clienteffect", "fireworks", "synthesis" });
     }
 
     public ProtoTable<Protoheadicon> ProtoHeadIconTable;

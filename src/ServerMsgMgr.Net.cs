@@ -10,6 +10,7 @@ public partial class ServerMsgMgr
         InitTeamMsg();
         InitShopMsg();
         InitChatMsg();
+        InitRoomMsg();
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ namespace GameServer
 
         void InitChat()
         {
-            m_chat = JsonMapper.ToObject<ChatSeed>(Seed("chat").ToJson());
+            m_chat = JsonMapper.ToObject<ChatSeed>(Seed.Get("chat").ToJson());
 
             On(view_role_c2s.MSGID, (request, replies) =>
             {

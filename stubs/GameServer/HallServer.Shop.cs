@@ -22,7 +22,7 @@ namespace GameServer
 
         void InitShop()
         {
-            m_shopSeed = Seed("shop");
+            m_shopSeed = Seed.Get("shop");
             m_uNow = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             m_dicItems[1] = (int)m_shopSeed["money"];
             m_dicItems[2] = (int)m_shopSeed["gold"];
