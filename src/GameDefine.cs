@@ -193,4 +193,16 @@ public static class GameDefine
     {
         return UnityEngine.Mathf.Sqrt(fWeight);
     }
+
+    /// <summary>
+    /// Puts an object and everything under it on the named layer.
+    /// </summary>
+    public static void SetObjsLayer(UnityEngine.GameObject go, string strLayer)
+    {
+        int nLayer = UnityEngine.LayerMask.NameToLayer(strLayer);
+        foreach (UnityEngine.Transform tf in go.GetComponentsInChildren<UnityEngine.Transform>(true))
+        {
+            tf.gameObject.layer = nLayer;
+        }
+    }
 }

@@ -8,6 +8,7 @@ public class Protoskill
 {
     public int id;
     public string icon;
+    public string icon_back;
     public string info;
     public string name;
     public int cd;

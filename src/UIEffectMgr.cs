@@ -27,6 +27,11 @@ public class UIEffectMgr
         return AddEffect(nEffectID, tfParent, scale, pos, null);
     }
 
+    public ulong AddEffect(UIEffectType type, Transform tfParent, Vector3 scale, Vector3 pos, EffectCallBack callBack)
+    {
+        return AddEffect((int)type, tfParent, scale, pos, callBack);
+    }
+
     /// <summary>
     /// Returns the id for DelEffect; the callback runs once the effect is in place.
     /// </summary>
