@@ -27,16 +27,38 @@ public class AccountInfoMgr
     public string MysteryLoginTime = string.Empty;
     public string FirstLoginTime = string.Empty;
 
+    // The room: the type of the room the account plays in and the key to rejoin it.
+    public byte RoomType;
+    public string JoinRoomKey = string.Empty;
+
+    public delegate void EventMoneyChange();
+    public EventMoneyChange m_eventMoneyChange;
+
+    public string Name
+    {
+        get { return m_attr.strName; }
+    }
+
     public int Money
     {
         get { return m_attr.nMoney; }
         set { m_attr.nMoney = value; }
     }
 
+    /// <summary>
+    /// The account's gold; a change raises m_eventMoneyChange.
+    /// </summary>
     public int Gold
     {
         get { return m_attr.nGold; }
-        set { m_attr.nGold = value; }
+        set
+        {
+            m_attr.nGold = value;
+            if (m_eventMoneyChange != null)
+            {
+                m_eventMoneyChange();
+            }
+        }
     }
 
     public int Token

@@ -13,6 +13,11 @@ public class ProtoManager : Singleton<ProtoManager>
     public ProtoTable<Protocondition_data> ProtoConditionTable;
     public ProtoTable<Protosevenland> ProtoSevenLandTable;
     public ProtoTable<Protoactive_reward> ProtoActRewardTable;
+    public ProtoTable<Protoclothes> ProtoClothesMrgTable;
+    public ProtoTable<Protoskill> ProtoSkillMgrTable;
+    public ProtoTable<Protoclienteffect> ProtoClientEffectTable;
+    public ProtoTable<Protofireworks> ProtoFireWorkTable;
+    public ProtoTable<Protosynthesis> ProtoSynthesisTable;
 
     protected override void Awake()
     {
@@ -27,8 +32,35 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoConditionTable = new ProtoTable<Protocondition_data>("condition");
         ProtoSevenLandTable = new ProtoTable<Protosevenland>("sevenland");
         ProtoActRewardTable = new ProtoTable<Protoactive_reward>("active_reward");
+        ProtoHeadIconTable = new ProtoTable<Protoheadicon>("headicon");
+        ProtoGradeTable = new ProtoTable<Protograde>("grade");
+        ProtoClothesMrgTable = new ProtoTable<Protoclothes>("clothes");
+        ProtoSkillMgrTable = new ProtoTable<Protoskill>("skill");
+        ProtoClientEffectTable = new ProtoTable<Protoclienteffect>("clienteffect");
+        ProtoFireWorkTable = new ProtoTable<Protofireworks>("fireworks");
+        ProtoSynthesisTable = new ProtoTable<Protosynthesis>("synthesis");
         // The tables are the config: sounds wait for it (see AutoSoundButton).
-        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice" });
+        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice", "headicon", "grade", "skin", "clothes", "skill", "clienteffect", "fireworks", "synthesis" });
+    }
+
+    public ProtoTable<Protoheadicon> ProtoHeadIconTable;
+    public ProtoTable<Protograde> ProtoGradeTable;
+
+    // Feature switches: guestbook tabs, honour pages.
+    public bool LeaveMessageActive = true;
+    public bool HonorEnale = true;
+
+    /// <summary>
+    /// The top grade: the grade table's ids run from 1 without gaps.
+    /// </summary>
+    public short GetMaxGrade()
+    {
+        short sGrade = 1;
+        while (ProtoGradeTable.get(sGrade + 1) != null)
+        {
+            sGrade++;
+        }
+        return sGrade;
     }
 
     /// <summary>

@@ -1,8 +1,9 @@
 /// <summary>
-/// A row of the skin table. type is the skin panel's tab (1 to 5); limit_time above 0 marks a
-/// time-limited skin and limit_id is the time-limited copy of a skin; limitsale not 0 marks a
-/// limited sale. evolution is the skin it evolves into (0 = none), for evolution_num of the item
-/// evolution_item.
+/// A row of the skin table. type is its kind (an eSkinType), which is also its tab in the skin
+/// panel; limit_time above 0 marks a time-limited skin and limit_id is the time-limited copy of a
+/// skin; limitsale not 0 marks a limited sale. evolution is the skin it evolves into (0 = none),
+/// for evolution_num of the item evolution_item. In a room the skin is worn from the model prefab;
+/// weight is the wear priority among the images of a ball.
 /// </summary>
 public class Protoskin
 {
@@ -16,4 +17,6 @@ public class Protoskin
     public int evolution;
     public int evolution_item;
     public int evolution_num;
+    public string prefab;
+    public int weight;
 }

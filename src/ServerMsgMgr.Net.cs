@@ -10,6 +10,8 @@ public partial class ServerMsgMgr
         InitTeamMsg();
         InitShopMsg();
         InitLoginMsg();
+        InitChatMsg();
+        InitRoomMsg();
     }
 
     /// <summary>

@@ -1,10 +1,14 @@
 /// <summary>
-/// Wrapper of the platform SDK that signs a player in through a channel. This build has no
-/// platform SDK (AppConst.eType_SDK is eType_NoSDK), so a platform sign-in never completes.
+/// Wrapper of the platform SDK that signs a player in through a channel, and the channel this
+/// build is published on. This build has no platform SDK (AppConst.eType_SDK is eType_NoSDK), so a
+/// platform sign-in never completes.
 /// </summary>
 public class ThirdInterFace
 {
     private static ThirdInterFace m_instance = null;
+
+    // 渠道号
+    private string m_strChannelID = "1001";
 
     public static ThirdInterFace Instance()
     {
@@ -21,6 +25,11 @@ public class ThirdInterFace
     public bool SelfPackage
     {
         get { return false; }
+    }
+
+    public string GetChannelID()
+    {
+        return m_strChannelID;
     }
 
     public void Init()

@@ -24,7 +24,7 @@ namespace GameServer
 
         void InitTeam()
         {
-            JsonData seed = Seed("zhandui");
+            JsonData seed = Seed.Get("zhandui");
             m_applyCoolTime = (ulong)(int)seed["applycooltime"];
             foreach (JsonData id in seed["attentions"]) m_attentions.Add((ulong)(int)id);
             foreach (JsonData t in seed["teams"])

@@ -39,6 +39,7 @@ namespace GameServer
             On(role_join_game_c2s.MSGID, (request, replies) => { });
             InitTeam();
             InitShop();
+            InitChat();
             InitLogin();
         }
 
