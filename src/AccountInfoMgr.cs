@@ -114,11 +114,6 @@ public class AccountInfoMgr
         set { UnityEngine.PlayerPrefs.SetString(KEY_LASTNOTICEDATE, value); }
     }
 
-    public string Name
-    {
-        get { return m_attr.strName; }
-    }
-
     /// <summary>
     /// The account's own id, as its login knows it: the guest id or the member id.
     /// </summary>
@@ -131,14 +126,10 @@ public class AccountInfoMgr
     public int CurHongBao;
 
     public string RoomName = string.Empty;
-    public string JoinRoomKey = string.Empty;
 
     public delegate void EventActivity(ushort uSlot);
     public EventActivity m_eventAddActivity;
     public EventActivity m_eventDelActivity;
-
-    public delegate void EventMoneyChange();
-    public EventMoneyChange m_eventMoneyChange;
 
     private System.Collections.Generic.List<ushort> m_listActivityBoxSlot = new System.Collections.Generic.List<ushort>();
 

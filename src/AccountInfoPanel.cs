@@ -109,7 +109,7 @@ public class AccountInfoPanel : MonoBehaviour
         btnReturn.onClick.AddListener(() =>
         {
             SetEnable(false, PageTab.PageTab_Person);
-            HallPanel.Instance().SetEnable(true);
+            MainPanel.Instance().SetEnable(true);
         });
 
         _initOpen();

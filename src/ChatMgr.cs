@@ -174,4 +174,11 @@ public class ChatMgr
     {
         m_listAttention.Remove(uRoleID);
     }
+
+    /// <summary>
+    /// The chat SDK starts with the game; it needs no set-up before the first call.
+    /// </summary>
+    public void ChatSDKInit()
+    {
+    }
 }

@@ -70,4 +70,19 @@ public class DailyMissonMgr
     {
         m_listGotReward.Add(nID);
     }
+
+    /// <summary>
+    /// Whether an activity reward waits to be taken.
+    /// </summary>
+    public bool NeedNotice()
+    {
+        foreach (Protoactive_reward ptReward in Singleton<ProtoManager>.instance.ProtoActRewardTable.get().Values)
+        {
+            if (GetRewardState(ptReward) == eActiveItemState.eActiveItemState_can)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }

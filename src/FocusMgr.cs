@@ -6,10 +6,13 @@ using System.Collections.Generic;
 /// </summary>
 public class FocusMgr : MonoBehaviour
 {
+    public delegate uint FunctionSelectCheck();
+
     class FocusData
     {
         public Transform m_tfTag;
         public FunctionCheck m_check;
+        public FunctionSelectCheck m_selectCheck;
     }
 
     private static FocusMgr m_instance = null;
@@ -39,6 +42,19 @@ public class FocusMgr : MonoBehaviour
         return m_uIndex;
     }
 
+    /// <summary>
+    /// A badge with variants: the check's value 0 hides the tag, n shows it with only its n-th
+    /// child (if it has children).
+    /// </summary>
+    public uint RegisterFocusSelectNotice(Transform tfTag, FunctionSelectCheck check)
+    {
+        FocusData data = new FocusData();
+        data.m_tfTag = tfTag;
+        data.m_selectCheck = check;
+        m_dicFocus.Add(++m_uIndex, data);
+        return m_uIndex;
+    }
+
     public void RemoveFocusNotice(uint uID)
     {
         FocusData data;
@@ -51,9 +67,27 @@ public class FocusMgr : MonoBehaviour
 
     void Update()
     {
+        CheckStart();
+    }
+
+    /// <summary>
+    /// Asks every check now and shows or hides its tag.
+    /// </summary>
+    public void CheckStart()
+    {
         foreach (var i in m_dicFocus)
         {
-            i.Value.m_tfTag.gameObject.SetActive(i.Value.m_check());
+            if (i.Value.m_check != null)
+            {
+                i.Value.m_tfTag.gameObject.SetActive(i.Value.m_check());
+                continue;
+            }
+            uint uSelect = i.Value.m_selectCheck();
+            i.Value.m_tfTag.gameObject.SetActive(uSelect != 0);
+            for (int n = 0; n < i.Value.m_tfTag.childCount; n++)
+            {
+                i.Value.m_tfTag.GetChild(n).gameObject.SetActive(n == uSelect - 1);
+            }
         }
     }
 }

@@ -66,9 +66,6 @@ public static class GameDefine
     // What the server puts in place of a text it masked.
     public const string MASKWORD_SERVER = "****";
 
-    // Words that RepMaskChar masks.
-    public static readonly string[] MASKWORDS = { "fuck", "shit", "傻逼" };
-
     /// <summary>
     /// Fits a full-screen panel to the screen.
     /// </summary>
@@ -107,14 +104,14 @@ public static class GameDefine
     public const ushort ACTIVITY_BOX_SLOT = 0;
 
     /// <summary>
-    /// The text with each mask word replaced by as many '*'.
+    /// The text with each word of the masking-word table replaced by as many '*'.
     /// </summary>
     public static string RepMaskChar(string strText)
     {
-        foreach (string word in MASKWORDS)
+        foreach (Protomaskingword mask in Singleton<ProtoManager>.instance.ProtoMaskwordTable.get().Values)
         {
-            strText = System.Text.RegularExpressions.Regex.Replace(strText, System.Text.RegularExpressions.Regex.Escape(word),
-                new string('*', word.Length), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            strText = System.Text.RegularExpressions.Regex.Replace(strText, System.Text.RegularExpressions.Regex.Escape(mask.word),
+                new string('*', mask.word.Length), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         }
         return strText;
     }
@@ -221,4 +218,13 @@ public static class GameDefine
             tf.gameObject.layer = nLayer;
         }
     }
+
+    // Room: seconds between room heartbeats; silence after which the room is pinged, then rejoined.
+    public const float ROOMDELAYTIME = 2f;
+    public const int ROOMPINGTESTTIME = 6;
+    public const int ROOMRECONNECTTIME = 10;
+
+    // Teams in a room: whether the room's factions stand for the teams, and the places in a team.
+    public const bool PointerFaction = false;
+    public const int TeamMemberNum = 5;
 }

@@ -13,6 +13,10 @@ public class GamePanel : UIPanel
     void Awake()
     {
         m_instance = this;
+        transform.Find("ButtonQuit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate()
+        {
+            QuitPanel.Instance().SetEnable(true);
+        });
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ public class GameStateMgr : MonoBehaviour
             GradeChangePanel.Instance().SetEnable(false);           //房间散场提示界面
             GuestNoticePanel.Instance().SetEnable(false);           //游客提示界面
             GuidePanel.Instance().SetEnable(false);                 //操作引导界面
-            HallPanel.Instance().SetEnable(false);                  //大厅界面
+            MainPanel.Instance().SetEnable(false);                  //大厅界面
             ImageShowPanel.Instance().SetEnable(false);             //图片展示
             MailItemPanel.Instance().SetEnable(false);              //邮箱详细
             MailPanel.Instance().SetEnable(false);                  //邮箱界面
@@ -369,7 +369,7 @@ public class GameStateMgr : MonoBehaviour
             else
             {
                 BulletinMgr.Instance().StartBulletin();
-                HallPanel.Instance().SetEnable(true);
+                MainPanel.Instance().SetEnable(true);
                 InternalPushMgr.Instance().CheckNotice();
             }
         }

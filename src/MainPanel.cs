@@ -331,7 +331,7 @@ public class MainPanel : UIPanel
         {
             GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Hall);
             GameLoadingPanel.Instance().SetEnable(false);
-            HallPanel.Instance().SetEnable(true);
+            MainPanel.Instance().SetEnable(true);
             Debug.LogError("JoinRoom connect but not ok");
             NoticeMgr.Instance().Notice(5008);
             return;
@@ -376,7 +376,7 @@ public class MainPanel : UIPanel
             
             ServerMsgMgr.Instance().ConnectServer(server.serverip, server.port, OnConnect);
             GameLoadingPanel.Instance().SetEnable(true);
-            HallPanel.Instance().SetEnable(false);
+            MainPanel.Instance().SetEnable(false);
             
         }
         else

@@ -48,4 +48,14 @@ public class MallMgr
     {
         return m_listOutPrint.Contains(nMallID);
     }
+
+    public bool CheckLimitTimeNotice()
+    {
+        return m_listTimeLimit.Count > 0;
+    }
+
+    public bool CheckDiscountTimeNotice()
+    {
+        return m_listDiscount.Count > 0;
+    }
 }

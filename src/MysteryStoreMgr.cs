@@ -36,4 +36,12 @@ public class MysteryStoreMgr
             m_eventRefreshBuyState(shopId);
         }
     }
+
+    /// <summary>
+    /// Whether the store has refreshed since the player last opened it.
+    /// </summary>
+    public bool MysteryPanelRefreshed()
+    {
+        return AccountInfoMgr.Instance().MysteryLoginTime != string.Empty;
+    }
 }

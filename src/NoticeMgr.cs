@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows tips: one "Notice" Text under the show parent (the scene root until one is set) holding
-/// the last text shown.
+/// Shows tips: one "NoticeTip" Text at the top of the scene holding the last text shown, over the
+/// hall and the match alike. The show parent is where the server's broadcasts scroll.
 /// </summary>
 public class NoticeMgr
 {
@@ -35,9 +35,8 @@ public class NoticeMgr
     {
         if (m_textNotice == null)
         {
-            m_textNotice = new GameObject("Notice").AddComponent<Text>();
+            m_textNotice = new GameObject("NoticeTip").AddComponent<Text>();
         }
-        m_textNotice.transform.SetParent(m_tfShowParent, false);
         m_textNotice.text = strText;
     }
 
@@ -48,5 +47,13 @@ public class NoticeMgr
     {
         Protonotice data = Singleton<ProtoManager>.instance.ProtoNoticeTable.get(nID);
         return data == null ? string.Empty : data.text;
+    }
+
+    /// <summary>
+    /// Tells the player that someone invites him into a team.
+    /// </summary>
+    public void NoticeInvite(InviterInfo info)
+    {
+        Notice(string.Format(GetNoticeString(5015), info.strAccountName));
     }
 }

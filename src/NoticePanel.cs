@@ -9,6 +9,7 @@ public class NoticePanel : UIPanel
     private static NoticePanel m_instance = null;
 
     private Text m_textNotice = null;
+    private System.Action m_onOK = null;
 
     public static NoticePanel Instance()
     {
@@ -22,12 +23,20 @@ public class NoticePanel : UIPanel
         transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate()
         {
             SetEnable(false);
+            if (m_onOK != null)
+            {
+                m_onOK();
+            }
         });
     }
 
-    public void SetNotice(string strText)
+    /// <summary>
+    /// Shows the text; closing the box runs onOK, if given.
+    /// </summary>
+    public void SetNotice(string strText, System.Action onOK = null)
     {
         m_textNotice.text = strText;
+        m_onOK = onOK;
         SetEnable(true);
     }
 }

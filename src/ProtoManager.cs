@@ -39,16 +39,31 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoClientEffectTable = new ProtoTable<Protoclienteffect>("clienteffect");
         ProtoFireWorkTable = new ProtoTable<Protofireworks>("fireworks");
         ProtoSynthesisTable = new ProtoTable<Protosynthesis>("synthesis");
+        ProtoMaskwordTable = new ProtoTable<Protomaskingword>("maskword");
+        ProtoThirdNameTable = new ProtoTable<Protothird_name>("third_name");
+        ProtoSecondNameTable = new ProtoTable<Protosecond_name>("second_name");
         // The tables are the config: sounds wait for it (see AutoSoundButton).
-        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice", "headicon", "grade", "skin", "clothes", "skill", "clienteffect", "fireworks", "synthesis" });
+        ConfigMgr.Instance().SetConfigMember(new string[] { "audio", "item", "notice", "headicon", "grade", "skin", "clothes", "skill", "clienteffect", "fireworks", "synthesis", "maskword", "third_name", "second_name" });
     }
 
     public ProtoTable<Protoheadicon> ProtoHeadIconTable;
     public ProtoTable<Protograde> ProtoGradeTable;
 
-    // Feature switches: guestbook tabs, honour pages.
+    public ProtoTable<Protomaskingword> ProtoMaskwordTable;
+    public ProtoTable<Protothird_name> ProtoThirdNameTable;
+    public ProtoTable<Protosecond_name> ProtoSecondNameTable;
+
+    // Feature switches: guestbook tabs, honour pages, the hall's buttons; DoPing 1 pings the room
+    // server when it falls silent.
     public bool LeaveMessageActive = true;
     public bool HonorEnale = true;
+    public bool ExchangeEnable = true;
+    public bool InviteSharePanel = true;
+    public bool FireHall = true;
+    public bool GroupWar = true;
+    public bool ChatPanel = true;
+    public bool MysteryStorePanel = true;
+    public int DoPing = 0;
 
     /// <summary>
     /// The top grade: the grade table's ids run from 1 without gaps.

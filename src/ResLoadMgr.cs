@@ -35,4 +35,11 @@ public class ResLoadMgr : MonoBehaviour
             : type == BundleResType.BundleResType_Prefab ? typeof(GameObject) : typeof(Texture2D));
         callBack(br);
     }
+
+    /// <summary>
+    /// Each load hands its asset to its callback and keeps none, so there is nothing to clear.
+    /// </summary>
+    public void ClearAllLoadedAsset()
+    {
+    }
 }

@@ -18,6 +18,10 @@ public class SeasonSettlementPanel : UIPanel
     {
         m_instance = this;
         m_textInfo = transform.Find("Info").GetComponent<Text>();
+        transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(delegate()
+        {
+            SetEnable(false);
+        });
     }
 
     public void Refresh(SeasonMatchData data)

@@ -131,4 +131,19 @@ public partial class ServerMsgMgr
             AccountInfoMgr.Instance().m_eventDelActivity(uSlot);
         }
     }
+
+    /// <summary>
+    /// Joins, on the room connection, the room that a team leader shared.
+    /// </summary>
+    public void TeamFollowJoinRoom(string strRoomKey)
+    {
+        team_follow_join_c2s.Data data = new team_follow_join_c2s.Data(strRoomKey);
+        LuaFramework.NetworkManager.Instance().SendRoomMsg(data.ToBytes());
+    }
+
+    public void RequestLeaveTeam()
+    {
+        leave_team_c2s.Data data = new leave_team_c2s.Data();
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(data.msgid, data.ToBytes());
+    }
 }

@@ -174,6 +174,11 @@ public partial class ServerMsgMgr
     void OnJoinRoom(object data)
     {
         join_room_s2c.Data msg = (join_room_s2c.Data)data;
+        // A room joined from the hall starts the match; leaving the hall clears the room first.
+        if (GameStateMgr.Instance().CurrentGameState != eGameState.eGameState_Game)
+        {
+            GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Game);
+        }
         ClearRoom();
         AccountInfoMgr.Instance().JoinRoomKey = msg.roomkey;
 
@@ -202,6 +207,7 @@ public partial class ServerMsgMgr
         {
             WaitPanel.Instance().SetEnable(false);
         }
+        GameLoadingPanel.Instance().SetEnable(false);
     }
 
     void CreateBall(RoomPlayer rp, ball b)
@@ -385,6 +391,7 @@ public partial class ServerMsgMgr
         ClearRoom();
         AccountInfoMgr.Instance().JoinRoomKey = string.Empty;
         DisConnectActive(7);
+        GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Hall);
     }
 
     /// <summary>

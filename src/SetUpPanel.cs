@@ -23,4 +23,9 @@ public class SetUpPanel : UIPanel
     {
         m_listConfig = listData;
     }
+
+    public bool IsEnable()
+    {
+        return gameObject.activeSelf;
+    }
 }

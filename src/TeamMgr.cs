@@ -69,6 +69,7 @@ public class TeamMgr
 
     private void Awake()
     {
+        Init();
     }
 
     /// <summary>
@@ -344,7 +345,7 @@ public class TeamMgr
         {
             GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Hall);
             GameLoadingPanel.Instance().SetEnable(false);
-            HallPanel.Instance().SetEnable(true);
+            MainPanel.Instance().SetEnable(true);
             OrganizePanel.Instance().SetEnable(true);
             Debug.LogError("Follow join room connect but not ok");
             NoticeMgr.Instance().Notice(5008);
@@ -365,7 +366,7 @@ public class TeamMgr
 
         AccountInfoMgr.Instance().JoinRoomKey = strRoomKey;
 
-        if (NetManager.Instance().OnLineState == NetManager.eNetOnLineState.OnlineState_ON)
+        if (NetManager.Instance().OnLineState == EOnLineState.eOnLineState_OnLine)
         {
             ServerMsgMgr.Instance().DisConnectActive(8);
         }

@@ -161,7 +161,7 @@ public class TestDelayMgr : MonoBehaviour {
             return;
         }
 
-        if (NetManager.Instance().OnLineState == NetManager.eLineState.eLineState_Disconnect)
+        if (NetManager.Instance().OnLineState == EOnLineState.eOnLineState_Disconnect)
         {
             Stop();
             NoticePanel.Instance().SetNotice("连接已断开", () =>

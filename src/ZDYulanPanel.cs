@@ -119,7 +119,9 @@ public class ZDYulanPanel : UIPanel
 
     void OnMyIDChange(ulong uID)
     {
-        Refresh();
+        // Before the first open there are no pages yet; the first open shows the current one.
+        if (m_bInit)
+            Refresh();
     }
 
 

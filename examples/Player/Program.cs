@@ -1,9 +1,10 @@
 // The start: does what the Unity player does for this game and no more. It starts the server
-// stand-in on 127.0.0.1, builds the scene (one object per scene component, one per panel from its
-// view), runs frames, prints what is on screen after each command and reads typed commands.
+// stand-in on 127.0.0.1 (hall and room), builds the scene (Stage), runs frames, prints what is on
+// screen after each command and reads typed commands.
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading;
 using GameServer;
 using LuaFramework;
 using UnityEngine;
@@ -11,50 +12,22 @@ using UnityEngine.UI;
 
 static class Program
 {
-    // The components that sit in the scene, each on its own object.
-    static readonly string[] SceneComponents =
-    {
-        "NetworkManager", "ProtoManager", "Timer", "FocusMgr", "ResLoadMgr", "AudioMgr", "GameStateMgr",
-    };
-
-    // The panels of the scene, built from src/Views/<Class>.txt (or bare); a view whose root is
-    // marked hidden starts hidden, once its Awake has run.
-    static readonly string[] Panels =
-    {
-        "LoadingPanel", "LoginPanel", "GuidePanel", "DiscontinuedPanel", "WaitPanel",
-    };
-
-    static readonly List<GameObject> s_panels = new List<GameObject>();
+    static List<GameObject> s_panels;
 
     static void Main()
     {
         Console.OutputEncoding = Encoding.UTF8;
         StandIn.LogToConsole = false;
+        var room = new RoomServer();
+        room.Start();
         var hall = new HallServer();
+        hall.RoomPort = room.Port;
         hall.Start();
         AppConst.HttpUrl = hall.Url;
 
-        var hidden = new List<GameObject>();
-        foreach (string name in SceneComponents)
-        {
-            StandIn.AddToScene(StandIn.BuildPanel(name));
-        }
-        foreach (string name in Panels)
-        {
-            GameObject panel = StandIn.BuildPanel(name);
-            bool startsHidden = !panel.activeSelf;
-            panel.SetActive(true);
-            StandIn.AddToScene(panel);
-            s_panels.Add(panel);
-            if (startsHidden)
-                hidden.Add(panel);
-        }
-        foreach (GameObject panel in hidden)
-        {
-            panel.SetActive(false);
-        }
+        s_panels = Stage.Build();
 
-        StandIn.RunFrames(10);
+        Frames(10);
         Show();
         string line;
         while (!StandIn.QuitRequested && (line = Console.ReadLine()) != null)
@@ -64,6 +37,7 @@ static class Program
             Show();
         }
         hall.Stop();
+        room.Stop();
     }
 
     // One typed command; false ends the program.
@@ -77,7 +51,7 @@ static class Program
             case "quit":
                 return false;
             case "frames":
-                StandIn.RunFrames(int.Parse(words[1]));
+                Frames(int.Parse(words[1]));
                 return true;
             case "click":
             case "toggle":
@@ -89,11 +63,21 @@ static class Program
                     StandIn.Type(target.GetComponent<InputField>(), words.Length > 2 ? words[2] : "");
                 else
                     StandIn.Click(target);
-                StandIn.RunFrames(10);
+                Frames(10);
                 return true;
             default:
                 Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, frames <n>, show, quit");
                 return true;
+        }
+    }
+
+    // Frames at the player's pace, so that replies from the servers arrive between them.
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            StandIn.RunFrame();
+            Thread.Sleep((int)(StandIn.FrameDelta * 1000));
         }
     }
 
@@ -114,10 +98,14 @@ static class Program
         return null;
     }
 
-    // The active panels and, under each, its active texts, fields, toggles and buttons.
+    // The tip of the moment, the active panels and, under each, its active texts, fields, lists,
+    // toggles and buttons.
     static void Show()
     {
         var screen = new StringBuilder();
+        GameObject tip = GameObject.Find("NoticeTip");
+        if (tip != null)
+            screen.AppendLine("(" + tip.GetComponent<Text>().text + ")");
         foreach (GameObject panel in s_panels)
         {
             if (!panel.activeInHierarchy)
@@ -137,8 +125,11 @@ static class Program
             string childPath = path + child.name;
             InputField field = child.GetComponent<InputField>();
             Toggle toggle = child.GetComponent<Toggle>();
+            Dropdown dropdown = child.GetComponent<Dropdown>();
             Text text = child.GetComponent<Text>();
-            if (field != null)
+            if (dropdown != null)
+                screen.AppendLine("  " + childPath + " " + string.Join(" | ", dropdown.options.ConvertAll(o => o.text)) + " (" + dropdown.value + ")");
+            else if (field != null)
                 screen.AppendLine("  " + childPath + " [" + field.text + "]");
             else if (toggle != null)
                 screen.AppendLine("  " + childPath + (toggle.isOn ? " (on)" : " (off)"));
@@ -146,7 +137,7 @@ static class Program
                 screen.AppendLine("  " + childPath + " <button>" + (child.GetComponent<Button>().interactable ? "" : " (off)"));
             else if (text != null && !string.IsNullOrEmpty(text.text))
                 screen.AppendLine("  " + childPath + ": " + text.text);
-            if (field == null)
+            if (field == null && dropdown == null)
                 Describe(child, childPath + "/", screen);
         }
     }

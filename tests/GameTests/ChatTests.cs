@@ -16,17 +16,11 @@ public class ChatTests : IDisposable
 
     HallServer m_server = new HallServer();
     GameObject m_chat;
-    GameObject m_notices;
 
     public ChatTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         ChatSDK.Reset();
-        m_notices = new GameObject("Notices");
-        NoticeMgr.Instance().SetShowParent(m_notices.transform);
-        // The managers are per player: a new one each test.
-        foreach (Type t in new[] { typeof(ChatMgr), typeof(LeaveMessageMgr), typeof(RankPersonInfoMgr) })
-            t.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         m_server.Start();
         AppConst.HttpUrl = m_server.Url;
         GameObject scene = new GameObject("Scene");
@@ -57,7 +51,7 @@ public class ChatTests : IDisposable
 
     string NoticeText()
     {
-        return m_notices.transform.Find("Notice").GetComponent<Text>().text;
+        return GameObject.Find("NoticeTip").GetComponent<Text>().text;
     }
 
     static string Notice(int id)

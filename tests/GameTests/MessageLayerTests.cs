@@ -13,7 +13,7 @@ public class MessageLayerTests : IDisposable
 {
     public MessageLayerTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
     }
 

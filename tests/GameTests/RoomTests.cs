@@ -14,19 +14,10 @@ public class RoomTests : IDisposable
 
     public RoomTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         m_server.Start();
-        GameObject scene = new GameObject("Scene");
-        scene.AddComponent<ProtoManager>();
-        scene.AddComponent<NetworkManager>();
-        scene.AddComponent<ResLoadMgr>();
-        scene.AddComponent<RoomPlayerMgr>();
-        scene.AddComponent<RoomBallMgr>();
-        scene.AddComponent<SporeMgr>();
-        scene.AddComponent<SkinNeedlingMgr>();
-        scene.AddComponent<SurpriseMgr>();
-        new GameObject("SkinPool").AddComponent<SkinPoolMgr>();
-        scene.AddComponent<SceneMgr>();
+        StandIn.PrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        Stage.Build();
         AccountInfoMgr.Instance().PlayerID = Me;
         AccountInfoMgr.Instance().RoomType = GameDefine.ROOMTYPE_SINGLE;
         ServerMsgMgr.Instance().ConnectServer(m_server.Ip, m_server.Port, ok => ServerMsgMgr.Instance().JoinRoom(0));
@@ -181,7 +172,7 @@ public class RoomTests : IDisposable
         ctrl.Init();
 
         StandIn.Click(picker.transform.Find("ButtonCur").gameObject);
-        Assert.Equal(NoticeMgr.Instance().GetNoticeString(102), GameObject.Find("Notice").GetComponent<Text>().text);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(102), GameObject.Find("NoticeTip").GetComponent<Text>().text);
 
         AccountInfoMgr.Instance().Gold = 1000;
         StandIn.Click(picker.transform.Find("ButtonCur").gameObject);

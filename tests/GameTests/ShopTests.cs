@@ -14,7 +14,7 @@ public class ShopTests : IDisposable
 
     public ShopTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         m_server.Start();
         AppConst.HttpUrl = m_server.Url;
         GameObject scene = new GameObject("Scene");

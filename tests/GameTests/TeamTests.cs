@@ -14,7 +14,7 @@ public class TeamTests : IDisposable
 
     public TeamTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         m_server.Start();
         AppConst.HttpUrl = m_server.Url;
         TimeSynchronization.ServerTimestamp = 1000000;
@@ -177,7 +177,7 @@ public class TeamTests : IDisposable
         Assert.True(ZDMgr.Instance().GetLeftCoolTime() > 0);
 
         StandIn.Click(apply);
-        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13018), GameObject.Find("/Notice").GetComponent<Text>().text);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13018), GameObject.Find("NoticeTip").GetComponent<Text>().text);
         StandIn.RunFrames(35);
         Assert.True(ZDRecruitPanel.Instance().transform.Find("CoolTime").gameObject.activeSelf);
 

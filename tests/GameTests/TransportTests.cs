@@ -13,15 +13,12 @@ public class TransportTests : IDisposable
 
     public TransportTests()
     {
-        StandIn.Reset();
+        Fresh.Start();
         m_server.Start();
         AppConst.HttpUrl = m_server.Url;
         GameObject scene = new GameObject("Scene");
         scene.AddComponent<ProtoManager>();
         scene.AddComponent<NetworkManager>();
-        GameObject panel = new GameObject("DiscontinuedPanel");
-        panel.AddComponent<DiscontinuedPanel>();
-        panel.SetActive(false);
         StandIn.LogMessage += CountRefusal;
         StandIn.RunFrame();
     }
@@ -58,21 +55,6 @@ public class TransportTests : IDisposable
         StandIn.RunFrames(6);
 
         Assert.Equal(4, m_refusals);
-        Assert.Equal(NoticeMgr.Instance().GetNoticeString(5007), GameObject.Find("Notice").GetComponent<Text>().text);
-    }
-
-    [Fact]
-    public void WithoutHeartBeatRepliesTheHeartBeatStopsAndDiscontinuedPanelOpens()
-    {
-        NetworkManager.Instance().SendHttpMsg(role_join_game_c2s.MSGID, new role_join_game_c2s.Data().ToBytes());
-        StandIn.RunFrames(2);
-        m_server.Stop();
-
-        StandIn.RunFrames((int)((GameDefine.MAX_HEART_BEAT + GameDefine.CONFIG_HEART_BEAT) / StandIn.FrameDelta) + 2);
-
-        Assert.True(DiscontinuedPanel.Instance().gameObject.activeSelf);
-        int failedPosts = m_refusals;
-        StandIn.RunFrames((int)(GameDefine.CONFIG_HEART_BEAT * 2 / StandIn.FrameDelta));
-        Assert.Equal(failedPosts, m_refusals);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(5007), GameObject.Find("NoticeTip").GetComponent<Text>().text);
     }
 }

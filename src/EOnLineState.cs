@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether the room connection is up.
+/// </summary>
+public enum EOnLineState
+{
+    eOnLineState_Disconnect,
+    eOnLineState_OnLine,
+}

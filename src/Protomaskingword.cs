@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of the masking-word table: a word that names and chat lines may not hold.
+/// </summary>
+public class Protomaskingword
+{
+    public string word;
+}

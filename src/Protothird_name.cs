@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of the third-name table: a word that random room names start and end with.
+/// </summary>
+public class Protothird_name
+{
+    public string name;
+}
