@@ -32,6 +32,7 @@ public class FlowTests : IDisposable
         NetworkManager.Instance().DisConnectRoom();
         m_hall.Stop();
         m_room.Stop();
+        System.IO.File.Delete(StandIn.PrefsPath);
         StandIn.Reset();
     }
 

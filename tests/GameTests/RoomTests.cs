@@ -27,6 +27,7 @@ public class RoomTests : IDisposable
 
     public void Dispose()
     {
+        System.IO.File.Delete(StandIn.PrefsPath);
         NetworkManager.Instance().DisConnectRoom();
         m_server.Stop();
         StandIn.Reset();
@@ -197,5 +198,25 @@ public class RoomTests : IDisposable
         StandIn.RunFrame();
         Assert.Single(SkinPoolMgr.Instance().transform.GetComponentsInChildren<Transform>(true));
         Assert.False(NetworkManager.Instance().RoomConnected);
+    }
+
+    [Fact]
+    public void PlayerInfoFillsAResultRow()
+    {
+        GameObject row = new GameObject("PlayerInfo");
+        row.AddComponent<Button>();
+        foreach (string child in new[] { "RankNum", "Name", "ID", "Weight", "EatNum", "EatPlayer", "Gold" })
+            new GameObject(child).AddComponent<Text>().transform.SetParent(row.transform);
+        foreach (string child in new[] { "Image", "Icon", "taopaoF" })
+            new GameObject(child).transform.SetParent(row.transform);
+        row.transform.Find("Icon").gameObject.AddComponent<Image>();
+
+        row.AddComponent<PlayerInfo>().SetData(new msg_class.result(Me, 2, 3, "球", "r1", 42.5f, 7, 1, 30, 1, 1));
+
+        Func<string, string> text = path => row.transform.Find(path).GetComponent<Text>().text;
+        Assert.Equal(new[] { "2", "[3]球", "r1", "42.5", "7", "1", "30" },
+            new[] { "RankNum", "Name", "ID", "Weight", "EatNum", "EatPlayer", "Gold" }.Select(text));
+        Assert.True(row.transform.Find("Image").gameObject.activeSelf);
+        Assert.True(row.transform.Find("taopaoF").gameObject.activeSelf);
     }
 }
