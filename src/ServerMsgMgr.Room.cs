@@ -388,9 +388,9 @@ public partial class ServerMsgMgr
             RoomPlayerMgr.Instance().DeleteRoomPlayer(msg.playerid);
             return;
         }
-        ClearRoom();
         AccountInfoMgr.Instance().JoinRoomKey = string.Empty;
         DisConnectActive(7);
+        // Leaving the match clears the room.
         GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Hall);
     }
 

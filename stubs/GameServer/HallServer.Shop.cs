@@ -226,7 +226,7 @@ namespace GameServer
             var shows = new List<ShowItem>();
             foreach (JsonData item in season["items"])
             {
-                shows.Add(new ShowItem((uint)(int)item["protoid"], (uint)(int)item["num"]));
+                shows.Add(new ShowItem { protoid = (uint)(int)item["protoid"], num = (uint)(int)item["num"] });
             }
             replies.Add(new season_match_s2c.Data((ushort)(int)season["hisgrade"], (ushort)(int)season["hisstar"], (ushort)(int)season["nowgrade"],
                 (ushort)(int)season["nowstar"], (ushort)(int)season["hisrankno"], shows));
