@@ -121,7 +121,7 @@ public static class GameDefine
     /// </summary>
     public static string GetDateTime(ulong uSeconds)
     {
-        return System.DateTimeOffset.FromUnixTimeSeconds((long)uSeconds).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+        return ConvertIntDatetime(uSeconds).ToString("yyyy-MM-dd HH:mm");
     }
 
     /// <summary>
