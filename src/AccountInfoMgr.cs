@@ -39,32 +39,31 @@ public class AccountInfoMgr
         get { return m_attr.strName; }
     }
 
+    // The account's currencies; a change raises m_eventMoneyChange.
     public int Money
     {
         get { return m_attr.nMoney; }
-        set { m_attr.nMoney = value; }
+        set { m_attr.nMoney = value; MoneyChanged(); }
     }
 
-    /// <summary>
-    /// The account's gold; a change raises m_eventMoneyChange.
-    /// </summary>
     public int Gold
     {
         get { return m_attr.nGold; }
-        set
-        {
-            m_attr.nGold = value;
-            if (m_eventMoneyChange != null)
-            {
-                m_eventMoneyChange();
-            }
-        }
+        set { m_attr.nGold = value; MoneyChanged(); }
     }
 
     public int Token
     {
         get { return m_attr.nTokey; }
-        set { m_attr.nTokey = value; }
+        set { m_attr.nTokey = value; MoneyChanged(); }
+    }
+
+    void MoneyChanged()
+    {
+        if (m_eventMoneyChange != null)
+        {
+            m_eventMoneyChange();
+        }
     }
 
     /// <summary>
