@@ -1,5 +1,5 @@
 /// <summary>
-/// The panel of the match.
+/// The panel of the match: splitting and spitting the player's balls, and quitting.
 /// </summary>
 public class GamePanel : UIPanel
 {
@@ -13,6 +13,8 @@ public class GamePanel : UIPanel
     void Awake()
     {
         m_instance = this;
+        transform.Find("ButtonSplit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ServerMsgMgr.Instance().RequestDivision);
+        transform.Find("ButtonSpit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ServerMsgMgr.Instance().RequestSpitSpore);
         transform.Find("ButtonQuit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate()
         {
             QuitPanel.Instance().SetEnable(true);
