@@ -47,7 +47,7 @@ namespace GameServer
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Star, (short)(int)m_loginSeed["star"], 0, ""),
                 }));
                 join(request, replies);
-                replies.Add(new role_join_game_s2c.Data((ulong)(int)m_loginSeed["roleid"], (ulong)(int)m_loginSeed["zhanduiid"]));
+                replies.Add(new role_join_game_s2c.Data((ulong)(int)m_loginSeed["roleid"], TeamOf((ulong)(int)m_loginSeed["roleid"])));
             });
             On(role_logout_c2s.MSGID, (request, replies) => replies.Add(new role_logout_s2c.Data(0)));
             On(open_box_c2s.MSGID, (request, replies) => replies.Add(new open_box_s2c.Data(((open_box_c2s.Data)request).slot)));

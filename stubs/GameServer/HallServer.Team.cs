@@ -71,15 +71,29 @@ namespace GameServer
                 team.info.attentions--;
                 replies.Add(new zhandui_del_attention_s2c.Data(id));
             });
+            // chktype 0 joins at once, 1 waits for the leader, else the account's grade must reach needgrade.
             On(zhandui_apply_c2s.MSGID, (request, replies) =>
             {
                 Team team;
-                if (ApplyLeft() == 0 && m_teams.TryGetValue(((zhandui_apply_c2s.Data)request).zhanduiid, out team))
+                var apply = (zhandui_apply_c2s.Data)request;
+                bool join = false;
+                if (ApplyLeft() == 0 && m_teams.TryGetValue(apply.zhanduiid, out team))
                 {
-                    team.applies++;
-                    m_applyFreeAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)m_applyCoolTime;
+                    if (team.info.chktype == 1)
+                    {
+                        team.applies++;
+                        m_applyFreeAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)m_applyCoolTime;
+                    }
+                    else if (team.info.chktype == 0 || (int)m_loginSeed["grade"] >= team.info.needgrade)
+                    {
+                        join = true;
+                        team.members.Add(new zhanduirole(apply.auth.roleid, (string)m_loginSeed["name"]));
+                        team.info.members = (ushort)team.members.Count;
+                    }
                 }
                 replies.Add(new zhandui_apply_s2c.Data(ApplyLeft()));
+                if (join)
+                    replies.Add(new zhandui_id_change_s2c.Data(apply.zhanduiid));
             });
             On(zhandui_attentions_c2s.MSGID, (request, replies) =>
             {
@@ -114,6 +128,14 @@ namespace GameServer
                 replies.Add(new zhandui_id_change_s2c.Data(0));
             });
             On(zhandui_match_hall_c2s.MSGID, (request, replies) => { });
+        }
+
+        // The team whose members list the role; 0 for none.
+        ulong TeamOf(ulong roleId)
+        {
+            foreach (Team team in m_teams.Values)
+                if (team.members.Exists(m => m.roleid == roleId)) return team.info.zhanduiid;
+            return 0;
         }
 
         ulong ApplyLeft()

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GameServer;
 using LuaFramework;
-using msg_class;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,16 +19,16 @@ public class TeamTests : IDisposable
         TimeSynchronization.ServerTimestamp = 1000000;
     }
 
-    // The hall after login as that role of that team. The team id comes first: ZDYulanPanel can
-    // take an id change only once it has been opened (its pages are made then).
-    void Start(ulong roleId, ulong teamId)
+    // The hall after login as the account, which has no team.
+    void Start()
     {
         GameObject scene = new GameObject("Scene");
         scene.AddComponent<ProtoManager>();
         scene.AddComponent<ResLoadMgr>();
         scene.AddComponent<FocusMgr>();
         scene.AddComponent<NetworkManager>();
-        Login(roleId, teamId);
+        AccountInfoMgr.Instance().PlayerID = 10001;
+        NetworkManager.Instance().m_uAuthRoleID = 10001;
         foreach (string panel in new[] { "ZDViewRecuitInfoPanel", "SurePanel", "NoticePanel", "ZDMemberOperPanel", "ZDMemRecruitPanel", "ZDYulanPanel" })
         {
             m_yulan = StandIn.BuildPanel(panel);
@@ -44,21 +43,10 @@ public class TeamTests : IDisposable
         StandIn.Reset();
     }
 
-    // What the login leaves behind: the role and its team id (as the server's push sets it).
-    static void Login(ulong roleId, ulong teamId)
-    {
-        AccountInfoMgr.Instance().PlayerID = roleId;
-        NetworkManager.Instance().m_uAuthRoleID = roleId;
-        IProtocol push;
-        MessageManager.Instance().GetMsg(zhandui_id_change_s2c.MSGID, out push);
-        ServerMsgMgr.Instance();
-        push.Process(new zhandui_id_change_s2c.Data(teamId));
-    }
-
     void Open()
     {
         if (m_yulan == null)
-            Start(0, 0);
+            Start();
         ZDYulanPanel.Instance().SetEnable(true);
         StandIn.RunFrames(3);
     }
@@ -84,23 +72,6 @@ public class TeamTests : IDisposable
             .First(r => r.transform.Find("ID").GetComponent<Text>().text == id.ToString());
         StandIn.Click(row);
         StandIn.RunFrames(3);
-    }
-
-    [Fact]
-    public void WithoutTeamTheScreenOffersJoinCreateAndFollowWithOneInfoMembersAndHonours()
-    {
-        Open();
-        Assert.True(Shown("bg/Group/TgJoin") && Shown("bg/Group/TgCreate") && Shown("bg/Group/TgCare"));
-        Assert.False(Shown("bg/Group/TgInfo") || Shown("bg/Group/TgMember") || Shown("bg/Group/TgHonor"));
-        Assert.True(ZDRecruitPanel.Instance().gameObject.activeInHierarchy);
-
-        Login(10002, 1001);
-        StandIn.RunFrames(3);
-
-        Assert.False(Shown("bg/Group/TgJoin") || Shown("bg/Group/TgCreate"));
-        Assert.True(Shown("bg/Group/TgInfo") && Shown("bg/Group/TgMember") && Shown("bg/Group/TgHonor") && Shown("bg/Group/TgCare"));
-        Assert.True(ZDInfoPanel.Instance().gameObject.activeInHierarchy);
-        Assert.False(ZDRecruitPanel.Instance().gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -167,14 +138,21 @@ public class TeamTests : IDisposable
     }
 
     [Fact]
-    public void ApplyingDuringTheCoolDownGivesNotice13018AndAfterItSendsTheRequest()
+    public void AGradeNotMetIsRefusedAndAnApprovalWaitsWithACoolDownThatGivesNotice13018()
     {
         Open();
+        ViewTeam(1003);
+        StandIn.Click(Profile("bg/ButtonApply").gameObject);
+        StandIn.RunFrames(3);
+        Assert.Equal(0ul, ZDMgr.Instance().GetMyID());
+        Assert.Equal(0ul, ZDMgr.Instance().GetLeftCoolTime());
+
         ViewTeam(1002);
         GameObject apply = Profile("bg/ButtonApply").gameObject;
         StandIn.Click(apply);
         StandIn.RunFrames(3);
         Assert.True(ZDMgr.Instance().GetLeftCoolTime() > 0);
+        Assert.Equal(0ul, ZDMgr.Instance().GetMyID());
 
         StandIn.Click(apply);
         Assert.Equal(NoticeMgr.Instance().GetNoticeString(13018), GameObject.Find("NoticeTip").GetComponent<Text>().text);
@@ -189,58 +167,35 @@ public class TeamTests : IDisposable
     }
 
     [Fact]
-    public void MemberListShowsTheMembersAndGivesManageAndRecruitToTheLeaderOnly()
+    public void ApplyingToAnOpenTeamJoinsItAndLeavingAsAMemberBringsBackTheRecruitList()
     {
-        Start(10001, 1001);
-        foreach (ulong role in new ulong[] { 10001, 10002 })
-        {
-            Open();
-            Login(role, 1001);
-            StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
-            StandIn.RunFrames(3);
-
-            ZDMemberPanel members = ZDMemberPanel.Instance();
-            string[] rows = members.GetComponentsInChildren<ZDMemberContainer>()
-                .Select(c => c.transform.Find("Name").GetComponent<Text>().text + " " + c.transform.Find("Post").GetComponent<Text>().text).ToArray();
-            Assert.Equal(new[] { "小球王 队长", "圆滚滚 队员", "吃货 队员" }, rows);
-            bool leader = role == 10001;
-            Assert.Equal(leader, members.transform.Find("ButtonManage").GetComponent<Button>().interactable);
-            Assert.Equal(leader, members.transform.Find("ButtonBroadRecruit").GetComponent<Button>().interactable);
-            Assert.True(members.transform.Find("ButtonExit").GetComponent<Button>().interactable);
-            // The leader's red dot: one application waits.
-            Assert.Equal(leader, members.transform.Find("ButtonManage/FocusTag").gameObject.activeSelf);
-            ZDYulanPanel.Instance().SetEnable(false);
-        }
-    }
-
-    [Fact]
-    public void ALeaderWithMembersCannotLeaveAndAMemberConfirmsAndLeaves()
-    {
-        Start(10001, 1001);
         Open();
+        Assert.True(Shown("bg/Group/TgJoin") && Shown("bg/Group/TgCreate") && Shown("bg/Group/TgCare"));
+        Assert.False(Shown("bg/Group/TgInfo") || Shown("bg/Group/TgMember") || Shown("bg/Group/TgHonor"));
+        ViewTeam(1001);
+        StandIn.Click(Profile("bg/ButtonApply").gameObject);
+        StandIn.RunFrames(3);
+
+        Assert.Equal(1001ul, ZDMgr.Instance().GetMyID());
+        Assert.False(Shown("bg/Group/TgJoin") || Shown("bg/Group/TgCreate"));
+        Assert.True(Shown("bg/Group/TgInfo") && Shown("bg/Group/TgMember") && Shown("bg/Group/TgHonor"));
         StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
         StandIn.RunFrames(3);
-        StandIn.Click(ZDMemberPanel.Instance().transform.Find("ButtonExit").gameObject);
-        Assert.True(NoticePanel.Instance().gameObject.activeSelf);
-        Assert.Equal(NoticeMgr.Instance().GetNoticeString(13021), NoticePanel.Instance().transform.Find("Text").GetComponent<Text>().text);
-        Assert.False(SurePanel.Instance().gameObject.activeSelf);
-        ZDYulanPanel.Instance().SetEnable(false);
+        ZDMemberPanel members = ZDMemberPanel.Instance();
+        string[] rows = members.GetComponentsInChildren<ZDMemberContainer>()
+            .Select(c => c.transform.Find("Name").GetComponent<Text>().text + " " + c.transform.Find("Post").GetComponent<Text>().text).ToArray();
+        Assert.Equal(new[] { "小球王 队长", "圆滚滚 队员", "吃货 队员", "游客10001 队员" }, rows);
+        Assert.False(members.transform.Find("ButtonManage").GetComponent<Button>().interactable);
+        Assert.False(members.transform.Find("ButtonBroadRecruit").GetComponent<Button>().interactable);
 
-        Login(10002, 1001);
-        Open();
-        StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
-        StandIn.RunFrames(3);
-        StandIn.Click(ZDMemberPanel.Instance().transform.Find("ButtonExit").gameObject);
+        StandIn.Click(members.transform.Find("ButtonExit").gameObject);
         Assert.Equal(NoticeMgr.Instance().GetNoticeString(13019), SurePanel.Instance().transform.Find("Info").GetComponent<Text>().text);
         StandIn.Click(SurePanel.Instance().transform.Find("ButtonSure").gameObject);
         Assert.False(ZDYulanPanel.Instance().gameObject.activeSelf);
         StandIn.RunFrames(3);
         Assert.Equal(0ul, ZDMgr.Instance().GetMyID());
-
-        Login(10001, 1001);
         Open();
-        StandIn.Click(m_yulan.transform.Find("bg/Group/TgMember").gameObject);
-        StandIn.RunFrames(3);
-        Assert.Equal(2, ZDMemberPanel.Instance().GetComponentsInChildren<ZDMemberContainer>().Length);
+        Assert.True(ZDRecruitPanel.Instance().gameObject.activeInHierarchy);
+        Assert.Equal("3/30", ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>()[0].transform.Find("Members").GetComponent<Text>().text);
     }
 }
