@@ -1,9 +1,18 @@
+using UnityEngine;
+
 /// <summary>
-/// The panel of the match: splitting and spitting the player's balls, and quitting.
+/// The panel of the match: the joystick, splitting and spitting the player's balls, the clothes
+/// skill, the firework picker, and quitting.
 /// </summary>
 public class GamePanel : UIPanel
 {
+    // Seconds without a touch of the pickers before they close.
+    private const float IDLE_TIME = 5f;
+
     private static GamePanel m_instance;
+    private UISkill m_uiSkill;
+    private YanHuaCtrl m_yanHuaCtrl;
+    private float m_fIdleTime = 0;
 
     public static GamePanel Instance()
     {
@@ -19,6 +28,54 @@ public class GamePanel : UIPanel
         {
             QuitPanel.Instance().SetEnable(true);
         });
+        m_uiSkill = transform.Find("UISkill").GetComponent<UISkill>();
+        m_yanHuaCtrl = transform.Find("YanHuaCtrl").GetComponent<YanHuaCtrl>();
+        RoomPlayerMgr.Instance().m_eventPlayerCreate += OnPlayerCreate;
+    }
+
+    void OnEnable()
+    {
+        m_yanHuaCtrl.Init();
+    }
+
+    void Update()
+    {
+        m_fIdleTime += Time.deltaTime;
+        if (m_fIdleTime > IDLE_TIME)
+        {
+            ResetFocus();
+        }
+    }
+
+    /// <summary>
+    /// The skill button follows the main player's clothes skill, from its first clothes on; a new
+    /// match starts it cooled down.
+    /// </summary>
+    void OnPlayerCreate(ulong playerID)
+    {
+        RoomPlayer rp = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
+        if (rp == RoomPlayerMgr.Instance().GetMainRoomPlayer())
+        {
+            m_uiSkill.ResetCD();
+            rp.m_eventSkillChange += OnSkillChange;
+        }
+    }
+
+    void OnSkillChange(Protoskill ps)
+    {
+        m_uiSkill.SetEnable(ps != null);
+        if (ps != null)
+        {
+            m_uiSkill.SetSkillData(ps);
+        }
+    }
+
+    /// <summary>
+    /// A touch of a picker keeps it open for another IDLE_TIME.
+    /// </summary>
+    public void ResetIdleTime()
+    {
+        m_fIdleTime = 0;
     }
 
     /// <summary>
@@ -26,5 +83,6 @@ public class GamePanel : UIPanel
     /// </summary>
     public void ResetFocus()
     {
+        m_yanHuaCtrl.LoseFocus();
     }
 }

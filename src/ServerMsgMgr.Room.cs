@@ -26,6 +26,7 @@ public partial class ServerMsgMgr
         RegisterMsg(skill_speed_s2c.MSGID, OnSkillSpeed);
         RegisterMsg(firework_s2c.MSGID, OnFirework);
         RegisterMsg(leave_room_s2c.MSGID, OnLeaveRoom);
+        RegisterMsg(game_result_s2c.MSGID, OnGameResult);
     }
 
     // ---- connection ----
@@ -43,15 +44,19 @@ public partial class ServerMsgMgr
     public void DisConnectActive(int nReason)
     {
         Debug.Log("room disconnect, reason " + nReason);
+        TestDelayMgr.Instance().Stop();
+        TestDelayMgr.Instance().ResetCallBack();
         LuaFramework.NetworkManager.Instance().DisConnectRoom();
     }
 
     // ---- requests ----
 
+    /// <summary>
+    /// Joins under the name typed in the hall.
+    /// </summary>
     public void JoinRoom(int nRoomID)
     {
-        AccountInfoMgr account = AccountInfoMgr.Instance();
-        join_room_c2s.Data msg = new join_room_c2s.Data(account.PlayerID, account.m_attr.strName ?? "", nRoomID);
+        join_room_c2s.Data msg = new join_room_c2s.Data(AccountInfoMgr.Instance().PlayerID, AccountInfoMgr.Instance().RoomName, nRoomID);
         LuaFramework.NetworkManager.Instance().SendRoomMsg(msg.ToBytes());
     }
 
@@ -181,6 +186,10 @@ public partial class ServerMsgMgr
         }
         ClearRoom();
         AccountInfoMgr.Instance().JoinRoomKey = msg.roomkey;
+        // The watchdog runs while in the room; a rejoin keeps one delay callback.
+        TestDelayMgr.Instance().ResetCallBack();
+        TestDelayMgr.Instance().InitCallBack();
+        TestDelayMgr.Instance().StartTest();
 
         for (int i = 0; i < msg.players.Count; ++i)
         {
@@ -392,6 +401,16 @@ public partial class ServerMsgMgr
         DisConnectActive(7);
         // Leaving the match clears the room.
         GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Hall);
+    }
+
+    /// <summary>
+    /// The match is over: its results show until the panel closes.
+    /// </summary>
+    void OnGameResult(object data)
+    {
+        game_result_s2c.Data msg = (game_result_s2c.Data)data;
+        GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_End);
+        EndPanel.Instance().SetResult(msg.results);
     }
 
     /// <summary>

@@ -65,8 +65,14 @@ static class Program
                     StandIn.Click(target);
                 Frames(10);
                 return true;
+            case "drag":
+                string[] by = words.Length > 2 ? words[2].Split(' ') : new string[0];
+                if (by.Length < 2 || !StandIn.Drag(Find(words[1]), new Vector2(float.Parse(by[0]), float.Parse(by[1]))))
+                    Console.WriteLine("nothing to drag: " + line);
+                Frames(10);
+                return true;
             default:
-                Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, frames <n>, show, quit");
+                Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, drag <Panel>/<path> <dx> <dy>, frames <n>, show, quit");
                 return true;
         }
     }

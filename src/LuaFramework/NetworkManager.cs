@@ -121,6 +121,8 @@ namespace LuaFramework {
             }
             catch (Exception) {
             }
+            // A dropped link is closed, so RoomConnected tells of it.
+            client.Close();
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
 // Stand-in for the game's room server: a TCP endpoint on 127.0.0.1 that talks in frames of the
 // SocketBuffer format. A join builds the player from the request and the "room" key of seed.json into
 // a room of its own state (players, balls, map elements); each request is answered with the messages
-// that the game's room handlers expect. Push sends a JSON list of room messages to every client.
+// that the game's room handlers expect. A new room plays the seed's course: its map elements at each join,
+// its list of room pushes a short time apart, and the match's end with each player's result.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,6 +49,12 @@ namespace GameServer
         readonly Dictionary<int, Room> m_rooms = new Dictionary<int, Room>();
         readonly List<Client> m_clients = new List<Client>();
         readonly JsonData m_seed = Seed.Get("room");
+        int m_joins;
+
+        /// <summary>
+        /// Seconds from a room's start to its match's end; the seed's "matchtime" at first.
+        /// </summary>
+        public int MatchTime { get; set; }
 
         public string Ip { get { return "127.0.0.1"; } }
         public int Port { get; private set; }
@@ -59,6 +66,7 @@ namespace GameServer
                 if (type.Namespace == "msg_class" && typeof(IProtocol).IsAssignableFrom(type))
                     m_protocols[(ushort)type.GetField("MSGID").GetValue(null)] = type;
             }
+            MatchTime = (int)m_seed["matchtime"];
         }
 
         public void Start()
@@ -79,20 +87,51 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends every message of a JSON list to every client, in order. An entry is the message's
-        /// fields with its "msgid", e.g. {"msgid": 2317, "elementdata": [{"id": 100, "type": 1, ...}]}.
+        /// A room message from its JSON: the message's fields with its "msgid", e.g.
+        /// {"msgid": 2317, "elementdata": [{"id": 100, "type": 1, ...}]}.
         /// </summary>
-        public void Push(string json)
+        IMarshal Message(JsonData entry)
         {
+            Type data = m_protocols[(ushort)(int)entry["msgid"]].GetNestedType("Data");
+            return (IMarshal)JsonMapper.ToObject(entry.ToJson(), data);
+        }
+
+        /// <summary>
+        /// The room's course: the seed's pushes in order, "pushgap" ms apart, then at MatchTime the
+        /// results by weight; the room is then over.
+        /// </summary>
+        void Play(Room room)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(MatchTime);
+            foreach (JsonData entry in m_seed["pushes"])
+            {
+                Thread.Sleep((int)m_seed["pushgap"]);
+                lock (this) SendRoom(room, Message(entry));
+            }
+            TimeSpan left = end - DateTime.UtcNow;
+            if (left > TimeSpan.Zero) Thread.Sleep(left);
             lock (this)
             {
-                foreach (JsonData entry in JsonMapper.ToObject(json))
+                room.players.Sort((a, b) => Weight(b).CompareTo(Weight(a)));
+                var results = new List<result>();
+                for (int i = 0; i < room.players.Count; i++)
                 {
-                    Type data = m_protocols[(ushort)(int)entry["msgid"]].GetNestedType("Data");
-                    IMarshal msg = (IMarshal)JsonMapper.ToObject(entry.ToJson(), data);
-                    foreach (Client c in m_clients) Send(c, msg);
+                    Player p = room.players[i];
+                    int reward = i < m_seed["rewards"].Count ? (int)m_seed["rewards"][i] : 0;
+                    results.Add(new result(p.id, (ushort)(i + 1), p.factionid, p.name, p.id.ToString(), Weight(p), 0, 0, reward, 0, (sbyte)(p.balls.Count == 0 ? 1 : 0)));
                 }
+                SendRoom(room, new game_result_s2c.Data(results));
+                m_rooms.Remove(room.id);
+                foreach (Player p in room.players)
+                    if (p.client != null) p.client.player = null;
             }
+        }
+
+        static float Weight(Player p)
+        {
+            float w = 0;
+            foreach (ball b in p.balls) w += b.weight;
+            return w;
         }
 
         void Accept()
@@ -167,7 +206,8 @@ namespace GameServer
                 if (p == null)
                 {
                     JsonData start = m_seed["start"];
-                    p = new Player { id = req.playerid, name = req.name, clothesid = (short)(int)m_seed["clothesid"],
+                    // Each join wears the next clothes of the seed's list.
+                    p = new Player { id = req.playerid, name = req.name, clothesid = (short)(int)m_seed["clothes"][m_joins++ % m_seed["clothes"].Count],
                         lifes = (short)(int)m_seed["lifes"], gold = (int)m_seed["gold"] };
                     foreach (JsonData s in m_seed["skins"]) p.skins.Add((int)s);
                     p.balls.Add(new ball(room.nextId++, F(start["posx"]), F(start["posy"]), F(start["weight"])));
@@ -288,6 +328,7 @@ namespace GameServer
                 foreach (JsonData b in bot["balls"]) p.balls.Add(new ball(room.nextId++, F(b["posx"]), F(b["posy"]), F(b["weight"])));
                 room.players.Add(p);
             }
+            new Thread(() => Play(room)) { IsBackground = true }.Start();
             return room;
         }
 
@@ -303,6 +344,7 @@ namespace GameServer
             foreach (Player q in room.players)
                 players.Add(new room_player(q.id, q.name, q.factionid, q.clothesid, new List<int>(q.skins), q.lifes, new List<ball>(q.balls)));
             Send(c, new join_room_s2c.Data(room.id, room.key, players));
+            Send(c, Message(m_seed["elements"]));
         }
 
         static float F(JsonData d)

@@ -295,6 +295,32 @@ namespace UnityEngine
 
         public static bool Click(Component target) { return (object)target != null && Click(target.m_gameObject); }
 
+        // A touch dragging target by delta over frames, as Unity's input module sends it: pointer down,
+        // begin drag to the nearest drag handler up the hierarchy, one drag a frame, end drag, pointer
+        // up. Returns whether a drag handler got it.
+        public static bool Drag(GameObject target, Vector2 delta, int frames = 10)
+        {
+            if ((object)target == null || target.m_destroyed || !target.m_live) return false;
+            Vector3 p = target.m_transform.position;
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = new Vector2(p.x, p.y);
+            data.pressPosition = data.position;
+            GameObject press = Handler<IPointerDownHandler>(target);
+            if (press != null) Execute<IPointerDownHandler>(press, h => h.OnPointerDown(data));
+            GameObject drag = Handler<IDragHandler>(target);
+            if (drag != null) Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(data));
+            for (int i = 0; i < frames && drag != null; i++)
+            {
+                data.delta = delta / frames;
+                data.position += data.delta;
+                Execute<IDragHandler>(drag, h => h.OnDrag(data));
+                RunFrame();
+            }
+            if (drag != null) Execute<IEndDragHandler>(drag, h => h.OnEndDrag(data));
+            if (press != null) Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+            return drag != null;
+        }
+
         static GameObject Handler<T>(GameObject go)
         {
             for (Transform t = go.m_transform; t != null; t = t.m_parent)

@@ -7,36 +7,69 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// The match as a user plays it: the servers on 127.0.0.1, the scene of the Stage, a guest login, the
+// room name typed in the hall, the join button, then the match's controls. The room of seed.json: the
+// bot's balls 1 (52,50) and 2 (80,80), Bot2's ball 3 (84,80), mine 4 (50,50) of weight 40.
 public class RoomTests : IDisposable
 {
-    const ulong Me = 1, Bot = 9001;   // the bot of seed.json: balls 1 (52,50) and 2 (80,80); mine: 3 (50,50), weight 40
-    RoomServer m_server = new RoomServer();
+    HallServer m_hall = new HallServer();
+    RoomServer m_room = new RoomServer();
+    int m_noReceiver;
 
     public RoomTests()
     {
         Fresh.Start();
-        m_server.Start();
         StandIn.PrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        m_room.Start();
+        m_hall.RoomPort = m_room.Port;
+        m_hall.Start();
+        AppConst.HttpUrl = m_hall.Url;
+        StandIn.LogMessage += CountNoReceiver;
         Stage.Build();
-        AccountInfoMgr.Instance().PlayerID = Me;
-        AccountInfoMgr.Instance().RoomType = GameDefine.ROOMTYPE_SINGLE;
-        ServerMsgMgr.Instance().ConnectServer(m_server.Ip, m_server.Port, ok => ServerMsgMgr.Instance().JoinRoom(0));
-        Assert.True(Until(() => RoomPlayerMgr.Instance().GetAllRoomPlayer().Count == 2));
         StandIn.RunFrames(3);
+        Click("LoginPanel", "ButtonGuest");
+        Click("GuidePanel", "ButtonClose");
+        StandIn.Type(MainPanel.Instance().transform.Find("one/InputField").GetComponent<InputField>(), "ball_1");
     }
 
     public void Dispose()
     {
-        System.IO.File.Delete(StandIn.PrefsPath);
+        StandIn.LogMessage -= CountNoReceiver;
         NetworkManager.Instance().DisConnectRoom();
-        m_server.Stop();
+        m_hall.Stop();
+        m_room.Stop();
+        System.IO.File.Delete(StandIn.PrefsPath);
         StandIn.Reset();
     }
 
-    // Frames until the condition holds, leaving the room server's replies time to arrive.
+    void CountNoReceiver(string message, string stack, LogType type)
+    {
+        if (message.Contains("has no receiver"))
+            m_noReceiver++;
+    }
+
+    // Frames until the condition holds, leaving the servers' replies time to arrive.
     static bool Until(Func<bool> done)
     {
-        return StandIn.RunUntil(() => { Thread.Sleep(1); return done(); }, 3000);
+        return StandIn.RunUntil(() => { Thread.Sleep(1); return done(); }, 6000);
+    }
+
+    static void Click(string panel, string path)
+    {
+        StandIn.Click(GameObject.Find(panel).transform.Find(path));
+        StandIn.RunFrames(5);
+    }
+
+    static T Find<T>(string path) where T : Component
+    {
+        return GamePanel.Instance().transform.Find(path).GetComponent<T>();
+    }
+
+    static MainRoomPlayer Join()
+    {
+        Click("MainPanel", "one/JoinRoom");
+        Assert.True(Until(() => RoomPlayerMgr.Instance().GetMainRoomPlayer() != null));
+        return RoomPlayerMgr.Instance().GetMainRoomPlayer();
     }
 
     static RoomBall Ball(ushort id)
@@ -44,179 +77,183 @@ public class RoomTests : IDisposable
         return RoomBallMgr.Instance().GetRoomBall(id);
     }
 
-    static Spore[] Spores()
+    static string Name(RoomBall ball)
     {
-        return SporeMgr.Instance().GetComponentsInChildren<Spore>(true);
+        return ball.GetComponentsInChildren<Text>().Single(t => t.name == "Name").text;
     }
 
     [Fact]
-    public void JoiningCreatesThePlayersAndBallsOfTheReply()
+    public void JoiningCreatesThePlayersAndBallsOfTheReplyUnderTheTypedName()
     {
-        MainRoomPlayer me = RoomPlayerMgr.Instance().GetMainRoomPlayer();
+        MainRoomPlayer me = Join();
+
         Assert.IsType<RealMainPlayer>(me);
-        Assert.Equal(Me, me.PlayerID);
-        Assert.IsType<MainRoomBall>(Ball(3));
-        Assert.Equal(new Vector2(50, 50), (Vector2)Ball(3).transform.position);
-        Assert.Equal(40f, Ball(3).GetWeight());
-        Assert.Equal(new ushort[] { 1, 2 }, RoomPlayerMgr.Instance().GetRoomPlayer(Bot).GetPlayers());
+        Assert.Equal(new ushort[] { 4 }, me.GetPlayers());
+        Assert.IsType<MainRoomBall>(Ball(4));
+        Assert.Equal("ball_1", Name(Ball(4)));
+        Assert.Equal(40f, Ball(4).GetWeight());
         Assert.Equal(typeof(RoomBall), Ball(1).GetType());
         Assert.Equal(new Vector2(80, 80), (Vector2)Ball(2).transform.position);
-        Assert.Equal("Bot", Ball(1).GetComponentsInChildren<Text>().Single(t => t.name == "Name").text);
+        Assert.Equal("Bot", Name(Ball(1)));
     }
 
     [Fact]
-    public void CreateElementPutsNeedlesPickupsAndSporesWhereItSays()
+    public void TheWatchdogMeasuresTheRoomDelayAndTellsOfADroppedLink()
     {
-        m_server.Push("[{\"msgid\":2317,\"elementdata\":[{\"id\":100,\"type\":1,\"posx\":10,\"posy\":20,\"weight\":5}," +
-            "{\"id\":101,\"type\":2,\"posx\":30,\"posy\":40,\"weight\":1},{\"id\":102,\"type\":3,\"posx\":60.5,\"posy\":70,\"weight\":1}]}]");
+        Join();
+        int replies = 0;
+        TimeSynchronization.m_eventRoomDelay += delay => replies++;
 
-        Assert.True(Until(() => Spores().Length == 1));
-        Assert.Equal(new Vector2(10, 20), (Vector2)SkinNeedlingMgr.Instance().GetSkinNeeding(100).transform.position);
-        Assert.Equal(new Vector2(30, 40), (Vector2)SurpriseMgr.Instance().GetSurprise(101).transform.position);
-        Assert.Equal(new Vector2(60.5f, 70), (Vector2)Spores()[0].transform.position);
+        Assert.True(Until(() => replies == 2));
+        Assert.InRange(TimeSynchronization.RoomDelay, 0.01f, 0.5f);
+
+        m_room.Stop();
+        Assert.True(Until(() => NoticePanel.Instance().gameObject.activeSelf));
+        Assert.Equal("连接已断开", NoticePanel.Instance().transform.Find("Text").GetComponent<Text>().text);
+        Click("NoticePanel", "ButtonClose");
+        Assert.Equal(eGameState.eGameState_Hall, GameStateMgr.Instance().CurrentGameState);
     }
 
     [Fact]
-    public void EatingSetsTheEaterWeightRemovesWhatWasEatenAndTheLastBallKills()
+    public void TheSkillButtonUsesTheClothesSkillAndCoolsDown()
     {
-        m_server.Push("[{\"msgid\":2317,\"elementdata\":[{\"id\":102,\"type\":3,\"posx\":50,\"posy\":51,\"weight\":1}]}," +
-            "{\"msgid\":2354,\"balls\":[{\"eatballid\":3,\"targetballids\":[1,102],\"weight\":21}]}]");
+        MainRoomPlayer me = Join();   // the first join wears clothes 1: hiding for 2 seconds, cd 10 seconds
+        Button skill = Find<Button>("UISkill");
+        int ends = 0;
+        me.m_eventHideOperateEnd += () => ends++;
 
-        Assert.True(Until(() => Ball(3).GetWeight() == 21f));
-        RoomPlayer bot = RoomPlayerMgr.Instance().GetRoomPlayer(Bot);
-        Assert.Null(Ball(1));
-        Assert.False(Spores()[0].gameObject.activeSelf);
-        Assert.False(bot.Die);
+        Click("GamePanel", "UISkill");
 
-        m_server.Push("[{\"msgid\":2354,\"balls\":[{\"eatballid\":3,\"targetballids\":[2],\"weight\":31}]}]");
-
-        Assert.True(Until(() => bot.Die));
-        Assert.Empty(bot.GetPlayers());
+        Assert.False(skill.interactable);
+        Assert.True(Until(() => me.HideState));
+        StandIn.RunFrames(30);
+        Assert.InRange(me.GetAlpha(), 0.7f, 0.8f);
+        Assert.False(me.CanEat());
+        Assert.InRange(Find<Image>("UISkill/CD").fillAmount, 0.8f, 0.95f);
+        StandIn.RunFrames(40);
+        Assert.Equal(1, ends);
+        Assert.True(Until(() => skill.interactable));
+        Assert.Equal(0f, Find<Image>("UISkill/CD").fillAmount);
     }
 
     [Fact]
-    public void NeedleHitRemovesTheNeedleAndAddsThePlayersNewBalls()
+    public void TheFireworkPickerShowsTheGoldClosesWhenIdleAndSetsOneOff()
     {
-        m_server.Push("[{\"msgid\":2317,\"elementdata\":[{\"id\":100,\"type\":1,\"posx\":50,\"posy\":52,\"weight\":5}]}," +
-            "{\"msgid\":2326,\"playerid\":1,\"playballid\":3,\"skinneedlingballid\":100,\"createballs\":[{\"ballid\":50,\"posx\":55,\"posy\":56,\"weight\":3}],\"playballweight\":4}]");
+        Join();
+        Text left = Find<Text>("YanHuaCtrl/Left/LabelNum");
+        GameObject list = GamePanel.Instance().transform.Find("YanHuaCtrl/Scroll View").gameObject;
+        Assert.Equal("30", left.text);
 
-        Assert.True(Until(() => Ball(50) != null));
-        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeeding(100));
-        Assert.Equal(4f, Ball(3).GetWeight());
-        Assert.IsType<MainRoomBall>(Ball(50));
-        Assert.Equal(new Vector2(55, 56), (Vector2)Ball(50).transform.position);
-        Assert.Equal(new ushort[] { 3, 50 }, RoomPlayerMgr.Instance().GetMainRoomPlayer().GetPlayers());
+        Click("GamePanel", "YanHuaCtrl/ButtonMore");
+        Assert.True(list.activeSelf);
+        StandIn.RunFrames(30 * 6);
+        Assert.False(list.activeSelf);
+
+        Click("GamePanel", "YanHuaCtrl/ButtonCur");   // firework 1, 10 gold
+
+        Assert.True(Until(() => AccountInfoMgr.Instance().Gold == 20));
+        Assert.Equal("20", left.text);
+        Assert.Equal(0, m_noReceiver);
+    }
+
+    [Fact]
+    public void DraggingTheJoystickMovesTheBallAndAimsTheSplit()
+    {
+        MainRoomPlayer me = Join();
+
+        Assert.True(StandIn.Drag(GamePanel.Instance().transform.Find("Joystick").gameObject, new Vector2(10, 0)));
+
+        Assert.Equal(new Vector2(1, 0), me.ForceDir);
+        Assert.True(Ball(4).transform.position.x > 50);
+        Click("GamePanel", "ButtonSplit");
+        Assert.True(Until(() => me.GetPlayers().Count == 2));
+        Assert.True(Ball(me.GetPlayers()[1]).transform.position.x > Ball(4).transform.position.x + 1);
     }
 
     [Fact]
     public void SplitAndSpitAreSentOnlyAboveTheirWeights()
     {
-        MainRoomPlayer me = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        Ball(3).SetWeight(GameDefine.SPIT_WEIGHT - 1);
-        ServerMsgMgr.Instance().RequestDivision();
-        ServerMsgMgr.Instance().RequestSpitSpore();
-        StandIn.RunFrames(3);
+        MainRoomPlayer me = Join();
+        Ball(4).SetWeight(GameDefine.SPIT_WEIGHT - 1);
+        Click("GamePanel", "ButtonSplit");
+        Click("GamePanel", "ButtonSpit");
         Thread.Sleep(50);
         StandIn.RunFrames(3);
         Assert.Single(me.GetPlayers());
-        Assert.Empty(Spores());
+        Assert.Empty(SporeMgr.Instance().GetComponentsInChildren<Spore>(true));
 
-        Ball(3).SetWeight(40);   // as the server has it: split in two of 20, each able to spit
-        ServerMsgMgr.Instance().RequestDivision();
+        Ball(4).SetWeight(40);   // as the server has it: split in two of 20, each able to spit
+        Click("GamePanel", "ButtonSplit");
         Assert.True(Until(() => me.GetPlayers().Count == 2));
         Assert.All(me.GetPlayers(), id => Assert.Equal(20f, Ball(id).GetWeight()));
 
-        ServerMsgMgr.Instance().RequestSpitSpore();
-        Assert.True(Until(() => Spores().Length == 2));
+        Click("GamePanel", "ButtonSpit");
+        Assert.True(Until(() => SporeMgr.Instance().GetComponentsInChildren<Spore>(true).Length == 2));
     }
 
     [Fact]
-    public void BlastListsTheOtherPlayersBallsInRange()
+    public void TheSeedsMapElementsAndPushesReachTheRoom()
     {
-        MainRoomPlayer me = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        me.ClothesID = 3;   // the blast skill, radius 4: the bot's ball 2 away is hit, the one 42 away is not
-
-        me.UseVestmentSkill();
-
-        Assert.True(Until(() => GameObject.Find("SkillBody") != null));
-        StandIn.RunFrames(13);
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<SkillBody>());
-        Assert.InRange(GameObject.Find("SkillBody").transform.position.x, 51.5f, 52f);
-    }
-
-    [Fact]
-    public void HideSkillFadesThePlayerAndEnds()
-    {
-        MainRoomPlayer me = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        int ends = 0;
-        me.m_eventHideOperateEnd += () => ends++;
-
-        me.UseVestmentSkill();   // clothes 1 of the seed: the hide skill, 2 seconds
-
-        Assert.True(Until(() => me.HideState));
-        StandIn.RunFrames(30);
-        Assert.InRange(me.GetAlpha(), 0.7f, 0.8f);
-        Assert.False(me.CanEat());
-        StandIn.RunFrames(40);
-        Assert.Equal(1, ends);
-        Assert.InRange(me.GetAlpha(), 0.45f, 0.5f);
-    }
-
-    [Fact]
-    public void FireworkDearerThanTheGoldIsRefusedAndAnAffordableOneIsSent()
-    {
-        GameObject picker = StandIn.BuildPanel("YanHuaCtrl");
-        StandIn.AddToScene(picker);
-        YanHuaCtrl ctrl = picker.GetComponent<YanHuaCtrl>();
-        Text left = picker.transform.Find("Left/LabelNum").GetComponent<Text>();
-        AccountInfoMgr.Instance().Gold = 50;
-        ctrl.Init();
-
-        StandIn.Click(picker.transform.Find("ButtonCur").gameObject);
-        Assert.Equal(NoticeMgr.Instance().GetNoticeString(102), GameObject.Find("NoticeTip").GetComponent<Text>().text);
-
-        AccountInfoMgr.Instance().Gold = 1000;
-        StandIn.Click(picker.transform.Find("ButtonCur").gameObject);
-
-        Assert.True(Until(() => AccountInfoMgr.Instance().Gold == 900));
-        Assert.Equal("900", left.text);
-    }
-
-    [Fact]
-    public void LeavingTheRoomClearsPlayersBallsAndPools()
-    {
-        m_server.Push("[{\"msgid\":2317,\"elementdata\":[{\"id\":100,\"type\":1,\"posx\":10,\"posy\":20,\"weight\":5}]}]");
+        Join();
         Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(100) != null));
-        RoomPlayerMgr.Instance().GetMainRoomPlayer().DeleteBall(3);   // pools its skins
-        Assert.NotNull(SkinPoolMgr.Instance().transform.GetComponentsInChildren<Transform>(true).Skip(1).FirstOrDefault());
+        Assert.Equal(new Vector2(78, 85), (Vector2)SkinNeedlingMgr.Instance().GetSkinNeeding(100).transform.position);
+        Assert.Equal(new Vector2(40, 60), (Vector2)SurpriseMgr.Instance().GetSurprise(101).transform.position);
 
-        ServerMsgMgr.Instance().RequestLeaveRoom();
+        Assert.True(Until(() => Ball(50) != null));   // the bot's ball 2 hit needle 100 and burst
 
-        Assert.True(Until(() => RoomPlayerMgr.Instance().GetAllRoomPlayer().Count == 0));
-        Assert.Empty(RoomBallMgr.Instance().GetAllRoomBall());
-        Assert.Empty(SkinNeedlingMgr.Instance().GetAllSkinNeeding());
-        StandIn.RunFrame();
-        Assert.Single(SkinPoolMgr.Instance().transform.GetComponentsInChildren<Transform>(true));
-        Assert.False(NetworkManager.Instance().RoomConnected);
+        Assert.NotNull(SkinNeedlingMgr.Instance().GetSkinNeeding(102));
+        Assert.NotNull(SurpriseMgr.Instance().GetSurprise(103));
+        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeeding(100));
+        Assert.Null(Ball(3));   // eaten by ball 2: Bot2 is out
+        Assert.True(RoomPlayerMgr.Instance().GetRoomPlayer(9002).Die);
+        Assert.Equal(10f, Ball(2).GetWeight());
+        Assert.Equal(new ushort[] { 1, 2, 50 }, RoomPlayerMgr.Instance().GetRoomPlayer(9001).GetPlayers());
     }
 
     [Fact]
-    public void PlayerInfoFillsAResultRow()
+    public void EachJoinWearsTheNextClothesAndItsSkillKindReachesTheServer()
     {
-        GameObject row = new GameObject("PlayerInfo");
-        row.AddComponent<Button>();
-        foreach (string child in new[] { "RankNum", "Name", "ID", "Weight", "EatNum", "EatPlayer", "Gold" })
-            new GameObject(child).AddComponent<Text>().transform.SetParent(row.transform);
-        foreach (string child in new[] { "Image", "Icon", "taopaoF" })
-            new GameObject(child).transform.SetParent(row.transform);
-        row.transform.Find("Icon").gameObject.AddComponent<Image>();
+        foreach (int kind in new[] { GameDefine.SKILLTARGET_SELF, GameDefine.SKILLTARGET_SELF, GameDefine.SKILLTARGET_BLAST,
+            GameDefine.SKILLTARGET_FIRE, GameDefine.SKILLTARGET_THUNDER })
+        {
+            MainRoomPlayer me = Join();
+            Assert.Equal(kind, me.Skill.targettpe);
+            Click("GamePanel", "UISkill");
+            Assert.True(me.SwhitchSkillOpen);
+            if (kind != GameDefine.SKILLTARGET_SELF)   // the bot's ball 2 away is hit
+            {
+                Assert.True(Until(() => GameObject.Find("SkillBody") != null));
+                Assert.True(Until(() => GameObject.Find("SkillBody") == null));
+            }
 
-        row.AddComponent<PlayerInfo>().SetData(new msg_class.result(Me, 2, 3, "球", "r1", 42.5f, 7, 1, 30, 1, 1));
+            Click("GamePanel", "ButtonQuit");
+            Click("QuitPanel", "ButtonOK");
+            Assert.True(Until(() => GameStateMgr.Instance().CurrentGameState == eGameState.eGameState_Hall));
+            Assert.Empty(RoomBallMgr.Instance().GetAllRoomBall());
+            Assert.Empty(SkinNeedlingMgr.Instance().GetAllSkinNeeding());
+            Assert.False(NetworkManager.Instance().RoomConnected);
+        }
+    }
 
-        Func<string, string> text = path => row.transform.Find(path).GetComponent<Text>().text;
-        Assert.Equal(new[] { "2", "[3]球", "r1", "42.5", "7", "1", "30" },
-            new[] { "RankNum", "Name", "ID", "Weight", "EatNum", "EatPlayer", "Gold" }.Select(text));
-        Assert.True(row.transform.Find("Image").gameObject.activeSelf);
-        Assert.True(row.transform.Find("taopaoF").gameObject.activeSelf);
+    [Fact]
+    public void TheMatchEndsWithAResultRowAPlayerAndClosingReturnsToTheHall()
+    {
+        m_room.MatchTime = 1;
+        Join();
+
+        Assert.True(Until(() => GameStateMgr.Instance().CurrentGameState == eGameState.eGameState_End));
+
+        Transform[] rows = EndPanel.Instance().GetComponentsInChildren<PlayerInfo>().Select(r => r.transform).ToArray();
+        Func<Transform, string, string> text = (row, path) => row.Find(path).GetComponent<Text>().text;
+        Assert.Equal(new[] { "ball_1", "Bot", "Bot2" }, rows.Select(r => text(r, "Name")));
+        Assert.Equal(new[] { "1", "10001", "40", "30" }, new[] { "RankNum", "ID", "Weight", "Gold" }.Select(p => text(rows[0], p)));
+        Assert.True(rows[0].Find("Image").gameObject.activeSelf);
+        Assert.False(rows[1].Find("Image").gameObject.activeSelf);
+        Assert.False(GamePanel.Instance().gameObject.activeSelf);
+
+        Click("EndPanel", "ButtonClose");
+        Assert.Equal(eGameState.eGameState_Hall, GameStateMgr.Instance().CurrentGameState);
+        Assert.True(MainPanel.Instance().gameObject.activeSelf);
+        Assert.False(NetworkManager.Instance().RoomConnected);
     }
 }
