@@ -33,11 +33,6 @@ public class GamePanel : UIPanel
         RoomPlayerMgr.Instance().m_eventPlayerCreate += OnPlayerCreate;
     }
 
-    void OnEnable()
-    {
-        m_yanHuaCtrl.Init();
-    }
-
     void Update()
     {
         m_fIdleTime += Time.deltaTime;
@@ -48,14 +43,15 @@ public class GamePanel : UIPanel
     }
 
     /// <summary>
-    /// The skill button follows the main player's clothes skill, from its first clothes on; a new
-    /// match starts it cooled down.
+    /// A new match (its main player) sets up the firework picker and starts the skill button cooled
+    /// down; the button follows the player's clothes skill from its first clothes on.
     /// </summary>
     void OnPlayerCreate(ulong playerID)
     {
         RoomPlayer rp = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
         if (rp == RoomPlayerMgr.Instance().GetMainRoomPlayer())
         {
+            m_yanHuaCtrl.Init();
             m_uiSkill.ResetCD();
             rp.m_eventSkillChange += OnSkillChange;
         }

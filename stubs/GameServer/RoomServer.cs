@@ -25,6 +25,7 @@ namespace GameServer
             public List<int> skins = new List<int>();
             public short lifes;
             public int gold;
+            public ushort eatnum, eatplaynum;
             public List<ball> balls = new List<ball>();
             public Client client;
         }
@@ -106,7 +107,12 @@ namespace GameServer
             foreach (JsonData entry in m_seed["pushes"])
             {
                 Thread.Sleep((int)m_seed["pushgap"]);
-                lock (this) SendRoom(room, Message(entry));
+                lock (this)
+                {
+                    IMarshal msg = Message(entry);
+                    Eat(room, msg as eat_more_balls_s2c.Data);
+                    SendRoom(room, msg);
+                }
             }
             TimeSpan left = end - DateTime.UtcNow;
             if (left > TimeSpan.Zero) Thread.Sleep(left);
@@ -118,13 +124,34 @@ namespace GameServer
                 {
                     Player p = room.players[i];
                     int reward = i < m_seed["rewards"].Count ? (int)m_seed["rewards"][i] : 0;
-                    results.Add(new result(p.id, (ushort)(i + 1), p.factionid, p.name, p.id.ToString(), Weight(p), 0, 0, reward, 0, (sbyte)(p.balls.Count == 0 ? 1 : 0)));
+                    results.Add(new result(p.id, (ushort)(i + 1), p.factionid, p.name, p.id.ToString(), Weight(p), p.eatnum, p.eatplaynum, reward, 0, (sbyte)(p.balls.Count == 0 ? 1 : 0)));
                 }
                 SendRoom(room, new game_result_s2c.Data(results));
                 m_rooms.Remove(room.id);
                 foreach (Player p in room.players)
                     if (p.client != null) p.client.player = null;
             }
+        }
+
+        /// <summary>
+        /// The room follows an eat that it pushes: the eater's new weight and count, the eaten balls gone.
+        /// </summary>
+        static void Eat(Room room, eat_more_balls_s2c.Data eats)
+        {
+            if (eats == null) return;
+            foreach (eatball_weight e in eats.balls)
+                foreach (Player p in room.players)
+                {
+                    ball eater = p.balls.Find(b => b.ballid == e.eatballid);
+                    if (eater == null) continue;
+                    eater.weight = e.weight;
+                    p.eatnum += (ushort)e.targetballids.Count;
+                    foreach (Player q in room.players)
+                    {
+                        int n = q.balls.RemoveAll(b => e.targetballids.Contains(b.ballid));
+                        if (q != p) p.eatplaynum += (ushort)n;
+                    }
+                }
         }
 
         static float Weight(Player p)

@@ -246,9 +246,12 @@ public class RoomTests : IDisposable
         Transform[] rows = EndPanel.Instance().GetComponentsInChildren<PlayerInfo>().Select(r => r.transform).ToArray();
         Func<Transform, string, string> text = (row, path) => row.Find(path).GetComponent<Text>().text;
         Assert.Equal(new[] { "ball_1", "Bot", "Bot2" }, rows.Select(r => text(r, "Name")));
-        Assert.Equal(new[] { "1", "10001", "40", "30" }, new[] { "RankNum", "ID", "Weight", "Gold" }.Select(p => text(rows[0], p)));
+        Assert.Equal(new[] { "1", "10001", "40", "0", "30" }, new[] { "RankNum", "ID", "Weight", "EatNum", "Gold" }.Select(p => text(rows[0], p)));
+        Assert.Equal(new[] { "24", "1", "1" }, new[] { "Weight", "EatNum", "EatPlayer" }.Select(p => text(rows[1], p)));
         Assert.True(rows[0].Find("Image").gameObject.activeSelf);
         Assert.False(rows[1].Find("Image").gameObject.activeSelf);
+        Assert.True(rows[2].Find("taopaoF").gameObject.activeSelf);   // Bot2, eaten
+        Assert.False(rows[1].Find("taopaoF").gameObject.activeSelf);
         Assert.False(GamePanel.Instance().gameObject.activeSelf);
 
         Click("EndPanel", "ButtonClose");
