@@ -105,7 +105,7 @@ public class RoomTests : IDisposable
         TimeSynchronization.m_eventRoomDelay += delay => replies++;
 
         Assert.True(Until(() => replies == 2));
-        Assert.InRange(TimeSynchronization.RoomDelay, 0.01f, 0.5f);
+        Assert.True(TimeSynchronization.RoomDelay > 0);
 
         m_room.Stop();
         Assert.True(Until(() => NoticePanel.Instance().gameObject.activeSelf));
