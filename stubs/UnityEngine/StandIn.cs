@@ -1,6 +1,6 @@
 // Part of the engine stand-in (stubs/UnityEngine): StandIn, the stand-in's own driver. Not a Unity API.
 // It runs frames over simulated time, takes work from other threads onto the main thread, builds views
-// into GameObjects, and plays the user's clicks and typing.
+// into GameObjects, and plays the user's clicks, drags and typing.
 using System;
 using System.Collections.Generic;
 using System.IO;
