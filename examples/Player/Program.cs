@@ -43,32 +43,47 @@ static class Program
     // One typed command; false ends the program.
     static bool Run(string line)
     {
-        string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0] == "show")
             return true;
+        string rest = words.Length > 1 ? words[1].Trim() : "";
         switch (words[0])
         {
             case "quit":
                 return false;
             case "frames":
-                Frames(int.Parse(words[1]));
+                Frames(int.Parse(rest));
                 return true;
             case "click":
             case "toggle":
             case "type":
-                GameObject target = Find(words.Length > 1 ? words[1] : "");
+            case "pick":
+                string arg = "";
+                GameObject target = words[0] == "type" || words[0] == "pick" ? Find(rest, out arg) : Find(rest);
                 if (target == null)
-                    Console.WriteLine("no such object: " + (words.Length > 1 ? words[1] : ""));
+                    Console.WriteLine("no such object: " + rest);
                 else if (words[0] == "type")
-                    StandIn.Type(target.GetComponent<InputField>(), words.Length > 2 ? words[2] : "");
+                    StandIn.Type(target.GetComponent<InputField>(), arg);
+                else if (words[0] == "pick")
+                    Pick(target.GetComponent<Dropdown>(), arg);
                 else
                     StandIn.Click(target);
                 Frames(10);
                 return true;
             default:
-                Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, frames <n>, show, quit");
+                Console.WriteLine("commands: click <Panel>/<path>, type <Panel>/<path> <text>, toggle <Panel>/<path>, pick <Panel>/<path> <option>, frames <n>, show, quit");
                 return true;
         }
+    }
+
+    // A user's pick of the option of that text, which raises onValueChanged.
+    static void Pick(Dropdown dropdown, string option)
+    {
+        int index = dropdown == null ? -1 : dropdown.options.FindIndex(o => o.text == option);
+        if (index < 0)
+            Console.WriteLine("no such option: " + option);
+        else
+            dropdown.value = index;
     }
 
     // Frames at the player's pace, so that replies from the servers arrive between them.
@@ -81,20 +96,47 @@ static class Program
         }
     }
 
-    // <Panel>/<path>: a panel of the scene and an object under it.
+    // <Panel>/<path>: a panel of the scene and an object under it. A path may hold spaces; "Name#n"
+    // is the n-th child of that name, "Name" the first.
     static GameObject Find(string path)
     {
-        int slash = path.IndexOf('/');
-        string panelName = slash < 0 ? path : path.Substring(0, slash);
-        foreach (GameObject panel in s_panels)
+        string[] parts = path.Split('/');
+        GameObject found = s_panels.Find(panel => panel.name == parts[0]);
+        for (int i = 1; found != null && i < parts.Length; i++)
         {
-            if (panel.name != panelName)
-                continue;
-            if (slash < 0)
-                return panel;
-            Transform child = panel.transform.Find(path.Substring(slash + 1));
-            return child == null ? null : child.gameObject;
+            string name = parts[i];
+            int hash = name.LastIndexOf('#'), n;
+            if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n))
+                n = 1;
+            else
+                name = name.Substring(0, hash);
+            Transform next = null;
+            foreach (Transform child in found.transform)
+            {
+                if (child.name == name && --n == 0)
+                {
+                    next = child;
+                    break;
+                }
+            }
+            found = next == null ? null : next.gameObject;
         }
+        return found;
+    }
+
+    // The longest start of the words that names an object; the words after it are the argument.
+    static GameObject Find(string words, out string arg)
+    {
+        for (int end = words.Length; end > 0; end = words.LastIndexOf(' ', end - 1))
+        {
+            GameObject found = Find(words.Substring(0, end));
+            if (found != null)
+            {
+                arg = words.Substring(end).Trim();
+                return found;
+            }
+        }
+        arg = "";
         return null;
     }
 
@@ -113,16 +155,36 @@ static class Program
             screen.AppendLine("[" + panel.name + "]");
             Describe(panel.transform, "", screen);
         }
+        // In a match, what the Unity player draws there: the balls with their names, and the map elements.
+        foreach (RoomBall ball in UnityEngine.Object.FindObjectsOfType<RoomBall>())
+            Draw("ball", ball, screen);
+        foreach (Spore spore in UnityEngine.Object.FindObjectsOfType<Spore>())
+            Draw("spore", spore, screen);
+        foreach (SkinNeedling needle in UnityEngine.Object.FindObjectsOfType<SkinNeedling>())
+            Draw("needle", needle, screen);
+        foreach (Surprise surprise in UnityEngine.Object.FindObjectsOfType<Surprise>())
+            Draw("surprise", surprise, screen);
         Console.Write(screen.Append("> ").ToString());
+    }
+
+    static void Draw(string kind, Component element, StringBuilder screen)
+    {
+        Text name = Array.Find(element.GetComponentsInChildren<Text>(), text => text.name == "Name");
+        Vector3 position = element.transform.position;
+        screen.AppendLine("  " + kind + (name == null ? "" : " " + name.text) + " at (" + position.x.ToString("0.#") + ", "
+            + position.y.ToString("0.#") + ") size " + element.transform.localScale.x.ToString("0.##"));
     }
 
     static void Describe(Transform parent, string path, StringBuilder screen)
     {
+        var seen = new Dictionary<string, int>();
         foreach (Transform child in parent)
         {
+            int n;
+            seen[child.name] = n = (seen.TryGetValue(child.name, out n) ? n : 0) + 1;
             if (!child.gameObject.activeSelf)
                 continue;
-            string childPath = path + child.name;
+            string childPath = path + child.name + (n > 1 ? "#" + n : "");
             InputField field = child.GetComponent<InputField>();
             Toggle toggle = child.GetComponent<Toggle>();
             Dropdown dropdown = child.GetComponent<Dropdown>();

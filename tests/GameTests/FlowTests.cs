@@ -81,6 +81,33 @@ public class FlowTests : IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt(GameDefine.KEY_FIRSTGUIDE, 0));
     }
 
+    // A new start of the player against the same servers, with the prefs that the last one left.
+    void Restart()
+    {
+        string prefs = StandIn.PrefsPath;
+        Fresh.Start();
+        StandIn.PrefsPath = prefs;
+        Stage.Build();
+        StandIn.RunFrames(5);
+    }
+
+    [Fact]
+    public void AStartLogsInItsGuestIdAndIsRefusedAnUnknownMember()
+    {
+        AccountInfoMgr.Instance().SetLogin(GameDefine.LOGIN_TAG_GUEST, "G555", "", "");
+        Restart();
+        Assert.Equal(eGameState.eGameState_Guide, State);
+        Click("GuidePanel", "ButtonClose");
+        Assert.Equal("游客10002", Find<Text>("ButtonInfo/Text").text);
+        Assert.Equal("G555", AccountInfoMgr.Instance().GuestID);
+
+        AccountInfoMgr.Instance().SetLogin(GameDefine.LOGIN_TAG_ACCOUNT, "", "nobody", "secret");
+        Restart();
+        Assert.Equal(eGameState.eGameState_Login, State);
+        Assert.True(LoginPanel.Instance().gameObject.activeSelf);
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(HallServer.LOGIN_REFUSED), GameObject.Find("NoticeTip").GetComponent<Text>().text);
+    }
+
     [Fact]
     public void JoinRoomEntersTheMatchAndQuittingItReturnsToTheHall()
     {
