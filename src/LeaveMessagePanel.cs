@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Your guestbook, a page of AccountInfoPanel: one MessageItem row a message of the open board
-/// (LeaveMessageMgr.CurOwner). A row's click starts a reply to it (OnInputStart).
+/// (LeaveMessageMgr.CurOwner). A row's click starts a reply to it (OnInputStart); the field's
+/// send posts the reply, or a new message to the board. Your own page opens the replies to you.
 /// </summary>
 public class LeaveMessagePanel : MonoBehaviour
 {
@@ -14,6 +16,7 @@ public class LeaveMessagePanel : MonoBehaviour
     protected List<MessageItem> m_listItem = new List<MessageItem>();
     // 回复的留言ID
     protected string m_strReplyID = string.Empty;
+    InputField m_input;
 
     public static LeaveMessagePanel Instance()
     {
@@ -24,12 +27,15 @@ public class LeaveMessagePanel : MonoBehaviour
     {
         m_instance = this;
         Init();
+        transform.Find("ButtonReply").GetComponent<Button>().onClick.AddListener(() => MessageReplyPanel.Instance().SetEnable(true));
     }
 
     protected void Init()
     {
         m_tfItemParent = transform.Find("SV/Viewport/Content");
         m_objItem = Resources.Load("UI/MessageItem");
+        m_input = transform.Find("InputField").GetComponent<InputField>();
+        transform.Find("ButtonSend").GetComponent<Button>().onClick.AddListener(OnSend);
         LeaveMessageMgr.Instance().m_eventMessageChange += OnMessageChange;
         LeaveMessageMgr.Instance().m_eventFabulousChange += OnFabulousChange;
     }
@@ -86,5 +92,16 @@ public class LeaveMessagePanel : MonoBehaviour
     void OnInputStart(string strID)
     {
         m_strReplyID = strID;
+    }
+
+    void OnSend()
+    {
+        if (m_input.text == string.Empty)
+        {
+            return;
+        }
+        ServerMsgMgr.Instance().SendLeaveMessage(LeaveMessageMgr.Instance().CurOwner, m_strReplyID, GameDefine.RepMaskChar(m_input.text));
+        m_strReplyID = string.Empty;
+        m_input.text = string.Empty;
     }
 }

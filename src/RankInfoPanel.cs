@@ -217,11 +217,12 @@ public class RankInfoPanel : MonoBehaviour
 
     public void Refresh()
     {
-        // The charm panel is not refreshed here.
         RankGameInfoPanel.Instance().Refresh();
         RankPersonPanel.Instance().Refresh();
         RankPersonPhotoPanel.Instance().Refresh();
         RankLeaveMessagePanel.Instance().Refresh();
+        if (RankCharmPanel.Instance().IsEnable())
+            RankCharmPanel.Instance().SetEnable(true);
     }
 
     public void SetEnable(bool bEnable)

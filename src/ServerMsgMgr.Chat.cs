@@ -92,6 +92,12 @@ public partial class ServerMsgMgr
         LuaFramework.NetworkManager.Instance().SendHttpMsg(get_leave_message_c2s.MSGID, new get_leave_message_c2s.Data(uOwner).ToBytes());
     }
 
+    // 留言, 或回复留言 strReplyID
+    public void SendLeaveMessage(ulong uOwner, string strReplyID, string strContent)
+    {
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(leave_message_c2s.MSGID, new leave_message_c2s.Data(uOwner, strReplyID, strContent).ToBytes());
+    }
+
     public void RequestReplyMe(uint uStart, uint uCount)
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(get_reply_me_c2s.MSGID, new get_reply_me_c2s.Data(uStart, uCount).ToBytes());

@@ -49,6 +49,7 @@ namespace GameServer
         readonly Dictionary<ulong, HashSet<ulong>> m_follows = new Dictionary<ulong, HashSet<ulong>>();
         readonly Dictionary<ulong, uint> m_trumpets = new Dictionary<ulong, uint>();
         readonly Dictionary<ulong, ushort> m_icons = new Dictionary<ulong, ushort>();
+        uint m_uLeaveID;
 
         void InitChat()
         {
@@ -88,10 +89,24 @@ namespace GameServer
             On(get_leave_message_c2s.MSGID, (request, replies) =>
             {
                 var req = (get_leave_message_c2s.Data)request;
-                var list = new List<leavemsg>();
-                foreach (GuestEntry e in m_chat.guestbook)
-                    if (e.owner == req.owner) list.Add(e.message);
-                replies.Add(new get_leave_message_s2c.Data(req.owner, list, new List<string>(Set(m_likes, req.auth.roleid))));
+                replies.Add(Board(req.owner, req.auth.roleid));
+            });
+            // A new message on the board, or a reply quoting the message replyid; the answer is the board.
+            On(leave_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (leave_message_c2s.Data)request;
+                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
+                GuestEntry quoted = m_chat.guestbook.Find(e => e.message.id == req.replyid);
+                var m = new leavemsg { id = "n" + (++m_uLeaveID), playerid = role.roleid, name = role.name, icon = role.iconid,
+                    sex = role.sex, date = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), content = req.content };
+                if (quoted != null)
+                {
+                    m.reply = 1;
+                    m.replyname = quoted.message.name;
+                    m.replycontent = quoted.message.content;
+                }
+                m_chat.guestbook.Add(new GuestEntry { owner = req.owner, message = m });
+                replies.Add(Board(req.owner, req.auth.roleid));
             });
             On(fabulous_message_c2s.MSGID, (request, replies) =>
             {
@@ -167,6 +182,14 @@ namespace GameServer
                 m_icons[req.auth.roleid] = req.iconid;
                 replies.Add(new update_icon_s2c.Data(req.iconid));
             });
+        }
+
+        get_leave_message_s2c.Data Board(ulong owner, ulong roleid)
+        {
+            var list = new List<leavemsg>();
+            foreach (GuestEntry e in m_chat.guestbook)
+                if (e.owner == owner) list.Add(e.message);
+            return new get_leave_message_s2c.Data(owner, list, new List<string>(Set(m_likes, roleid)));
         }
 
         static HashSet<T> Set<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleid)

@@ -30,14 +30,15 @@ namespace UnityEngine
         // before it runs anyway; 0 never waits. Waiting makes a reply arrive within one simulated frame.
         public static float BackgroundWaitSeconds { get; set; } = 10f;
 
-        // One frame: posted actions, Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame
+        // One frame: Start, posted actions, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame
         // coroutines, then the destroys that are due.
         public static void RunFrame()
         {
             WaitForBackground();
             Time.Advance(FrameDelta);
-            RunPosted();
+            // Start first: in Unity the Starts run before the Updates that deliver BestHTTP replies.
             Engine.RunStarts();
+            RunPosted();
             Time.s_inFixedUpdate = true;
             for (int i = 0; Time.s_fixedTime + Time.fixedDeltaTime <= Time.s_time + 1e-6; i++)
             {

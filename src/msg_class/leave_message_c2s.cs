@@ -1,0 +1,119 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 3523: leaves a message on owner's guestbook, or a reply to the message replyid; the
+    /// answer is the board (get_leave_message_s2c).
+    /// </summary>
+    public class leave_message_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 3523;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:leave_message_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+        public ulong owner;
+        public string replyid;
+        public string content;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 3523;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            owner = 0;
+            replyid = "";
+            content = "";
+        }
+
+        public Data(ulong owner, string replyid, string content) {
+            msgid = 3523;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            this.owner = owner;
+            this.replyid = replyid;
+            this.content = content;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(auth);
+            os.Marshal(owner);
+            os.Marshal(replyid);
+            os.Marshal(content);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            auth.Unmarshal(os);
+            owner = os.Unmarshal_ulong();
+            replyid = os.Unmarshal_string();
+            content = os.Unmarshal_string();
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(owner).Append(',');
+            builder.Append(replyid).Append(',');
+            builder.Append(content).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
