@@ -170,6 +170,11 @@ public class ChatMgr
         }
     }
 
+    public List<ulong> GetAttentionList()
+    {
+        return m_listAttention;
+    }
+
     public void DelAttention(ulong uRoleID)
     {
         m_listAttention.Remove(uRoleID);

@@ -763,6 +763,7 @@ public class ChatPanel : UIPanel
         // FollowFriend rely on it, so server user info applies to the row from the last
         // InstantiateConv call.
         m_tempUserName = chatTarget.UserName;
+        ServerMsgMgr.Instance().RequestRoleIcons(new List<ulong> { ulong.Parse(ChatMgr.Instance.SplitString(userName)[0]) });
 
 
 

@@ -22,6 +22,7 @@ public partial class ServerMsgMgr
         RegisterMsg(get_leave_message_s2c.MSGID, handle_get_leave_message_s2c);
         RegisterMsg(get_reply_me_s2c.MSGID, handle_get_reply_me_s2c);
         RegisterMsg(get_charm_list_s2c.MSGID, handle_get_charm_list_s2c);
+        RegisterMsg(get_roleicons_s2c.MSGID, handle_get_roleicons_s2c);
     }
 
     // 查看玩家信息
@@ -106,6 +107,11 @@ public partial class ServerMsgMgr
     public void RequestCharmList(ulong uRoleID, eCharmListType type)
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(get_charm_list_c2s.MSGID, new get_charm_list_c2s.Data(uRoleID, (ushort)type).ToBytes());
+    }
+
+    public void RequestRoleIcons(List<ulong> listRoleID)
+    {
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(get_roleicons_c2s.MSGID, new get_roleicons_c2s.Data(listRoleID).ToBytes());
     }
 
     /// <summary>
@@ -196,5 +202,32 @@ public partial class ServerMsgMgr
     {
         get_charm_list_s2c.Data msg = (get_charm_list_s2c.Data)data;
         RankPersonInfoMgr.Instance().GetCharmDataComponent().SetCharmData(msg.roleid, (eCharmListType)msg.type, msg.charm, msg.selftofriendly, msg.list);
+    }
+
+    /// <summary>
+    /// Roles as chat partners: the open friends screen lists them; else they name the chat's newest
+    /// conversation, and title it if it is the one open.
+    /// </summary>
+    void handle_get_roleicons_s2c(object data)
+    {
+        List<ChatUserData> list = new List<ChatUserData>();
+        foreach (roleicon role in ((get_roleicons_s2c.Data)data).list)
+        {
+            ChatUserData user = new ChatUserData();
+            user.RoleId = role.roleid;
+            user.IconId = role.icon;
+            user.IsFriend = role.isfriend;
+            user.NickName = role.name;
+            list.Add(user);
+        }
+        if (RelationPanel.Instance().gameObject.activeSelf)
+        {
+            RelationPanel.Instance().Refresh(list);
+            return;
+        }
+        ChatPanel.Instance().GetUserInfoFromServer(list);
+        string strUserName = list[0].RoleId + "_" + ThirdInterFace.Instance().GetChannelID();
+        if (ChatPanel.Instance().Receiver == strUserName && ChatMgr.Instance.m_eventRefreshChatPanelTitle != null)
+            ChatMgr.Instance.m_eventRefreshChatPanelTitle(list[0].NickName, list[0].IsFriend, strUserName);
     }
 }

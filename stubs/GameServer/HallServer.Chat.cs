@@ -37,6 +37,7 @@ namespace GameServer
         class ChatSeed
         {
             public uint trumpets;
+            public List<ulong> follows;
             public List<ChatRole> roles;
             public List<GuestEntry> guestbook;
             public List<leavemsg> replies;
@@ -61,6 +62,25 @@ namespace GameServer
                 ChatRole role = m_chat.roles.Find(r => r.roleid == req.roleid);
                 if (role != null)
                     replies.Add(new view_role_s2c.Data(role.roleid, role.name, role.iconid, role.sex, role.signature, role.playcounts));
+            });
+            // Entering the game, the account learns whom it follows.
+            Handler join = m_handlers[role_join_game_c2s.MSGID];
+            On(role_join_game_c2s.MSGID, (request, replies) =>
+            {
+                join(request, replies);
+                ulong roleid = ((role_join_game_c2s.Data)request).auth.roleid;
+                if (!m_follows.ContainsKey(roleid)) m_follows[roleid] = new HashSet<ulong>(m_chat.follows);
+                foreach (ulong id in m_follows[roleid])
+                    replies.Add(new attention_role_s2c.Data(id));
+            });
+            On(get_roleicons_c2s.MSGID, (request, replies) =>
+            {
+                var req = (get_roleicons_c2s.Data)request;
+                var list = new List<roleicon>();
+                foreach (ChatRole role in m_chat.roles)
+                    if (req.roleids.Contains(role.roleid))
+                        list.Add(new roleicon(role.roleid, role.name, role.iconid, (ushort)(Set(m_follows, req.auth.roleid).Contains(role.roleid) ? 1 : 0)));
+                replies.Add(new get_roleicons_s2c.Data(list));
             });
             On(attention_role_c2s.MSGID, (request, replies) =>
             {

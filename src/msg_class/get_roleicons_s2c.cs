@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 561: the head icon, name and friendship of each role asked for by get_roleicons_c2s.
+    /// </summary>
+    public class get_roleicons_s2c : IProtocol {
+
+        public static readonly ushort MSGID = 561;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:get_roleicons_s2c no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public List<roleicon> list;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 561;
+            list = new List<roleicon>();
+        }
+
+        public Data(List<roleicon> list) {
+            msgid = 561;
+            this.list = list;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal((ushort)list.Count);
+            foreach(var _iter_ in list)
+            {
+                os.Marshal(_iter_);
+            }
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            list.Clear();
+            for(int len = os.Unmarshal_ushort();len > 0;len --)
+            {
+                roleicon v = new roleicon();
+                v.Unmarshal(os);
+                list.Add(v);
+            }
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append('[');
+            foreach(var _iter_ in list)
+            {
+                builder.Append(_iter_).Append(',');
+            }
+            builder.Append(']');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
