@@ -186,4 +186,14 @@ public class ChatMgr
     public void ChatSDKInit()
     {
     }
+
+    /// <summary>
+    /// In the game, you log in to the chat service as UserName(); it then delivers what waits for you.
+    /// </summary>
+    public void ChatSDKLogin()
+    {
+        Dictionary<string, string> packet = NewDictionary();
+        packet.Add("UserName", UserName());
+        CallChatJavaMethod(1, DicToJsonString(packet));
+    }
 }

@@ -105,6 +105,7 @@ public partial class ServerMsgMgr
     {
         role_join_game_s2c.Data msg = (role_join_game_s2c.Data)data;
         ZDMgr.Instance().SetMyID(msg.zhanduiid);
+        ChatMgr.Instance.ChatSDKLogin();
         GameStateMgr.Instance().ChangeGameState(eGameState.eGameState_Guide);
     }
 

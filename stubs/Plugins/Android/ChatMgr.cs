@@ -3,8 +3,8 @@
 // messages in memory, and answers as the SDK does, through the game object "AndroidInterface"'s
 // ReceiveChatCallBack on a later frame, with {"CallBack": kind, "Data": {...}}: "Receive" for a
 // message sent or received, "History" for each stored message asked for, "Conversation" for a
-// conversation created. Receive stands for a message from another player arriving from the chat
-// service.
+// conversation created. Logging in (function 1, with your UserName) delivers the messages that
+// other players left for you, from the chat service's seed ChatMgr.json.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -14,6 +14,7 @@ namespace com.mivenix.XXqqkp
 {
     public class ChatMgr
     {
+        public const int FUN_LOGIN = 1;
         public const int FUN_SEND = 21;
         public const int FUN_DELETE_CONV = 25;
         public const int FUN_ENTER_CONV = 28;
@@ -35,6 +36,7 @@ namespace com.mivenix.XXqqkp
         static string s_current;
         static long s_lastDate;
         static int s_convCount;
+        static Dictionary<string, List<Dictionary<string, string>>> s_waiting;
 
         // Every call made, as (function id, packet).
         public static readonly List<KeyValuePair<int, string>> Calls = new List<KeyValuePair<int, string>>();
@@ -47,6 +49,15 @@ namespace com.mivenix.XXqqkp
             string userName = Get(p, "UserName");
             switch (funId)
             {
+                case FUN_LOGIN:
+                    if (s_waiting == null)
+                        using (System.IO.Stream seed = typeof(ChatMgr).Assembly.GetManifestResourceStream("ChatMgr.json"))
+                            s_waiting = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string>>>>(seed);
+                    List<Dictionary<string, string>> waiting;
+                    if (s_waiting.Remove(userName, out waiting))
+                        foreach (Dictionary<string, string> m in waiting)
+                            Receive(Get(m, "FromUserName"), Get(m, "Text"), Get(m, "ExtraValue"));
+                    break;
                 case FUN_SEND:
                     Store(userName, Get(p, "ConvType"), Get(p, "FromUserName"), Get(p, "Text"), Get(p, "ExtraValue"), false);
                     break;
@@ -91,7 +102,7 @@ namespace com.mivenix.XXqqkp
         }
 
         // A message from another player reaches this device.
-        public static void Receive(string fromUserName, string text, string extraValue)
+        static void Receive(string fromUserName, string text, string extraValue)
         {
             Store(fromUserName, "single", fromUserName, text, extraValue, fromUserName != s_current);
         }
@@ -102,6 +113,7 @@ namespace com.mivenix.XXqqkp
             s_convs.Clear();
             s_current = null;
             s_convCount = 0;
+            s_waiting = null;
             Calls.Clear();
         }
 
