@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
+using UnityEngine;
 
 /// <summary>
 /// The chat module: talks to the chat SDK through AndroidInterface, hands its answers to ChatPanel
@@ -125,11 +126,15 @@ public class ChatMgr
     }
 
     /// <summary>
-    /// A trumpet line from the server: kept (the newest MAX_TRUMPET) and shown, with the tickets
-    /// you have left.
+    /// A trumpet line from the server: kept (the newest MAX_TRUMPET) and shown, each in a notice of
+    /// its own over the screen of the state, with the tickets you have left.
     /// </summary>
     public void AddTrumpetData(TrumpetData data, uint uTrumpetNum)
     {
+        eGameState state = GameStateMgr.Instance().CurrentGameState;
+        GameObject notice = UnityEngine.Object.Instantiate(Resources.Load("UI/TrumpetNotice")) as GameObject;
+        notice.transform.SetParent(state == eGameState.eGameState_Game ? GamePanel.Instance().transform : MainPanel.Instance().transform);
+        notice.GetComponent<TrumpetNotice>().SetData(data.RoleName, data.Message, data.RoleIconId, data.RoleId, state);
         m_listTrumpet.Add(data);
         if (m_listTrumpet.Count > MAX_TRUMPET)
         {
@@ -140,6 +145,27 @@ public class ChatMgr
             m_eventGetTrumpetMsg(data);
         if (m_eventRefreshTrumpetNum != null)
             m_eventRefreshTrumpetNum(m_uTrumpetNum);
+    }
+
+    /// <summary>
+    /// Your team's members, as the corps channel addresses them. It asks for history and checks
+    /// membership by NickName, so that is the member's chat user name.
+    /// </summary>
+    public void RefreshCorpsList(List<msg_class.zhanduirole> listMember)
+    {
+        List<Corps> list = new List<Corps>();
+        string strChannel = ThirdInterFace.Instance().GetChannelID();
+        foreach (msg_class.zhanduirole member in listMember)
+        {
+            Corps corps = new Corps();
+            corps.RoleId = member.roleid;
+            corps.Channel = strChannel;
+            corps.appKey = ChannelAppKey.GetAppKey(strChannel);
+            corps.NickName = member.roleid + "_" + strChannel;
+            list.Add(corps);
+        }
+        if (m_eventRefreshChatCorpsList != null)
+            m_eventRefreshChatCorpsList(list);
     }
 
     // 黑名单

@@ -108,6 +108,7 @@ public partial class ServerMsgMgr
     {
         zhandui_members_s2c.Data msg = (zhandui_members_s2c.Data)data;
         ZDMgr.Instance().SetMemberInfo(msg.leaderid, msg.applynum, msg.members);
+        ChatMgr.Instance.RefreshCorpsList(msg.members);
     }
 
     private void handle_zhandui_id_change_s2c(object data)

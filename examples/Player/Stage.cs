@@ -17,7 +17,7 @@ public static class Stage
 
     static readonly string[] Panels =
     {
-        "LoadingPanel", "LoginPanel", "QueuePanel", "GuidePanel", "MainPanel", "TrumpetNotice", "WaitPanel",
+        "LoadingPanel", "LoginPanel", "QueuePanel", "GuidePanel", "MainPanel", "WaitPanel",
         "QueryWaitPanel", "DiscontinuedPanel", "NoticePanel", "TipPanel", "SurePanel", "QuitPanel",
         "AccountInfoPanel", "RankInfoPanel", "MessageReplyPanel", "MoneyInfoPanel", "RelationPanel", "ChatPanel",
         "GiveGiftPanel", "ZDYulanPanel", "ZDViewRecuitInfoPanel", "ZDMemberOperPanel", "ZDMemRecruitPanel",
@@ -53,7 +53,7 @@ public static class Stage
         }
         foreach (GameObject panel in panels)
         {
-            panel.SetActive(panel.name == "LoadingPanel" || panel.name == "TrumpetNotice");
+            panel.SetActive(panel.name == "LoadingPanel");
         }
         return panels;
     }

@@ -34,10 +34,17 @@ namespace GameServer
             public charmfriendly row;
         }
 
+        class TrumpetLine
+        {
+            public ulong roleid;
+            public string message;
+        }
+
         class ChatSeed
         {
             public uint trumpets;
             public List<ulong> follows;
+            public List<TrumpetLine> trumpetlines;
             public List<ChatRole> roles;
             public List<GuestEntry> guestbook;
             public List<leavemsg> replies;
@@ -51,6 +58,10 @@ namespace GameServer
         readonly Dictionary<ulong, uint> m_trumpets = new Dictionary<ulong, uint>();
         readonly Dictionary<ulong, ushort> m_icons = new Dictionary<ulong, ushort>();
         uint m_uLeaveID;
+        // The client lets a trumpet line go with a ticket or this much gold (ChatPanel).
+        const int TRUMPET_GOLD = 50;
+        readonly List<chat_trumpet_s2c.Data> m_lines = new List<chat_trumpet_s2c.Data>();
+        readonly Dictionary<ulong, int> m_heard = new Dictionary<ulong, int>();
 
         void InitChat()
         {
@@ -182,19 +193,31 @@ namespace GameServer
                 }
                 replies.Add(new get_charm_list_s2c.Data(req.roleid, req.type, charm, self, list));
             });
-            // A trumpet line spends a ticket if the sender has one (the client checks the money).
+            foreach (TrumpetLine line in m_chat.trumpetlines)
+                Trumpet(line.roleid, line.message);
+            // A trumpet line spends a ticket, or else TRUMPET_GOLD gold; every player hears it, the
+            // sender at once, the others with their next heartbeat.
             On(chat_trumpet_c2s.MSGID, (request, replies) =>
             {
                 var req = (chat_trumpet_c2s.Data)request;
-                uint tickets;
-                if (!m_trumpets.TryGetValue(req.auth.roleid, out tickets)) tickets = m_chat.trumpets;
-                if (tickets > 0) tickets--;
-                m_trumpets[req.auth.roleid] = tickets;
-                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
-                ushort icon;
-                if (!m_icons.TryGetValue(req.auth.roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
-                replies.Add(new chat_trumpet_s2c.Data(req.auth.roleid, icon, role == null ? "" : role.name, req.message,
-                    (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), tickets));
+                uint tickets = Tickets(req.auth.roleid);
+                if (tickets > 0)
+                    m_trumpets[req.auth.roleid] = tickets - 1;
+                else if (m_dicItems[2] >= TRUMPET_GOLD)
+                {
+                    m_dicItems[2] -= TRUMPET_GOLD;
+                    replies.Add(Changes(2));
+                }
+                else
+                    return;
+                Trumpet(req.auth.roleid, req.message);
+                Hear(req.auth.roleid, replies);
+            });
+            Handler beat = m_handlers[http_heart_beat_c2s.MSGID];
+            On(http_heart_beat_c2s.MSGID, (request, replies) =>
+            {
+                beat(request, replies);
+                Hear(((http_heart_beat_c2s.Data)request).auth.roleid, replies);
             });
             On(update_icon_c2s.MSGID, (request, replies) =>
             {
@@ -202,6 +225,34 @@ namespace GameServer
                 m_icons[req.auth.roleid] = req.iconid;
                 replies.Add(new update_icon_s2c.Data(req.iconid));
             });
+        }
+
+        void Trumpet(ulong roleid, string message)
+        {
+            ChatRole role = m_chat.roles.Find(r => r.roleid == roleid);
+            ushort icon;
+            if (!m_icons.TryGetValue(roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
+            m_lines.Add(new chat_trumpet_s2c.Data(roleid, icon, role == null ? "" : role.name, message,
+                (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 0));
+        }
+
+        // The lines that player has not heard yet, each with his tickets left.
+        void Hear(ulong roleid, List<IMarshal> replies)
+        {
+            int heard;
+            m_heard.TryGetValue(roleid, out heard);
+            for (; heard < m_lines.Count; heard++)
+            {
+                chat_trumpet_s2c.Data line = m_lines[heard];
+                replies.Add(new chat_trumpet_s2c.Data(line.roleid, line.iconid, line.name, line.message, line.chattime, Tickets(roleid)));
+            }
+            m_heard[roleid] = heard;
+        }
+
+        uint Tickets(ulong roleid)
+        {
+            uint tickets;
+            return m_trumpets.TryGetValue(roleid, out tickets) ? tickets : m_chat.trumpets;
         }
 
         get_leave_message_s2c.Data Board(ulong owner, ulong roleid)

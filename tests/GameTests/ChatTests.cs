@@ -1,293 +1,247 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GameServer;
 using LuaFramework;
+using msg_class;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ChatSDK = com.mivenix.XXqqkp.ChatMgr;
 
+// The chat, the guestbook and the profiles as the player reaches them: the scene of the Stage, a
+// guest login to the hall, clicks, the server stand-in and the chat SDK stand-in.
 public class ChatTests : IDisposable
 {
-    const ulong ME = 10001;
-    const string CHAT_CONTENT = "BackGround/MsgContent/ScrollView/Viewport/Content";
-    const string CONV_CONTENT = "BackGround/ChatList/ScrollView/Viewport/Content";
+    const string CHAT = "BackGround/MsgContent/ScrollView/Viewport/Content";
+    const string CONVS = "BackGround/ChatList/ScrollView/Viewport/Content";
+    const string BOOK = "one/LeaveMessagePanel(Clone)";
 
     HallServer m_server = new HallServer();
-    GameObject m_chat;
 
     public ChatTests()
     {
         Fresh.Start();
         ChatSDK.Reset();
+        StandIn.PrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".prefs");
         m_server.Start();
         AppConst.HttpUrl = m_server.Url;
-        GameObject scene = new GameObject("Scene");
-        scene.AddComponent<ProtoManager>();
-        scene.AddComponent<NetworkManager>();
-        scene.AddComponent<Timer>();
-        scene.AddComponent<ResLoadMgr>();
-        new GameObject("AndroidInterface").AddComponent<AndroidInterface>();
-        NetworkManager.Instance().m_uAuthRoleID = ME;
-        AccountInfoMgr.Instance().PlayerID = ME;
-        AccountInfoMgr.Instance().m_attr = new ATTR { strName = "我", nMoney = 5, nGold = 0, nTokey = 7 };
-        foreach (string panel in new[] { "MoneyInfoPanel", "RelationPanel", "AccountInfoPanel", "RankInfoPanel", "MessageReplyPanel", "ChatPanel" })
-            StandIn.AddToScene(StandIn.BuildPanel(panel));
-        m_chat = ChatPanel.Instance().gameObject;
-        StandIn.RunFrame();
+        Stage.Build();
+        StandIn.RunFrames(3);
+        Click("LoginPanel", "ButtonGuest");
+        Click("GuidePanel", "ButtonClose");
     }
 
     public void Dispose()
     {
         m_server.Stop();
+        System.IO.File.Delete(StandIn.PrefsPath);
         StandIn.Reset();
     }
 
-    static T Find<T>(GameObject root, string path) where T : Component
+    static Transform Find(string panel, string path)
     {
-        return root.transform.Find(path).GetComponent<T>();
+        return GameObject.Find(panel).transform.Find(path);
     }
 
-    string NoticeText()
+    static void Click(string panel, string path)
     {
-        return GameObject.Find("NoticeTip").GetComponent<Text>().text;
+        Assert.True(StandIn.Click(Find(panel, path)));
+        StandIn.RunFrames(10);
     }
 
-    static string Notice(int id)
+    static string Text(string panel, string path)
     {
-        return NoticeMgr.Instance().GetNoticeString(id);
+        return Find(panel, path).GetComponent<Text>().text;
     }
 
-    // The bubbles of the chat view.
-    List<T> Bubbles<T>() where T : Component
+    static void Type(string panel, string path, string text)
     {
-        var list = new List<T>();
-        foreach (Transform t in m_chat.transform.Find(CHAT_CONTENT))
-            if (t.GetComponent<T>() != null) list.Add(t.GetComponent<T>());
-        return list;
+        StandIn.Type(Find(panel, path).GetComponent<InputField>(), text);
     }
 
-    static string Payload(string nick, string text, string mark)
+    static void Send(string text)
     {
-        var dic = new Dictionary<string, string> { { "IconID", "2" }, { "NickName", nick }, { "Text", text }, { "MsgMark", mark } };
-        return ChatMgr.Instance.DicToJsonString(dic);
+        Type("ChatPanel", "BackGround/InputMsg/InputField", text);
+        Click("ChatPanel", "BackGround/InputMsg/ButtonSend");
     }
 
-    void Send(string text)
+    static bool Noticed(int id)
     {
-        StandIn.Type(Find<InputField>(m_chat, "BackGround/InputMsg/InputField"), text);
-        StandIn.Click(m_chat.transform.Find("BackGround/InputMsg/ButtonSend").gameObject);
+        return Text("NoticeTip", "") == NoticeMgr.Instance().GetNoticeString(id);
     }
 
-    // Opens the chat screen on a conversation with that player, as the friends screen does.
-    void OpenConversation(string userName)
+    static int Shown<T>(string panel, string path) where T : Component
     {
-        ChatPanel.Instance().SetEnable(true);
-        ChatPanel.Instance().ReqCreateConversation("1001", userName, "single");
-        StandIn.RunFrames(2);
+        return Find(panel, path).GetComponentsInChildren<T>().Length;
     }
 
-    GameObject Row(int index)
+    static void OpenGuestbook()
     {
-        return m_chat.transform.Find(CONV_CONTENT).GetChild(index).gameObject;
+        Click("MainPanel", "ButtonInfo");
+        Click("AccountInfoPanel", "one/Select/ToggleMessage");
     }
 
     [Fact]
-    public void LineToAPlayerReachesTheChatSdkAndComesBackAsYourOwnBubble()
+    public void AFollowedPlayerChosenWithTheFriendButtonGetsAConversationAndYourLines()
     {
-        OpenConversation("20002_1001");
-
-        Send("你好");
-
-        Assert.Contains(ChatSDK.Calls, c => c.Key == 21 && c.Value.Contains("20002_1001"));
-        Assert.True(StandIn.RunUntil(() => Bubbles<SendMsgItem>().Count == 1, 5));
-        Assert.Equal("你好", Bubbles<SendMsgItem>()[0].transform.Find("Icon/TextBack/Text").GetComponent<EmojiText>().text);
-        Assert.Equal("我", Bubbles<SendMsgItem>()[0].transform.Find("Icon/Name").GetComponent<Text>().text);
-    }
-
-    [Fact]
-    public void NoReceiverEmptyAndTooLongLinesGiveTheirNotices()
-    {
-        ChatPanel.Instance().SetEnable(true);
+        Click("MainPanel", "ButtonChat");
         Send("hi");
-        Assert.Equal(Notice(14003), NoticeText());
+        Assert.True(Noticed(14003));
+        Click("ChatPanel", "BackGround/Title/ButtonFindFriend");
+        Assert.Equal("小红", Text("RelationPanel", "List/Item(Clone)/Name"));
 
-        OpenConversation("20002_1001");
-        Send("");
-        Assert.Equal(Notice(14001), NoticeText());
+        Click("RelationPanel", "List/Item(Clone)");
+
+        Assert.Equal("小红", Text("ChatPanel", CONVS + "/ConversationItem(Clone)/Name"));
+        Assert.Equal("正在与小红聊天中", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
         Send(new string('a', 31));
-        Assert.Equal(Notice(14002), NoticeText());
-
-        Assert.DoesNotContain(ChatSDK.Calls, c => c.Key == 21);
+        Assert.True(Noticed(14002));
+        Send("你好");
+        Assert.Contains(ChatSDK.Calls, c => c.Key == 21 && c.Value.Contains("20002_1001"));
+        Assert.Equal("你好", Text("ChatPanel", CHAT + "/SendMsgItem(Clone)/Icon/TextBack/Text"));
     }
 
     [Fact]
-    public void TrumpetLineNeedsATicketOrFiftyGoldThenGoesThroughTheServer()
+    public void TheMessageWaitingAtLoginShowsOnceOpenedBlockingHidesItAndDeletingDropsTheRow()
     {
-        ChatPanel.Instance().SetEnable(true);
-        StandIn.Click(m_chat.transform.Find(CONV_CONTENT + "/ConvTrumpet").gameObject);
-        AccountInfoMgr.Instance().m_attr.nGold = 49;
-
-        Send("大家好");
-        StandIn.RunFrames(3);
-        Assert.Equal(Notice(102), NoticeText());
-        Assert.Empty(ChatMgr.Instance.GetTrumpetData());
-
-        AccountInfoMgr.Instance().m_attr.nGold = 50;
-        Send("大家好");
-        // Your own line is drawn at once, on the left, as trumpets are.
-        Assert.Single(Bubbles<ReceiveMsgItem>());
-        Assert.True(StandIn.RunUntil(() => ChatMgr.Instance.GetTrumpetData().Count == 1, 10));
-        Assert.Equal("大家好", ChatMgr.Instance.GetTrumpetData()[0].Message);
-        Assert.Equal((long)ME, ChatMgr.Instance.GetTrumpetData()[0].RoleId);
-        Assert.Single(Bubbles<ReceiveMsgItem>());
-    }
-
-    [Fact]
-    public void MessageFromAPlayerShowsARedDotThenItsBubbleWithTimeOnceOpened()
-    {
-        ChatPanel.Instance().SetEnable(true);
-
-        ChatSDK.Receive("20002_1001", Payload("小红", "在吗", "20002_1001"), "");
-        Assert.True(StandIn.RunUntil(() => m_chat.transform.Find(CONV_CONTENT).childCount == 3, 5));
-        Assert.True(Row(2).transform.Find("focusnotice").gameObject.activeSelf);
         Assert.True(ChatMgr.Instance.HasNewMessage());
-        Assert.Empty(Bubbles<ReceiveMsgItem>());
-
-        StandIn.Click(Row(2));
-        Assert.True(StandIn.RunUntil(() => Bubbles<ReceiveMsgItem>().Count == 1, 5));
-        ReceiveMsgItem bubble = Bubbles<ReceiveMsgItem>()[0];
-        Assert.Equal("在吗", bubble.transform.Find("Icon/TextBack/Text").GetComponent<EmojiText>().text);
-        Assert.Equal("小红", bubble.transform.Find("Icon/Name").GetComponent<Text>().text);
-        Assert.NotEqual("", bubble.transform.Find("Icon/Name/Time").GetComponent<Text>().text);
-        Assert.False(Row(2).transform.Find("focusnotice").gameObject.activeSelf);
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", CONVS + "/ConversationItem(Clone)");
+        Assert.Equal("晚上一起开黑吗", Text("ChatPanel", CHAT + "/ReceiveMsgItem(Clone)/Icon/TextBack/Text"));
+        Assert.Equal("正在与小明聊天中(对方还不是你的好友)", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
         Assert.False(ChatMgr.Instance.HasNewMessage());
+
+        Click("ChatPanel", "BackGround/MsgNotice/BtnDistub");
+        Assert.True(ChatMgr.Instance.CheckBlackList(20003));
+        Click("ChatPanel", CONVS + "/ConversationItem(Clone)");
+        Assert.Equal(0, Shown<ReceiveMsgItem>("ChatPanel", CHAT));
+
+        Click("ChatPanel", "BackGround/MsgNotice/BtnDelConversation");
+        Assert.Null(Find("ChatPanel", CONVS + "/ConversationItem(Clone)"));
     }
 
     [Fact]
-    public void BlockingAPlayerSendsTheRequestAndHidesHisMessages()
+    public void AnotherPlayersTrumpetLineComesInANoticeAndYourTicketSendsOneThenGoldIsShort()
     {
-        OpenConversation("20003_1001");
-        StandIn.Click(Row(2));
-        StandIn.RunFrames(2);
+        StandIn.RunFrames((int)(GameDefine.CONFIG_HEART_BEAT / StandIn.FrameDelta) + 10);
+        Assert.Equal("小红", Text("MainPanel", "TrumpetNotice(Clone)/HallPanel/BG/Name"));
+        Assert.Equal("今晚八点开黑，来吗？", Text("MainPanel", "TrumpetNotice(Clone)/HallPanel/Text"));
 
-        StandIn.Click(m_chat.transform.Find("BackGround/MsgNotice/BtnDistub").gameObject);
-        Assert.True(m_chat.transform.Find("BackGround/MsgNotice/BtnNoDistub").gameObject.activeSelf);
-        Assert.True(StandIn.RunUntil(() => ChatMgr.Instance.CheckBlackList(20003), 10));
-
-        ChatSDK.Receive("20003_1001", Payload("小明", "看我", "20003_1001"), "");
-        StandIn.RunFrames(3);
-        Assert.Empty(Bubbles<ReceiveMsgItem>());
+        Click("MainPanel", "TrumpetNotice(Clone)/HallPanel/BG/BtnTrumpetIcon");
+        Assert.Equal("今晚八点开黑，来吗？", Text("ChatPanel", CHAT + "/ReceiveMsgItem(Clone)/Icon/TextBack/Text"));
+        Send("大家好");
+        Assert.Equal("大家好", ChatMgr.Instance.GetTrumpetData()[1].Message);
+        Assert.Equal(0u, ChatMgr.Instance.GetTrumpetTicketNum());
+        Send("再来");
+        Assert.True(Noticed(102));
+        Assert.Equal(2, ChatMgr.Instance.GetTrumpetData().Count);
     }
 
     [Fact]
-    public void DeletingAConversationRemovesItsRow()
+    public void TheTeamsMembersReachTheChatSoItsChannelSendsToEach()
     {
-        OpenConversation("20002_1001");
-        Assert.Equal(3, m_chat.transform.Find(CONV_CONTENT).childCount);
-        StandIn.Click(Row(2));
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", CONVS + "/ConvCorps");
+        Assert.True(Noticed(14004));
+        Click("ChatPanel", "BackGround/Title/ButtonClose");
+        // The server's push when the guest joins team 1001, of three members.
+        IProtocol push;
+        MessageManager.Instance().GetMsg(zhandui_id_change_s2c.MSGID, out push);
+        push.Process(new zhandui_id_change_s2c.Data(1001));
 
-        StandIn.Click(m_chat.transform.Find("BackGround/MsgNotice/BtnDelConversation").gameObject);
-        StandIn.RunFrame();
-
-        Assert.Equal(2, m_chat.transform.Find(CONV_CONTENT).childCount);
-        Assert.Contains(ChatSDK.Calls, c => c.Key == 25 && c.Value.Contains("20002_1001"));
-    }
-
-    // Your guestbook's rows, once the server has sent them.
-    List<MessageItem> OpenGuestbook(int rows)
-    {
-        AccountInfoPanel.Instance().SetEnable(true, PageTab.PageTab_Message);
-        Transform content = LeaveMessagePanel.Instance().transform.Find("SV/Viewport/Content");
-        Assert.True(StandIn.RunUntil(() => content.childCount == rows, 10));
-        var list = new List<MessageItem>();
-        foreach (Transform t in content) list.Add(t.GetComponent<MessageItem>());
-        return list;
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", CONVS + "/ConvCorps");
+        Assert.Equal("正在与战队成员聊天", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
+        Send("集合");
+        Assert.Equal(3, ChatSDK.Calls.FindAll(c => c.Key == 21 && c.Value.Contains("corps")).Count);
     }
 
     [Fact]
-    public void LikingAGuestbookMessageSendsTheRequestAndAddsOneToItsCount()
+    public void AMessageAndAReplyLeftInYourGuestbookAreListedAfterReopening()
     {
-        MessageItem m2 = OpenGuestbook(3).Find(i => i.GetDataID() == "m2");
-        Text count = m2.transform.Find("Text").GetComponent<Text>();
-        Assert.Equal("0", count.text);
+        OpenGuestbook();
+        Type("AccountInfoPanel", BOOK + "/InputField", "欢迎");
+        Click("AccountInfoPanel", BOOK + "/ButtonSend");
+        Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)");
+        Type("AccountInfoPanel", BOOK + "/InputField", "好呀");
+        Click("AccountInfoPanel", BOOK + "/ButtonSend");
+        Click("AccountInfoPanel", "ButtonReturn");
 
-        StandIn.Click(m2.transform.Find("ToggleFabulous").gameObject);
+        OpenGuestbook();
 
-        Assert.True(StandIn.RunUntil(() => count.text == "1", 10));
-        Assert.True(LeaveMessageMgr.Instance().IsMyFabalousItem("m2"));
-        Assert.True(m2.transform.Find("ToggleFabulous").GetComponent<Toggle>().isOn);
+        Transform rows = Find("AccountInfoPanel", BOOK + "/SV/Viewport/Content");
+        Assert.Equal(5, rows.childCount);
+        Assert.Equal("欢迎", rows.GetChild(3).Find("Ctrl1/Text").GetComponent<Text>().text);
+        Assert.Equal("好呀", rows.GetChild(4).Find("Ctrl2/Text").GetComponent<Text>().text);
+        Assert.EndsWith("小红:</B></Color>你好呀\"", rows.GetChild(4).Find("Ctrl2/BgReturn/Text").GetComponent<Text>().text);
     }
 
     [Fact]
-    public void DeletingAllMessagesOfAPlayerRemovesThemFromTheList()
+    public void YourGuestbookOpensTheRepliesToYouThatPageInMoreAtTheBottom()
     {
-        MessageItem m1 = OpenGuestbook(3).Find(i => i.GetDataID() == "m1");
-        Dropdown more = m1.transform.Find("MoreOper").GetComponent<Dropdown>();
-        Assert.Equal("删除此人全部", more.options[3].text);
+        OpenGuestbook();
 
-        more.value = 3;
+        Click("AccountInfoPanel", BOOK + "/ButtonReply");
 
-        Transform content = LeaveMessagePanel.Instance().transform.Find("SV/Viewport/Content");
-        Assert.True(StandIn.RunUntil(() => content.childCount == 1, 10));
-        Assert.Equal("m2", content.GetChild(0).GetComponent<MessageItem>().GetDataID());
-    }
-
-    [Fact]
-    public void ReplyListPagesInMoreWhenScrolledToTheBottom()
-    {
-        MessageReplyPanel.Instance().SetEnable(true);
-        Transform content = MessageReplyPanel.Instance().transform.Find("one/SV/Viewport/Content");
-        Func<int> shown = () => content.GetComponentsInChildren<MessageReply>().Length;
-        Assert.True(StandIn.RunUntil(() => shown() == 5, 10));
-        Assert.Equal("留言回复(<size=50>7</size>)", Find<Text>(MessageReplyPanel.Instance().gameObject, "one/Titile").text);
-
+        Assert.Equal(5, Shown<MessageReply>("MessageReplyPanel", "one/SV"));
+        Assert.Equal("留言回复(<size=50>7</size>)", Text("MessageReplyPanel", "one/Titile"));
         StandIn.RunFrames(100); // the 3 s cooldown
-        Find<ScrollRect>(MessageReplyPanel.Instance().gameObject, "one/SV").verticalNormalizedPosition = 0f;
-
-        Assert.True(StandIn.RunUntil(() => shown() == 7, 10));
+        Find("MessageReplyPanel", "one/SV").GetComponent<ScrollRect>().verticalNormalizedPosition = 0f;
+        Assert.True(StandIn.RunUntil(() => Shown<MessageReply>("MessageReplyPanel", "one/SV") == 7, 10));
     }
 
     [Fact]
-    public void ProfileOfAnotherPlayerOpensOnThePersonTabAndItsCharmTabListsTheRanking()
+    public void OneProfileTabIsOnAtATime()
     {
-        MessageItem m1 = OpenGuestbook(3).Find(i => i.GetDataID() == "m1");
+        Click("MainPanel", "ButtonInfo");
+        Assert.Equal("500", Text("AccountInfoPanel", "MoneyInfo/Money/Text"));
 
-        StandIn.Click(m1.transform.Find("HeadIcon").gameObject);
+        Click("AccountInfoPanel", "one/Select/ToggleGame");
+        Click("AccountInfoPanel", "one/Select/ToggleMessage");
 
-        GameObject rank = RankInfoPanel.Instance().gameObject;
-        Assert.True(rank.activeSelf);
-        Assert.True(StandIn.RunUntil(() => RankPersonInfoMgr.Instance().PlayerID == 20002, 10));
-        Assert.True(RankPersonPanel.Instance().gameObject.activeSelf);
-        Assert.Equal("小红", Find<Text>(RankPersonPanel.Instance().gameObject, "Name").text);
-        Assert.Equal("一起来吃球吧", Find<Text>(RankPersonPanel.Instance().gameObject, "Signature").text);
-
-        StandIn.Click(rank.transform.Find("one/Select/ToggleCharm").gameObject);
-
-        GameObject charm = RankCharmPanel.Instance().gameObject;
-        Assert.True(StandIn.RunUntil(() => Find<Text>(charm, "TitleBK/CharmValue").text == "70", 10));
-        Assert.Equal("我", Find<Text>(charm, "DataGrid/CharmSingleData0/Name").text);
-        Assert.Equal("小明", Find<Text>(charm, "DataGrid/CharmSingleData1/Name").text);
-        Assert.Equal("20", Find<Text>(charm, "DataGrid/CharmSingleData1/CharmN").text);
-        Assert.False(charm.transform.Find("DataGrid/CharmSingleData2").gameObject.activeSelf);
-        Assert.Equal("50", Find<Text>(charm, "Bottom/SelfCharmInfo").text);
+        Assert.True(LeaveMessagePanel.Instance().gameObject.activeSelf);
+        Assert.False(GameInfoPanel.Instance().gameObject.activeSelf || PersonInfoPanel.Instance().gameObject.activeSelf);
+        Assert.Single(Array.FindAll(Find("AccountInfoPanel", "one/Select").GetComponentsInChildren<Toggle>(), t => t.isOn));
     }
 
     [Fact]
-    public void AccountInfoPanelSwitchesItsTabsAndShowsTheMoney()
+    public void AProfileFromAGuestbookRowListsItsCharmAndAProfileFromACharmRowRefreshesIt()
     {
-        GameObject account = AccountInfoPanel.Instance().gameObject;
-        AccountInfoMgr.Instance().m_attr.nGold = 60;
+        OpenGuestbook();
+        Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)/HeadIcon");
+        Assert.Equal(20002ul, RankPersonInfoMgr.Instance().PlayerID);
+        Assert.Equal("一起来吃球吧", Text("RankInfoPanel", "one/RankPersonPanel(Clone)/Signature"));
 
-        AccountInfoPanel.Instance().SetEnable(true);
-        Assert.True(PersonInfoPanel.Instance().gameObject.activeSelf);
-        Assert.Equal("5", Find<Text>(account, "MoneyInfo/Money/Text").text);
-        Assert.Equal("60", Find<Text>(account, "MoneyInfo/Gold/Text").text);
-        Assert.Equal("7", Find<Text>(account, "MoneyInfo/Token/Text").text);
+        Click("RankInfoPanel", "one/Select/ToggleCharm");
+        Assert.Equal("70", Text("RankInfoPanel", "one/RankCharmPanel(Clone)/TitleBK/CharmValue"));
+        Assert.Equal("小明", Text("RankInfoPanel", "one/RankCharmPanel(Clone)/DataGrid/CharmSingleData1/Name"));
+        Assert.Equal("50", Text("RankInfoPanel", "one/RankCharmPanel(Clone)/Bottom/SelfCharmInfo"));
+        Assert.Single(Array.FindAll(Find("RankInfoPanel", "one/Select").GetComponentsInChildren<Toggle>(), t => t.isOn));
 
-        AccountInfoPanel.Instance().SetEnable(true, PageTab.PageTab_Game);
-        Assert.True(GameInfoPanel.Instance().gameObject.activeSelf);
-        Assert.False(PersonInfoPanel.Instance().gameObject.activeSelf);
+        Click("RankInfoPanel", "one/RankCharmPanel(Clone)/DataGrid/CharmSingleData1/HeadIcon");
+
+        Assert.Equal(20003ul, RankPersonInfoMgr.Instance().PlayerID);
+        Assert.Equal("0", Text("RankInfoPanel", "one/RankCharmPanel(Clone)/TitleBK/CharmValue"));
+        Assert.False(Find("RankInfoPanel", "one/RankCharmPanel(Clone)/DataGrid/CharmSingleData0").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LikingAMessageAddsOneAndDeletingAllOfAPlayerDropsHisRows()
+    {
+        OpenGuestbook();
+        Transform rows = Find("AccountInfoPanel", BOOK + "/SV/Viewport/Content");
+        Transform m2 = rows.GetChild(1);
+        StandIn.Click(m2.Find("ToggleFabulous"));
+        StandIn.RunFrames(10);
+        Assert.Equal("1", m2.Find("Text").GetComponent<Text>().text);
+        Assert.True(LeaveMessageMgr.Instance().IsMyFabalousItem("m2"));
+
+        Dropdown more = rows.GetChild(0).Find("MoreOper").GetComponent<Dropdown>();
+        Assert.Equal("删除此人全部", more.options[3].text);
+        more.value = 3;
+        StandIn.RunFrames(10);
+
+        Assert.Equal(1, rows.childCount);
+        Assert.Equal("m2", rows.GetChild(0).GetComponent<MessageItem>().GetDataID());
     }
 }
