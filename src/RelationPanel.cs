@@ -69,6 +69,7 @@ public class RelationPanel : UIPanel
         {
             return;
         }
+        m_strLastOpenName = string.Empty;
         MoneyInfoPanel.Instance().SetEnable(true);
         if (data != null)
         {

@@ -1,6 +1,7 @@
-// The hall server stand-in's chat and social part: profiles, follows, blacklists, guestbooks and
-// their likes, the replies to you, trumpet lines and tickets, charm rankings and head icons, seeded
-// from the "chat" key of seed.json. The player asking is the role of the request's auth block.
+// The hall server stand-in's chat and social part: profiles, follows (sent on entering the game),
+// roles' icons and names, blacklists, guestbooks (written, liked), the replies to you, trumpet lines
+// and tickets, charm rankings and head icons, seeded from the "chat" key of seed.json. The player
+// asking is the role of the request's auth block.
 using System;
 using System.Collections.Generic;
 using System.IO;
