@@ -1,6 +1,7 @@
-// The hall server stand-in's chat and social part: profiles, follows, blacklists, guestbooks and
-// their likes, the replies to you, trumpet lines and tickets, charm rankings and head icons, seeded
-// from the "chat" key of seed.json. The player asking is the role of the request's auth block.
+// The hall server stand-in's chat and social part: profiles, follows (sent on entering the game),
+// roles' icons and names, blacklists, guestbooks (written, liked), the replies to you, trumpet lines
+// and tickets, charm rankings and head icons, seeded from the "chat" key of seed.json. The player
+// asking is the role of the request's auth block.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,9 +35,17 @@ namespace GameServer
             public charmfriendly row;
         }
 
+        class TrumpetLine
+        {
+            public ulong roleid;
+            public string message;
+        }
+
         class ChatSeed
         {
             public uint trumpets;
+            public List<ulong> follows;
+            public List<TrumpetLine> trumpetlines;
             public List<ChatRole> roles;
             public List<GuestEntry> guestbook;
             public List<leavemsg> replies;
@@ -49,6 +58,11 @@ namespace GameServer
         readonly Dictionary<ulong, HashSet<ulong>> m_follows = new Dictionary<ulong, HashSet<ulong>>();
         readonly Dictionary<ulong, uint> m_trumpets = new Dictionary<ulong, uint>();
         readonly Dictionary<ulong, ushort> m_icons = new Dictionary<ulong, ushort>();
+        uint m_uLeaveID;
+        // The client lets a trumpet line go with a ticket or this much gold (ChatPanel).
+        const int TRUMPET_GOLD = 50;
+        readonly List<chat_trumpet_s2c.Data> m_lines = new List<chat_trumpet_s2c.Data>();
+        readonly Dictionary<ulong, int> m_heard = new Dictionary<ulong, int>();
 
         void InitChat()
         {
@@ -60,6 +74,25 @@ namespace GameServer
                 ChatRole role = m_chat.roles.Find(r => r.roleid == req.roleid);
                 if (role != null)
                     replies.Add(new view_role_s2c.Data(role.roleid, role.name, role.iconid, role.sex, role.signature, role.playcounts));
+            });
+            // Entering the game, the account learns whom it follows.
+            Handler join = m_handlers[role_join_game_c2s.MSGID];
+            On(role_join_game_c2s.MSGID, (request, replies) =>
+            {
+                join(request, replies);
+                ulong roleid = ((role_join_game_c2s.Data)request).auth.roleid;
+                if (!m_follows.ContainsKey(roleid)) m_follows[roleid] = new HashSet<ulong>(m_chat.follows);
+                foreach (ulong id in m_follows[roleid])
+                    replies.Add(new attention_role_s2c.Data(id));
+            });
+            On(get_roleicons_c2s.MSGID, (request, replies) =>
+            {
+                var req = (get_roleicons_c2s.Data)request;
+                var list = new List<roleicon>();
+                foreach (ChatRole role in m_chat.roles)
+                    if (req.roleids.Contains(role.roleid))
+                        list.Add(new roleicon(role.roleid, role.name, role.iconid, (ushort)(Set(m_follows, req.auth.roleid).Contains(role.roleid) ? 1 : 0)));
+                replies.Add(new get_roleicons_s2c.Data(list));
             });
             On(attention_role_c2s.MSGID, (request, replies) =>
             {
@@ -88,10 +121,24 @@ namespace GameServer
             On(get_leave_message_c2s.MSGID, (request, replies) =>
             {
                 var req = (get_leave_message_c2s.Data)request;
-                var list = new List<leavemsg>();
-                foreach (GuestEntry e in m_chat.guestbook)
-                    if (e.owner == req.owner) list.Add(e.message);
-                replies.Add(new get_leave_message_s2c.Data(req.owner, list, new List<string>(Set(m_likes, req.auth.roleid))));
+                replies.Add(Board(req.owner, req.auth.roleid));
+            });
+            // A new message on the board, or a reply quoting the message replyid; the answer is the board.
+            On(leave_message_c2s.MSGID, (request, replies) =>
+            {
+                var req = (leave_message_c2s.Data)request;
+                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
+                GuestEntry quoted = m_chat.guestbook.Find(e => e.message.id == req.replyid);
+                var m = new leavemsg { id = "n" + (++m_uLeaveID), playerid = role.roleid, name = role.name, icon = role.iconid,
+                    sex = role.sex, date = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), content = req.content };
+                if (quoted != null)
+                {
+                    m.reply = 1;
+                    m.replyname = quoted.message.name;
+                    m.replycontent = quoted.message.content;
+                }
+                m_chat.guestbook.Add(new GuestEntry { owner = req.owner, message = m });
+                replies.Add(Board(req.owner, req.auth.roleid));
             });
             On(fabulous_message_c2s.MSGID, (request, replies) =>
             {
@@ -147,19 +194,31 @@ namespace GameServer
                 }
                 replies.Add(new get_charm_list_s2c.Data(req.roleid, req.type, charm, self, list));
             });
-            // A trumpet line spends a ticket if the sender has one (the client checks the money).
+            foreach (TrumpetLine line in m_chat.trumpetlines)
+                Trumpet(line.roleid, line.message);
+            // A trumpet line spends a ticket, or else TRUMPET_GOLD gold; every player hears it, the
+            // sender at once, the others with their next heartbeat.
             On(chat_trumpet_c2s.MSGID, (request, replies) =>
             {
                 var req = (chat_trumpet_c2s.Data)request;
-                uint tickets;
-                if (!m_trumpets.TryGetValue(req.auth.roleid, out tickets)) tickets = m_chat.trumpets;
-                if (tickets > 0) tickets--;
-                m_trumpets[req.auth.roleid] = tickets;
-                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
-                ushort icon;
-                if (!m_icons.TryGetValue(req.auth.roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
-                replies.Add(new chat_trumpet_s2c.Data(req.auth.roleid, icon, role == null ? "" : role.name, req.message,
-                    (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), tickets));
+                uint tickets = Tickets(req.auth.roleid);
+                if (tickets > 0)
+                    m_trumpets[req.auth.roleid] = tickets - 1;
+                else if (m_dicItems[2] >= TRUMPET_GOLD)
+                {
+                    m_dicItems[2] -= TRUMPET_GOLD;
+                    replies.Add(Changes(2));
+                }
+                else
+                    return;
+                Trumpet(req.auth.roleid, req.message);
+                Hear(req.auth.roleid, replies);
+            });
+            Handler beat = m_handlers[http_heart_beat_c2s.MSGID];
+            On(http_heart_beat_c2s.MSGID, (request, replies) =>
+            {
+                beat(request, replies);
+                Hear(((http_heart_beat_c2s.Data)request).auth.roleid, replies);
             });
             On(update_icon_c2s.MSGID, (request, replies) =>
             {
@@ -167,6 +226,42 @@ namespace GameServer
                 m_icons[req.auth.roleid] = req.iconid;
                 replies.Add(new update_icon_s2c.Data(req.iconid));
             });
+        }
+
+        void Trumpet(ulong roleid, string message)
+        {
+            ChatRole role = m_chat.roles.Find(r => r.roleid == roleid);
+            ushort icon;
+            if (!m_icons.TryGetValue(roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
+            m_lines.Add(new chat_trumpet_s2c.Data(roleid, icon, role == null ? "" : role.name, message,
+                (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 0));
+        }
+
+        // The lines that player has not heard yet, each with his tickets left.
+        void Hear(ulong roleid, List<IMarshal> replies)
+        {
+            int heard;
+            m_heard.TryGetValue(roleid, out heard);
+            for (; heard < m_lines.Count; heard++)
+            {
+                chat_trumpet_s2c.Data line = m_lines[heard];
+                replies.Add(new chat_trumpet_s2c.Data(line.roleid, line.iconid, line.name, line.message, line.chattime, Tickets(roleid)));
+            }
+            m_heard[roleid] = heard;
+        }
+
+        uint Tickets(ulong roleid)
+        {
+            uint tickets;
+            return m_trumpets.TryGetValue(roleid, out tickets) ? tickets : m_chat.trumpets;
+        }
+
+        get_leave_message_s2c.Data Board(ulong owner, ulong roleid)
+        {
+            var list = new List<leavemsg>();
+            foreach (GuestEntry e in m_chat.guestbook)
+                if (e.owner == owner) list.Add(e.message);
+            return new get_leave_message_s2c.Data(owner, list, new List<string>(Set(m_likes, roleid)));
         }
 
         static HashSet<T> Set<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleid)
