@@ -11,6 +11,9 @@ public class DailyMissonMgr
     private Dictionary<int, msg_class.qdata> m_dicMission = new Dictionary<int, msg_class.qdata>();
     private List<int> m_listGotReward = new List<int>();
 
+    public delegate void EventMissionChange();
+    public EventMissionChange m_eventMissionChange;
+
     public static DailyMissonMgr Instance()
     {
         if (m_instance == null)
@@ -20,12 +23,27 @@ public class DailyMissonMgr
         return m_instance;
     }
 
-    public void SetMissions(List<msg_class.qdata> list)
+    public void SetMissions(List<msg_class.qdata> list, List<int> listGotReward)
     {
         m_dicMission.Clear();
         foreach (msg_class.qdata data in list)
         {
             m_dicMission[data.questid] = data;
+        }
+        m_listGotReward = listGotReward;
+        MissionChanged();
+    }
+
+    public List<msg_class.qdata> GetMissions()
+    {
+        return new List<msg_class.qdata>(m_dicMission.Values);
+    }
+
+    void MissionChanged()
+    {
+        if (m_eventMissionChange != null)
+        {
+            m_eventMissionChange();
         }
     }
 
@@ -69,6 +87,7 @@ public class DailyMissonMgr
     public void OnGetReward(int nID)
     {
         m_listGotReward.Add(nID);
+        MissionChanged();
     }
 
     /// <summary>

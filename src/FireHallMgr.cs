@@ -91,6 +91,11 @@ public class FireHallMgr : MonoBehaviour
         return null;
     }
 
+    public Dictionary<ushort, FireActivety> GetAllData()
+    {
+        return m_dicData;
+    }
+
     public FireActivety GetData( ushort uID)
     {
         if (m_dicData.ContainsKey(uID))

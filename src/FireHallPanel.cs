@@ -1,11 +1,16 @@
+using System.Collections.Generic;
+using UnityEngine.UI;
+
 /// <summary>
-/// The timed modes screen; opened on the mode that the hall button picks (0 survival, 1 fire hall).
+/// The timed modes screen; opened on the mode that the hall button picks (0 survival, 1 fire hall),
+/// it shows that mode's times.
 /// </summary>
 public class FireHallPanel : UIPanel
 {
     private static FireHallPanel m_instance;
 
     private int m_nModel;
+    private Text m_textTime;
 
     public static FireHallPanel Instance()
     {
@@ -15,11 +20,37 @@ public class FireHallPanel : UIPanel
     void Awake()
     {
         m_instance = this;
+        m_textTime = transform.Find("Time").GetComponent<Text>();
+        transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => SetEnable(false));
+    }
+
+    void OnEnable()
+    {
+        FireHallMgr.Instance().m_eventDataChange += Refresh;
+    }
+
+    void OnDisable()
+    {
+        FireHallMgr.Instance().m_eventDataChange -= Refresh;
     }
 
     public void RefreshData(int nModel)
     {
         m_nModel = nModel;
         SetEnable(true);
+        Refresh();
+    }
+
+    void Refresh()
+    {
+        string str = string.Empty;
+        foreach (FireActivety fa in FireHallMgr.Instance().GetAllData().Values)
+        {
+            if (fa.uModel == m_nModel)
+            {
+                str += GameDefine.GetDateTime(fa.uStartTime) + " - " + GameDefine.GetDateTime(fa.uEndTime) + "\n";
+            }
+        }
+        m_textTime.text = str;
     }
 }

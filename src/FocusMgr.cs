@@ -71,15 +71,19 @@ public class FocusMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Asks every check now and shows or hides its tag.
+    /// Asks every check now and shows or hides its tag; a tag that several checks share (the
+    /// shop's limit-buy and discount) shows while any of them is on.
     /// </summary>
     public void CheckStart()
     {
+        HashSet<Transform> shown = new HashSet<Transform>();
         foreach (var i in m_dicFocus)
         {
             if (i.Value.m_check != null)
             {
-                i.Value.m_tfTag.gameObject.SetActive(i.Value.m_check());
+                if (i.Value.m_check())
+                    shown.Add(i.Value.m_tfTag);
+                i.Value.m_tfTag.gameObject.SetActive(shown.Contains(i.Value.m_tfTag));
                 continue;
             }
             uint uSelect = i.Value.m_selectCheck();

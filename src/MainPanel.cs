@@ -919,6 +919,8 @@ public class MainPanel : UIPanel
             }
             m_uVipID = FocusMgr.Instance().RegisterFocusNotice(m_btnMonthCard.transform.Find("FocusTag"), CheckVipNotice, FocusType.eFocusType_RedDot);
 
+            // The timed modes' badges answer from their times, asked for on each entry to the hall.
+            FireHallMgr.Instance().RequestFireData();
             if (m_uSurvialHallID != 0)
             {
                 FocusMgr.Instance().RemoveFocusNotice(m_uSurvialHallID);

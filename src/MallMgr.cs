@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// What the mall sells, by item id, and the mall goods on a time limit, a discount or out of print,
-/// as the mall's data sets them.
+/// as the mall table sets them.
 /// </summary>
 public class MallMgr
 {
@@ -18,6 +18,13 @@ public class MallMgr
         if (m_instance == null)
         {
             m_instance = new MallMgr();
+            foreach (var i in Singleton<ProtoManager>.instance.ProtoMallTable.get())
+            {
+                m_instance.m_dicMallID[i.Value.itemid] = i.Key;
+                if (i.Value.timelimit != 0) m_instance.m_listTimeLimit.Add(i.Key);
+                if (i.Value.discount != 0) m_instance.m_listDiscount.Add(i.Key);
+                if (i.Value.outprint != 0) m_instance.m_listOutPrint.Add(i.Key);
+            }
         }
         return m_instance;
     }

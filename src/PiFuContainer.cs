@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One skin of the skin panel: its name, and a flag while the account owns it.
+/// One skin of the skin panel: its name, and a flag while the account owns it; a click shows the skin.
 /// </summary>
 public class PiFuContainer : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class PiFuContainer : MonoBehaviour
     {
         m_textName = transform.Find("Name").GetComponent<Text>();
         m_tfOwnFlag = transform.Find("Flag");
+        GetComponent<Button>().onClick.AddListener(() => ChildPifuPanel.Instance().SetData(m_data));
     }
 
     public void SetData(Protoskin data)

@@ -18,6 +18,7 @@ public class ProtoManager : Singleton<ProtoManager>
     public ProtoTable<Protoclienteffect> ProtoClientEffectTable;
     public ProtoTable<Protofireworks> ProtoFireWorkTable;
     public ProtoTable<Protosynthesis> ProtoSynthesisTable;
+    public ProtoTable<Protomall> ProtoMallTable;
 
     protected override void Awake()
     {
@@ -39,6 +40,7 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoClientEffectTable = new ProtoTable<Protoclienteffect>("clienteffect");
         ProtoFireWorkTable = new ProtoTable<Protofireworks>("fireworks");
         ProtoSynthesisTable = new ProtoTable<Protosynthesis>("synthesis");
+        ProtoMallTable = new ProtoTable<Protomall>("mall");
         ProtoMaskwordTable = new ProtoTable<Protomaskingword>("maskword");
         ProtoThirdNameTable = new ProtoTable<Protothird_name>("third_name");
         ProtoSecondNameTable = new ProtoTable<Protosecond_name>("second_name");

@@ -3,7 +3,7 @@
 /// panel; limit_time above 0 marks a time-limited skin and limit_id is the time-limited copy of a
 /// skin; limitsale not 0 marks a limited sale. evolution is the skin it evolves into (0 = none),
 /// for evolution_num of the item evolution_item. In a room the skin is worn from the model prefab;
-/// weight is the wear priority among the images of a ball.
+/// weight is the wear priority among the images of a ball; clothes are the vestments its preview shows.
 /// </summary>
 public class Protoskin
 {
@@ -19,4 +19,5 @@ public class Protoskin
     public int evolution_num;
     public string prefab;
     public int weight;
+    public System.Collections.Generic.List<int> clothes;
 }

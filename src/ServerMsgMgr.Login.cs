@@ -75,6 +75,7 @@ public partial class ServerMsgMgr
         LuaFramework.NetworkManager.Instance().m_strAuthKey = msg.key;
         AccountInfoMgr.Instance().PlayerID = msg.roleid;
         AccountInfoMgr.Instance().SetLogin(m_nLoginModel, msg.guestid, m_strLoginMemberID, m_strLoginMemberPwd);
+        AccountInfoMgr.Instance().MysteryLoginTime = AccountInfoMgr.Instance().FirstLoginTime = System.DateTime.Now.ToString();
         m_listServer.Clear();
         m_listServer.AddRange(msg.servers);
         if (msg.queuenum > 0)

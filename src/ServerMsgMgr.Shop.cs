@@ -28,6 +28,9 @@ public partial class ServerMsgMgr
         RegisterMsg(daysign_s2c.MSGID, OnDaySign);
         RegisterMsg(evolution_s2c.MSGID, OnEvolution);
         RegisterMsg(equip_emoji_s2c.MSGID, OnEquipEmoji);
+        RegisterMsg(quest_list_s2c.MSGID, OnQuestList);
+        RegisterMsg(feast_lottery_try_s2c.MSGID, OnFeastLotteryTry);
+        RegisterMsg(feast_reward_s2c.MSGID, OnFeastReward);
     }
 
     // Requests go through the scene's NetworkManager of the moment.
@@ -74,6 +77,22 @@ public partial class ServerMsgMgr
     public void RequestExchangeLog()
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(exchange_log_c2s.MSGID, new exchange_log_c2s.Data().ToBytes());
+    }
+
+    public void FeastLotteryTry()
+    {
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(feast_lottery_try_c2s.MSGID, new feast_lottery_try_c2s.Data().ToBytes());
+    }
+
+    // nType 0 the top-up feast, 1 the contribution feast.
+    public void FeastReward(ushort nType, int nID)
+    {
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(feast_reward_c2s.MSGID, new feast_reward_c2s.Data(nType, nID).ToBytes());
+    }
+
+    public void SevenLandReward(short nID)
+    {
+        LuaFramework.NetworkManager.Instance().SendHttpMsg(sevenland_reward_c2s.MSGID, new sevenland_reward_c2s.Data(nID).ToBytes());
     }
 
     void OnSecretShop(object data)
@@ -228,6 +247,32 @@ public partial class ServerMsgMgr
         smd.hisrankno = msg.hisrankno;
         smd.list = msg.list;
         SeasonMatchMgr.Instance().SaveData(smd);
+    }
+
+    void OnQuestList(object data)
+    {
+        quest_list_s2c.Data msg = (quest_list_s2c.Data)data;
+        DailyMissonMgr.Instance().SetMissions(msg.quests, msg.rewards);
+    }
+
+    void OnFeastLotteryTry(object data)
+    {
+        feast_lottery_try_s2c.Data msg = (feast_lottery_try_s2c.Data)data;
+        FeastLotteryMgr.Instance().TakenChanged(msg.taken);
+        FeastLotteryMgr.Instance().OnTryLotteryResult(msg.lottery, msg.selectitem);
+    }
+
+    void OnFeastReward(object data)
+    {
+        feast_reward_s2c.Data msg = (feast_reward_s2c.Data)data;
+        if (msg.type == 0)
+        {
+            FeastChargeMgr.Instance().HaveGetReward(msg.id);
+        }
+        else
+        {
+            FeastCostMgr.Instance().HaveGetReward(msg.id);
+        }
     }
 
     void OnDaySign(object data)

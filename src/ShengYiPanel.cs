@@ -1,5 +1,7 @@
+using UnityEngine.UI;
+
 /// <summary>
-/// The vestments.
+/// The wardrobe: its page is the skin list, PiFuPanel.
 /// </summary>
 public class ShengYiPanel : UIPanel
 {
@@ -13,5 +15,15 @@ public class ShengYiPanel : UIPanel
     void Awake()
     {
         m_instance = this;
+        transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => SetEnable(false));
+    }
+
+    public override void SetEnable(bool bEnable)
+    {
+        base.SetEnable(bEnable);
+        if (bEnable)
+        {
+            PiFuPanel.Instance().SetEnable(true);
+        }
     }
 }

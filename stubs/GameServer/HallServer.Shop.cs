@@ -105,12 +105,19 @@ namespace GameServer
                 }
                 replies.Add(new dday_reward_s2c.Data(m_uDDayReward));
             });
+            // A reward is given once, when the points of the finished missions reach it.
             On(get_quest_reward_c2s.MSGID, (request, replies) =>
             {
                 int nID = ((get_quest_reward_c2s.Data)request).id;
-                if (!m_listQuestReward.Contains(nID))
+                Protoactive_reward reward = new ProtoTable<Protoactive_reward>("active_reward").get(nID);
+                if (reward != null && !m_listQuestReward.Contains(nID) && ActiveValue() >= reward.activevlue)
                 {
                     m_listQuestReward.Add(nID);
+                    for (int i = 0; i < reward.itemids.Count; i++)
+                    {
+                        m_dicItems[reward.itemids[i]] = Count(reward.itemids[i]) + reward.itemnums[i];
+                    }
+                    replies.Add(Changes(reward.itemids.ToArray()));
                     replies.Add(new get_quest_reward_s2c.Data(nID));
                 }
             });
@@ -123,6 +130,7 @@ namespace GameServer
                 }
                 replies.Add(new money_war_time_s2c.Data(times));
             });
+            InitFeast();
             On(exchange_log_c2s.MSGID, (request, replies) =>
             {
                 var logs = new List<exchangelog>();
@@ -132,6 +140,21 @@ namespace GameServer
                 }
                 replies.Add(new exchange_log_s2c.Data(logs));
             });
+        }
+
+        // The points of the day's finished missions.
+        int ActiveValue()
+        {
+            int nValue = 0;
+            ProtoTable<Protoquest> quests = new ProtoTable<Protoquest>("quest");
+            foreach (JsonData quest in m_shopSeed["quests"])
+            {
+                if ((int)quest["parms"][0] >= (int)quest["parms"][1])
+                {
+                    nValue += quests.get((int)quest["questid"]).activevalue;
+                }
+            }
+            return nValue;
         }
 
         // A seed time: seconds from the server's start.
@@ -171,7 +194,16 @@ namespace GameServer
         // On joining: the account's money and items, then the data of the running events.
         void OnJoinShop(List<IMarshal> replies)
         {
+            // The server's time first: the hall reads the events' windows against it.
+            replies.Add(new http_heart_beat_s2c.Data((ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()));
             replies.Add(Changes(new List<int>(m_dicItems.Keys).ToArray()));
+
+            var quests = new List<qdata>();
+            foreach (JsonData quest in m_shopSeed["quests"])
+            {
+                quests.Add(new qdata((int)quest["questid"], new List<int> { (int)quest["parms"][0], (int)quest["parms"][1] }, (ushort)(int)quest["state"]));
+            }
+            replies.Add(new quest_list_s2c.Data(quests, new List<int>(m_listQuestReward)));
 
             JsonData seven = m_shopSeed["sevenland"];
             ulong uStart = (ulong)new DateTimeOffset(DateTime.Today.AddDays((int)seven["startday"])).ToUnixTimeSeconds();

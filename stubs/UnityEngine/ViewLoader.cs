@@ -134,6 +134,16 @@ namespace UnityEngine
                 {
                     go.tag = "MainCamera";
                 }
+                else if (c is MonoBehaviour)
+                {
+                    // A script's RectTransform set in the editor, m_rtfX, is its child X.
+                    foreach (var field in c.GetType().GetFields())
+                    {
+                        Transform child = field.Name.StartsWith("m_rtf") ? tf.Find(field.Name.Substring(5)) : null;
+                        if (child != null && field.FieldType == typeof(RectTransform) && field.GetValue(c) == null)
+                            field.SetValue(c, child);
+                    }
+                }
             }
             foreach (Transform child in tf.m_children.ToArray()) Wire(child.m_gameObject);
         }

@@ -1,0 +1,95 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 4742 request: msgid, auth; one draw of the feast lottery.
+    /// </summary>
+    public class feast_lottery_try_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 4742;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:feast_lottery_try_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 4742;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(auth);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            auth.Unmarshal(os);
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Text;
+using LuaFramework;
+
+namespace msg_class {
+    /// <summary>
+    /// Message 4744 request: msgid, auth, the feast (0 top-up, 1 contribution) and its reward id to claim.
+    /// </summary>
+    public class feast_reward_c2s : IProtocol {
+
+        public static readonly ushort MSGID = 4744;
+        private event ProtocolDelegate onReciveEvent;
+        public static ushort GetMsgId() {
+            return MSGID;
+        }
+
+        public void AddReciveListener(ProtocolDelegate p) {
+            onReciveEvent += p;
+        }
+
+        public void RemoveReciveListener(ProtocolDelegate p) {
+            onReciveEvent -= p;
+        }
+
+        public void Process(object data) {
+            if (onReciveEvent != null) {
+                onReciveEvent(data);
+            }
+            else {
+                UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:feast_reward_c2s no handle ");
+            }
+        }
+        
+        public byte[] Marshal(object data) {
+            OctetsStream os = new OctetsStream();
+            ((Data)data).Marshal(os);
+            return os.GetBytes();
+        }
+
+        OctetsStream ummarshalOct = new OctetsStream();
+        public object Unmarshal(byte[] stream) {
+            Data data = new Data();
+            ummarshalOct.Replace(stream);ummarshalOct.Init();
+            data.Unmarshal(ummarshalOct);
+
+            return data;
+        }
+
+
+    public class Data : IMarshal {
+        public ushort msgid;
+        public http_auth auth;
+        public ushort type;
+        public int id;
+
+        OctetsStream _os_ = new OctetsStream();
+        public Data() {
+            msgid = 4744;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            type = 0;
+            id = 0;
+        }
+
+        public Data(ushort type, int id) {
+            msgid = 4744;
+            auth = NetworkManager.Instance().GetHttpAuth(msgid);
+            this.type = type;
+            this.id = id;
+        }
+        
+        public OctetsStream Marshal(OctetsStream os) {
+            os.Marshal(msgid);
+            os.Marshal(auth);
+            os.Marshal(type);
+            os.Marshal(id);
+            return os;
+        }
+
+        public OctetsStream Unmarshal(OctetsStream os) {
+            msgid = os.Unmarshal_ushort();
+            auth.Unmarshal(os);
+            type = os.Unmarshal_ushort();
+            id = os.Unmarshal_int();
+
+            return os;
+        }
+
+        public byte[] ToBytes()
+        {
+            _os_.Clear();
+            _os_.Init();
+            Marshal(_os_);
+            return _os_.GetBytes();
+        }
+        public override string ToString()
+        {
+            StringBuilder builder = new StringBuilder();
+            builder.Append('(');
+            builder.Append(msgid).Append(',');
+            builder.Append(auth).Append(',');
+            builder.Append(type).Append(',');
+            builder.Append(id).Append(',');
+            builder.Append(')');
+
+            return builder.ToString();
+        }
+        
+    }
+    
+    
+    }
+}
