@@ -38,14 +38,22 @@ public class FeastActivityPanel : UIPanel
         m_tfCost = transform.Find("Cost");
     }
 
+    public override void SetEnable(bool bEnable)
+    {
+        base.SetEnable(bEnable);
+        if (bEnable)
+        {
+            FeastLotteryMgr.Instance().OnNoticed();
+            m_textPrize.text = string.Empty;
+            Refresh();
+        }
+    }
+
     void OnEnable()
     {
-        FeastLotteryMgr.Instance().OnNoticed();
         FeastLotteryMgr.Instance().m_eventOnGetTryResult += OnTryResult;
         FeastChargeMgr.Instance().m_eventGetReward += OnGetReward;
         FeastCostMgr.Instance().m_eventGetReward += OnGetReward;
-        m_textPrize.text = string.Empty;
-        Refresh();
     }
 
     void OnDisable()

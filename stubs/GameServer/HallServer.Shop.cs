@@ -1,6 +1,7 @@
 // The hall server stand-in's shops and activities: the account's money and items, the mystery shop,
 // red-packet news, the daily top-up gift (progress comes only from real payments, which this
-// stand-in never reports), activity rewards, timed modes and the event data sent on joining the game.
+// stand-in never reports), activity rewards by the points of the day's missions, timed modes and the
+// server time, missions and event data sent on joining the game.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -6,7 +6,8 @@
 //   !Tips                      Image          <- a leading ! : the object starts inactive
 //   "Scroll View/Viewport"     ScrollRect     <- a path with spaces is quoted, or ends at a tab or two spaces
 // '#' starts a comment line; parents are created as needed. Every object gets a RectTransform.
-// Afterwards the references that Unity's default controls hold are wired by their usual child names.
+// Afterwards the references that Unity's default controls hold are wired by their usual child names,
+// and a script's RectTransform field m_rtfX by its child X.
 using System;
 using System.IO;
 using UnityEngine.UI;
