@@ -109,7 +109,7 @@ public class ShopTests : IDisposable
     {
         AccountInfoMgr.Instance().m_attr.nHongBao = 12;
         Click("MainPanel", "ButtonExtend3");
-        Click(DalyActivityPanel.Instance().GetComponentsInChildren<MissionItem>()[2].transform.Find("Button"));
+        Click(DalyActivityPanel.Instance().GetComponentsInChildren<MissionItem>()[0].transform.Find("Button"));
         Assert.False(DalyActivityPanel.Instance().gameObject.activeSelf);
         MyHongBaoPanel go = MyHongBaoPanel.Instance();
         Assert.True(go.gameObject.activeSelf);
