@@ -235,6 +235,13 @@ public class ShopTests : IDisposable
         Assert.False(TTGoodGiftMgr.Instance().HaveRewardCanGet());
     }
 
+    [Fact]
+    public void TheSeasonResultShowsOnEnteringTheHall()
+    {
+        Assert.True(StandIn.RunUntil(() => SeasonSettlementPanel.Instance().gameObject.activeSelf, 100));
+        Assert.Equal("上赛季：5段3星  排名88\n本赛季：4段0星", Text(SeasonSettlementPanel.Instance(), "Info"));
+    }
+
     static void Receive(ushort msgId, object data)
     {
         IProtocol protocol;
