@@ -6,7 +6,8 @@
 //   !Tips                      Image          <- a leading ! : the object starts inactive
 //   "Scroll View/Viewport"     ScrollRect     <- a path with spaces is quoted, or ends at a tab or two spaces
 // '#' starts a comment line; parents are created as needed. Every object gets a RectTransform.
-// Afterwards the references that Unity's default controls hold are wired by their usual child names.
+// Afterwards the references that Unity's default controls hold are wired by their usual child names,
+// and a script's RectTransform field m_rtfX by its child X.
 using System;
 using System.IO;
 using UnityEngine.UI;
@@ -133,6 +134,16 @@ namespace UnityEngine
                 else if (c is Camera && go.name == "Main Camera" && go.tag == "Untagged")
                 {
                     go.tag = "MainCamera";
+                }
+                else if (c is MonoBehaviour)
+                {
+                    // A script's RectTransform set in the editor, m_rtfX, is its child X.
+                    foreach (var field in c.GetType().GetFields())
+                    {
+                        Transform child = field.Name.StartsWith("m_rtf") ? tf.Find(field.Name.Substring(5)) : null;
+                        if (child != null && field.FieldType == typeof(RectTransform) && field.GetValue(c) == null)
+                            field.SetValue(c, child);
+                    }
                 }
             }
             foreach (Transform child in tf.m_children.ToArray()) Wire(child.m_gameObject);
