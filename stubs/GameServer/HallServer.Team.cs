@@ -84,10 +84,10 @@ namespace GameServer
                         team.applies++;
                         m_applyFreeAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)m_applyCoolTime;
                     }
-                    else if (team.info.chktype == 0 || (int)m_loginSeed["grade"] >= team.info.needgrade)
+                    else if (team.info.chktype == 0 || (int)m_account["grade"] >= team.info.needgrade)
                     {
                         join = true;
-                        team.members.Add(new zhanduirole(apply.auth.roleid, (string)m_loginSeed["name"]));
+                        team.members.Add(new zhanduirole(apply.auth.roleid, (string)m_account["name"]));
                         team.info.members = (ushort)team.members.Count;
                     }
                 }
