@@ -23,7 +23,8 @@ namespace GameServer
 
         void InitShop()
         {
-            m_shopSeed = Seed.Get("shop");
+            // A copy of its own: the feast and seven-day claims change it, and the seed is shared by every server.
+            m_shopSeed = JsonMapper.ToObject(Seed.Get("shop").ToJson());
             m_uNow = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             m_dicItems[1] = (int)m_shopSeed["money"];
             m_dicItems[2] = (int)m_shopSeed["gold"];
