@@ -20,6 +20,9 @@ namespace GameServer
         int m_nDDayCharge;
         ushort m_uDDayReward;
         List<int> m_listQuestReward = new List<int>();
+        // The tables of the day's missions and their reward boxes, read once.
+        ProtoTable<Protoquest> m_quests = new ProtoTable<Protoquest>("quest");
+        ProtoTable<Protoactive_reward> m_questRewards = new ProtoTable<Protoactive_reward>("active_reward");
 
         void InitShop()
         {
@@ -111,7 +114,7 @@ namespace GameServer
             On(get_quest_reward_c2s.MSGID, (request, replies) =>
             {
                 int nID = ((get_quest_reward_c2s.Data)request).id;
-                Protoactive_reward reward = new ProtoTable<Protoactive_reward>("active_reward").get(nID);
+                Protoactive_reward reward = m_questRewards.get(nID);
                 if (reward != null && !m_listQuestReward.Contains(nID) && ActiveValue() >= reward.activevlue)
                 {
                     m_listQuestReward.Add(nID);
@@ -148,12 +151,11 @@ namespace GameServer
         int ActiveValue()
         {
             int nValue = 0;
-            ProtoTable<Protoquest> quests = new ProtoTable<Protoquest>("quest");
             foreach (JsonData quest in m_shopSeed["quests"])
             {
                 if ((int)quest["parms"][0] >= (int)quest["parms"][1])
                 {
-                    nValue += quests.get((int)quest["questid"]).activevalue;
+                    nValue += m_quests.get((int)quest["questid"]).activevalue;
                 }
             }
             return nValue;
