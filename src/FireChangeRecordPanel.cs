@@ -18,6 +18,7 @@ public class FireChangeRecordPanel : UIPanel
     void Awake()
     {
         m_instance = this;
+        transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(() => SetEnable(false));
         m_textRecords = transform.Find("Records").GetComponent<Text>();
     }
 

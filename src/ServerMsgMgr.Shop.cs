@@ -209,6 +209,7 @@ public partial class ServerMsgMgr
     void OnSevenLand(object data)
     {
         sevenland_s2c.Data msg = (sevenland_s2c.Data)data;
+        SevenLandMgr.Instance().ResignMoney = msg.resignmoney;
         SevenLandMgr.Instance().SetData(msg.starttime, msg.endtime, msg.rewards);
     }
 

@@ -30,7 +30,7 @@ public class SevenLandPanel : UIPanel
             go.SetActive(true);
             go.transform.Find("Text").GetComponent<Text>().text = "第" + nID + "天";
             short nDay = (short)nID;
-            go.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => ServerMsgMgr.Instance().SevenLandReward(nDay));
+            go.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => OnClickDay(nDay));
             m_listDay.Add(go.transform);
         }
     }
@@ -44,6 +44,17 @@ public class SevenLandPanel : UIPanel
     void OnDisable()
     {
         SevenLandMgr.Instance().m_eventLandRewardStateChange -= Refresh;
+    }
+
+    // A passed day is made up for SevenLandMgr's price in gold: with too little gold, notice 102 instead.
+    void OnClickDay(short nDay)
+    {
+        if (SevenLandMgr.Instance().GetLandState(nDay) == eSevenLandState.eSevenLandState_pass && AccountInfoMgr.Instance().Gold < SevenLandMgr.Instance().ResignMoney)
+        {
+            NoticeMgr.Instance().Notice(102);
+            return;
+        }
+        ServerMsgMgr.Instance().SevenLandReward(nDay);
     }
 
     void Refresh()

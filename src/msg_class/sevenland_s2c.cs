@@ -5,7 +5,7 @@ using LuaFramework;
 
 namespace msg_class {
     /// <summary>
-    /// Message 4616: the seven-day event window and its reward states.
+    /// Message 4616: the seven-day event window, its reward states and the price of a make-up claim.
     /// </summary>
     public class sevenland_s2c : IProtocol {
 
@@ -53,6 +53,7 @@ namespace msg_class {
         public ulong starttime;
         public ulong endtime;
         public List<sevenland_reward> rewards;
+        public uint resignmoney;
 
         OctetsStream _os_ = new OctetsStream();
         public Data() {
@@ -60,13 +61,15 @@ namespace msg_class {
             starttime = 0;
             endtime = 0;
             rewards = new List<sevenland_reward>();
+            resignmoney = 0;
         }
 
-        public Data(ulong starttime, ulong endtime, List<sevenland_reward> rewards) {
+        public Data(ulong starttime, ulong endtime, List<sevenland_reward> rewards, uint resignmoney) {
             msgid = 4616;
             this.starttime = starttime;
             this.endtime = endtime;
             this.rewards = rewards;
+            this.resignmoney = resignmoney;
         }
         
         public OctetsStream Marshal(OctetsStream os) {
@@ -78,6 +81,7 @@ namespace msg_class {
             {
                 os.Marshal(_iter_);
             }
+            os.Marshal(resignmoney);
             return os;
         }
 
@@ -92,6 +96,7 @@ namespace msg_class {
                 v.Unmarshal(os);
                 rewards.Add(v);
             }
+            resignmoney = os.Unmarshal_uint();
 
             return os;
         }
@@ -116,6 +121,7 @@ namespace msg_class {
                 builder.Append(_iter_).Append(',');
             }
             builder.Append(']');
+            builder.Append(resignmoney).Append(',');
             builder.Append(')');
 
             return builder.ToString();

@@ -1,6 +1,7 @@
 // The hall server stand-in's feast and seven-day claims: a lottery draw from the seed's pool (a free
 // draw first, else gold and tokens), the feasts' rewards once their top-up or contribution reaches
-// them, and the seven-day reward of the day itself; a claim that is not due gets no answer.
+// them, and the seven-day reward of the day itself or, for the seed's price in gold, of a passed day
+// not taken; a claim that is not due or not paid for gets no answer.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -58,9 +59,12 @@ namespace GameServer
             {
                 short nID = ((sevenland_reward_c2s.Data)request).id;
                 JsonData seven = m_shopSeed["sevenland"];
-                if (nID == 1 - (int)seven["startday"] && !Has(seven["taken"], nID))
+                int nToday = 1 - (int)seven["startday"], nPrice = nID < nToday ? (int)seven["resignmoney"] : 0;
+                if (nID >= 1 && nID <= nToday && !Has(seven["taken"], nID) && Count(2) >= nPrice)
                 {
+                    m_dicItems[2] -= nPrice;
                     seven["taken"].Add((int)nID);
+                    replies.Add(Changes(2));
                     replies.Add(new sevenland_reward_s2c.Data(nID, 1));
                 }
             });

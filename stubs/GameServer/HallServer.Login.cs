@@ -59,6 +59,8 @@ namespace GameServer
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Level, (short)(int)m_account["level"], 0, ""),
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Grade, (short)(int)m_account["grade"], 0, ""),
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Star, (short)(int)m_account["star"], 0, ""),
+                    new kv((ushort)AccoutAttributeType.AccoutAttributeType_HongBao, 0, (int)m_account["hongbao"], ""),
+                    new kv((ushort)AccoutAttributeType.AccoutAttributeType_ExchangeTimes, (short)(int)m_account["exchangetimes"], 0, ""),
                 }));
                 join(request, replies);
                 replies.Add(new role_join_game_s2c.Data((ulong)(int)m_account["roleid"], TeamOf((ulong)(int)m_account["roleid"])));

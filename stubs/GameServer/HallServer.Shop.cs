@@ -221,7 +221,7 @@ namespace GameServer
                 }
                 rewards.Add(new sevenland_reward(i, bTaken ? 1 : 0));
             }
-            replies.Add(new sevenland_s2c.Data(uStart, uStart + 86400ul * (ulong)(int)seven["days"], rewards));
+            replies.Add(new sevenland_s2c.Data(uStart, uStart + 86400ul * (ulong)(int)seven["days"], rewards, (uint)(int)seven["resignmoney"]));
 
             JsonData charge = m_shopSeed["feastcharge"];
             var chargeRewards = new List<protodata>();

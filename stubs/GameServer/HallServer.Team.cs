@@ -71,20 +71,21 @@ namespace GameServer
                 team.info.attentions--;
                 replies.Add(new zhandui_del_attention_s2c.Data(id));
             });
-            // chktype 0 joins at once, 1 waits for the leader, else the account's grade must reach needgrade.
+            // An account in a team is refused; else chktype 0 joins at once, 1 waits for the leader, else
+            // the account's level must reach needgrade.
             On(zhandui_apply_c2s.MSGID, (request, replies) =>
             {
                 Team team;
                 var apply = (zhandui_apply_c2s.Data)request;
                 bool join = false;
-                if (ApplyLeft() == 0 && m_teams.TryGetValue(apply.zhanduiid, out team))
+                if (ApplyLeft() == 0 && TeamOf(apply.auth.roleid) == 0 && m_teams.TryGetValue(apply.zhanduiid, out team))
                 {
                     if (team.info.chktype == 1)
                     {
                         team.applies++;
                         m_applyFreeAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)m_applyCoolTime;
                     }
-                    else if (team.info.chktype == 0 || (int)m_account["grade"] >= team.info.needgrade)
+                    else if (team.info.chktype == 0 || (int)m_account["level"] >= team.info.needgrade)
                     {
                         join = true;
                         team.members.Add(new zhanduirole(apply.auth.roleid, (string)m_account["name"]));

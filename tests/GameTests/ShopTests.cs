@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The shops and activities as the player reaches them: the scene of the Stage, a guest login to
+// The shops, activities and teams as the player reaches them: the scene of the Stage, a guest login to
 // the hall and the hall's buttons, against the hall server stand-in.
 public class ShopTests : IDisposable
 {
@@ -105,21 +105,23 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
-    public void AMissionOpensTheRedPacketsWhoseNewsRunAndWhoseLogListsTheExchanges()
+    public void AMissionOpensTheRedPacketsWhoseNewsRunAndWhoseLogListsTheExchangesUntilClosed()
     {
-        AccountInfoMgr.Instance().m_attr.nHongBao = 12;
         Click("MainPanel", "ButtonExtend3");
         Click(DalyActivityPanel.Instance().GetComponentsInChildren<MissionItem>()[0].transform.Find("Button"));
         Assert.False(DalyActivityPanel.Instance().gameObject.activeSelf);
         MyHongBaoPanel go = MyHongBaoPanel.Instance();
         Assert.True(go.gameObject.activeSelf);
         Assert.Equal("12", Text(go, "one/HongBaoBi"));
+        Assert.Equal("1/3", Text(go, "one/LeftTimes"));
         Assert.Equal("20元", go.transform.Find("one/Scroll View/Viewport/Content").GetChild(4).Find("Text").GetComponent<Text>().text);
         Assert.True(StandIn.RunUntil(() => Text(go, "Roll/Viewport/Img3/content") != "", 200));
         Assert.Equal("<color=white>阿花</color> <color=#ff5f5f>兑换了10元</color>", Text(go, "Roll/Viewport/Img2/content"));
 
         Click("MyHongBaoPanel", "one/ButtonLog");
         Assert.True(StandIn.RunUntil(() => Text(FireChangeRecordPanel.Instance(), "Records") == "HB0001  5元\nHB0002  10元\n", 100));
+        Click("FireChangeRecordPanel", "ButtonClose");
+        Assert.False(FireChangeRecordPanel.Instance().gameObject.activeSelf);
     }
 
     [Fact]
@@ -154,9 +156,52 @@ public class ShopTests : IDisposable
         Transform days = SevenLandPanel.Instance().transform.Find("Days");
         Click(days.GetChild(3).Find("Button")); // today
         Assert.True(StandIn.RunUntil(() => Text(days.GetChild(3), "Button/Text") == "已领取", 100));
-        Click(days.GetChild(2).Find("Button")); // a missed day
+    }
+
+    [Fact]
+    public void AMissedSevenDayIsMadeUpForItsPriceInGoldAndRefusedWithATipWhenTheGoldIsShort()
+    {
+        Click("MainPanel", "ButtonSevenLand");
+        Transform days = SevenLandPanel.Instance().transform.Find("Days");
+        Click(days.GetChild(2).Find("Button")); // day 2, passed: 20 of the 30 gold
+        Assert.True(StandIn.RunUntil(() => Text(days.GetChild(2), "Button/Text") == "已领取", 100));
+        Assert.Equal(10, AccountInfoMgr.Instance().Gold);
+
+        Click(days.GetChild(1).Find("Button"));
+        Assert.Equal(NoticeMgr.Instance().GetNoticeString(102), GameObject.Find("NoticeTip").GetComponent<Text>().text);
+        ServerMsgMgr.Instance().SevenLandReward(1); // the server refuses it too
         StandIn.RunFrames(30);
-        Assert.Equal("可补领", Text(days.GetChild(2), "Button/Text"));
+        Assert.Equal("可补领", Text(days.GetChild(1), "Button/Text"));
+    }
+
+    // The recruit list's n-th team applied to from its profile.
+    static void Apply(int nRow)
+    {
+        Assert.True(StandIn.RunUntil(() => ZDRecruitPanel.Instance() != null && ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>().Length == 4, 100));
+        Click(ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>()[nRow].transform);
+        Click("ZDViewRecuitInfoPanel", "bg/ButtonApply");
+    }
+
+    [Fact]
+    public void AnAccountInATeamIsRefusedASecondApplicationAndTheRosterListsItOnce()
+    {
+        Click("MainPanel", "ButtonZD");
+        Apply(0); // 星辰战队, open to all
+        Assert.True(StandIn.RunUntil(() => ZDMgr.Instance().GetMyID() == 1001, 100));
+        Click("ZDViewRecuitInfoPanel", "bg/ButtonApply");
+        StandIn.RunFrames(30);
+        Click("ZDViewRecuitInfoPanel", "ButtonClose");
+        Click("ZDYulanPanel", "bg/Group/TgMember");
+        Assert.True(StandIn.RunUntil(() => ZDMemberPanel.Instance().GetComponentsInChildren<ZDMemberContainer>().Length > 0, 100));
+        Assert.Equal(4, ZDMemberPanel.Instance().GetComponentsInChildren<ZDMemberContainer>().Length);
+    }
+
+    [Fact]
+    public void ATeamAskingForTheAccountsLevelJoinsIt()
+    {
+        Click("MainPanel", "ButtonZD");
+        Apply(3); // 新手营: 等级达到3级, the account's level (its grade is 2)
+        Assert.True(StandIn.RunUntil(() => ZDMgr.Instance().GetMyID() == 1004, 100));
     }
 
     [Fact]

@@ -80,7 +80,7 @@ public class TeamTests : IDisposable
         Open();
         string[] names = ZDRecruitPanel.Instance().GetComponentsInChildren<RecruitItem>()
             .Select(r => r.transform.Find("Name").GetComponent<Text>().text).ToArray();
-        Assert.Equal(new[] { "星辰战队", "疾风", "大胃王" }, names);
+        Assert.Equal(new[] { "星辰战队", "疾风", "大胃王", "新手营" }, names);
 
         ViewTeam(1001);
 
@@ -138,7 +138,7 @@ public class TeamTests : IDisposable
     }
 
     [Fact]
-    public void AGradeNotMetIsRefusedAndAnApprovalWaitsWithACoolDownThatGivesNotice13018()
+    public void ALevelNotMetIsRefusedAndAnApprovalWaitsWithACoolDownThatGivesNotice13018()
     {
         Open();
         ViewTeam(1003);
