@@ -1,12 +1,16 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows tips: one "NoticeTip" Text at the top of the scene holding the last text shown, over the
-/// hall and the match alike. The show parent is where the server's broadcasts scroll.
+/// Shows tips: one "NoticeTip" Text at the top of the scene holding the last text shown for a few
+/// seconds, over the hall and the match alike. The show parent is where the server's broadcasts scroll.
 /// </summary>
 public class NoticeMgr
 {
+    // Seconds a tip stays on screen.
+    public const float NOTICE_SHOW_TIME = 3f;
+
     private static NoticeMgr m_instance = null;
 
     private Transform m_tfShowParent = null;
@@ -38,6 +42,15 @@ public class NoticeMgr
             m_textNotice = new GameObject("NoticeTip").AddComponent<Text>();
         }
         m_textNotice.text = strText;
+        m_textNotice.gameObject.SetActive(true);
+        m_textNotice.StopAllCoroutines();
+        m_textNotice.StartCoroutine(HideNotice());
+    }
+
+    IEnumerator HideNotice()
+    {
+        yield return new WaitForSeconds(NOTICE_SHOW_TIME);
+        m_textNotice.gameObject.SetActive(false);
     }
 
     /// <summary>

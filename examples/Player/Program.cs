@@ -178,6 +178,19 @@ static class Program
             + position.y.ToString("0.#") + ") size " + element.transform.localScale.x.ToString("0.##"));
     }
 
+    // The badges that FocusMgr lights on a control: a red dot, the shop's limit-buy, the fire hall's guide.
+    static string Badges(Transform control)
+    {
+        string badges = "";
+        foreach (string tag in new[] { "FocusTag", "LimitBuyTag", "GuideTag" })
+        {
+            Transform badge = control.Find(tag);
+            if (badge != null && badge.gameObject.activeSelf)
+                badges += " (" + tag + ")";
+        }
+        return badges;
+    }
+
     static void Describe(Transform parent, string path, StringBuilder screen)
     {
         var seen = new Dictionary<string, int>();
@@ -197,9 +210,9 @@ static class Program
             else if (field != null)
                 screen.AppendLine("  " + childPath + " [" + field.text + "]");
             else if (toggle != null)
-                screen.AppendLine("  " + childPath + (toggle.isOn ? " (on)" : " (off)"));
+                screen.AppendLine("  " + childPath + (toggle.isOn ? " (on)" : " (off)") + Badges(child));
             else if (child.GetComponent<Button>() != null)
-                screen.AppendLine("  " + childPath + " <button>" + (child.GetComponent<Button>().interactable ? "" : " (off)"));
+                screen.AppendLine("  " + childPath + " <button>" + (child.GetComponent<Button>().interactable ? "" : " (off)") + Badges(child));
             else if (text != null && !string.IsNullOrEmpty(text.text))
                 screen.AppendLine("  " + childPath + ": " + text.text);
             if (field == null && dropdown == null)
