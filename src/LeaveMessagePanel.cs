@@ -3,9 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Your guestbook, a page of AccountInfoPanel: one MessageItem row a message of the open board
-/// (LeaveMessageMgr.CurOwner). A row's click starts a reply to it (OnInputStart); the field's
-/// send posts the reply, or a new message to the board. Your own page opens the replies to you.
+/// Your guestbook, a page of AccountInfoPanel: one MessageItem row a message of its board (Owner),
+/// when that board is the open one (LeaveMessageMgr.CurOwner). A row's click starts a reply to it
+/// (OnInputStart); the field's send posts the reply, or a new message to the board. Your own page
+/// opens the replies to you.
 /// </summary>
 public class LeaveMessagePanel : MonoBehaviour
 {
@@ -55,9 +56,15 @@ public class LeaveMessagePanel : MonoBehaviour
         }
     }
 
+    // The board this page lists and posts to: yours.
+    protected virtual ulong Owner()
+    {
+        return AccountInfoMgr.Instance().PlayerID;
+    }
+
     void OnMessageChange()
     {
-        if (!gameObject.activeInHierarchy)
+        if (!gameObject.activeInHierarchy || LeaveMessageMgr.Instance().CurOwner != Owner())
         {
             return;
         }
@@ -100,7 +107,8 @@ public class LeaveMessagePanel : MonoBehaviour
         {
             return;
         }
-        ServerMsgMgr.Instance().SendLeaveMessage(LeaveMessageMgr.Instance().CurOwner, m_strReplyID, GameDefine.RepMaskChar(m_input.text));
+        LeaveMessageMgr.Instance().CurOwner = Owner();
+        ServerMsgMgr.Instance().SendLeaveMessage(Owner(), m_strReplyID, GameDefine.RepMaskChar(m_input.text));
         m_strReplyID = string.Empty;
         m_input.text = string.Empty;
     }

@@ -16,6 +16,11 @@ public class RankLeaveMessagePanel : LeaveMessagePanel
         Init();
     }
 
+    protected override ulong Owner()
+    {
+        return RankPersonInfoMgr.Instance().PlayerID;
+    }
+
     /// <summary>
     /// The profile changed: the board open is now that player's.
     /// </summary>
