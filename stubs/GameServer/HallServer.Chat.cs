@@ -1,7 +1,8 @@
 // The hall server stand-in's chat and social part: profiles, follows (sent on entering the game),
-// roles' icons and names, blacklists, guestbooks (written, liked), the replies to you, trumpet lines
-// and tickets, charm rankings and head icons, seeded from the "chat" key of seed.json. The player
-// asking is the role of the request's auth block.
+// roles' icons and names, blacklists, guestbooks (written, liked), the replies that quote your
+// messages, trumpet lines and tickets, charm rankings and head icons, seeded from the "chat" key of
+// seed.json. The player asking is the role of the request's auth block; a message or trumpet line is
+// named from its sender's account.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +26,7 @@ namespace GameServer
         class GuestEntry
         {
             public ulong owner;
+            public ulong replyto;   // a reply's: the author of the message it quotes
             public leavemsg message;
         }
 
@@ -48,7 +50,6 @@ namespace GameServer
             public List<TrumpetLine> trumpetlines;
             public List<ChatRole> roles;
             public List<GuestEntry> guestbook;
-            public List<leavemsg> replies;
             public List<CharmEntry> charm;
         }
 
@@ -127,17 +128,19 @@ namespace GameServer
             On(leave_message_c2s.MSGID, (request, replies) =>
             {
                 var req = (leave_message_c2s.Data)request;
-                ChatRole role = m_chat.roles.Find(r => r.roleid == req.auth.roleid);
+                ChatRole role = Sender(req.auth.roleid);
                 GuestEntry quoted = m_chat.guestbook.Find(e => e.message.id == req.replyid);
                 var m = new leavemsg { id = "n" + (++m_uLeaveID), playerid = role.roleid, name = role.name, icon = role.iconid,
                     sex = role.sex, date = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), content = req.content };
+                var entry = new GuestEntry { owner = req.owner, message = m };
                 if (quoted != null)
                 {
                     m.reply = 1;
                     m.replyname = quoted.message.name;
                     m.replycontent = quoted.message.content;
+                    entry.replyto = quoted.message.playerid;
                 }
-                m_chat.guestbook.Add(new GuestEntry { owner = req.owner, message = m });
+                m_chat.guestbook.Add(entry);
                 replies.Add(Board(req.owner, req.auth.roleid));
             });
             On(fabulous_message_c2s.MSGID, (request, replies) =>
@@ -173,12 +176,14 @@ namespace GameServer
                 replies.Add(new del_all_message_s2c.Data(0, req.delroleid));
             });
             On(complaint_message_c2s.MSGID, (request, replies) => { });
+            // The replies that quote the asker's messages, a page of them.
             On(get_reply_me_c2s.MSGID, (request, replies) =>
             {
                 var req = (get_reply_me_c2s.Data)request;
-                int start = (int)Math.Min(req.start, (uint)m_chat.replies.Count);
-                int count = (int)Math.Min(req.count, (uint)(m_chat.replies.Count - start));
-                replies.Add(new get_reply_me_s2c.Data((uint)m_chat.replies.Count, req.start, m_chat.replies.GetRange(start, count)));
+                List<leavemsg> list = m_chat.guestbook.FindAll(e => e.message.reply == 1 && e.replyto == req.auth.roleid).ConvertAll(e => e.message);
+                int start = (int)Math.Min(req.start, (uint)list.Count);
+                int count = (int)Math.Min(req.count, (uint)(list.Count - start));
+                replies.Add(new get_reply_me_s2c.Data((uint)list.Count, req.start, list.GetRange(start, count)));
             });
             On(get_charm_list_c2s.MSGID, (request, replies) =>
             {
@@ -230,11 +235,21 @@ namespace GameServer
 
         void Trumpet(ulong roleid, string message)
         {
-            ChatRole role = m_chat.roles.Find(r => r.roleid == roleid);
+            ChatRole role = Sender(roleid);
             ushort icon;
-            if (!m_icons.TryGetValue(roleid, out icon)) icon = role == null ? (ushort)1 : role.iconid;
-            m_lines.Add(new chat_trumpet_s2c.Data(roleid, icon, role == null ? "" : role.name, message,
+            if (!m_icons.TryGetValue(roleid, out icon)) icon = role.iconid;
+            m_lines.Add(new chat_trumpet_s2c.Data(roleid, icon, role.name, message,
                 (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), 0));
+        }
+
+        // The sender of a message or trumpet line: named, with the head icon, from his account here;
+        // else the seed's chat role (another player) of that id.
+        ChatRole Sender(ulong roleid)
+        {
+            ChatRole role = m_chat.roles.Find(r => r.roleid == roleid) ?? new ChatRole { roleid = roleid, name = "", iconid = 1 };
+            JsonData account = m_accounts.Find(a => (int)a["roleid"] == (int)roleid);
+            if (account == null) return role;
+            return new ChatRole { roleid = roleid, name = (string)account["name"], iconid = (ushort)(int)account["headicon"], sex = role.sex };
         }
 
         // The lines that player has not heard yet, each with his tickets left.
