@@ -2,9 +2,10 @@
 // id and a JSON packet; the SDK keeps the conversations (by the other party's user name) and their
 // messages in memory, and answers as the SDK does, through the game object "AndroidInterface"'s
 // ReceiveChatCallBack on a later frame, with {"CallBack": kind, "Data": {...}}: "Receive" for a
-// message sent or received, "History" for each stored message asked for, "Conversation" for a
-// conversation created. Logging in (function 1, with your UserName) delivers the messages that
-// other players left for you, from the chat service's seed ChatMgr.json.
+// message sent (a team line once, for the sender's own copy) or received, "History" for each stored
+// message asked for, "Conversation" for a conversation created. Logging in (function 1, with your
+// UserName) delivers the messages that other players left for you, from the chat service's seed
+// ChatMgr.json.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -59,7 +60,9 @@ namespace com.mivenix.XXqqkp
                             Receive(Get(m, "FromUserName"), Get(m, "Text"), Get(m, "ExtraValue"));
                     break;
                 case FUN_SEND:
-                    Store(userName, Get(p, "ConvType"), Get(p, "FromUserName"), Get(p, "Text"), Get(p, "ExtraValue"), false);
+                    // A team line is a send to each member: the sender is answered for his own copy only.
+                    Store(userName, Get(p, "ConvType"), Get(p, "FromUserName"), Get(p, "Text"), Get(p, "ExtraValue"), false,
+                        Get(p, "ConvType") != "corps" || userName == Get(p, "FromUserName"));
                     break;
                 case FUN_DELETE_CONV:
                     s_convs.Remove(userName);
@@ -104,7 +107,7 @@ namespace com.mivenix.XXqqkp
         // A message from another player reaches this device.
         static void Receive(string fromUserName, string text, string extraValue)
         {
-            Store(fromUserName, "single", fromUserName, text, extraValue, fromUserName != s_current);
+            Store(fromUserName, "single", fromUserName, text, extraValue, fromUserName != s_current, true);
         }
 
         // A fresh install: no conversations, no calls.
@@ -117,7 +120,7 @@ namespace com.mivenix.XXqqkp
             Calls.Clear();
         }
 
-        static void Store(string convUser, string convType, string fromUserName, string text, string extraValue, bool unread)
+        static void Store(string convUser, string convType, string fromUserName, string text, string extraValue, bool unread, bool answer)
         {
             Conversation conv = Conv(convUser, convType);
             // Times are in milliseconds and never repeat.
@@ -131,7 +134,7 @@ namespace com.mivenix.XXqqkp
             m["ConvType"] = conv.ConvType;
             conv.Messages.Add(m);
             if (unread) conv.Unread++;
-            Answer("Receive", m);
+            if (answer) Answer("Receive", m);
         }
 
         static Conversation Conv(string userName, string convType)
