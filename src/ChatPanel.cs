@@ -1081,8 +1081,10 @@ public class ChatPanel : UIPanel
         //一个人聊天，本机信使使用
         ReqGetMessage(appKey, userName, convType);
 
-        // The title uses m_tempUserNickName, which was set by the last GetUserInfoFromServer call.
-        RefreshTitleBar("single", m_tempUserNickName);
+        // The title names the player of the opened row, as the server last told of him.
+        ConversationItem item = m_dicConvObjects[userName].GetComponent<ConversationItem>();
+        m_uTempIsFriend = item.IsFriend;
+        RefreshTitleBar("single", item.NickName);
 
     }	
 

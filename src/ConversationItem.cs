@@ -14,6 +14,7 @@ public class ConversationItem : MonoBehaviour
     private ChatTarget m_target;
     private bool m_bOpenState;
     private bool m_bHasNewMsg;
+    private ushort m_uIsFriend;
 
     void Awake()
     {
@@ -44,6 +45,23 @@ public class ConversationItem : MonoBehaviour
         }
     }
 
+    // The row's player as the server last named him, and whether he is followed.
+    public string NickName
+    {
+        get
+        {
+            return m_textName.text;
+        }
+    }
+
+    public ushort IsFriend
+    {
+        get
+        {
+            return m_uIsFriend;
+        }
+    }
+
     public void ShowConvBGMark(bool bShow)
     {
         m_tfBGMark.gameObject.SetActive(bShow);
@@ -64,6 +82,7 @@ public class ConversationItem : MonoBehaviour
     public void RefreshInfo(ulong uRoleID, ushort uIconID, string strNickName, ushort uIsFriend)
     {
         m_textName.text = strNickName;
+        m_uIsFriend = uIsFriend;
         m_hItem.SetData(uRoleID, (short)uIconID);
     }
 
