@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GameServer;
 using LuaFramework;
-using msg_class;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -81,6 +80,23 @@ public class ChatTests : IDisposable
         Click("AccountInfoPanel", "one/Select/ToggleMessage");
     }
 
+    // A new start on the same server, with a guest id that it does not know: a new guest.
+    static void StartAsNewGuest()
+    {
+        AccountInfoMgr.Instance().SetLogin(GameDefine.LOGIN_TAG_GUEST, "G555", "", "");
+        string prefs = StandIn.PrefsPath;
+        Fresh.Start();
+        StandIn.PrefsPath = prefs;
+        Stage.Build();
+        StandIn.RunFrames(10);
+    }
+
+    static void Write(string text)
+    {
+        Type("AccountInfoPanel", BOOK + "/InputField", text);
+        Click("AccountInfoPanel", BOOK + "/ButtonSend");
+    }
+
     [Fact]
     public void AFollowedPlayerChosenWithTheFriendButtonGetsAConversationAndYourLines()
     {
@@ -131,6 +147,7 @@ public class ChatTests : IDisposable
         Assert.Equal("今晚八点开黑，来吗？", Text("ChatPanel", CHAT + "/ReceiveMsgItem(Clone)/Icon/TextBack/Text"));
         Send("大家好");
         Assert.Equal("大家好", ChatMgr.Instance.GetTrumpetData()[1].Message);
+        Assert.Equal(AccountInfoMgr.Instance().Name, ChatMgr.Instance.GetTrumpetData()[1].RoleName);
         Assert.Equal(0u, ChatMgr.Instance.GetTrumpetTicketNum());
         Send("再来");
         Assert.True(Noticed(102));
@@ -138,22 +155,36 @@ public class ChatTests : IDisposable
     }
 
     [Fact]
-    public void TheTeamsMembersReachTheChatSoItsChannelSendsToEach()
+    public void ATeamLineGoesToEachMemberAndShowsOnce()
     {
         Click("MainPanel", "ButtonChat");
         Click("ChatPanel", CONVS + "/ConvCorps");
         Assert.True(Noticed(14004));
         Click("ChatPanel", "BackGround/Title/ButtonClose");
-        // The server's push when the guest joins team 1001, of three members.
-        IProtocol push;
-        MessageManager.Instance().GetMsg(zhandui_id_change_s2c.MSGID, out push);
-        push.Process(new zhandui_id_change_s2c.Data(1001));
+        Click("MainPanel", "ButtonZD");
+        Click("ZDYulanPanel", "bg/page/ZDRecruitPanel(Clone)/Scroll View/Viewport/Content/RecruitItem(Clone)");
+        Click("ZDViewRecuitInfoPanel", "bg/ButtonApply"); // 星辰战队, of three, joins at once
 
         Click("MainPanel", "ButtonChat");
         Click("ChatPanel", CONVS + "/ConvCorps");
         Assert.Equal("正在与战队成员聊天", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
-        Send("集合");
-        Assert.Equal(3, ChatSDK.Calls.FindAll(c => c.Key == 21 && c.Value.Contains("corps")).Count);
+        Send("队友们好");
+        Assert.Equal(4, ChatSDK.Calls.FindAll(c => c.Key == 21 && c.Value.Contains("corps")).Count);
+        Assert.Equal(1, Shown<SendMsgItem>("ChatPanel", CHAT));
+    }
+
+    [Fact]
+    public void AnOpenedRowIsTitledWithItsPlayer()
+    {
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", "BackGround/Title/ButtonFindFriend");
+        Click("RelationPanel", "List/Item(Clone)");
+        Assert.Equal("正在与小红聊天中", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
+
+        Assert.True(StandIn.Click(Find("ChatPanel", CONVS).GetChild(3))); // 小明's, from the login
+        StandIn.RunFrames(10);
+
+        Assert.Equal("正在与小明聊天中(对方还不是你的好友)", Text("ChatPanel", "BackGround/MsgNotice/Notice"));
     }
 
     [Fact]
@@ -177,6 +208,59 @@ public class ChatTests : IDisposable
     }
 
     [Fact]
+    public void AfterVisitingAnotherBoardYourPageListsAndTakesYourOwn()
+    {
+        OpenGuestbook();
+        Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)/HeadIcon");
+        Click("RankInfoPanel", "one/Select/ToggleMessage");
+        Assert.Equal("加油", Text("RankInfoPanel", "one/RankLeaveMessagePanel(Clone)/SV/Viewport/Content/MessageItem(Clone)/Ctrl1/Text"));
+        Click("RankInfoPanel", "ButtonReturn");
+
+        Write("回来了");
+
+        Transform rows = Find("AccountInfoPanel", BOOK + "/SV/Viewport/Content");
+        Assert.Equal(4, rows.childCount);
+        Assert.Equal("你好呀", rows.GetChild(0).Find("Ctrl1/Text").GetComponent<Text>().text);
+        Assert.Equal("回来了", rows.GetChild(3).Find("Ctrl1/Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void ANewGuestsMessageIsListedUnderHisAccountsName()
+    {
+        StartAsNewGuest();
+        OpenGuestbook();
+
+        Write("新人报到");
+
+        Transform row = Find("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)");
+        Assert.Equal("新人报到", row.Find("Ctrl1/Text").GetComponent<Text>().text);
+        Assert.Equal(AccountInfoMgr.Instance().Name, row.Find("PlayerName").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void ANewGuestHasNoRepliesUntilAnotherAccountRepliesToHisMessage()
+    {
+        StartAsNewGuest();
+        OpenGuestbook();
+        Click("AccountInfoPanel", BOOK + "/ButtonReply");
+        Assert.Equal(0, Shown<MessageReply>("MessageReplyPanel", "one/SV"));
+        Click("MessageReplyPanel", "ButtonClose");
+        Write("新人报到");
+        string strID = Find("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)").GetComponent<MessageItem>().GetDataID();
+
+        // The seed's account, 10001, replies through the server's request.
+        ulong uGuest = NetworkManager.Instance().m_uAuthRoleID;
+        NetworkManager.Instance().m_uAuthRoleID = 10001;
+        ServerMsgMgr.Instance().SendLeaveMessage(uGuest, strID, "欢迎");
+        StandIn.RunFrames(10);
+        NetworkManager.Instance().m_uAuthRoleID = uGuest;
+        Click("AccountInfoPanel", BOOK + "/ButtonReply");
+
+        Assert.Equal(1, Shown<MessageReply>("MessageReplyPanel", "one/SV"));
+        Assert.Equal("游客10001", Text("MessageReplyPanel", "one/SV/Viewport/Content/MessageReply(Clone)/PlayerName"));
+    }
+
+    [Fact]
     public void YourGuestbookOpensTheRepliesToYouThatPageInMoreAtTheBottom()
     {
         OpenGuestbook();
@@ -186,7 +270,7 @@ public class ChatTests : IDisposable
         Assert.Equal(5, Shown<MessageReply>("MessageReplyPanel", "one/SV"));
         Assert.Equal("留言回复(<size=50>7</size>)", Text("MessageReplyPanel", "one/Titile"));
         StandIn.RunFrames(100); // the 3 s cooldown
-        Find("MessageReplyPanel", "one/SV").GetComponent<ScrollRect>().verticalNormalizedPosition = 0f;
+        Assert.True(StandIn.Drag(Find("MessageReplyPanel", "one/SV").gameObject, new Vector2(0f, 2000f)));
         Assert.True(StandIn.RunUntil(() => Shown<MessageReply>("MessageReplyPanel", "one/SV") == 7, 10));
     }
 
