@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The panel of the match: the joystick, splitting and spitting the player's balls, the clothes
-/// skill, the firework picker, and quitting.
+/// skill (a button, or a switch for a self skill), the firework picker, and quitting.
 /// </summary>
 public class GamePanel : UIPanel
 {
@@ -11,6 +11,7 @@ public class GamePanel : UIPanel
 
     private static GamePanel m_instance;
     private UISkill m_uiSkill;
+    private UISwitchSkill m_uiSwitchSkill;
     private YanHuaCtrl m_yanHuaCtrl;
     private float m_fIdleTime = 0;
 
@@ -29,6 +30,7 @@ public class GamePanel : UIPanel
             QuitPanel.Instance().SetEnable(true);
         });
         m_uiSkill = transform.Find("UISkill").GetComponent<UISkill>();
+        m_uiSwitchSkill = transform.Find("UISwitchSkill").GetComponent<UISwitchSkill>();
         m_yanHuaCtrl = transform.Find("YanHuaCtrl").GetComponent<YanHuaCtrl>();
         RoomPlayerMgr.Instance().m_eventPlayerCreate += OnPlayerCreate;
     }
@@ -43,8 +45,8 @@ public class GamePanel : UIPanel
     }
 
     /// <summary>
-    /// A new match (its main player) sets up the firework picker and starts the skill button cooled
-    /// down; the button follows the player's clothes skill from its first clothes on.
+    /// A new match (its main player) sets up the firework picker and starts the skill button and the
+    /// switch cooled down; they follow the player's clothes skill from its first clothes on.
     /// </summary>
     void OnPlayerCreate(ulong playerID)
     {
@@ -53,14 +55,25 @@ public class GamePanel : UIPanel
         {
             m_yanHuaCtrl.Init();
             m_uiSkill.ResetCD();
+            m_uiSwitchSkill.ResetCD();
             rp.m_eventSkillChange += OnSkillChange;
         }
     }
 
+    /// <summary>
+    /// A self skill is worn with the switch, which turns it on and off; an area skill with the button.
+    /// </summary>
     void OnSkillChange(Protoskill ps)
     {
-        m_uiSkill.SetEnable(ps != null);
-        if (ps != null)
+        bool bSelf = ps != null && ps.targettpe == GameDefine.SKILLTARGET_SELF;
+        m_uiSkill.SetEnable(ps != null && !bSelf);
+        m_uiSwitchSkill.SetEnable(bSelf);
+        if (bSelf)
+        {
+            m_uiSwitchSkill.SetSkillData(ps);
+            m_uiSwitchSkill.CheckOpenClose();
+        }
+        else if (ps != null)
         {
             m_uiSkill.SetSkillData(ps);
         }

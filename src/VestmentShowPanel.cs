@@ -149,6 +149,7 @@ public class UISwitchSkill : MonoBehaviour
         if(mp != null)
         {
             mp.UseVestmentSkill();
+            CheckOpenClose();
         }
     }
 
@@ -161,20 +162,21 @@ public class UISwitchSkill : MonoBehaviour
         if (mp != null)
         {
             mp.CloseVestmentSkill();
+            CheckOpenClose();
         }
     }
 
     /// <summary>
-    /// Only one of the two buttons is visible, chosen from the player's current switch state; with
-    /// no player nothing changes.
+    /// Only one of the two buttons is visible, chosen from the player's current switch state: Open
+    /// while the skill is off, Close while it is on; with no player nothing changes.
     /// </summary>
     public void CheckOpenClose()
     {
         MainRoomPlayer mp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
         if (mp != null)
         {
-            m_btnOpen.gameObject.SetActive(mp.SwhitchSkillOpen);
-            m_btnClose.gameObject.SetActive(!mp.SwhitchSkillOpen);
+            m_btnOpen.gameObject.SetActive(!mp.SwhitchSkillOpen);
+            m_btnClose.gameObject.SetActive(mp.SwhitchSkillOpen);
         }
     }
     void OnEnable()

@@ -22,6 +22,7 @@ static class Program
         room.Start();
         var hall = new HallServer();
         hall.RoomPort = room.Port;
+        room.Hall = hall;
         hall.Start();
         AppConst.HttpUrl = hall.Url;
 
@@ -174,8 +175,16 @@ static class Program
     {
         Text name = Array.Find(element.GetComponentsInChildren<Text>(), text => text.name == "Name");
         Vector3 position = element.transform.position;
-        screen.AppendLine("  " + kind + (name == null ? "" : " " + name.text) + " at (" + position.x.ToString("0.#") + ", "
+        screen.Append("  " + kind + (name == null ? "" : " " + name.text) + " at (" + position.x.ToString("0.#") + ", "
             + position.y.ToString("0.#") + ") size " + element.transform.localScale.x.ToString("0.##"));
+        // A ball's player faded by a hide, and the effects (a speed skill's, ...) that it wears.
+        RoomBall ball = element as RoomBall;
+        if (ball != null && ball.RoomPlayer != null && ball.RoomPlayer.GetAlpha() < 1)
+            screen.Append(" alpha " + ball.RoomPlayer.GetAlpha().ToString("0.##"));
+        foreach (Transform child in element.transform)
+            if (child.name.StartsWith("effect_"))
+                screen.Append(" " + child.name.Replace("(Clone)", ""));
+        screen.AppendLine();
     }
 
     static void Describe(Transform parent, string path, StringBuilder screen)

@@ -25,6 +25,15 @@ namespace GameServer
         /// </summary>
         public string Url { get; private set; }
 
+        /// <summary>
+        /// The account's gold, which the room server spends on fireworks.
+        /// </summary>
+        public int Gold
+        {
+            get { lock (this) return m_dicItems[2]; }
+            set { lock (this) m_dicItems[2] = value; }
+        }
+
         public HallServer()
         {
             foreach (Type type in typeof(IProtocol).Assembly.GetTypes())

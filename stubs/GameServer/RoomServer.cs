@@ -1,8 +1,9 @@
 // Stand-in for the game's room server: a TCP endpoint on 127.0.0.1 that talks in frames of the
 // SocketBuffer format. A join builds the player from the request and the "room" key of seed.json into
 // a room of its own state (players, balls, map elements); each request is answered with the messages
-// that the game's room handlers expect. A new room plays the seed's course: its map elements at each join,
-// its list of room pushes a short time apart, and the match's end with each player's result.
+// that the game's room handlers expect. A new room plays the seed's course: its map elements, which the
+// room keeps as its pushes change them and sends at each join, its list of room pushes a short time
+// apart, and the match's end with each player's result.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +25,6 @@ namespace GameServer
             public short clothesid;
             public List<int> skins = new List<int>();
             public short lifes;
-            public int gold;
             public ushort eatnum, eatplaynum;
             public List<ball> balls = new List<ball>();
             public Client client;
@@ -36,6 +36,7 @@ namespace GameServer
             public string key;
             public ushort nextId = 1;
             public List<Player> players = new List<Player>();
+            public List<element_data> elements;
         }
 
         class Client
@@ -56,6 +57,11 @@ namespace GameServer
         /// Seconds from a room's start to its match's end; the seed's "matchtime" at first.
         /// </summary>
         public int MatchTime { get; set; }
+
+        /// <summary>
+        /// The hall whose account pays for the fireworks.
+        /// </summary>
+        public HallServer Hall;
 
         public string Ip { get { return "127.0.0.1"; } }
         public int Port { get; private set; }
@@ -111,6 +117,7 @@ namespace GameServer
                 {
                     IMarshal msg = Message(entry);
                     Eat(room, msg as eat_more_balls_s2c.Data);
+                    Keep(room, msg);
                     SendRoom(room, msg);
                 }
             }
@@ -134,12 +141,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The room follows an eat that it pushes: the eater's new weight and count, the eaten balls gone.
+        /// The room follows an eat that it pushes: the eater's new weight and count, the eaten balls
+        /// and elements gone.
         /// </summary>
         static void Eat(Room room, eat_more_balls_s2c.Data eats)
         {
             if (eats == null) return;
             foreach (eatball_weight e in eats.balls)
+            {
+                room.elements.RemoveAll(el => e.targetballids.Contains(el.id));
                 foreach (Player p in room.players)
                 {
                     ball eater = p.balls.Find(b => b.ballid == e.eatballid);
@@ -152,6 +162,23 @@ namespace GameServer
                         if (q != p) p.eatplaynum += (ushort)n;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The room keeps its map as it changes: new elements, and a needle that a ball bursts on gone,
+        /// the ball at its new weight and the player's new balls with it.
+        /// </summary>
+        static void Keep(Room room, IMarshal msg)
+        {
+            var created = msg as create_element_s2c.Data;
+            if (created != null) room.elements.AddRange(created.elementdata);
+            var burst = msg as eat_skinneedling_s2c.Data;
+            if (burst == null) return;
+            room.elements.RemoveAll(el => el.id == burst.skinneedlingballid);
+            Player p = room.players.Find(x => x.id == burst.playerid);
+            p.balls.Find(b => b.ballid == burst.playballid).weight = burst.playballweight;
+            p.balls.AddRange(burst.createballs);
         }
 
         static float Weight(Player p)
@@ -235,7 +262,7 @@ namespace GameServer
                     JsonData start = m_seed["start"];
                     // Each join wears the next clothes of the seed's list.
                     p = new Player { id = req.playerid, name = req.name, clothesid = (short)(int)m_seed["clothes"][m_joins++ % m_seed["clothes"].Count],
-                        lifes = (short)(int)m_seed["lifes"], gold = (int)m_seed["gold"] };
+                        lifes = (short)(int)m_seed["lifes"] };
                     foreach (JsonData s in m_seed["skins"]) p.skins.Add((int)s);
                     p.balls.Add(new ball(room.nextId++, F(start["posx"]), F(start["posy"]), F(start["weight"])));
                     room.players.Add(p);
@@ -261,8 +288,10 @@ namespace GameServer
             }
             else if (msgId == split_ball_c2s.MSGID)
             {
-                // Each ball keeps half its weight and the other half goes where the request says.
-                var changed = new List<ball>();
+                // Each ball keeps half its weight where it is (the request carries no position of it),
+                // and the other half goes where the request says.
+                var halves = new List<ball>();
+                var eats = new eat_more_balls_s2c.Data();
                 foreach (skill_ball sb in ((split_ball_c2s.Data)request).balls)
                 {
                     ball b = c.player.balls.Find(x => x.ballid == sb.ballid);
@@ -270,10 +299,11 @@ namespace GameServer
                     b.weight /= 2;
                     ball half = new ball(c.room.nextId++, sb.targetballpos[0].posx, sb.targetballpos[0].posy, b.weight);
                     c.player.balls.Add(half);
-                    changed.Add(b);
-                    changed.Add(half);
+                    eats.balls.Add(new eatball_weight(b.ballid, new List<ushort>(), b.weight));
+                    halves.Add(half);
                 }
-                SendRoom(c.room, new player_balls_s2c.Data(c.player.id, changed));
+                SendRoom(c.room, eats);
+                SendRoom(c.room, new player_balls_s2c.Data(c.player.id, halves));
             }
             else if (msgId == spit_ball_c2s.MSGID)
             {
@@ -291,6 +321,7 @@ namespace GameServer
                         sb.ballpos.posx + sb.targetballpos.posx * d, sb.ballpos.posy + sb.targetballpos.posy * d, spore));
                     eats.balls.Add(new eatball_weight(b.ballid, new List<ushort>(), b.weight));
                 }
+                Keep(c.room, elements);
                 SendRoom(c.room, elements);
                 SendRoom(c.room, eats);
             }
@@ -312,24 +343,27 @@ namespace GameServer
             else if (msgId == use_skill_c2s.MSGID)
             {
                 // A hide skill of the seed fades the player for its time, at half speed; any other
-                // self skill speeds the player up.
+                // self skill speeds the player up. State 0 ends the hide, or takes the speed effect of
+                // the seed's "speedeffects" off the player's balls.
                 var req = (use_skill_c2s.Data)request;
                 string skill = req.skillid.ToString();
                 if (m_seed["hideskills"].ContainsKey(skill))
                     SendRoom(c.room, new skill_hide_s2c.Data(c.player.id, req.skillid, req.state, (uint)(int)m_seed["hideskills"][skill], 0.5f, req.state != 0 ? 0.5f : 1f));
                 else if (req.state != 0)
                     SendRoom(c.room, new skill_speed_s2c.Data(c.player.id, req.skillid));
+                else if (m_seed["speedeffects"].ContainsKey(skill))
+                    SendRoom(c.room, new del_ballbuff_s2c.Data(0, (ushort)(int)m_seed["speedeffects"][skill], c.player.balls.ConvertAll(b => b.ballid)));
             }
             else if (msgId == firework_c2s.MSGID)
             {
-                // Paid from the player's gold; a firework dearer than the gold is not set off.
+                // Paid from the hall account's gold; a firework dearer than the gold is not set off.
                 var req = (firework_c2s.Data)request;
                 string id = req.fireworkid.ToString();
                 if (!m_seed["fireworks"].ContainsKey(id)) return;
                 int price = (int)m_seed["fireworks"][id];
-                if (price > c.player.gold) return;
-                c.player.gold -= price;
-                SendRoom(c.room, new firework_s2c.Data(c.player.id, req.fireworkid, c.player.gold));
+                if (price > Hall.Gold) return;
+                Hall.Gold -= price;
+                SendRoom(c.room, new firework_s2c.Data(c.player.id, req.fireworkid, Hall.Gold));
             }
             else if (msgId == leave_room_c2s.MSGID)
             {
@@ -345,7 +379,7 @@ namespace GameServer
         {
             Room room;
             if (m_rooms.TryGetValue(id, out room)) return room;
-            room = new Room { id = id, key = "room" + id };
+            room = new Room { id = id, key = "room" + id, elements = ((create_element_s2c.Data)Message(m_seed["elements"])).elementdata };
             m_rooms[id] = room;
             foreach (JsonData bot in m_seed["bots"])
             {
@@ -360,7 +394,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The client plays this player, and gets the whole room.
+        /// The client plays this player, and gets the whole room: its players and balls, and its map.
         /// </summary>
         void Bind(Client c, Room room, Player p)
         {
@@ -371,7 +405,7 @@ namespace GameServer
             foreach (Player q in room.players)
                 players.Add(new room_player(q.id, q.name, q.factionid, q.clothesid, new List<int>(q.skins), q.lifes, new List<ball>(q.balls)));
             Send(c, new join_room_s2c.Data(room.id, room.key, players));
-            Send(c, Message(m_seed["elements"]));
+            Send(c, new create_element_s2c.Data(new List<element_data>(room.elements)));
         }
 
         static float F(JsonData d)

@@ -19,6 +19,7 @@ public class FlowTests : IDisposable
         StandIn.PrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".prefs");
         m_room.Start();
         m_hall.RoomPort = m_room.Port;
+        m_room.Hall = m_hall;
         m_hall.Start();
         AppConst.HttpUrl = m_hall.Url;
         StandIn.LogMessage += CountFailedPost;

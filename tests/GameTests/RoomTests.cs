@@ -14,7 +14,7 @@ public class RoomTests : IDisposable
 {
     HallServer m_hall = new HallServer();
     RoomServer m_room = new RoomServer();
-    int m_noReceiver;
+    int m_noReceiver, m_exceptions;
 
     public RoomTests()
     {
@@ -22,6 +22,7 @@ public class RoomTests : IDisposable
         StandIn.PrefsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".prefs");
         m_room.Start();
         m_hall.RoomPort = m_room.Port;
+        m_room.Hall = m_hall;
         m_hall.Start();
         AppConst.HttpUrl = m_hall.Url;
         StandIn.LogMessage += CountNoReceiver;
@@ -46,6 +47,8 @@ public class RoomTests : IDisposable
     {
         if (message.Contains("has no receiver"))
             m_noReceiver++;
+        if (type == LogType.Exception)
+            m_exceptions++;
     }
 
     // Frames until the condition holds, leaving the servers' replies time to arrive.
@@ -70,6 +73,13 @@ public class RoomTests : IDisposable
         Click("MainPanel", "one/JoinRoom");
         Assert.True(Until(() => RoomPlayerMgr.Instance().GetMainRoomPlayer() != null));
         return RoomPlayerMgr.Instance().GetMainRoomPlayer();
+    }
+
+    static void Quit()
+    {
+        Click("GamePanel", "ButtonQuit");
+        Click("QuitPanel", "ButtonOK");
+        Assert.True(Until(() => GameStateMgr.Instance().CurrentGameState == eGameState.eGameState_Hall));
     }
 
     static RoomBall Ball(ushort id)
@@ -115,34 +125,44 @@ public class RoomTests : IDisposable
     }
 
     [Fact]
-    public void TheSkillButtonUsesTheClothesSkillAndCoolsDown()
+    public void ASelfSkillIsWornWithTheSwitchWhoseCloseEndsTheHideAndTheSpeed()
     {
-        MainRoomPlayer me = Join();   // the first join wears clothes 1: hiding for 2 seconds, cd 10 seconds
-        Button skill = Find<Button>("UISkill");
-        int ends = 0;
-        me.m_eventHideOperateEnd += () => ends++;
-
-        Click("GamePanel", "UISkill");
-
-        Assert.False(skill.interactable);
+        MainRoomPlayer me = Join();   // the first join wears clothes 1: hiding, faded in 2 seconds
+        Assert.False(Find<Transform>("UISkill").gameObject.activeSelf);
+        Click("GamePanel", "UISwitchSkill/Open");
         Assert.True(Until(() => me.HideState));
-        StandIn.RunFrames(30);
-        Assert.InRange(me.GetAlpha(), 0.7f, 0.8f);
-        Assert.False(me.CanEat());
-        Assert.InRange(Find<Image>("UISkill/CD").fillAmount, 0.8f, 0.95f);
-        StandIn.RunFrames(40);
-        Assert.Equal(1, ends);
-        Assert.True(Until(() => skill.interactable));
-        Assert.Equal(0f, Find<Image>("UISkill/CD").fillAmount);
+        Button close = Find<Button>("UISwitchSkill/Close");
+        Assert.False(close.interactable);   // the switch's cooldown of 2 seconds
+        StandIn.RunFrames(70);
+        Assert.InRange(me.GetAlpha(), 0.45f, 0.55f);
+        Assert.True(close.interactable);
+        Click("GamePanel", "UISwitchSkill/Close");
+        Assert.True(Until(() => !me.HideState));
+        StandIn.RunFrames(70);
+        Assert.InRange(me.GetAlpha(), 0.95f, 1.05f);
+        Assert.True(me.CanEat());
+
+        Quit();
+        me = Join();   // clothes 2: speed, an effect on each ball
+        Click("GamePanel", "UISwitchSkill/Open");
+        Func<bool> speed = () => Ball(me.GetPlayers()[0]).transform.Find("effect_speed(Clone)") != null;
+        Assert.True(Until(speed));
+        StandIn.RunFrames(70);
+        Click("GamePanel", "UISwitchSkill/Close");
+        Assert.True(Until(() => !speed()));
+        Assert.True(Find<Transform>("UISwitchSkill/Open").gameObject.activeSelf);
     }
 
     [Fact]
-    public void TheFireworkPickerShowsTheGoldClosesWhenIdleAndSetsOneOff()
+    public void TheFireworkPickerShowsTheAccountsGoldClosesWhenIdleAndSetsOneOffFromIt()
     {
+        Click("MainPanel", "ButtonMysteryStore");
+        Click("MysteryStorePanel", "BackGround/Bottom/BtnRefresh");   // 20 of the account's 30 gold
+        Click("MysteryStorePanel", "BackGround/ButtonClose");
         Join();
         Text left = Find<Text>("YanHuaCtrl/Left/LabelNum");
         GameObject list = GamePanel.Instance().transform.Find("YanHuaCtrl/Scroll View").gameObject;
-        Assert.Equal("30", left.text);
+        Assert.Equal("10", left.text);
 
         Click("GamePanel", "YanHuaCtrl/ButtonMore");
         Assert.True(list.activeSelf);
@@ -151,9 +171,11 @@ public class RoomTests : IDisposable
 
         Click("GamePanel", "YanHuaCtrl/ButtonCur");   // firework 1, 10 gold
 
-        Assert.True(Until(() => AccountInfoMgr.Instance().Gold == 20));
-        Assert.Equal("20", left.text);
+        Assert.True(Until(() => AccountInfoMgr.Instance().Gold == 0));
+        Assert.Equal("0", left.text);
         Assert.Equal(0, m_noReceiver);
+        Quit();
+        Assert.True(Until(() => MainPanel.Instance().transform.Find("MoneyInfo/Gold/Text").GetComponent<Text>().text == "0"));
     }
 
     [Fact]
@@ -165,9 +187,11 @@ public class RoomTests : IDisposable
 
         Assert.Equal(new Vector2(1, 0), me.ForceDir);
         Assert.True(Ball(4).transform.position.x > 50);
+        Vector3 dragged = Ball(4).transform.position;
         Click("GamePanel", "ButtonSplit");
         Assert.True(Until(() => me.GetPlayers().Count == 2));
         Assert.True(Ball(me.GetPlayers()[1]).transform.position.x > Ball(4).transform.position.x + 1);
+        Assert.True(Ball(4).transform.position.x >= dragged.x);   // kept where the drag put it
     }
 
     [Fact]
@@ -192,7 +216,7 @@ public class RoomTests : IDisposable
     }
 
     [Fact]
-    public void TheSeedsMapElementsAndPushesReachTheRoom()
+    public void TheSeedsMapElementsAndPushesReachTheRoomWhichARejoinGetsAsTheyLeftIt()
     {
         Join();
         Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(100) != null));
@@ -208,6 +232,13 @@ public class RoomTests : IDisposable
         Assert.True(RoomPlayerMgr.Instance().GetRoomPlayer(9002).Die);
         Assert.Equal(10f, Ball(2).GetWeight());
         Assert.Equal(new ushort[] { 1, 2, 50 }, RoomPlayerMgr.Instance().GetRoomPlayer(9001).GetPlayers());
+
+        Quit();
+        Join();
+        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(102) != null));
+        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeeding(100));
+        Assert.NotNull(SurpriseMgr.Instance().GetSurprise(103));
+        Assert.Equal(new ushort[] { 1, 2, 50 }, RoomPlayerMgr.Instance().GetRoomPlayer(9001).GetPlayers());
     }
 
     [Fact]
@@ -218,7 +249,7 @@ public class RoomTests : IDisposable
         {
             MainRoomPlayer me = Join();
             Assert.Equal(kind, me.Skill.targettpe);
-            Click("GamePanel", "UISkill");
+            Click("GamePanel", kind == GameDefine.SKILLTARGET_SELF ? "UISwitchSkill/Open" : "UISkill");
             Assert.True(me.SwhitchSkillOpen);
             if (kind != GameDefine.SKILLTARGET_SELF)   // the bot's ball 2 away is hit
             {
@@ -226,9 +257,7 @@ public class RoomTests : IDisposable
                 Assert.True(Until(() => GameObject.Find("SkillBody") == null));
             }
 
-            Click("GamePanel", "ButtonQuit");
-            Click("QuitPanel", "ButtonOK");
-            Assert.True(Until(() => GameStateMgr.Instance().CurrentGameState == eGameState.eGameState_Hall));
+            Quit();
             Assert.Empty(RoomBallMgr.Instance().GetAllRoomBall());
             Assert.Empty(SkinNeedlingMgr.Instance().GetAllSkinNeeding());
             Assert.False(NetworkManager.Instance().RoomConnected);
@@ -253,10 +282,24 @@ public class RoomTests : IDisposable
         Assert.True(rows[2].Find("taopaoF").gameObject.activeSelf);   // Bot2, eaten
         Assert.False(rows[1].Find("taopaoF").gameObject.activeSelf);
         Assert.False(GamePanel.Instance().gameObject.activeSelf);
+        StandIn.Click(rows[1]);   // Bot's row: its profile
+        Assert.True(Until(() => RankInfoPanel.Instance().gameObject.activeSelf));
+        Assert.Contains(RankInfoPanel.Instance().GetComponentsInChildren<Text>(), t => t.text == "Bot");
+        Click("RankInfoPanel", "ButtonReturn");
 
         Click("EndPanel", "ButtonClose");
         Assert.Equal(eGameState.eGameState_Hall, GameStateMgr.Instance().CurrentGameState);
         Assert.True(MainPanel.Instance().gameObject.activeSelf);
         Assert.False(NetworkManager.Instance().RoomConnected);
+    }
+
+    [Fact]
+    public void ATrumpetLineInAMatchShowsOverTheMatch()
+    {
+        Join();
+        StandIn.RunFrames((int)(GameDefine.CONFIG_HEART_BEAT / StandIn.FrameDelta));
+        Assert.True(Until(() => GamePanel.Instance().transform.Find("TrumpetNotice(Clone)") != null));
+        Assert.Equal("小红", Find<Text>("TrumpetNotice(Clone)/GamePanel/PlayerName").text);
+        Assert.Equal(0, m_exceptions);
     }
 }
