@@ -253,6 +253,7 @@ public class RoomTests : IDisposable
             Assert.True(me.SwhitchSkillOpen);
             if (kind != GameDefine.SKILLTARGET_SELF)   // the bot's ball 2 away is hit
             {
+                Assert.False(Find<Button>("UISkill").interactable);   // cooling down
                 Assert.True(Until(() => GameObject.Find("SkillBody") != null));
                 Assert.True(Until(() => GameObject.Find("SkillBody") == null));
             }
