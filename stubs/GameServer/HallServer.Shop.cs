@@ -214,12 +214,7 @@ namespace GameServer
             var rewards = new List<sevenland_reward>();
             for (int i = 1; i <= (int)seven["days"]; i++)
             {
-                bool bTaken = false;
-                foreach (JsonData id in seven["taken"])
-                {
-                    bTaken |= (int)id == i;
-                }
-                rewards.Add(new sevenland_reward(i, bTaken ? 1 : 0));
+                rewards.Add(new sevenland_reward(i, Has(seven["taken"], i) ? 1 : 0));
             }
             replies.Add(new sevenland_s2c.Data(uStart, uStart + 86400ul * (ulong)(int)seven["days"], rewards, (uint)(int)seven["resignmoney"]));
 
