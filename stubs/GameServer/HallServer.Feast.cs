@@ -37,7 +37,7 @@ namespace GameServer
                     pool.Add(new itemdata((uint)(int)item["protoid"], (uint)(int)item["num"]));
                 }
                 itemdata prize = pool[m_random.Next(pool.Count)];
-                m_dicItems[(int)prize.protoid] = Count((int)prize.protoid) + (int)prize.num;
+                Give((int)prize.protoid, (int)prize.num);
                 replies.Add(Changes(2, 3, (int)prize.protoid));
                 replies.Add(new feast_lottery_try_s2c.Data((ushort)(int)lottery["taken"], new protolucklottery((ushort)nGold, (ushort)nTicket, pool), prize));
             });

@@ -67,7 +67,7 @@ namespace GameServer
                         continue;
                     }
                     m_dicItems[nMoneyType] -= (int)good["moneynum"];
-                    m_dicItems[nItemID] = Count(nItemID) + (int)good["itemnum"];
+                    Give(nItemID, (int)good["itemnum"]);
                     m_listBought.Add(uShopID);
                     replies.Add(Changes(nMoneyType, nItemID));
                     replies.Add(new secret_shop_buy_s2c.Data(uShopID));
@@ -103,7 +103,7 @@ namespace GameServer
                     foreach (JsonData item in m_shopSeed["ddaycharge"]["items"])
                     {
                         int nID = (int)item["protoid"];
-                        m_dicItems[nID] = Count(nID) + (int)item["num"];
+                        Give(nID, (int)item["num"]);
                         changed.Add(nID);
                     }
                     replies.Add(Changes(changed.ToArray()));
@@ -120,7 +120,7 @@ namespace GameServer
                     m_listQuestReward.Add(nID);
                     for (int i = 0; i < reward.itemids.Count; i++)
                     {
-                        m_dicItems[reward.itemids[i]] = Count(reward.itemids[i]) + reward.itemnums[i];
+                        Give(reward.itemids[i], reward.itemnums[i]);
                     }
                     replies.Add(Changes(reward.itemids.ToArray()));
                     replies.Add(new get_quest_reward_s2c.Data(nID));
@@ -172,6 +172,12 @@ namespace GameServer
             int nNum;
             m_dicItems.TryGetValue(nID, out nNum);
             return nNum;
+        }
+
+        // The account gets nNum more of that item.
+        void Give(int nID, int nNum)
+        {
+            m_dicItems[nID] = Count(nID) + nNum;
         }
 
         item_change_s2c.Data Changes(params int[] ids)
