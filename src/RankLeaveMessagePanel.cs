@@ -33,6 +33,13 @@ public class RankLeaveMessagePanel : LeaveMessagePanel
         }
     }
 
+    // The page closed: the board open is yours again, as your own page's tab makes it.
+    void OnDisable()
+    {
+        LeaveMessageMgr.Instance().CurOwner = AccountInfoMgr.Instance().PlayerID;
+        LeaveMessageMgr.Instance().RequestMessage();
+    }
+
     // 打开时要回复的留言
     public void PreSetReplyID(string strID)
     {

@@ -208,7 +208,7 @@ public class ChatTests : IDisposable
     }
 
     [Fact]
-    public void AfterVisitingAnotherBoardYourPageListsAndTakesYourOwn()
+    public void AfterVisitingAnotherBoardYourPageListsTakesAndDeletesYourOwn()
     {
         OpenGuestbook();
         Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)/HeadIcon");
@@ -222,6 +222,19 @@ public class ChatTests : IDisposable
         Assert.Equal(4, rows.childCount);
         Assert.Equal("你好呀", rows.GetChild(0).Find("Ctrl1/Text").GetComponent<Text>().text);
         Assert.Equal("回来了", rows.GetChild(3).Find("Ctrl1/Text").GetComponent<Text>().text);
+
+        Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)/HeadIcon");
+        Click("RankInfoPanel", "one/Select/ToggleMessage");
+        Click("RankInfoPanel", "ButtonReturn");
+        rows.GetChild(0).Find("MoreOper").GetComponent<Dropdown>().value = 1; // 删除: 小红's 你好呀
+        StandIn.RunFrames(10);
+        rows.GetChild(2).Find("MoreOper").GetComponent<Dropdown>().value = 1; // 删除: your 回来了
+        StandIn.RunFrames(10);
+        rows.GetChild(0).Find("MoreOper").GetComponent<Dropdown>().value = 3; // 删除此人全部: 小明
+        StandIn.RunFrames(10);
+
+        Assert.Equal(1, rows.childCount);
+        Assert.Equal("在吗", rows.GetChild(0).Find("Ctrl1/Text").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -269,7 +282,9 @@ public class ChatTests : IDisposable
 
         Assert.Equal(5, Shown<MessageReply>("MessageReplyPanel", "one/SV"));
         Assert.Equal("留言回复(<size=50>7</size>)", Text("MessageReplyPanel", "one/Titile"));
-        StandIn.RunFrames(100); // the 3 s cooldown
+        Assert.True(StandIn.Drag(Find("MessageReplyPanel", "one/SV").gameObject, new Vector2(0f, 2000f)));
+        Assert.Equal(5, Shown<MessageReply>("MessageReplyPanel", "one/SV")); // inside the 3 s cooldown
+        StandIn.RunFrames(100);
         Assert.True(StandIn.Drag(Find("MessageReplyPanel", "one/SV").gameObject, new Vector2(0f, 2000f)));
         Assert.True(StandIn.RunUntil(() => Shown<MessageReply>("MessageReplyPanel", "one/SV") == 7, 10));
     }

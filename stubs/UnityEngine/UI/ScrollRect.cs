@@ -1,5 +1,5 @@
 // Part of the engine stand-in (stubs/UnityEngine): ScrollRect, holding its scroll position; setting it
-// raises onValueChanged, and so does a drag. Nothing is laid out, so the content fits its view.
+// raises onValueChanged, and so does each drag step, also past the end. Nothing is laid out, so the content fits its view.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -52,8 +52,9 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData)
         {
             m_Dragged += eventData.delta;
-            normalizedPosition = new Vector2(m_Dragged.x == 0f ? m_NormalizedPosition.x : m_Dragged.x < 0f ? 1f : 0f,
+            m_NormalizedPosition = new Vector2(m_Dragged.x == 0f ? m_NormalizedPosition.x : m_Dragged.x < 0f ? 1f : 0f,
                 m_Dragged.y == 0f ? m_NormalizedPosition.y : m_Dragged.y > 0f ? 0f : 1f);
+            m_OnValueChanged.Invoke(m_NormalizedPosition);
         }
     }
 }
