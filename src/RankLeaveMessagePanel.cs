@@ -33,11 +33,14 @@ public class RankLeaveMessagePanel : LeaveMessagePanel
         }
     }
 
-    // The page closed: the board open is yours again, as your own page's tab makes it.
+    // The page closed: where another's board is open, yours is open again, as your own page's tab makes it.
     void OnDisable()
     {
-        LeaveMessageMgr.Instance().CurOwner = AccountInfoMgr.Instance().PlayerID;
-        LeaveMessageMgr.Instance().RequestMessage();
+        if (LeaveMessageMgr.Instance().CurOwner != AccountInfoMgr.Instance().PlayerID)
+        {
+            LeaveMessageMgr.Instance().CurOwner = AccountInfoMgr.Instance().PlayerID;
+            LeaveMessageMgr.Instance().RequestMessage();
+        }
     }
 
     // 打开时要回复的留言
