@@ -14,7 +14,7 @@ public class AutoSoundButton : MonoBehaviour , IPointerUpHandler {
 
     public void OnPointerUp( PointerEventData eventData ) {
         // 排除拖动时的按钮声音
-        float fDelta = Mathf.Abs(eventData.delta.x) + Mathf.Abs(eventData.delta.y);
+        float fDelta = Mathf.Abs(eventData.position.x - eventData.pressPosition.x) + Mathf.Abs(eventData.position.y - eventData.pressPosition.y);
         if (fDelta > 1f)
         {
             return;
