@@ -163,9 +163,10 @@ public class MysteryGoodItem : MonoBehaviour
             m_textBuyText.text = "已购买";
             m_btnCharge.interactable = false;
         }
-        // Any purchase can change balances, so every slot refreshes its owned amount, not just the
-        // bought one.
+        // Any purchase can change balances, so every slot refreshes its owned amount and its price
+        // colour, not just the bought one.
         RefreshHaveMoneyAmount(m_moneyIconId);
+        RefreshBuyMoney(m_moneyAmount);
     }
 
     /// <summary>
