@@ -258,10 +258,6 @@ public class PiFuPanel : SubPanel
 
         //添加未拥有皮肤  所有皮肤原型
         Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_nShowType);
-        if (data == null)
-        {
-            return;
-        }
 
         // Containers are pooled: all are hidden first, then reused by index, and new ones are
         // created only past the pool size.
@@ -270,6 +266,10 @@ public class PiFuPanel : SubPanel
         for (int i = 0; i < nMax;i++ )
         {
             m_listItem[i].SetEnable(false);
+        }
+        if (data == null)
+        {
+            return;
         }
 
         //添加未拥有皮肤 
