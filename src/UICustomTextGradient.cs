@@ -66,15 +66,15 @@ public class UICustomTextGradient : BaseMeshEffect
     /// </summary>
     Color32 CenterColor(Color32 bc, Color32 tc, float time)
     {
-        // The ends are returned early because the division below would divide by zero at center 0
-        // or 1.
+        // The division below would divide by zero at center 0 or 1, so there the whole height
+        // takes the one half: from the mix up to the top, or from the bottom up to the mix.
         if (center == 0.0f)
         {
-            return bc;
+            return Color32.Lerp (Color32.Lerp (bc, tc, 0.5f), tc, time);
         }
         else if (center == 1.0f)
         {
-            return tc;
+            return Color32.Lerp (bc, Color32.Lerp (bc, tc, 0.5f), time);
         }
 
 		Color32 c = Color32.Lerp (bottomColor, topColor, 0.5f);
