@@ -242,14 +242,13 @@ public class AccountInfoPanel : MonoBehaviour
         }
         else
         {
-            gameObject.SetActive(bEnable);
+            SetEnable(bEnable, PageTab.PageTab_Person);
         }
     }
 
     /// <summary>
-    /// Raises this panel above the rank panel, then subscribes to money changes. The handler is
-    /// removed on close so a hidden panel gets no updates. Closing through SetEnable(bool) skips
-    /// this removal.
+    /// Raises this panel above the rank panel, then subscribes to money changes, once even when
+    /// opened again while open. The handler is removed on close so a hidden panel gets no updates.
     /// </summary>
     public void SetEnable(bool bEnable, PageTab eTab)
     {
@@ -258,6 +257,7 @@ public class AccountInfoPanel : MonoBehaviour
             SetUIDepth(GameDefine.PANEL_HIGH_ORDER);
             RankInfoPanel.Instance().SetUIDepth(GameDefine.PANEL_LOW_ORDER);
             RefreshShowPanel(eTab);
+            AccountInfoMgr.Instance().m_eventMoneyChange -= RefreshMoney;
             AccountInfoMgr.Instance().m_eventMoneyChange += RefreshMoney;
             RefreshMoney();
         }
