@@ -70,9 +70,8 @@ public class ActiveRewardPanel : UIPanel
 
     private void OnDo()
     {
-        // Claims only in the "can" state, even though the button is also interactable for "pass"
-        // (make-up claim).
-        if (m_eState != eActiveItemState.eActiveItemState_can)
+        // Claims in the "can" state, and in the "pass" state as a make-up claim.
+        if (m_eState != eActiveItemState.eActiveItemState_can && m_eState != eActiveItemState.eActiveItemState_pass)
         {
             return;
         }
