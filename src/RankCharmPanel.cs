@@ -225,8 +225,12 @@ public class RankCharmPanel : MonoBehaviour
         m_textSelfCharmInfo.text = RankPersonInfoMgr.Instance().GetCharmDataComponent().SelfToFriendly.ToString();
 		if(listFriendly == null)
 		{
-			// A null list shows zero charm and the empty marker, but leaves the rows from the
-			// previous display as they were.
+			// A null list shows zero charm and the empty marker, and hides the rows of the
+			// previous display.
+			for(int i = 0; i < m_nCharmShowCount; i++)
+			{
+				m_listTf[i].gameObject.SetActive(false);
+			}
 			m_textCharmValue.text = "0";
 			m_tfNone.gameObject.SetActive(true);
 			return;
@@ -260,7 +264,7 @@ public class RankCharmPanel : MonoBehaviour
 			// color of animation fly bar
 			m_listValuesFillImage[i].color = (listFriendly[i].m_lPlayerID == AccountInfoMgr.Instance().PlayerID) ? m_selfColor : Color.white;
 			// slider values
-			m_listValues[i].value = (float)listFriendly[i].m_nFriendly / (float)maxCharm;
+			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / (float)maxCharm;
 
             int nLocal = i;
             if (m_listHeadItem[nLocal] == null)
