@@ -164,16 +164,16 @@ public class ZDViewRecuitInfoPanel : UIPanel
         m_uViewID = info.nID;
         m_uFans = info.uFansNum;
         List<msg_class.zhdui_honor> listHonor = ZDMgr.Instance().GetHonorList(info.nID);
-        // If there is no honour list, the rows from the previous team stay visible.
+        int nCount = m_listItem.Count;
+
+        for (int i = 0; i < nCount; ++i)
+        {
+            m_listItem[i].gameObject.SetActive(false);
+        }
+
+        // If there is no honour list, no rows are shown.
         if (listHonor != null)
         {
-            int nCount = m_listItem.Count;
-
-            for (int i = 0; i < nCount; ++i)
-            {
-                m_listItem[i].gameObject.SetActive(false);
-            }
-
             for (int i = 0; i < listHonor.Count; ++i)
             {
                 if (i < nCount)
