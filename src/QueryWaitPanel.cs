@@ -9,6 +9,8 @@ using UnityEngine;
 public class QueryWaitPanel : MonoBehaviour
 {
     static QueryWaitPanel m_instance;
+    // Counts the shows, so that a timer hides only the show that started it.
+    int m_nShowCount = 0;
 
     public static QueryWaitPanel Instance()
     {
@@ -40,10 +42,12 @@ public class QueryWaitPanel : MonoBehaviour
         {
         // Auto-hides after 3 units of a non-repeating hall timer, so the lock screen cannot stay
         // up if no reply arrives.
+        int nShow = ++m_nShowCount;
         Timer.Instance().AddTimer(3, false, () =>
         {
-            // Guards against the timer firing after the panel instance is gone.
-            if (QueryWaitPanel.Instance() != null)
+            // Guards against the timer firing after the panel instance is gone, or after a later
+            // show, which its own timer hides.
+            if (QueryWaitPanel.Instance() != null && nShow == m_nShowCount)
             {
                 SetEnable(false);
             }
