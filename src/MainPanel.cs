@@ -508,13 +508,14 @@ public class MainPanel : UIPanel
 
     /// <summary>
     /// Gate id of the selected server. An out-of-range selection falls back to server 0, and
-    /// m_nCurSelect is updated to match. An empty list is only logged.
+    /// m_nCurSelect is updated to match. An empty list is logged and gives 0.
     /// </summary>
     public ushort GetServerGateId()
     {
         if (ServerMsgMgr.Instance().ServerList.Count <= 0)
         {
             Debugger.LogError("ServerList is empty");
+            return 0;
         }
 
         if (ServerMsgMgr.Instance().ServerList.Count <= m_nCurSelect)
@@ -1026,6 +1027,7 @@ public class MainPanel : UIPanel
             FocusMgr.Instance().RemoveFocusNotice(m_uMailID);
             FocusMgr.Instance().RemoveFocusNotice(m_uTotalId);
             FocusMgr.Instance().RemoveFocusNotice(m_uFireHallID);
+            FocusMgr.Instance().RemoveFocusNotice(m_uFireHallGuideID);
             FocusMgr.Instance().RemoveFocusNotice(m_uLimitBuyID);
             FocusMgr.Instance().RemoveFocusNotice(m_uDiscountID);
             FocusMgr.Instance().RemoveFocusNotice(m_uChargeID);
@@ -1045,6 +1047,7 @@ public class MainPanel : UIPanel
             m_uMailID = 0;
             m_uTotalId = 0;
             m_uFireHallID = 0;
+            m_uFireHallGuideID = 0;
             m_uLimitBuyID = 0;
             m_uDiscountID = 0;
             m_uChargeID = 0;
