@@ -572,9 +572,8 @@ public class ChatPanel : UIPanel
     {
         string msgKey = chatRecMsg.Date;
         string userName = chatRecMsg.FromUserName;
-        // Dictionary.Add throws if two messages arrive with the same Date, so the timestamp must
-        // be unique per received message.
-        m_dicMsgPool.Add(msgKey, chatRecMsg);
+        // Two messages may carry the same Date; the later one takes the key.
+        m_dicMsgPool[msgKey] = chatRecMsg;
 
         // 军团频道消息 
         if (chatRecMsg.ExtraValue == "corps")
@@ -865,7 +864,9 @@ public class ChatPanel : UIPanel
             m_textHeight = m_gMsgGO.GetComponent<ReceiveMsgItem>().TextHeight;
         }
 
-        float y0 = m_tfPMsgItem.GetComponent<RectTransform>().sizeDelta.y;
+        // The content's height is the summed items plus the bottom padding of 10 set below, which
+        // is taken off here so that it is counted once.
+        float y0 = Mathf.Max(0f, m_tfPMsgItem.GetComponent<RectTransform>().sizeDelta.y - 10);
         float tempHeight = m_gMsgGO.GetComponent<RectTransform>().sizeDelta.y;
         // The content grows by the new item's text height plus spacing. Once it passes 550, the
         // new item is placed above the last one and every queued item is pushed up by the same
@@ -1576,11 +1577,13 @@ public class ChatPanel : UIPanel
         }
 
         // This is set before the delayed draw, so corps messages that arrive in between are drawn
-        // live by AddCorpsMsgList.
+        // live by AddCorpsMsgList; they are in the list too, so the delayed draw starts afresh.
         m_bCorpsOpenState = true;
         //军团频道信息过滤--为区分其他频道的消息做筛选项目
         ChatMgr.Instance.DelayDo(0.2f, () =>
         {
+            ResetMsgContentSizeDelta();
+            ClearInsMsgItem();
             InsCorpsHistoryMsg();
         });
 

@@ -163,8 +163,8 @@ public class ReceiveMsgItem : MonoBehaviour
         else
         {
             sizeX = ChatDefine.MsgTextMaxWidth + 50;
-            // This division is not rounded up, so length 450 over max 300 gives 1.5 lines.
-            sizeY = textLength / ChatDefine.MsgTextMaxWidth;
+            // Rounded up to whole lines, so length 450 over max 300 gives 2 lines.
+            sizeY = Mathf.Ceil(textLength / ChatDefine.MsgTextMaxWidth);
         }
         // TextHeight for the list layout: lines times single-line height plus 90 for name, time
         // and margins.

@@ -94,7 +94,7 @@ public class SendMsgItem : MonoBehaviour
         float textLength = m_textMsg.GetStringLength();
 
         // Same sizing rule as received items: width capped at the max plus 50, line count from
-        // length over max.
+        // length over max, rounded up.
         if (textLength < ChatDefine.MsgTextMaxWidth)
         {
             sizeX = m_textMsg.preferredWidth+50;
@@ -103,7 +103,7 @@ public class SendMsgItem : MonoBehaviour
         else
         {
             sizeX = ChatDefine.MsgTextMaxWidth+50;
-            sizeY = textLength / ChatDefine.MsgTextMaxWidth;
+            sizeY = Mathf.Ceil(textLength / ChatDefine.MsgTextMaxWidth);
         }
 
         // Example: 2 lines of height 30 gives 2 * 30 + 90 = 150.

@@ -188,6 +188,44 @@ public class ChatTests : IDisposable
     }
 
     [Fact]
+    public void ElevenLinesLeaveTenAndTheListIsTheirHeight()
+    {
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", "BackGround/Title/ButtonFindFriend");
+        Click("RelationPanel", "List/Item(Clone)");
+        for (int i = 0; i < 11; i++)
+            Send("hi");
+
+        float line = Find("ChatPanel", CHAT + "/SendMsgItem(Clone)").GetComponent<SendMsgItem>().TextHeight;
+        Assert.Equal(10, Shown<SendMsgItem>("ChatPanel", CHAT));
+        Assert.Equal(10 * (line + ChatDefine.MsgItemSpacingY) + 10, Find("ChatPanel", CHAT).GetComponent<RectTransform>().sizeDelta.y, 3);
+    }
+
+    // Two lines of 小明's, the chat service's answers, with the same time; the second is 50 wide
+    // characters, 700 wide, over the 600 of a line.
+    [Fact]
+    public void TwoLinesOfOneTimeBothShowAndALongOneTakesTwoLines()
+    {
+        Click("MainPanel", "ButtonChat");
+        Click("ChatPanel", CONVS + "/ConversationItem(Clone)");
+        foreach (string text in new[] { "好", new string('好', 50) })
+        {
+            Dictionary<string, string> m = new Dictionary<string, string>();
+            m["Date"] = "1700000000000";
+            m["FromUserName"] = "20003_1001";
+            m["ExtraValue"] = "";
+            m["Text"] = "{\"IconID\":\"3\",\"NickName\":\"小明\",\"Text\":\"" + text + "\",\"MsgMark\":\"20003_1001\"}";
+            Dictionary<string, object> answer = new Dictionary<string, object> { { "CallBack", "Receive" }, { "Data", m } };
+            StandIn.UnitySendMessage("AndroidInterface", "ReceiveChatCallBack", System.Text.Json.JsonSerializer.Serialize(answer));
+        }
+        StandIn.RunFrames(2);
+
+        ReceiveMsgItem[] items = Find("ChatPanel", CHAT).GetComponentsInChildren<ReceiveMsgItem>();
+        Assert.Equal(3, items.Length);
+        Assert.Equal(2 * (items[1].TextHeight - 90) + 90, items[2].TextHeight, 3);
+    }
+
+    [Fact]
     public void AMessageAndAReplyLeftInYourGuestbookAreListedAfterReopening()
     {
         OpenGuestbook();
