@@ -115,6 +115,10 @@ public class TimeFormat
             }
         }
         //以下是跨月的情况    
+        else if (curMonth != msgMonth + 1)
+        {
+            lastTime = msgMonth + "-" + msgDay;
+        }
         else if (msgMonth == 1 || msgMonth == 3 || msgMonth == 5 || msgMonth == 7 || msgMonth == 8 || msgMonth == 10 || msgMonth == 12)
         {
             if ((curDay == 1) && (msgDay == 30))
@@ -136,12 +140,13 @@ public class TimeFormat
         }
         else if (msgMonth == 2)
         {
-            // February assumes 28 days, so on a leap year the 29th falls through to month-day.
-            if ((curDay == 1 && msgDay == 27) || (curDay == 2 && msgDay == 28))
+            // February has 29 days in a leap year.
+            int lastDay = DateTime.DaysInMonth(msgDateTime.Year, 2);
+            if ((curDay == 1 && msgDay == lastDay - 1) || (curDay == 2 && msgDay == lastDay))
             {
                 lastTime = "前天";
             }
-            else if ((curDay == 1) && (msgDay == 28))
+            else if ((curDay == 1) && (msgDay == lastDay))
             {
                 lastTime = "昨天";
             }
@@ -272,6 +277,10 @@ public class TimeFormat
             }
         }
         //以下是跨月的情况    
+        else if (curMonth != msgMonth + 1)
+        {
+            lastTime = msgMonth + "-" + msgDay + " " + msgHour + ':' + msgMin;
+        }
         else if (msgMonth == 1 || msgMonth == 3 || msgMonth == 5 || msgMonth == 7 || msgMonth == 8 || msgMonth == 10 || msgMonth == 12)
         {
             if ((curDay == 1) && (msgDay == 30))
@@ -293,11 +302,12 @@ public class TimeFormat
         }
         else if (msgMonth == 2)
         {
-            if ((curDay == 1 && msgDay == 27) || (curDay == 2 && msgDay == 28))
+            int lastDay = DateTime.DaysInMonth(msgDateTime.Year, 2);
+            if ((curDay == 1 && msgDay == lastDay - 1) || (curDay == 2 && msgDay == lastDay))
             {
                 lastTime = "前天 " + msgHour + ':' + msgMin;
             }
-            else if ((curDay == 1) && (msgDay == 28))
+            else if ((curDay == 1) && (msgDay == lastDay))
             {
                 lastTime = "昨天 " + msgHour + ':' + msgMin;
             }
@@ -331,14 +341,15 @@ public class TimeFormat
 
     private DateTime GetDateTime(long timeStamp)
     {
-        // The epoch is shifted to local time, so results use the device's current zone offset.
-        DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)); // 当地时区
+        // The epoch is UTC; the time is shifted to local time at the end, with the zone's offset
+        // at that date.
+        DateTime dateTimeStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         // Milliseconds to ticks: one millisecond is 10000 ticks of 100 ns.
         long lTime = timeStamp * 10000L;
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime targetDt = dateTimeStart.Add(toNow);
 
-        return dateTimeStart.Add(toNow);
+        return dateTimeStart.Add(toNow).ToLocalTime(); // 当地时区
     }
 
     private string GetTimeStamp()

@@ -25,4 +25,24 @@ public class TimeFormatTests
         DateTime old = new DateTime(now.Year - 1, 5, 7, 9, 5, 0);
         Assert.Equal((now.Year - 1) + "-5-7", Label(old));
     }
+
+    // Berlin is an hour ahead of UTC in January 1970 and two in summer.
+    [Fact]
+    public void ATimeTakesTheZonesOffsetAtItsDate()
+    {
+        string tz = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            int year = DateTime.UtcNow.Year - 1;
+            long summer = new DateTimeOffset(year, 7, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+            Assert.Equal(year + "-7-1 14:00", new TimeFormat(summer.ToString()).getDetailTime());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
 }
