@@ -72,9 +72,9 @@ public class MessageReply : MonoBehaviour
 		this.m_tfBoyFlag.gameObject.SetActive(this.m_stData.uBoyOrGirl == 0u);
 		this.m_tfGirlFlag.gameObject.SetActive(this.m_stData.uBoyOrGirl == 1u);
 		this.m_textLeaveDate.text = this.GetDateTime(this.m_stData.uDate);
+		this.m_tfCtrl2.gameObject.SetActive(this.m_stData.bReply);
 		if (this.m_stData.bReply)
 		{
-			this.m_tfCtrl2.gameObject.SetActive(true);
 			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2ForReturn.text = text;
 			this.m_textCtrl2.text = this.m_stData.strContent;
@@ -91,7 +91,7 @@ public class MessageReply : MonoBehaviour
 	{
 		string text = string.Empty;
 		DateTime d = new DateTime(1970, 1, 1);
-		text = TimeZone.CurrentTimeZone.ToLocalTime(d).AddSeconds(uTime).ToString("yyyy/MM/dd HH:mm:ss");
+		text = TimeZone.CurrentTimeZone.ToLocalTime(d.AddSeconds(uTime)).ToString("yyyy/MM/dd HH:mm:ss");
 		return text;
 	}
 
