@@ -129,7 +129,7 @@ public class AudioMgr : MonoBehaviour {
 			if( m_fFadingUpdateTime <= m_fFadingTime ) {
 				Volume_Music = Mathf.Lerp( m_fFadingSrcVolume , m_fFadingDesVolume , m_fFadingUpdateTime / ( m_fFadingTime ) );
 			} else if( m_fFadingUpdateTime >= m_fListenVolumeTime - m_fFadingTime ) {
-				Volume_Music = Mathf.Lerp( m_fFadingDesVolume , m_fFadingSrcVolume , ( m_fFadingUpdateTime - m_fListenVolumeTime ) / 2.0f / m_fFadingTime );
+				Volume_Music = Mathf.Lerp( m_fFadingDesVolume , m_fFadingSrcVolume , ( m_fFadingUpdateTime - m_fListenVolumeTime + m_fFadingTime ) / m_fFadingTime );
 			} else {
 
 			}
@@ -200,6 +200,7 @@ public class AudioMgr : MonoBehaviour {
 			if( protoAudio.music == 0 ) {
 				m_dicAudioDatas.Add( nIndex , data1 );
 			} else {
+				DestroyMusic();
 				m_audioMusic = data1;
 			}
 		});

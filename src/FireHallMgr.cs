@@ -18,14 +18,14 @@ public class FireHallMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// The instance is set only by Awake, which Unity calls when the component is created; the null
-    /// branch calls Awake on a null reference.
+    /// The instance is set only by Awake, which Unity calls when the component is created; with none
+    /// in the scene yet, one is created on its own object.
     /// </summary>
     public static FireHallMgr Instance()
     {
         if (m_instance == null)
         {
-            m_instance.Awake();
+            new GameObject("FireHallMgr").AddComponent<FireHallMgr>();
         }
         return m_instance;
     }

@@ -21,7 +21,7 @@ public class SeasonMatchMgr : MonoBehaviour
 	public static SeasonMatchMgr Instance()
 	{
 		if (m_instance == null)
-			m_instance.Awake();
+			new GameObject("SeasonMatchMgr").AddComponent<SeasonMatchMgr>();
 		
 		return m_instance;
 	}

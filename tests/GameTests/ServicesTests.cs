@@ -55,6 +55,29 @@ public class ServicesTests : IDisposable
     }
 
     [Fact]
+    public void ASecondMusicTakesThePlaceOfTheOnePlaying()
+    {
+        StandIn.Reset();
+        GameObject managers = Managers();
+        AudioMgr.Instance().PlayAudio(1);
+        StandIn.RunFrame();
+        AudioMgr.Instance().PlayAudio(1);
+        StandIn.RunFrame();
+
+        AudioMgr.Instance().DestroyMusic();
+        StandIn.RunFrame();
+        Assert.Empty(managers.GetComponentsInChildren<AudioSource>(true));
+    }
+
+    [Fact]
+    public void EventManagersAskedForBeforeTheSceneWakesCreateThemselves()
+    {
+        Fresh.Start();
+        Assert.Empty(FireHallMgr.Instance().GetAllData());
+        Assert.True(SeasonMatchMgr.Instance().isLoginOpen);
+    }
+
+    [Fact]
     public void SoundMuteSurvivesARestart()
     {
         StandIn.Reset();
