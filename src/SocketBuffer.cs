@@ -253,6 +253,9 @@ public class SocketBuffer
                     System.Array.Clear(unzipBuf, 0, unzipBuf.Length);
                     unzip.SetInput(_buf, _readIndex + PACKET_HEAD_SIZE, size);
                     unzip.Inflate(unzipBuf);
+                    // Reset readies the shared inflater for the next frame's input, before the
+                    // handler runs, so a handler that throws does not leave it finished.
+                    unzip.Reset();
                     // read MsgId
                     byte[] bytemsgid = new byte[2];
                     Array.Copy(unzipBuf, 0, bytemsgid, 0, 2);
@@ -264,8 +267,6 @@ public class SocketBuffer
                     // not dispatched again if the handler throws.
                     MarkReaderIndex(packetLen + 2);
                     Dispatch_Msg(MsgId, unzipBuf);
-                    // Reset readies the shared inflater for the next frame's input.
-                    unzip.Reset();
                 }
                 else
                 {

@@ -70,25 +70,47 @@ public class MessageLayerTests : IDisposable
         Assert.Equal(new ulong[] { 1, 2, 3 }, got);
     }
 
-    [Fact]
-    public void CompressedFrameIsInflatedAndUnknownIdDropped()
+    static byte[] Compressed(ulong roleId)
     {
-        List<ulong> got = Listen(del_attention_s2c.MSGID);
         var packed = new MemoryStream();
         using (var zlib = new ZLibStream(packed, CompressionLevel.Optimal))
         {
-            byte[] body = new del_attention_s2c.Data(0, 9).ToBytes();
+            byte[] body = new del_attention_s2c.Data(0, roleId).ToBytes();
             zlib.Write(body, 0, body.Length);
         }
         byte[] compressed = new SocketBuffer().EncodePacketHead(packed.ToArray());
         compressed[2] = 1;
+        return compressed;
+    }
+
+    [Fact]
+    public void CompressedFrameIsInflatedAndUnknownIdDropped()
+    {
+        List<ulong> got = Listen(del_attention_s2c.MSGID);
         byte[] unknown = new SocketBuffer().EncodePacketHead(new byte[] { 0xFF, 0xF0, 1, 2 });
 
         var buffer = new SocketBuffer();
         buffer.WriteBytes(unknown);
-        buffer.WriteBytes(compressed);
+        buffer.WriteBytes(Compressed(9));
         buffer.Dispatch();
 
         Assert.Equal(new ulong[] { 9 }, got);
+    }
+
+    [Fact]
+    public void AHandlerThatThrowsOnACompressedFrameLeavesTheNextOneWhole()
+    {
+        List<ulong> got = Listen(del_attention_s2c.MSGID);
+        IProtocol protocol;
+        MessageManager.Instance().GetMsg(del_attention_s2c.MSGID, out protocol);
+        protocol.AddReciveListener(d => { if (got.Count == 1) throw new InvalidOperationException(); });
+        var buffer = new SocketBuffer();
+        buffer.WriteBytes(Compressed(9));
+        buffer.WriteBytes(Compressed(10));
+
+        Assert.Throws<InvalidOperationException>(() => buffer.Dispatch());
+        buffer.Dispatch();
+
+        Assert.Equal(new ulong[] { 9, 10 }, got);
     }
 }
