@@ -88,11 +88,18 @@ public class SkinNeedlingMgr : MonoBehaviour
 
     public void ClearAll()
     {
-        // Unlike DestroySkinNeedling, tracking components are left attached on pooled objects
-        // here.
+        // As in DestroySkinNeedling, tracking components are stripped from pooled objects here.
         foreach ( KeyValuePair<UInt16 , SkinNeedling> pair in m_dicSkinNeedings )
         {
             pair.Value.gameObject.SetActive(false);
+			TrackPlayer trackPlayer = pair.Value.GetComponent<TrackPlayer> ();
+			if (trackPlayer != null) {
+                GameObject.Destroy(trackPlayer);
+			}
+			TrackAcceleratePlayer trackAcceleratePlayer = pair.Value.GetComponent<TrackAcceleratePlayer> ();
+			if (trackAcceleratePlayer != null) {
+                GameObject.Destroy(trackAcceleratePlayer);
+			}
             m_listPool.Add( pair.Value );
         }
         m_dicSkinNeedings.Clear();

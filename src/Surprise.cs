@@ -47,7 +47,8 @@ public class Surprise : MonoBehaviour {
     }
     /// <summary>
     /// Moves only after MoveTo gave a positive speed and a non-zero direction. Step per frame is
-    /// dir * speed * deltaTime, e.g. dir (1,0), speed 5 at 0.02 s moves 0.1 units right.
+    /// dir * speed * deltaTime, e.g. dir (1,0), speed 5 at 0.02 s moves 0.1 units right; a step
+    /// that reaches the target ends on it.
     /// </summary>
     void Update()
     {
@@ -65,8 +66,11 @@ public class Surprise : MonoBehaviour {
             CorrectPosition();
             return;
         }
-        v3Pos.x += m_v2Dir.x * m_fSpeed * Time.deltaTime;
-        v3Pos.y += m_v2Dir.y * m_fSpeed * Time.deltaTime;
+        Vector2 v2Step = m_v2Dir * m_fSpeed * Time.deltaTime;
+        if (Vector2.Distance(v2Cur, m_v2EndPos) <= v2Step.magnitude)
+            v2Step = m_v2EndPos - v2Cur;
+        v3Pos.x += v2Step.x;
+        v3Pos.y += v2Step.y;
         transform.position = v3Pos;
         CorrectPosition();
     }
@@ -201,10 +205,9 @@ public class Surprise : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Unity never calls a method with this name, so these flags are only cleared here if something
-    /// invokes it directly.
+    /// Leaving an edge trigger clears its bound flag.
     /// </summary>
-    void OnTriggerOut(Collider c)
+    void OnTriggerExit(Collider c)
     {
         if (c.gameObject.CompareTag(GameDefine.TAG_BOUND))
         {

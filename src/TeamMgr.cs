@@ -141,7 +141,7 @@ public class TeamMgr
         if (ObserverMgr.Instance().InObserver)
 		    uPlayerID = ObserverMgr.Instance().ObServerdID;
 
-        if (m_uMainRoomTeamID != 0 && m_uMainRoomTeamID != 0)
+        if (m_uMainRoomTeamID != 0 && m_dicRoomTeam.ContainsKey(m_uMainRoomTeamID))
         {
             if(m_evnetAddRoomTeamPlayer!=null)
                 m_evnetAddRoomTeamPlayer(uPlayerID,true );
@@ -279,7 +279,7 @@ public class TeamMgr
 
         TeamPlayerInfo info = new TeamPlayerInfo();
         info.uSex = (ushort)AccountInfoMgr.Instance().m_attr.sSex;
-        info.strAccountName = AccountInfoMgr.Instance().AccountID;
+        info.strAccountName = AccountInfoMgr.Instance().Name;
         info.uPlayerID = AccountInfoMgr.Instance().PlayerID;
         info.uHeadIcon = (ushort)AccountInfoMgr.Instance().m_attr.sHeadIconID;
         info.uTeamIndex = uIndex;

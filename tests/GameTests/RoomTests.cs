@@ -242,6 +242,35 @@ public class RoomTests : IDisposable
     }
 
     [Fact]
+    public void APickupStopsOnItsTargetAndARejoinsNeedlesFollowNothing()
+    {
+        Join();
+        Assert.True(Until(() => SurpriseMgr.Instance().GetSurprise(101) != null));
+        Surprise pickup = SurpriseMgr.Instance().GetSurprise(101);
+        pickup.MoveTo(new Vector2(44.5f, 60), new Vector2(1, 0), 30);   // a unit a frame
+        StandIn.RunFrames(10);
+        Assert.True(Vector2.Distance(new Vector2(44.5f, 60), pickup.transform.position) < 0.01f);
+
+        foreach (SkinNeedling needle in SkinNeedlingMgr.Instance().GetAllSkinNeeding().Values)
+            TrackPlayer.TrackTransform(needle.gameObject, Ball(4).transform, 1, null);
+        Quit();
+        Join();
+        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(102) != null));
+        Assert.All(SkinNeedlingMgr.Instance().GetAllSkinNeeding().Values, n => Assert.Null(n.GetComponent<TrackPlayer>()));
+    }
+
+    [Fact]
+    public void AFollowJoinWithNoPlayerFiledUnderItsTeamFindsNoTeam()
+    {
+        int added = 0;
+        TeamMgr.Instance().m_evnetAddRoomTeamPlayer += (id, self) => added++;
+        TeamMgr.Instance().DoJoinGameWithTeam("127.0.0.1", (uint)m_room.Port, "", GameDefine.ROOMTYPE_TEAM, 7);
+
+        TeamMgr.Instance().FindMyRoomTeam();
+        Assert.Equal(0, added);
+    }
+
+    [Fact]
     public void EachJoinWearsTheNextClothesAndItsSkillKindReachesTheServer()
     {
         foreach (int kind in new[] { GameDefine.SKILLTARGET_SELF, GameDefine.SKILLTARGET_SELF, GameDefine.SKILLTARGET_BLAST,
