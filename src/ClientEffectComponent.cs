@@ -42,8 +42,8 @@ public class ClientEffectComponent : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // At most one expired effect is removed per frame; the break keeps the index valid after
-        // RemoveAt.
+        // An expired effect is removed and the index steps back, so the effects after it still
+        // count down this frame.
         for(int i =0;i < m_listClientEffectIns.Count;++i)
         {
             if(m_listClientEffectIns[i].m_bAutoEnd)
@@ -53,7 +53,7 @@ public class ClientEffectComponent : MonoBehaviour
                 {
                     GameObject.Destroy(m_listClientEffectIns[i].m_objEffect);
                     m_listClientEffectIns.RemoveAt(i);
-                    break;
+                    --i;
                 }
             }
         }

@@ -235,6 +235,10 @@ public class RoomPlayer : MonoBehaviour
             baseimagegoj.transform.localPosition = Vector3.zero;
             baseimagegoj.transform.localScale = s;
             baseimagegoj.SetActive(false);
+            if (m_gObjLoadObjectDefaultSkin != null)
+            {
+                Destroy(m_gObjLoadObjectDefaultSkin);
+            }
             m_gObjLoadObjectDefaultSkin = baseimagegoj;
 
             for (int i = 0; i < m_listBalls.Count; i++)
@@ -257,6 +261,10 @@ public class RoomPlayer : MonoBehaviour
                 baseimagegoj.transform.localPosition = Vector3.zero;
                 baseimagegoj.transform.localScale = s;
                 baseimagegoj.SetActive(false);
+                if (m_gobjLoadObjectVestmentSkin != null)
+                {
+                    Destroy(m_gobjLoadObjectVestmentSkin);
+                }
                 m_gobjLoadObjectVestmentSkin = baseimagegoj;
 
                 for (int i = 0; i < m_listBalls.Count; i++)
@@ -280,6 +288,10 @@ public class RoomPlayer : MonoBehaviour
                 trailgoj.transform.localPosition = Vector3.zero;
                 trailgoj.transform.localScale = s;
                 trailgoj.SetActive(false);
+                if (m_gobjLoadObjectTrail != null)
+                {
+                    Destroy(m_gobjLoadObjectTrail);
+                }
                 m_gobjLoadObjectTrail = trailgoj;
 
                 for (int i = 0; i < m_listBalls.Count; i++)
@@ -304,6 +316,10 @@ public class RoomPlayer : MonoBehaviour
                 halogoj.transform.localPosition = Vector3.zero;
                 halogoj.transform.localScale = s;
                 halogoj.SetActive(false);
+                if (m_gobjLoadObjectHalo != null)
+                {
+                    Destroy(m_gobjLoadObjectHalo);
+                }
                 m_gobjLoadObjectHalo = halogoj;
 
                 for (int i = 0; i < m_listBalls.Count; i++)

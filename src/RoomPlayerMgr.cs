@@ -56,6 +56,9 @@ public class RoomPlayerMgr : MonoBehaviour
     /// <param name="playerID">Player I.</param>
     public RoomPlayer CreateRoomPlayer( UInt64 playerID )
     {
+        if (m_dicRoomPlayers.ContainsKey( playerID ))
+            return m_dicRoomPlayers[playerID];
+
         GameObject objPlayer = new GameObject();
         objPlayer.transform.SetParent( this.transform );
         objPlayer.transform.localPosition = Vector3.zero;
@@ -82,8 +85,7 @@ public class RoomPlayerMgr : MonoBehaviour
         }
 
         rp.PlayerID = playerID;
-        // Dictionary.Add throws on a duplicate ID, so creating the same player twice fails here
-        // after the GameObject and component already exist.
+        // A player already in the room was returned above, so the ID is new here.
         m_dicRoomPlayers.Add( rp.PlayerID , rp );
 
         // Listeners run only after the player is in the dictionary, so GetRoomPlayer(playerID)
@@ -155,6 +157,11 @@ public class RoomPlayerMgr : MonoBehaviour
             {
                 m_dicRoomPlayers[playerID].ClearBall();
                 GameObject.Destroy( m_dicRoomPlayers[playerID].gameObject );
+
+                if (m_eventPlayerDestroy != null)
+                {
+                    m_eventPlayerDestroy(playerID);
+                }
             }
         }
         m_dicRoomPlayers.Clear();
@@ -168,12 +175,17 @@ public class RoomPlayerMgr : MonoBehaviour
     /// </summary>
     public void ClearAllPlayer()
     {
-        // Unlike DeleteRoomPlayer, neither bulk clear raises m_eventPlayerDestroy, so name-bar
-        // listeners are not told about these removals.
+        // As DeleteRoomPlayer, both bulk clears raise m_eventPlayerDestroy for each player, so
+        // name-bar listeners are told about these removals.
         foreach ( KeyValuePair< UInt64 , RoomPlayer> pair in m_dicRoomPlayers )
         {
             pair.Value.ClearBall();
             GameObject.Destroy( pair.Value.gameObject );
+
+            if (m_eventPlayerDestroy != null)
+            {
+                m_eventPlayerDestroy(pair.Key);
+            }
         }
         m_dicRoomPlayers.Clear();
 

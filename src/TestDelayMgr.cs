@@ -13,7 +13,7 @@ public class TestDelayMgr : MonoBehaviour {
     private float m_fDelayCurrentTime = 0;
     private float m_fRunTime = 0;
     private bool m_bDo = false;
-    private bool m_bPing = false;
+    private volatile bool m_bPing = false;
     private bool m_bHasPair = true;
 
     public TestDelayMgr()
@@ -68,23 +68,23 @@ public class TestDelayMgr : MonoBehaviour {
         if (Singleton<ProtoManager>.instance.DoPing == 1)
         {
             Thread youThread = new Thread(new ThreadStart(ThreadPing));
+            m_bPing = true;
             youThread.Start();
         }
     }
 
     /// <summary>
-    /// Runs on a worker thread, five attempts one second apart; m_bPing stays true for the whole
-    /// run so Update starts no second thread.
+    /// Runs on a worker thread, five attempts one second apart; m_bPing, set before the thread
+    /// starts, stays true for the whole run so Update starts no second thread.
     /// </summary>
     void ThreadPing()
     {
-        m_bPing = true;
         int nCount = 5;
         while (nCount >0)
         {
+            System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
             try
             {
-                System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
                 System.Net.NetworkInformation.PingReply pingRet = ping.Send("gameserver.example");
 
                 if (pingRet.Status == System.Net.NetworkInformation.IPStatus.Success )
@@ -110,6 +110,7 @@ public class TestDelayMgr : MonoBehaviour {
             {
                 Debug.LogError(e.Message);
             }
+            ping.Dispose();
 
             nCount -= 1;
             Thread.Sleep(1000);
