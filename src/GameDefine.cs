@@ -83,8 +83,8 @@ public static class GameDefine
     /// </summary>
     public static System.DateTime ConvertIntDatetime(ulong uTime)
     {
-        System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        return dtStart.AddSeconds(uTime);
+        System.DateTime dtStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+        return dtStart.AddSeconds(uTime).ToLocalTime();
     }
     // How the account logs in; 0 is no saved login.
     public const short LOGIN_TAG_GUEST = 1;
