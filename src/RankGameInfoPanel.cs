@@ -196,7 +196,9 @@ public class RankGameInfoPanel : MonoBehaviour
         // Scroll back to the top after resizing.
         parent.localPosition = Vector3.zero;
 
-        // This reverses the manager's shared list in place, so each refresh flips the order again.
+        // A copy is reversed, so the manager's shared list keeps its order and each refresh shows
+        // the same one.
+        listData = new List<LogResult>(listData);
         listData.Reverse();
 
         int nIndex = 0;

@@ -8,6 +8,8 @@ using UnityEngine.UI;
 public class UIDepth : MonoBehaviour {
 	public int order = 0;
 	public bool isUI = true;
+	// The z offset that the last Refresh gave the object.
+	private float offsetZ = 0;
 
 	void Start()
 	{
@@ -43,9 +45,10 @@ public class UIDepth : MonoBehaviour {
 
 			graphic.ignoreReversedGraphics = true;
 
-			// This runs on every Refresh, so each SetOrder call pushes the object back by another
-			// 3 times order along z.
-			transform.localPosition -= Vector3.forward*3*order;
+			// The last Refresh's offset is taken back first, so the object sits 3 times order along
+			// z from its own place however often SetOrder is called.
+			transform.localPosition += Vector3.forward*(offsetZ - 3*order);
+			offsetZ = 3*order;
 		}
 		else
 		{

@@ -325,6 +325,25 @@ public class ChatTests : IDisposable
     }
 
     [Fact]
+    public void AProfileKeepsItsDepthOnReopeningAndTheMatchLogItsOrder()
+    {
+        Click("MainPanel", "ButtonInfo");
+        float z = Find("AccountInfoPanel", "").localPosition.z;
+        Click("AccountInfoPanel", "ButtonReturn");
+        OpenGuestbook();
+        Assert.Equal(z, Find("AccountInfoPanel", "").localPosition.z);
+
+        List<LogResult> log = RankPersonInfoMgr.Instance().ListGameLog;
+        log.AddRange(new[] { new LogResult(), new LogResult() });
+        LogResult first = log[0];
+        Click("AccountInfoPanel", BOOK + "/SV/Viewport/Content/MessageItem(Clone)/HeadIcon");
+        Click("RankInfoPanel", "one/Select/ToggleGame");
+        Click("RankInfoPanel", "one/RankGameInfoPanel(Clone)/Label/Toggle1");
+        Assert.Equal(2, Shown<LogContainer>("RankInfoPanel", "one/RankGameInfoPanel(Clone)/SV1"));
+        Assert.Same(first, log[0]);
+    }
+
+    [Fact]
     public void LikingAMessageAddsOneAndDeletingAllOfAPlayerDropsHisRows()
     {
         OpenGuestbook();
