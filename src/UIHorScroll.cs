@@ -80,6 +80,8 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_originalLocalPointerPosition);
 		
 		m_currentLocalPosinterPosition = m_originalLocalPointerPosition;
+		// A press stops the easing, so the drag moves the content from where it is now.
+		m_bResting = false;
 
 		if(m_eventMoveBegin != null)
 		{
@@ -149,8 +151,8 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 		m_fUseTime = 0f;
 		m_fHasUseTime = 0f;
 
-		// m_nCurrent is set to 0 whatever n is, so later paging counts from page 0.
-		m_nCurrent = 0;
+		// Later paging counts from page n.
+		m_nCurrent = n;
 		m_posContentStart = m_rtfContent.anchoredPosition;
 	}
 

@@ -310,17 +310,17 @@ public class VestmentShowPanel : MonoBehaviour {
             m_listAllInfos.Add(vestments[i]);
         }
 
-        // Only logged; with more items than dots the indexing below goes past the end of the dot
-        // list.
+        // Only logged; with more items than dots the pages past the last dot get none.
         if (m_listAllInfos.Count > m_listTfPagNums.Count)
         {
             Debug.LogError("ShowNum Out Of PagNums Range");
         }
+        int nDots = Mathf.Min(m_listAllInfos.Count, m_listTfPagNums.Count);
 
         // The dots are centred on zero, e.g. 3 dots at 30 apart start at -45 and sit at -30, 0 and
         // 30.
-        float fOffset = m_listAllInfos.Count * m_fPagNumInterval * -0.5f;
-        for (int i = 0; i < m_listAllInfos.Count; ++i )
+        float fOffset = nDots * m_fPagNumInterval * -0.5f;
+        for (int i = 0; i < nDots; ++i )
         {
             m_listTfPagNums[i].anchoredPosition = new Vector2(fOffset + m_fPagNumInterval * i + m_fPagNumInterval * 0.5f,0);
             m_listTfPagNums[i].gameObject.SetActive(true);
@@ -348,9 +348,12 @@ public class VestmentShowPanel : MonoBehaviour {
             // An unknown outfit id keeps its empty slot so later items stay on their own pages.
             if (vestment == null)
                 continue;
-            // The model loads asynchronously and is attached to its slot whenever it arrives.
+            // The model loads asynchronously and is attached to its slot whenever it arrives, if a
+            // later SetVestmentShow has not destroyed the slot.
             ResLoadMgr.Instance().LoadRes(vestment.prefab, BundleResType.BundleResType_Prefab, (BundleRes br) =>
             {
+                if (rtf == null)
+                    return;
                 GameObject o = Instantiate(br.m_resObj) as GameObject;
                 o.transform.SetParent(rtf);
                 // The model is moved to the VestmentShow layer, set at 20× scale and turned 180°
