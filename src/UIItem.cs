@@ -108,6 +108,8 @@ public class UIItem : MonoBehaviour
 
         if (data == null)
         {
+            // Forgotten, so the next item, even the same one, is shown in full again.
+            m_data = null;
             ClearItem();
             return;
         }

@@ -73,9 +73,9 @@ public class YanHuaCtrl : MonoBehaviour {
         m_dicData = Singleton<ProtoManager>.instance.ProtoFireWorkTable.get();
         if (m_dicData == null)
         {
-            // A missing table hides the picker, but the foreach below still runs on the null
-            // dictionary.
+            // A missing table hides the picker and builds no list; a later Init tries again.
             gameObject.SetActive(false);
+            return;
         }
         else
         {

@@ -80,6 +80,43 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void ThePreviewPagesOnFromItsPageAPressStopsItsEasingAndMoreVestmentsThanDotsAreShown()
+    {
+        Click("MainPanel", "ButtonShengYi");
+        Click(PiFuPanel.Instance().transform.Find("Scroll View/Viewport/Content").GetChild(1)); // 骑士: 3 vestments
+        Click("ChildPifuPanel", "ButtonShow");
+        VestmentShowPanel panel = VestmentShowPanel.Instance();
+        GameObject scroll = panel.transform.Find("ScrollCamera/Scroll").gameObject;
+        scroll.GetComponent<UIHorScroll>().ResetStep(1);
+        StandIn.Drag(scroll, new Vector2(-2900f, 0f));
+        Assert.True(StandIn.RunUntil(() => Active(panel, "Name"), 60));
+        Assert.Equal("雷衣", Text(panel, "Name"));
+
+        StandIn.Drag(scroll, new Vector2(2900f, 0f)); // back to page 1, eased for a second
+        StandIn.RunFrames(25);
+        StandIn.Drag(scroll, new Vector2(3000f, 0f)); // pressed before that ends: on to page 0
+        Assert.False(Active(panel, "Name"));
+        Assert.True(StandIn.RunUntil(() => Active(panel, "Name"), 60));
+        Assert.Equal("战甲", Text(panel, "Name"));
+
+        panel.SetVestmentShow(new List<int> { 1, 2, 3, 4 });
+        StandIn.RunFrames(2);
+        Assert.Equal(4, panel.transform.Find("ScrollCamera/Scroll/Content").childCount);
+        Assert.Equal("战甲", Text(panel, "Name"));
+    }
+
+    [Fact]
+    public void ARewardSlotEmptiedShowsItsItemAgain()
+    {
+        Click("MainPanel", "ButtonExtend3");
+        Click(DalyActivityPanel.Instance().GetComponentsInChildren<ProgressNode>()[0].transform.Find("Button"));
+        UIItem item = ActiveRewardPanel.Instance().transform.Find("bg/AreaShow/UIItem0").GetComponent<UIItem>();
+        item.SetItemData(1, null);
+        item.SetItemData(1, ItemsMgr.Instance().GetItemData(401));
+        Assert.Equal("喇叭", Text(item, "Name"));
+    }
+
+    [Fact]
     public void TheDailyActivityListsTheMissionsAndBoxesAndOnlyADueBoxIsGiven()
     {
         Click("MainPanel", "ButtonExtend3");
