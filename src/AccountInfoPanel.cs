@@ -236,14 +236,7 @@ public class AccountInfoPanel : MonoBehaviour
     /// </summary>
     public void SetEnable(bool bEnable)
     {
-        if (bEnable)
-        {
-            SetEnable(bEnable, PageTab.PageTab_Person);
-        }
-        else
-        {
-            SetEnable(bEnable, PageTab.PageTab_Person);
-        }
+        SetEnable(bEnable, PageTab.PageTab_Person);
     }
 
     /// <summary>
