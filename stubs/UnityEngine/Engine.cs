@@ -23,8 +23,8 @@ namespace UnityEngine
         internal static void Refresh(GameObject go)
         {
             if (go.m_destroyed) return;
-            Transform p = go.m_transform.m_parent;
-            bool live = go.m_activeSelf && !go.m_dying && (p == null ? !go.m_isTemplate : p.m_gameObject.m_live);
+            Transform parent = go.m_transform.m_parent;
+            bool live = go.m_activeSelf && !go.m_dying && (parent == null ? !go.m_isTemplate : parent.m_gameObject.m_live);
             if (live == go.m_live) return;
             go.m_live = live;
             foreach (Component c in go.m_components.ToArray())
@@ -46,18 +46,18 @@ namespace UnityEngine
             MethodInfo[] found;
             if (byName.TryGetValue(name, out found)) return found;
             // Most derived first; private methods of base classes count too, as in Unity.
-            List<MethodInfo> list = new List<MethodInfo>();
+            List<MethodInfo> methods = new List<MethodInfo>();
             for (Type t = type; t != null && t != typeof(Behaviour); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    RuntimeMethodHandle b = m.GetBaseDefinition().MethodHandle;
-                    if (list.Exists(x => x.GetBaseDefinition().MethodHandle == b)) continue; // overridden lower down
-                    list.Add(m);
+                    RuntimeMethodHandle baseMethod = m.GetBaseDefinition().MethodHandle;
+                    if (methods.Exists(x => x.GetBaseDefinition().MethodHandle == baseMethod)) continue; // overridden lower down
+                    methods.Add(m);
                 }
             }
-            return byName[name] = list.ToArray();
+            return byName[name] = methods.ToArray();
         }
 
         // Runs a lifecycle message (no arguments); exceptions are logged, as Unity does.
@@ -75,7 +75,7 @@ namespace UnityEngine
         // SendMessage: a method of that name taking the value, or taking nothing.
         internal static bool Invoke(MonoBehaviour mb, string name, object value)
         {
-            MethodInfo none = null;
+            MethodInfo parameterless = null;
             foreach (MethodInfo m in Methods(mb.GetType(), name))
             {
                 ParameterInfo[] ps = m.GetParameters();
@@ -84,10 +84,10 @@ namespace UnityEngine
                     Call(mb, m, new object[] { value });
                     return true;
                 }
-                if (ps.Length == 0 && none == null) none = m;
+                if (ps.Length == 0 && parameterless == null) parameterless = m;
             }
-            if (none == null) return false;
-            Call(mb, none, null);
+            if (parameterless == null) return false;
+            Call(mb, parameterless, null);
             return true;
         }
 
@@ -198,23 +198,23 @@ namespace UnityEngine
                     if (co.m_stack.Count == 0) co.m_done = true;
                     continue;
                 }
-                object y = top.Current;
-                if (y is IEnumerator nested)
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested)
                 {
                     co.m_stack.Push(nested); // runs at once; the outer one waits for its end
                     continue;
                 }
                 co.m_resumeFrame = Time.frameCount + 1;
-                if (y is WaitForSeconds w)
+                if (yielded is WaitForSeconds wait)
                 {
-                    co.m_resumeTime = Time.time + w.m_Seconds;
+                    co.m_resumeTime = Time.time + wait.m_Seconds;
                 }
-                else if (y is WaitForEndOfFrame)
+                else if (yielded is WaitForEndOfFrame)
                 {
                     co.m_waitEndOfFrame = true;
                     co.m_resumeFrame = s_inEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
                 }
-                else if (y is Coroutine other)
+                else if (yielded is Coroutine other)
                 {
                     co.m_waitFor = other;
                 }
