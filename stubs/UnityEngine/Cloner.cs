@@ -31,25 +31,25 @@ namespace UnityEngine
             root.name = src.name + "(Clone)";
             foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map, 0);
 
-            Transform rt = root.m_transform, st = src.m_transform;
+            Transform rootTransform = root.m_transform, srcTransform = src.m_transform;
             if (position.HasValue)
             {
-                rt.Attach(parent);
-                rt.position = position.Value;
-                rt.rotation = rotation.Value;
+                rootTransform.Attach(parent);
+                rootTransform.position = position.Value;
+                rootTransform.rotation = rotation.Value;
             }
             else if (parent == null)
             {
-                rt.m_localPosition = st.position;
-                rt.m_localRotation = st.rotation;
+                rootTransform.m_localPosition = srcTransform.position;
+                rootTransform.m_localRotation = srcTransform.rotation;
             }
             else
             {
-                rt.Attach(parent);
+                rootTransform.Attach(parent);
                 if (worldStays)
                 {
-                    rt.position = st.position;
-                    rt.rotation = st.rotation;
+                    rootTransform.position = srcTransform.position;
+                    rootTransform.rotation = srcTransform.rotation;
                 }
             }
             ClearTemplate(root);
@@ -79,10 +79,10 @@ namespace UnityEngine
             foreach (Component c in src.m_components)
             {
                 if (c is Transform || c.m_destroyed) continue;
-                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                dst.Attach(n);
-                map[c] = n;
-                pairs.Add(new KeyValuePair<Component, Component>(c, n));
+                Component clone = (Component)Activator.CreateInstance(c.GetType(), true);
+                dst.Attach(clone);
+                map[c] = clone;
+                pairs.Add(new KeyValuePair<Component, Component>(c, clone));
             }
             foreach (Transform child in s.m_children)
                 CloneTree(child.m_gameObject, map, pairs).m_transform.Attach(d);
@@ -131,13 +131,13 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
             if (typeof(Object).IsAssignableFrom(t)) return true;
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer) return false;
-            if (t.IsArray) return t.GetArrayRank() == 1 && Element(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Element(t.GetGenericArguments()[0]);
+            if (t.IsArray) return t.GetArrayRank() == 1 && SerializableElement(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializableElement(t.GetGenericArguments()[0]);
             if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
             return UserSerializable(t);
         }
 
-        static bool Element(Type t)
+        static bool SerializableElement(Type t)
         {
             return !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) && Serializable(t);
         }
@@ -168,17 +168,17 @@ namespace UnityEngine
             if (type.IsValueType) return value;
             if (value is Array arr)
             {
-                Type et = type.GetElementType();
-                Array res = Array.CreateInstance(et, arr.Length);
-                for (int i = 0; i < arr.Length; i++) res.SetValue(CloneValue(arr.GetValue(i), et, map, depth), i);
-                return res;
+                Type elementType = type.GetElementType();
+                Array result = Array.CreateInstance(elementType, arr.Length);
+                for (int i = 0; i < arr.Length; i++) result.SetValue(CloneValue(arr.GetValue(i), elementType, map, depth), i);
+                return result;
             }
             if (value is IList list)
             {
-                Type et = type.GetGenericArguments()[0];
-                IList res = (IList)Activator.CreateInstance(type);
-                foreach (object item in list) res.Add(CloneValue(item, et, map, depth));
-                return res;
+                Type elementType = type.GetGenericArguments()[0];
+                IList result = (IList)Activator.CreateInstance(type);
+                foreach (object item in list) result.Add(CloneValue(item, elementType, map, depth));
+                return result;
             }
             if (depth >= 7) return null;
             object copy = Activator.CreateInstance(value.GetType(), true);
