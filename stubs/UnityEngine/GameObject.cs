@@ -106,7 +106,7 @@ namespace UnityEngine
             rt.m_localRotation = old.m_localRotation;
             rt.m_localScale = old.m_localScale;
             rt.m_children.AddRange(old.m_children);
-            foreach (Transform c in rt.m_children) c.m_parent = rt;
+            foreach (Transform child in rt.m_children) child.m_parent = rt;
             if (old.m_parent != null) old.m_parent.m_children[old.m_parent.m_children.IndexOf(old)] = rt;
             m_components[m_components.IndexOf(old)] = rt;
             m_transform = rt;

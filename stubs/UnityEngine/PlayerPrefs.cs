@@ -40,11 +40,11 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
+        public static int GetInt(string key, int defaultValue) { int value; return Data.ints.TryGetValue(key, out value) ? value : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
+        public static float GetFloat(string key, float defaultValue) { float value; return Data.floats.TryGetValue(key, out value) ? value : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
+        public static string GetString(string key, string defaultValue) { string value; return Data.strings.TryGetValue(key, out value) ? value : defaultValue; }
 
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }

@@ -43,14 +43,14 @@ namespace UnityEngine
                     return;
                 }
             }
-            Vector3 wp = position, ws = lossyScale;
-            Quaternion wr = rotation;
+            Vector3 worldPosition = position, worldScale = lossyScale;
+            Quaternion worldRotation = rotation;
             Attach(p);
             if (worldPositionStays)
             {
-                position = wp;
-                rotation = wr;
-                m_localScale = p == null ? ws : Divide(ws, p.lossyScale);
+                position = worldPosition;
+                rotation = worldRotation;
+                m_localScale = p == null ? worldScale : Divide(worldScale, p.lossyScale);
             }
             Engine.Refresh(m_gameObject);
         }

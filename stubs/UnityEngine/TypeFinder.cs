@@ -88,19 +88,19 @@ namespace UnityEngine
             }
             while (queue.Count > 0)
             {
-                foreach (AssemblyName n in queue.Dequeue().GetReferencedAssemblies())
+                foreach (AssemblyName reference in queue.Dequeue().GetReferencedAssemblies())
                 {
-                    if (!seen.Add(n.Name)) continue;
-                    Assembly a = TryLoad(n);
-                    if (a != null) queue.Enqueue(a);
+                    if (!seen.Add(reference.Name)) continue;
+                    Assembly loaded = TryLoad(reference);
+                    if (loaded != null) queue.Enqueue(loaded);
                 }
             }
             foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
             {
                 try
                 {
-                    AssemblyName n = AssemblyName.GetAssemblyName(dll);
-                    if (seen.Add(n.Name)) TryLoad(n);
+                    AssemblyName name = AssemblyName.GetAssemblyName(dll);
+                    if (seen.Add(name.Name)) TryLoad(name);
                 }
                 catch (Exception) { }
             }

@@ -73,8 +73,8 @@ namespace UnityEngine
         // The path ends at a tab or two spaces if there is one, else at the first space.
         static int Separator(string line)
         {
-            int tab = line.IndexOf('\t'), two = line.IndexOf("  ", StringComparison.Ordinal);
-            int sep = tab < 0 ? two : two < 0 ? tab : Math.Min(tab, two);
+            int tab = line.IndexOf('\t'), twoSpaces = line.IndexOf("  ", StringComparison.Ordinal);
+            int sep = tab < 0 ? twoSpaces : twoSpaces < 0 ? tab : Math.Min(tab, twoSpaces);
             return sep >= 0 ? sep : line.IndexOf(' ');
         }
 

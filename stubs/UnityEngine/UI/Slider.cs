@@ -37,11 +37,11 @@ namespace UnityEngine.UI
 
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
-            if (m_Value == v) return;
-            m_Value = v;
-            m_OnValueChanged.Invoke(v);
+            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_WholeNumbers) newValue = Mathf.Round(newValue);
+            if (m_Value == newValue) return;
+            m_Value = newValue;
+            m_OnValueChanged.Invoke(newValue);
         }
     }
 }

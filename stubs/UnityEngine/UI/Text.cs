@@ -42,9 +42,9 @@ namespace UnityEngine.UI
 
         float LineWidth(string line)
         {
-            float w = 0f;
-            foreach (char c in line) w += c >= 0x2E80 ? m_FontSize : m_FontSize * 0.5f;
-            return w;
+            float width = 0f;
+            foreach (char c in line) width += c >= 0x2E80 ? m_FontSize : m_FontSize * 0.5f;
+            return width;
         }
     }
 }
