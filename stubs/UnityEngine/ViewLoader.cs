@@ -126,7 +126,7 @@ namespace UnityEngine
                 {
                     slider.fillRect = (RectTransform)Make<Image>(tf, "Fill Area/Fill").transform;
                 }
-                else if (c is UI.ScrollRect sr && sr.content == null)
+                else if (c is ScrollRect sr && sr.content == null)
                 {
                     Transform content = tf.Find("Viewport/Content") ?? tf.Find("Content");
                     if (content != null) sr.content = (RectTransform)content;
