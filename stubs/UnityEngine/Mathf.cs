@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     public struct Mathf
     {
-        public const float Deg2Rad = 3.14159274f / 180f;
-        public const float Rad2Deg = 180f / 3.14159274f;
+        public const float Deg2Rad = MathF.PI / 180f;
+        public const float Rad2Deg = 180f / MathF.PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public bool HasProperty(string propertyName) { return m_colors.ContainsKey(propertyName) || m_floats.ContainsKey(propertyName); }
         public void SetColor(string propertyName, Color value) { m_colors[propertyName] = value; }
-        public Color GetColor(string propertyName) { Color c; return m_colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f); }
+        public Color GetColor(string propertyName) { Color c; return m_colors.TryGetValue(propertyName, out c) ? c : Color.clear; }
         public void SetFloat(string propertyName, float value) { m_floats[propertyName] = value; }
         public float GetFloat(string propertyName) { float f; return m_floats.TryGetValue(propertyName, out f) ? f : 0f; }
     }
