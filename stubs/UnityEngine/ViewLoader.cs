@@ -73,8 +73,8 @@ namespace UnityEngine
         // The path ends at a tab or two spaces if there is one, else at the first space.
         static int Separator(string line)
         {
-            int tab = line.IndexOf('\t'), two = line.IndexOf("  ", StringComparison.Ordinal);
-            int sep = tab < 0 ? two : two < 0 ? tab : Math.Min(tab, two);
+            int tab = line.IndexOf('\t'), twoSpaces = line.IndexOf("  ", StringComparison.Ordinal);
+            int sep = tab < 0 ? twoSpaces : twoSpaces < 0 ? tab : Math.Min(tab, twoSpaces);
             return sep >= 0 ? sep : line.IndexOf(' ');
         }
 
@@ -126,7 +126,7 @@ namespace UnityEngine
                 {
                     slider.fillRect = (RectTransform)Make<Image>(tf, "Fill Area/Fill").transform;
                 }
-                else if (c is UI.ScrollRect sr && sr.content == null)
+                else if (c is ScrollRect sr && sr.content == null)
                 {
                     Transform content = tf.Find("Viewport/Content") ?? tf.Find("Content");
                     if (content != null) sr.content = (RectTransform)content;
