@@ -154,10 +154,10 @@ public static class GameDefine
     public const string BOUND_BOTTOM = "BoundBottom";
     public const string SCENELAYERMIDDLE = "LayerMiddle";
     public const string SCENELAYERFAR = "LayerFar";
-    // Room: the map runs 0..SCENE_WITH by 0..SCENE_HEIGHT.
-    public const float SCENE_WITH = 100f;
+    // Room: the map runs 0..SCENE_WIDTH by 0..SCENE_HEIGHT.
+    public const float SCENE_WIDTH = 100f;
     public const float SCENE_HEIGHT = 100f;
-    public static readonly UnityEngine.Rect SCENE_RECT = new UnityEngine.Rect(0f, 0f, SCENE_WITH, SCENE_HEIGHT);
+    public static readonly UnityEngine.Rect SCENE_RECT = new UnityEngine.Rect(0f, 0f, SCENE_WIDTH, SCENE_HEIGHT);
     public const float SCENEMIDDLEMOVECOEFFICIENT = 0.1f;
     public const float SCENEFARMOVECOEFFICIENT = 0.05f;
     // Room: a ball splits from SPLIT_WEIGHT and spits from SPIT_WEIGHT up.

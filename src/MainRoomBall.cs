@@ -26,7 +26,7 @@ public class MainRoomBall : RoomBall
 
         float fSpeed = GameDefine.BALL_SPEED / Diameter * mrp.m_fHideSpeedOperate;
         Vector3 pos = transform.position;
-        pos.x = Mathf.Clamp(pos.x + m_v2CurrentForceDir.x * fSpeed * Time.deltaTime, 0, GameDefine.SCENE_WITH);
+        pos.x = Mathf.Clamp(pos.x + m_v2CurrentForceDir.x * fSpeed * Time.deltaTime, 0, GameDefine.SCENE_WIDTH);
         pos.y = Mathf.Clamp(pos.y + m_v2CurrentForceDir.y * fSpeed * Time.deltaTime, 0, GameDefine.SCENE_HEIGHT);
         transform.position = pos;
     }

@@ -48,13 +48,13 @@ public class SceneMgr : MonoBehaviour
             // Normalized coordinates run 0..1 across SCENE_RECT, so a player at the centre gives
             // 0.5 on each axis, and the offset is half the scene size times the coefficient.
             Vector2 middle = Rect.PointToNormalized( GameDefine.SCENE_RECT, m_trackMainRoomPlayer.Center );
-            m_tfLayerMiddle.position = m_middlePoint + new Vector2( middle.x * GameDefine.SCENE_WITH , middle.y * GameDefine.SCENE_HEIGHT ) * GameDefine.SCENEMIDDLEMOVECOEFFICIENT;
+            m_tfLayerMiddle.position = m_middlePoint + new Vector2( middle.x * GameDefine.SCENE_WIDTH , middle.y * GameDefine.SCENE_HEIGHT ) * GameDefine.SCENEMIDDLEMOVECOEFFICIENT;
         }
 
         if (m_tfLayerFar != null)
         {
             Vector2 far = Rect.PointToNormalized( GameDefine.SCENE_RECT, m_trackMainRoomPlayer.Center );
-            m_tfLayerFar.position = m_middlePoint + new Vector2( far.x * GameDefine.SCENE_WITH , far.y * GameDefine.SCENE_HEIGHT ) * GameDefine.SCENEFARMOVECOEFFICIENT;
+            m_tfLayerFar.position = m_middlePoint + new Vector2( far.x * GameDefine.SCENE_WIDTH , far.y * GameDefine.SCENE_HEIGHT ) * GameDefine.SCENEFARMOVECOEFFICIENT;
         }
     }
 

@@ -57,7 +57,7 @@ public class SkillComponent : MonoBehaviour
         }
 		pos.posx = m_roomBall.transform.position.x + dir.normalized.x * ( diameter + GameDefine.DIVISION_DISTANCE );
 		// Kept inside the scene, with a lower bound of 0.1 rather than 0.
-		pos.posx = Mathf.Clamp( pos.posx , 0.1f , GameDefine.SCENE_WITH );
+		pos.posx = Mathf.Clamp( pos.posx , 0.1f , GameDefine.SCENE_WIDTH );
 		pos.posy = m_roomBall.transform.position.y + dir.normalized.y * ( diameter + GameDefine.DIVISION_DISTANCE );
 		pos.posy = Mathf.Clamp( pos.posy , 0.1f , GameDefine.SCENE_HEIGHT );
         // skillball, pos and sb are reused fields, so each call overwrites the object returned by

@@ -138,7 +138,7 @@ public class Surprise : MonoBehaviour {
         m_fSpeed = fSpeed;
     }
     /// <summary>
-    /// Each side clamps only while its bound flag is set; the arena spans 0..SCENE_WITH in x and
+    /// Each side clamps only while its bound flag is set; the arena spans 0..SCENE_WIDTH in x and
     /// 0..SCENE_HEIGHT in y.
     /// </summary>
     void CorrectPosition(){
@@ -152,9 +152,9 @@ public class Surprise : MonoBehaviour {
         }
         if(m_bBoundRight)
         {
-            if(transform.position.x>GameDefine.SCENE_WITH)
+            if(transform.position.x>GameDefine.SCENE_WIDTH)
             {
-                finalPosTemp.Set(GameDefine.SCENE_WITH,transform.position.y,transform.position.z);
+                finalPosTemp.Set(GameDefine.SCENE_WIDTH,transform.position.y,transform.position.z);
                 transform.position = finalPosTemp;
             }
         }
