@@ -127,7 +127,7 @@ public static class GameDefine
     /// <summary>
     /// The title of a place in the face-score ranking.
     /// </summary>
-    public static string GetFaceScoreDiscirbe(uint uRankNo)
+    public static string GetFaceScoreDescribe(uint uRankNo)
     {
         if (uRankNo == 1)
         {

@@ -52,7 +52,7 @@ public class RankFaceItem : MonoBehaviour
         // The icon id is narrowed to short, so ids above 32767 wrap.
         m_headItem.SetData(m_data.uRoleID, (short)m_data.uIconID);
         // The title depends on rank position, not on the score value.
-        m_textTitle.text = GameDefine.GetFaceScoreDiscirbe(m_data.uRankNo);
+        m_textTitle.text = GameDefine.GetFaceScoreDescribe(m_data.uRankNo);
     }
 
     void OnClick()
