@@ -58,7 +58,7 @@ public static class GameDefine
     public const int PANEL_LOW_ORDER = 10;
 
     // Rows asked of the server at a time by paged lists.
-    public const uint NUM_SCROLLSIGMENT = 5;
+    public const uint NUM_SCROLLSEGMENT = 5;
 
     // Colour of the replied-to name in a guestbook reply.
     public const string REPLY_NAME_COLOR = "FFB400FF";

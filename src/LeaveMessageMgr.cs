@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The guestbook: the messages of the board open now (CurOwner's), the ones you like, and the
-/// replies to you, paged GameDefine.NUM_SCROLLSIGMENT at a time.
+/// replies to you, paged GameDefine.NUM_SCROLLSEGMENT at a time.
 /// </summary>
 public class LeaveMessageMgr
 {
@@ -131,12 +131,12 @@ public class LeaveMessageMgr
 
     public void RequestReplyNewData()
     {
-        ServerMsgMgr.Instance().RequestReplyMe(0, GameDefine.NUM_SCROLLSIGMENT);
+        ServerMsgMgr.Instance().RequestReplyMe(0, GameDefine.NUM_SCROLLSEGMENT);
     }
 
     public void RequestReplyNextData()
     {
-        ServerMsgMgr.Instance().RequestReplyMe((uint)m_listReply.Count, GameDefine.NUM_SCROLLSIGMENT);
+        ServerMsgMgr.Instance().RequestReplyMe((uint)m_listReply.Count, GameDefine.NUM_SCROLLSEGMENT);
     }
 
     /// <summary>
