@@ -8,7 +8,7 @@ using UnityEngine;
 public class MainRoomPlayer : RoomPlayer
 {
     private Vector2 m_v2ForceDir = Vector2.zero;
-    private bool m_bSwhitchSkillOpen = false;
+    private bool m_bSwitchSkillOpen = false;
 
     /// <summary>
     /// The aim, a unit direction (zero: standing).
@@ -19,9 +19,9 @@ public class MainRoomPlayer : RoomPlayer
         set { m_v2ForceDir = value; }
     }
 
-    public bool SwhitchSkillOpen
+    public bool SwitchSkillOpen
     {
-        get { return m_bSwhitchSkillOpen; }
+        get { return m_bSwitchSkillOpen; }
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ public class MainRoomPlayer : RoomPlayer
         {
             return;
         }
-        m_bSwhitchSkillOpen = true;
+        m_bSwitchSkillOpen = true;
 
         if (Skill.targettpe == GameDefine.SKILLTARGET_SELF)
         {
@@ -74,7 +74,7 @@ public class MainRoomPlayer : RoomPlayer
 
     public void CloseVestmentSkill()
     {
-        m_bSwhitchSkillOpen = false;
+        m_bSwitchSkillOpen = false;
         if (Skill != null && Skill.targettpe == GameDefine.SKILLTARGET_SELF)
         {
             ServerMsgMgr.Instance().RequestUseSkill((short)Skill.id, 0);

@@ -175,8 +175,8 @@ public class UISwitchSkill : MonoBehaviour
         MainRoomPlayer mp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
         if (mp != null)
         {
-            m_btnOpen.gameObject.SetActive(!mp.SwhitchSkillOpen);
-            m_btnClose.gameObject.SetActive(mp.SwhitchSkillOpen);
+            m_btnOpen.gameObject.SetActive(!mp.SwitchSkillOpen);
+            m_btnClose.gameObject.SetActive(mp.SwitchSkillOpen);
         }
     }
     void OnEnable()

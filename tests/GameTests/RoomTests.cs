@@ -279,7 +279,7 @@ public class RoomTests : IDisposable
             MainRoomPlayer me = Join();
             Assert.Equal(kind, me.Skill.targettpe);
             Click("GamePanel", kind == GameDefine.SKILLTARGET_SELF ? "UISwitchSkill/Open" : "UISkill");
-            Assert.True(me.SwhitchSkillOpen);
+            Assert.True(me.SwitchSkillOpen);
             if (kind != GameDefine.SKILLTARGET_SELF)   // the bot's ball 2 away is hit
             {
                 Assert.False(Find<Button>("UISkill").interactable);   // cooling down
