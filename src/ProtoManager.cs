@@ -13,7 +13,7 @@ public class ProtoManager : Singleton<ProtoManager>
     public ProtoTable<Protocondition_data> ProtoConditionTable;
     public ProtoTable<Protosevenland> ProtoSevenLandTable;
     public ProtoTable<Protoactive_reward> ProtoActRewardTable;
-    public ProtoTable<Protoclothes> ProtoClothesMrgTable;
+    public ProtoTable<Protoclothes> ProtoClothesMgrTable;
     public ProtoTable<Protoskill> ProtoSkillMgrTable;
     public ProtoTable<Protoclienteffect> ProtoClientEffectTable;
     public ProtoTable<Protofireworks> ProtoFireWorkTable;
@@ -35,7 +35,7 @@ public class ProtoManager : Singleton<ProtoManager>
         ProtoActRewardTable = new ProtoTable<Protoactive_reward>("active_reward");
         ProtoHeadIconTable = new ProtoTable<Protoheadicon>("headicon");
         ProtoGradeTable = new ProtoTable<Protograde>("grade");
-        ProtoClothesMrgTable = new ProtoTable<Protoclothes>("clothes");
+        ProtoClothesMgrTable = new ProtoTable<Protoclothes>("clothes");
         ProtoSkillMgrTable = new ProtoTable<Protoskill>("skill");
         ProtoClientEffectTable = new ProtoTable<Protoclienteffect>("clienteffect");
         ProtoFireWorkTable = new ProtoTable<Protofireworks>("fireworks");

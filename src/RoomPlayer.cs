@@ -393,7 +393,7 @@ public class RoomPlayer : MonoBehaviour
             // m_protoClothes null and keeps the old skill.
             if (m_nClothesID != 0)
             {
-                m_protoClothes = Singleton<ProtoManager>.instance.ProtoClothesMrgTable.get(ClothesID);
+                m_protoClothes = Singleton<ProtoManager>.instance.ProtoClothesMgrTable.get(ClothesID);
                 if (m_protoClothes != null)
                 {
                     Skill = Singleton<ProtoManager>.instance.ProtoSkillMgrTable.get(m_protoClothes.skillid);

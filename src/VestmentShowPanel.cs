@@ -279,7 +279,7 @@ public class VestmentShowPanel : MonoBehaviour {
         if (nCurrent >= m_listAllInfos.Count)
             return;
         m_textName.gameObject.SetActive(true);
-        Protoclothes vestment = Singleton<ProtoManager>.instance.ProtoClothesMrgTable.get((short)m_listAllInfos[nCurrent]);
+        Protoclothes vestment = Singleton<ProtoManager>.instance.ProtoClothesMgrTable.get((short)m_listAllInfos[nCurrent]);
         if (vestment == null)
             return;
 
@@ -344,7 +344,7 @@ public class VestmentShowPanel : MonoBehaviour {
             RectTransform rtf = oneView.GetComponent<RectTransform>();
             // Puts item i in the middle of its slot, measured from the content's centre.
             rtf.anchoredPosition = new Vector2(m_fVestmentItemSize * i - m_tfContent.sizeDelta.x * 0.5f + m_fVestmentItemSize * 0.5f, 0);
-            Protoclothes vestment = Singleton<ProtoManager>.instance.ProtoClothesMrgTable.get((short)vestments[i]);
+            Protoclothes vestment = Singleton<ProtoManager>.instance.ProtoClothesMgrTable.get((short)vestments[i]);
             // An unknown outfit id keeps its empty slot so later items stay on their own pages.
             if (vestment == null)
                 continue;
