@@ -58,7 +58,7 @@ public class ProtoManager : Singleton<ProtoManager>
     // Feature switches: guestbook tabs, honour pages, the hall's buttons; DoPing 1 pings the room
     // server when it falls silent.
     public bool LeaveMessageActive = true;
-    public bool HonorEnale = true;
+    public bool HonorEnable = true;
     public bool ExchangeEnable = true;
     public bool InviteSharePanel = true;
     public bool FireHall = true;

@@ -91,7 +91,7 @@ public class RankGameInfoPanel : MonoBehaviour
     public void Refresh()
     {
         // 关闭荣耀模式
-        if(Singleton<ProtoManager>.instance.HonorEnale == false)
+        if(Singleton<ProtoManager>.instance.HonorEnable == false)
         {
             // With honour mode off, the third tab is hidden and a saved index of 2 falls back to
             // page 0.
