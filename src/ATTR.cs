@@ -22,7 +22,7 @@ public class ATTR
     public int      nCurModifyCost;
     public int      nGold;
     public int      nMoney;
-    public int      nTokey;
+    public int      nToken;
     public int      nHongBao;
     public short    nExchangeTimes;
     public string   strName;

@@ -54,8 +54,8 @@ public class AccountInfoMgr
 
     public int Token
     {
-        get { return m_attr.nTokey; }
-        set { m_attr.nTokey = value; MoneyChanged(); }
+        get { return m_attr.nToken; }
+        set { m_attr.nToken = value; MoneyChanged(); }
     }
 
     void MoneyChanged()
