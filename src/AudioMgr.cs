@@ -105,7 +105,7 @@ public class AudioMgr : MonoBehaviour {
 		foreach( var i in m_dicAudioDatas ) {
 			i.Value.m_fAudioHasPlayLength += Time.deltaTime;
 			if( i.Value.m_bLoop == false && i.Value.m_fAudioHasPlayLength >= i.Value.m_fAudioLength ) {
-				DestoryAudio( i.Key );
+				DestroyAudio( i.Key );
 				break;
 			}
 		}
@@ -217,7 +217,7 @@ public class AudioMgr : MonoBehaviour {
     /// Returns the effect to the pool by table id instead of destroying it; unknown handles are
     /// ignored.
     /// </summary>
-    public void DestoryAudio( int AudioID ) {
+    public void DestroyAudio( int AudioID ) {
 		if( m_dicAudioDatas.ContainsKey( AudioID ) ) {
 			if( m_dicAudioDatas[AudioID].m_audio != null && m_dicAudioDatas[AudioID].m_audio.gameObject != null ) {
 				if( !m_dicPool.ContainsKey( m_dicAudioDatas[AudioID].m_nID ) ) {
@@ -236,7 +236,7 @@ public class AudioMgr : MonoBehaviour {
     /// <summary>
     /// Destroys instead of pooling, so the pool may still refer to destroyed objects.
     /// </summary>
-    public void DestoryAll() {
+    public void DestroyAll() {
 		foreach( var i in m_dicAudioDatas ) {
 			if( i.Value.m_audio != null ) {
 				GameObject.Destroy( i.Value.m_audio.gameObject );
