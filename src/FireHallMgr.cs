@@ -107,7 +107,7 @@ public class FireHallMgr : MonoBehaviour
     /// Returns 0 when no mode-0 entry is open right now, 2 when one is, and 1 when its window is at
     /// least 86399 seconds long.
     /// </summary>
-    public uint CheckSurvial()
+    public uint CheckSurvival()
     {
         uint uResult = 0;
         foreach (KeyValuePair<ushort, FireActivety> itr in m_dicData)

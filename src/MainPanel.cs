@@ -929,7 +929,7 @@ public class MainPanel : UIPanel
             }
             // Select-style registration takes only a tag and a check, without a FocusType.
             m_uSurvialHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvial.transform.Find("FocusTag")
-                , FireHallMgr.Instance().CheckSurvial);
+                , FireHallMgr.Instance().CheckSurvival);
 
             if (m_uFireHallID != 0)
             {
