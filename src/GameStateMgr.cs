@@ -358,7 +358,7 @@ public class GameStateMgr : MonoBehaviour
 
             OSInterface.CheckOrder();
             ObserverMgr.Instance().InObserver = false;
-            ObserverMgr.Instance().ObServerdID = 0;
+            ObserverMgr.Instance().ObservedID = 0;
             ObserverMgr.Instance().ObserversNum = 0;
             // A pending relink shows only the relink panel and holds back the bulletins, hall and
             // push notices.

@@ -5,7 +5,7 @@ public class ObserverMgr
 {
     private static ObserverMgr m_instance = null;
 
-    private ulong m_uObServerdID = 0;
+    private ulong m_uObservedID = 0;
     private bool m_bInObserver = false;
     private int m_nObserversNum = 0;
 
@@ -18,10 +18,10 @@ public class ObserverMgr
         return m_instance;
     }
 
-    public ulong ObServerdID
+    public ulong ObservedID
     {
-        get { return m_uObServerdID; }
-        set { m_uObServerdID = value; }
+        get { return m_uObservedID; }
+        set { m_uObservedID = value; }
     }
 
     public bool InObserver

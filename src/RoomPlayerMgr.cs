@@ -74,7 +74,7 @@ public class RoomPlayerMgr : MonoBehaviour
             m_mainRoomPlayer = rp as MainRoomPlayer;
         }
         //观战者
-        else if( playerID == ObserverMgr.Instance().ObServerdID )
+        else if( playerID == ObserverMgr.Instance().ObservedID )
         {
             rp = objPlayer.AddComponent<ObserveredPlayer>();
             m_mainRoomPlayer = rp as MainRoomPlayer;

@@ -139,7 +139,7 @@ public class TeamMgr
         // While observing, the watched player counts as "self" in place of the account.
         ulong uPlayerID = AccountInfoMgr.Instance().PlayerID;
         if (ObserverMgr.Instance().InObserver)
-		    uPlayerID = ObserverMgr.Instance().ObServerdID;
+		    uPlayerID = ObserverMgr.Instance().ObservedID;
 
         if (m_uMainRoomTeamID != 0 && m_dicRoomTeam.ContainsKey(m_uMainRoomTeamID))
         {
