@@ -110,7 +110,7 @@ public class GameStateMgr : MonoBehaviour
         {
             // Removed here and added again in the hall's StateBegin, so the bulletin-end handler
             // is registered only once while in the hall.
-            BulletinMgr.Instance().m_eventBulletinEnd -= CheckGusetNotice;
+            BulletinMgr.Instance().m_eventBulletinEnd -= CheckGuestNotice;
 
             AccountInfoPanel.Instance().SetEnable(false);           //帐号信息
             AllLogResultPanel.Instance().SetEnable(false);          //登录处理界面
@@ -271,7 +271,7 @@ public class GameStateMgr : MonoBehaviour
     /// The season refresh runs for every login type; the daily notice that follows is only for
     /// guests on the game's own package.
     /// </summary>
-    void CheckGusetNotice()
+    void CheckGuestNotice()
     {
         if(SeasonMatchMgr.Instance().isLoginOpen)
         {
@@ -287,13 +287,13 @@ public class GameStateMgr : MonoBehaviour
             return;
         }
 
-        DoGusetNotice();
+        DoGuestNotice();
     }
 
     /// <summary>
     /// Shows the guest notice at most once per local calendar day, compared by long date text.
     /// </summary>
-    void DoGusetNotice()
+    void DoGuestNotice()
     { 
         System.DateTime dt = System.DateTime.Today;
         string strDate = dt.ToLongDateString();
@@ -353,7 +353,7 @@ public class GameStateMgr : MonoBehaviour
         }
         else if (state == eGameState.eGameState_Hall )
         {
-            BulletinMgr.Instance().m_eventBulletinEnd += CheckGusetNotice;
+            BulletinMgr.Instance().m_eventBulletinEnd += CheckGuestNotice;
             LoadingPanel.Instance().SetEnable(false);
 
             OSInterface.CheckOrder();
