@@ -5,7 +5,7 @@ using msg_class;
 public class PlayerInfo : MonoBehaviour
 {
     private HeadIconItem m_hItem;
-    ulong m_playreID = 0;
+    ulong m_playerID = 0;
 
 	// Use this for initialization
 	void Start () 
@@ -31,7 +31,7 @@ public class PlayerInfo : MonoBehaviour
             return;
         }
         // The ID is stored for the click handler; zero disables the click action.
-        m_playreID = data.playerid;
+        m_playerID = data.playerid;
         // 添加响应函数
         Button button = transform.GetComponent<Button>();
         // Removing before adding keeps exactly one listener when the same row is reused for new
@@ -96,17 +96,17 @@ public class PlayerInfo : MonoBehaviour
     }
     void OnClickItem()
     {
-        if (m_playreID != 0)
+        if (m_playerID != 0)
         {
             // Clicking your own row opens the local profile page; any other row requests that
             // player's data from the server.
-            if(m_playreID==AccountInfoMgr.Instance().PlayerID)
+            if(m_playerID==AccountInfoMgr.Instance().PlayerID)
             {
             AccountInfoPanel.Instance().SetEnable(true, PageTab.PageTab_Person);
             }
             else
             {
-                ServerMsgMgr.Instance().RequestViewRole(m_playreID);
+                ServerMsgMgr.Instance().RequestViewRole(m_playerID);
             }
         }
 
