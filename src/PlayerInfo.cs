@@ -66,8 +66,8 @@ public class PlayerInfo : MonoBehaviour
        textEatPlayerNum.text = data.eatplaynum.ToString();
 
        //收益
-       Text textGod = tfPlayer.FindChild("Gold").GetComponent<Text>();
-       textGod.text = data.reward.ToString();
+       Text textGold = tfPlayer.FindChild("Gold").GetComponent<Text>();
+       textGold.text = data.reward.ToString();
 
 
         // 如果是玩家自己  显示飞入状态
