@@ -86,11 +86,11 @@ public class FeastLotteryMgr
     }
 
     /// <summary>
-    /// Despite the parameter name, the value is the new free-draw count stored in m_uTaken.
+    /// The value is the new free-draw count stored in m_uTaken.
     /// </summary>
-    public void TakenChanged(ushort uToken)
+    public void TakenChanged(ushort uTaken)
     {
-        m_uTaken = uToken;
+        m_uTaken = uTaken;
         if (m_eventTokenChanged != null)
         {
             m_eventTokenChanged(m_uTaken);
