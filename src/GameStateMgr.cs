@@ -53,7 +53,7 @@ public class GameStateMgr : MonoBehaviour
         m_instance = this;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         
-        Application.targetFrameRate = 30;//要求保证游戏为30帧运行。
+        Application.targetFrameRate = AppConst.GameFrameRate;//要求保证游戏为30帧运行。
         Screen.sleepTimeout = SleepTimeout.NeverSleep;        //禁止屏幕休眠
         BuglyAgent.ConfigDebugMode(false);
         BuglyAgent.InitWithAppId("YOUR_BUGLY_APP_ID");
