@@ -112,7 +112,7 @@ public class FireHallMgr : MonoBehaviour
         uint uResult = 0;
         foreach (KeyValuePair<ushort, FireActivety> itr in m_dicData)
         {
-            if (itr.Value.uModel == 0 && itr.Value.uStartTime < TimeSynchronization.ServerTimestamp && itr.Value.uEndTime > TimeSynchronization.ServerTimestamp)
+            if (itr.Value.uModel == GameDefine.ROOMTYPE_SHENGCUN && itr.Value.uStartTime < TimeSynchronization.ServerTimestamp && itr.Value.uEndTime > TimeSynchronization.ServerTimestamp)
             {
                 uResult = 2;
                 // The subtraction is uint: a window longer than 86400 seconds wraps to a huge
