@@ -170,38 +170,38 @@ public class AudioMgr : MonoBehaviour {
 
 			return nIndex;
 		}
-		AudioData data1 = new AudioData();
+		AudioData newData = new AudioData();
 
 		ResLoadMgr.Instance().LoadRes( protoAudio.audiores , BundleResType.BundleResType_Audio , ( BundleRes br ) => {
 			AudioClip clip = Instantiate( br.m_resObj ) as AudioClip;
 			GameObject go = new GameObject( protoAudio.audiores );
 			go.transform.SetParent( transform );
 			go.transform.position = Vector3.zero;
-			data1.m_nID = nID;
-			data1.m_audio = go.AddComponent<AudioSource>();
-			data1.m_audio.clip = clip;
-			data1.m_bLoop			= ( protoAudio.loop == 0 ) ? false : true;
-			data1.m_bSelfDestroy = protoAudio.duringtime > 0f ? true : false;
-			data1.m_fAudioHasPlayLength = 0f;
-			data1.m_fAudioLength = protoAudio.duringtime;
-            data1.m_audio.rolloffMode = AudioRolloffMode.Linear;
+			newData.m_nID = nID;
+			newData.m_audio = go.AddComponent<AudioSource>();
+			newData.m_audio.clip = clip;
+			newData.m_bLoop			= ( protoAudio.loop == 0 ) ? false : true;
+			newData.m_bSelfDestroy = protoAudio.duringtime > 0f ? true : false;
+			newData.m_fAudioHasPlayLength = 0f;
+			newData.m_fAudioLength = protoAudio.duringtime;
+            newData.m_audio.rolloffMode = AudioRolloffMode.Linear;
 			if( protoAudio.music == 0 ) {
-				data1.m_audio.mute = SoundMute;
-				data1.m_audio.volume = Volume_Sound;
+				newData.m_audio.mute = SoundMute;
+				newData.m_audio.volume = Volume_Sound;
 			} else {
-				data1.m_audio.mute = MusicMute;
-				data1.m_audio.volume = Volume_Music;
+				newData.m_audio.mute = MusicMute;
+				newData.m_audio.volume = Volume_Music;
 			}
-			data1.m_audio.loop = data1.m_bLoop;
-			data1.m_audio.spatialBlend = protoAudio.spatialblend;
-			data1.m_audio.minDistance = protoAudio.mindistance;
-			data1.m_audio.maxDistance = protoAudio.maxdistance;
-			data1.m_audio.Play();
+			newData.m_audio.loop = newData.m_bLoop;
+			newData.m_audio.spatialBlend = protoAudio.spatialblend;
+			newData.m_audio.minDistance = protoAudio.mindistance;
+			newData.m_audio.maxDistance = protoAudio.maxdistance;
+			newData.m_audio.Play();
 			if( protoAudio.music == 0 ) {
-				m_dicAudioDatas.Add( nIndex , data1 );
+				m_dicAudioDatas.Add( nIndex , newData );
 			} else {
 				DestroyMusic();
-				m_audioMusic = data1;
+				m_audioMusic = newData;
 			}
 		});
 
