@@ -62,14 +62,14 @@ public class AndroidInterface : MonoBehaviour
     AndroidJavaObject jo =
       new AndroidJavaObject("com.mytools.MyTools");
 
-    AndroidJavaObject ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-    if (ajc == null)
+    AndroidJavaObject joActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+    if (joActivity == null)
     {
       NoticeMgr.Instance().Notice(GameDefine.Notice.TIPS_8008);
       return;
     }
 
-    jo.Call("copy", ajc, strCode);
+    jo.Call("copy", joActivity, strCode);
 
     NoticeMgr.Instance().Notice(GameDefine.Notice.TIPS_8007);
   }
@@ -87,12 +87,12 @@ public class AndroidInterface : MonoBehaviour
       string ACTION_VIEW = jclass.GetStatic<string>("ACTION_VIEW");
       int FLAG_ACTIVITY_NEW_TASK = jclass.GetStatic<int>("FLAG_ACTIVITY_NEW_TASK");
       AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", ACTION_VIEW);
-      AndroidJavaObject uri =
+      AndroidJavaObject file =
           new AndroidJavaObject("java.io.File", strPath);
 
       AndroidJavaClass juri = new AndroidJavaClass("android.net.Uri");
 
-      AndroidJavaObject javaUri = juri.CallStatic<AndroidJavaObject>("fromFile", uri);
+      AndroidJavaObject javaUri = juri.CallStatic<AndroidJavaObject>("fromFile", file);
 
       intent.Call<AndroidJavaObject>("setDataAndType", javaUri, "application/vnd.android.package-archive");
       // Needed because the intent is started from the activity context as a separate task.
