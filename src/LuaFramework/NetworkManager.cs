@@ -112,10 +112,10 @@ namespace LuaFramework {
             byte[] bytes = new byte[4096];
             try {
                 NetworkStream stream = client.GetStream();
-                int n;
-                while ((n = stream.Read(bytes, 0, bytes.Length)) > 0) {
-                    byte[] chunk = new byte[n];
-                    Array.Copy(bytes, chunk, n);
+                int nRead;
+                while ((nRead = stream.Read(bytes, 0, bytes.Length)) > 0) {
+                    byte[] chunk = new byte[nRead];
+                    Array.Copy(bytes, chunk, nRead);
                     received.Enqueue(chunk);
                 }
             }
