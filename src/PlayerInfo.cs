@@ -87,7 +87,7 @@ public class PlayerInfo : MonoBehaviour
         if(m_hItem==null)
             m_hItem = HeadIconMgr.Instance.NewHeadIconItem(imgHeadIcon.transform);
 
-        m_hItem.SetData(data.playerid, (short)data.icon);
+        m_hItem.SetData(data.playerid, data.icon);
 
 
         //体重网球是否被戳破
