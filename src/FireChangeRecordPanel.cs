@@ -36,7 +36,7 @@ public class FireChangeRecordPanel : UIPanel
         string str = string.Empty;
         foreach (FireChangeRecord fr in listFR)
         {
-            str += fr.uChangeCode + "  " + fr.dMoney + "元\n";
+            str += fr.strChangeCode + "  " + fr.dMoney + "元\n";
         }
         m_textRecords.text = str;
     }

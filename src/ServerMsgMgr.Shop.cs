@@ -200,7 +200,7 @@ public partial class ServerMsgMgr
         {
             FireChangeRecord fr = new FireChangeRecord();
             fr.dMoney = log.money;
-            fr.uChangeCode = log.code;
+            fr.strChangeCode = log.code;
             list.Add(fr);
         }
         FireHallMgr.Instance().GetFireChangeData(list);
