@@ -10,7 +10,7 @@ public class ATTR
     public short    sIconID;
     public short    sFrameID;
     public sbyte    sFirstChargeState;
-    public int      sMonthCardState;
+    public int      nMonthCardState;
     public short    sLevel;
     public int      nExp;
     public short    sAge;
@@ -35,5 +35,5 @@ public class ATTR
     public int      nPlayCounts;
 
     public long     lZDId;
-    public string   sZDName;
+    public string   strZDName;
 }

@@ -20,6 +20,6 @@ public class MonthCardMgr
 
     public bool HasRewardVip()
     {
-        return AccountInfoMgr.Instance().m_attr.sMonthCardState == 1;
+        return AccountInfoMgr.Instance().m_attr.nMonthCardState == 1;
     }
 }
