@@ -96,10 +96,6 @@ public class ClientEffectComponent : MonoBehaviour
         if (null == colCell)
             return;
 
-        Transform tfT = tfTag;
-        Quaternion localRot = rotation;
-        Vector3 localScale = scale;
-        Vector3 localPos = position;
         ResLoadMgr.Instance().LoadRes(colCell.prefab, BundleResType.BundleResType_Prefab,
             delegate (BundleRes br) {
                 // 判断是否应该删除
@@ -109,10 +105,10 @@ public class ClientEffectComponent : MonoBehaviour
                     return;
                 }
                 var objCur = Instantiate(br.m_resObj) as GameObject;
-                objCur.transform.SetParent(tfT, false);
-                objCur.transform.localPosition = localPos;
-                objCur.transform.localScale = localScale;
-                objCur.transform.localRotation = localRot;
+                objCur.transform.SetParent(tfTag, false);
+                objCur.transform.localPosition = position;
+                objCur.transform.localScale = scale;
+                objCur.transform.localRotation = rotation;
                 ClientEffectIns instance = new ClientEffectIns();
                 instance.m_nID = nID;
                 instance.m_objEffect = objCur;
