@@ -43,9 +43,7 @@ public class AndroidInterface : MonoBehaviour
     string packageName = joActivity.Call<string>("getPackageName");
     AndroidJavaObject joPackageInfo = joManager.Call<AndroidJavaObject>(
                                       "getPackageInfo", packageName, 0);
-    string versionName = joPackageInfo.Get<string>("versionName");
-
-    return versionName;
+    return joPackageInfo.Get<string>("versionName");
   }
 
   public static string GetMacAddr()
