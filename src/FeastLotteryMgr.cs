@@ -19,10 +19,10 @@ public class FeastLotteryMgr
     /// not set it again.
     /// </summary>
     private bool      m_bNeedNotice = true;
-    public delegate void TokenChanged(ushort uToken);
+    public delegate void TokenChanged(ushort uTaken);
     public delegate void OnGetTryResult(int nIndex, uint uID, ushort uNum);
     public delegate void ForceUpdate();
-    public TokenChanged  m_eventTokenChanged;
+    public TokenChanged  m_eventTakenChanged;
     public OnGetTryResult m_eventOnGetTryResult;
     public ForceUpdate m_eventForceUpdate;
 
@@ -91,9 +91,9 @@ public class FeastLotteryMgr
     public void TakenChanged(ushort uTaken)
     {
         m_uTaken = uTaken;
-        if (m_eventTokenChanged != null)
+        if (m_eventTakenChanged != null)
         {
-            m_eventTokenChanged(m_uTaken);
+            m_eventTakenChanged(m_uTaken);
         }
     }
 
