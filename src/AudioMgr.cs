@@ -217,21 +217,21 @@ public class AudioMgr : MonoBehaviour {
     /// Returns the effect to the pool by table id instead of destroying it; unknown handles are
     /// ignored.
     /// </summary>
-    public void DestroyAudio( int AudioID ) {
-		if( m_dicAudioDatas.ContainsKey( AudioID ) ) {
-			if( m_dicAudioDatas[AudioID].m_audio != null && m_dicAudioDatas[AudioID].m_audio.gameObject != null ) {
-				if( !m_dicPool.ContainsKey( m_dicAudioDatas[AudioID].m_nID ) ) {
-					m_dicPool.Add( m_dicAudioDatas[AudioID].m_nID , new Queue<AudioData>() );
+    public void DestroyAudio( int nIndex ) {
+		if( m_dicAudioDatas.ContainsKey( nIndex ) ) {
+			if( m_dicAudioDatas[nIndex].m_audio != null && m_dicAudioDatas[nIndex].m_audio.gameObject != null ) {
+				if( !m_dicPool.ContainsKey( m_dicAudioDatas[nIndex].m_nID ) ) {
+					m_dicPool.Add( m_dicAudioDatas[nIndex].m_nID , new Queue<AudioData>() );
 				}
-				m_dicAudioDatas[AudioID].m_audio.gameObject.SetActive( false );
-				m_dicPool[m_dicAudioDatas[AudioID].m_nID].Enqueue( m_dicAudioDatas[AudioID] );
+				m_dicAudioDatas[nIndex].m_audio.gameObject.SetActive( false );
+				m_dicPool[m_dicAudioDatas[nIndex].m_nID].Enqueue( m_dicAudioDatas[nIndex] );
 			}
-			m_dicAudioDatas.Remove( AudioID );
+			m_dicAudioDatas.Remove( nIndex );
 		} else {
 		}
     }
-    public bool IsPlaying( int AudioID ) {
-		return m_dicAudioDatas.ContainsKey( AudioID );
+    public bool IsPlaying( int nIndex ) {
+		return m_dicAudioDatas.ContainsKey( nIndex );
     }
     /// <summary>
     /// Destroys instead of pooling, so the pool may still refer to destroyed objects.
