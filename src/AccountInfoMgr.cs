@@ -168,7 +168,7 @@ public class AccountInfoMgr
             case AccoutAttributeType.AccoutAttributeType_NickName:
                 m_attr.strName = attr._value_string;
                 break;
-            case AccoutAttributeType.AccoutAttributeType_HeadicnID:
+            case AccoutAttributeType.AccoutAttributeType_HeadIconID:
                 m_attr.sHeadIconID = attr._value_short;
                 break;
             case AccoutAttributeType.AccoutAttributeType_Level:

@@ -4,7 +4,7 @@
 public enum AccoutAttributeType
 {
     AccoutAttributeType_NickName = 1001,
-    AccoutAttributeType_HeadicnID = 2001,
+    AccoutAttributeType_HeadIconID = 2001,
     AccoutAttributeType_Level = 2002,
     AccoutAttributeType_Star = 2003,
     AccoutAttributeType_FirstChargeState = 2004,

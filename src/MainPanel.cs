@@ -1229,7 +1229,7 @@ public class MainPanel : UIPanel
             case (ushort)AccoutAttributeType.AccoutAttributeType_NickName:
                 m_textAccountName.text = msgKV._value_string;
                 break;
-            case (ushort)AccoutAttributeType.AccoutAttributeType_HeadicnID:
+            case (ushort)AccoutAttributeType.AccoutAttributeType_HeadIconID:
                 m_hItem.SetData(AccountInfoMgr.Instance().PlayerID, msgKV._value_short);
                 break;
             case (ushort)AccoutAttributeType.AccoutAttributeType_Level:

@@ -55,7 +55,7 @@ namespace GameServer
                 replies.Add(new attr_change_s2c.Data(new List<kv>
                 {
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_NickName, 0, 0, (string)m_account["name"]),
-                    new kv((ushort)AccoutAttributeType.AccoutAttributeType_HeadicnID, (short)(int)m_account["headicon"], 0, ""),
+                    new kv((ushort)AccoutAttributeType.AccoutAttributeType_HeadIconID, (short)(int)m_account["headicon"], 0, ""),
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Level, (short)(int)m_account["level"], 0, ""),
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Grade, (short)(int)m_account["grade"], 0, ""),
                     new kv((ushort)AccoutAttributeType.AccoutAttributeType_Star, (short)(int)m_account["star"], 0, ""),
