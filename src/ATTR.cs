@@ -10,7 +10,7 @@ public class ATTR
     public short    sIconID;
     public short    sFrameID;
     public sbyte    sFirstChargeState;
-    public int      sMonthCardState;
+    public int      nMonthCardState;
     public short    sLevel;
     public int      nExp;
     public short    sAge;
@@ -22,7 +22,7 @@ public class ATTR
     public int      nCurModifyCost;
     public int      nGold;
     public int      nMoney;
-    public int      nTokey;
+    public int      nToken;
     public int      nHongBao;
     public short    nExchangeTimes;
     public string   strName;
@@ -35,5 +35,5 @@ public class ATTR
     public int      nPlayCounts;
 
     public long     lZDId;
-    public string   sZDName;
+    public string   strZDName;
 }

@@ -54,8 +54,8 @@ public class AccountInfoMgr
 
     public int Token
     {
-        get { return m_attr.nTokey; }
-        set { m_attr.nTokey = value; MoneyChanged(); }
+        get { return m_attr.nToken; }
+        set { m_attr.nToken = value; MoneyChanged(); }
     }
 
     void MoneyChanged()
@@ -168,7 +168,7 @@ public class AccountInfoMgr
             case AccoutAttributeType.AccoutAttributeType_NickName:
                 m_attr.strName = attr._value_string;
                 break;
-            case AccoutAttributeType.AccoutAttributeType_HeadicnID:
+            case AccoutAttributeType.AccoutAttributeType_HeadIconID:
                 m_attr.sHeadIconID = attr._value_short;
                 break;
             case AccoutAttributeType.AccoutAttributeType_Level:

@@ -19,10 +19,10 @@ public class FeastLotteryMgr
     /// not set it again.
     /// </summary>
     private bool      m_bNeedNotice = true;
-    public delegate void TokenChanged(ushort uToken);
+    public delegate void TokenChanged(ushort uTaken);
     public delegate void OnGetTryResult(int nIndex, uint uID, ushort uNum);
     public delegate void ForceUpdate();
-    public TokenChanged  m_eventTokenChanged;
+    public TokenChanged  m_eventTakenChanged;
     public OnGetTryResult m_eventOnGetTryResult;
     public ForceUpdate m_eventForceUpdate;
 
@@ -86,14 +86,14 @@ public class FeastLotteryMgr
     }
 
     /// <summary>
-    /// Despite the parameter name, the value is the new free-draw count stored in m_uTaken.
+    /// The value is the new free-draw count stored in m_uTaken.
     /// </summary>
-    public void TakenChanged(ushort uToken)
+    public void TakenChanged(ushort uTaken)
     {
-        m_uTaken = uToken;
-        if (m_eventTokenChanged != null)
+        m_uTaken = uTaken;
+        if (m_eventTakenChanged != null)
         {
-            m_eventTokenChanged(m_uTaken);
+            m_eventTakenChanged(m_uTaken);
         }
     }
 

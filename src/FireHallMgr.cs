@@ -107,12 +107,12 @@ public class FireHallMgr : MonoBehaviour
     /// Returns 0 when no mode-0 entry is open right now, 2 when one is, and 1 when its window is at
     /// least 86399 seconds long.
     /// </summary>
-    public uint CheckSurvial()
+    public uint CheckSurvival()
     {
         uint uResult = 0;
         foreach (KeyValuePair<ushort, FireActivety> itr in m_dicData)
         {
-            if (itr.Value.uModel == 0 && itr.Value.uStartTime < TimeSynchronization.ServerTimestamp && itr.Value.uEndTime > TimeSynchronization.ServerTimestamp)
+            if (itr.Value.uModel == GameDefine.ROOMTYPE_SHENGCUN && itr.Value.uStartTime < TimeSynchronization.ServerTimestamp && itr.Value.uEndTime > TimeSynchronization.ServerTimestamp)
             {
                 uResult = 2;
                 // The subtraction is uint: a window longer than 86400 seconds wraps to a huge

@@ -929,7 +929,7 @@ public class MainPanel : UIPanel
             }
             // Select-style registration takes only a tag and a check, without a FocusType.
             m_uSurvialHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvial.transform.Find("FocusTag")
-                , FireHallMgr.Instance().CheckSurvial);
+                , FireHallMgr.Instance().CheckSurvival);
 
             if (m_uFireHallID != 0)
             {
@@ -1229,7 +1229,7 @@ public class MainPanel : UIPanel
             case (ushort)AccoutAttributeType.AccoutAttributeType_NickName:
                 m_textAccountName.text = msgKV._value_string;
                 break;
-            case (ushort)AccoutAttributeType.AccoutAttributeType_HeadicnID:
+            case (ushort)AccoutAttributeType.AccoutAttributeType_HeadIconID:
                 m_hItem.SetData(AccountInfoMgr.Instance().PlayerID, msgKV._value_short);
                 break;
             case (ushort)AccoutAttributeType.AccoutAttributeType_Level:
