@@ -264,7 +264,7 @@ namespace GameServer
                     p = new Player { id = req.playerid, name = req.name, clothesid = (short)(int)m_seed["clothes"][m_joins++ % m_seed["clothes"].Count],
                         lifes = (short)(int)m_seed["lifes"] };
                     foreach (JsonData s in m_seed["skins"]) p.skins.Add((int)s);
-                    p.balls.Add(new ball(room.nextId++, F(start["posx"]), F(start["posy"]), F(start["weight"])));
+                    p.balls.Add(new ball(room.nextId++, Float(start["posx"]), Float(start["posy"]), Float(start["weight"])));
                     room.players.Add(p);
                 }
                 Bind(c, room, p);
@@ -308,7 +308,7 @@ namespace GameServer
             else if (msgId == spit_ball_c2s.MSGID)
             {
                 // Each ball loses a spore's weight; the spore lands a little ahead in the spit direction.
-                float spore = F(m_seed["sporeweight"]);
+                float spore = Float(m_seed["sporeweight"]);
                 var elements = new create_element_s2c.Data();
                 var eats = new eat_more_balls_s2c.Data();
                 foreach (spit_ball sb in ((spit_ball_c2s.Data)request).balls)
@@ -386,7 +386,7 @@ namespace GameServer
                 Player p = new Player { id = (ulong)(int)bot["playerid"], name = (string)bot["name"],
                     factionid = (ushort)(int)bot["factionid"], clothesid = (short)(int)bot["clothesid"], lifes = (short)(int)bot["lifes"] };
                 foreach (JsonData s in bot["skins"]) p.skins.Add((int)s);
-                foreach (JsonData b in bot["balls"]) p.balls.Add(new ball(room.nextId++, F(b["posx"]), F(b["posy"]), F(b["weight"])));
+                foreach (JsonData b in bot["balls"]) p.balls.Add(new ball(room.nextId++, Float(b["posx"]), Float(b["posy"]), Float(b["weight"])));
                 room.players.Add(p);
             }
             new Thread(() => Play(room)) { IsBackground = true }.Start();
@@ -408,9 +408,9 @@ namespace GameServer
             Send(c, new create_element_s2c.Data(new List<element_data>(room.elements)));
         }
 
-        static float F(JsonData d)
+        static float Float(JsonData value)
         {
-            return d.IsDouble ? (float)(double)d : (int)d;
+            return value.IsDouble ? (float)(double)value : (int)value;
         }
     }
 }
