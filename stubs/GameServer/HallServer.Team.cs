@@ -101,8 +101,8 @@ namespace GameServer
                 var list = new List<zhandui>();
                 foreach (ulong id in m_attentions)
                 {
-                    zhandui_info i = m_teams[id].info;
-                    list.Add(new zhandui(i.zhanduiid, i.zhanduiname, i.icon, i.leader, i.members, i.maxnum, i.score, (uint)i.attentions, (short)i.rankno));
+                    zhandui_info info = m_teams[id].info;
+                    list.Add(new zhandui(info.zhanduiid, info.zhanduiname, info.icon, info.leader, info.members, info.maxnum, info.score, (uint)info.attentions, (short)info.rankno));
                 }
                 replies.Add(new zhandui_attentions_s2c.Data(list));
             });

@@ -99,8 +99,8 @@ namespace GameServer
         /// </summary>
         IMarshal Message(JsonData entry)
         {
-            Type data = m_protocols[(ushort)(int)entry["msgid"]].GetNestedType("Data");
-            return (IMarshal)JsonMapper.ToObject(entry.ToJson(), data);
+            Type dataType = m_protocols[(ushort)(int)entry["msgid"]].GetNestedType("Data");
+            return (IMarshal)JsonMapper.ToObject(entry.ToJson(), dataType);
         }
 
         /// <summary>
@@ -158,8 +158,8 @@ namespace GameServer
                     p.eatnum += (ushort)e.targetballids.Count;
                     foreach (Player q in room.players)
                     {
-                        int n = q.balls.RemoveAll(b => e.targetballids.Contains(b.ballid));
-                        if (q != p) p.eatplaynum += (ushort)n;
+                        int eaten = q.balls.RemoveAll(b => e.targetballids.Contains(b.ballid));
+                        if (q != p) p.eatplaynum += (ushort)eaten;
                     }
                 }
             }
@@ -308,17 +308,17 @@ namespace GameServer
             else if (msgId == spit_ball_c2s.MSGID)
             {
                 // Each ball loses a spore's weight; the spore lands a little ahead in the spit direction.
-                float spore = Float(m_seed["sporeweight"]);
+                float sporeWeight = Float(m_seed["sporeweight"]);
                 var elements = new create_element_s2c.Data();
                 var eats = new eat_more_balls_s2c.Data();
                 foreach (spit_ball sb in ((spit_ball_c2s.Data)request).balls)
                 {
                     ball b = c.player.balls.Find(x => x.ballid == sb.ballid);
                     if (b == null) continue;
-                    b.weight -= spore;
+                    b.weight -= sporeWeight;
                     float d = (float)Math.Sqrt(b.weight) + 1;
                     elements.elementdata.Add(new element_data(c.room.nextId++, GameDefine.ELEMENT_SPORE,
-                        sb.ballpos.posx + sb.targetballpos.posx * d, sb.ballpos.posy + sb.targetballpos.posy * d, spore));
+                        sb.ballpos.posx + sb.targetballpos.posx * d, sb.ballpos.posy + sb.targetballpos.posy * d, sporeWeight));
                     eats.balls.Add(new eatball_weight(b.ballid, new List<ushort>(), b.weight));
                 }
                 Keep(c.room, elements);

@@ -33,7 +33,7 @@ namespace BestHTTP.JSON
                     return dic;
                 case JsonValueKind.Array:
                     var list = new List<object>();
-                    foreach (JsonElement i in e.EnumerateArray()) list.Add(Convert(i));
+                    foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
                     return list;
                 case JsonValueKind.String: return e.GetString();
                 case JsonValueKind.Number: return e.GetDouble();
