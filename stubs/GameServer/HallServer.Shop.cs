@@ -141,7 +141,7 @@ namespace GameServer
                 var logs = new List<exchangelog>();
                 foreach (JsonData log in m_shopSeed["exchangelog"])
                 {
-                    logs.Add(new exchangelog((float)(int)log["money"], (string)log["code"]));
+                    logs.Add(new exchangelog((int)log["money"], (string)log["code"]));
                 }
                 replies.Add(new exchange_log_s2c.Data(logs));
             });
