@@ -19,15 +19,15 @@ public class RangeCoderTests
         public Encoder(int models)
         {
             probs = new uint[models];
-            for (int i = 0; i < models; i++) probs[i] = 1 << 10;
+            for (int i = 0; i < models; i++) probs[i] = BitDecoder.kBitModelTotal >> 1;
         }
 
         public void EncodeBit(int model, uint bit)
         {
-            uint bound = (range >> 11) * probs[model];
-            if (bit == 0) { range = bound; probs[model] += (2048 - probs[model]) >> 5; }
+            uint bound = (range >> BitDecoder.kNumBitModelTotalBits) * probs[model];
+            if (bit == 0) { range = bound; probs[model] += (BitDecoder.kBitModelTotal - probs[model]) >> 5; }
             else { low += bound; range -= bound; probs[model] -= probs[model] >> 5; }
-            while (range < (1 << 24)) { range <<= 8; ShiftLow(); }
+            while (range < Decoder.kTopValue) { range <<= 8; ShiftLow(); }
         }
 
         void ShiftLow()
