@@ -25,7 +25,7 @@ public class RoomTests : IDisposable
         m_room.Hall = m_hall;
         m_hall.Start();
         AppConst.HttpUrl = m_hall.Url;
-        StandIn.LogMessage += CountNoReceiver;
+        StandIn.LogMessage += CountErrors;
         Stage.Build();
         StandIn.RunFrames(3);
         Click("LoginPanel", "ButtonGuest");
@@ -35,7 +35,7 @@ public class RoomTests : IDisposable
 
     public void Dispose()
     {
-        StandIn.LogMessage -= CountNoReceiver;
+        StandIn.LogMessage -= CountErrors;
         NetworkManager.Instance().DisConnectRoom();
         m_hall.Stop();
         m_room.Stop();
@@ -43,7 +43,7 @@ public class RoomTests : IDisposable
         StandIn.Reset();
     }
 
-    void CountNoReceiver(string message, string stack, LogType type)
+    void CountErrors(string message, string stack, LogType type)
     {
         if (message.Contains("has no receiver"))
             m_noReceiver++;
