@@ -326,12 +326,12 @@ public class MyHongBaoPanel : UIPanel
         {        
             // Only these two attribute keys touch this panel: one updates the balance, the other
             // the remaining-times text.
-            case 3006:
+            case (ushort)AccoutAttributeType.AccoutAttributeType_HongBao:
                 {
                     m_textHongBaoBi.text = AccountInfoMgr.Instance().m_attr.nHongBao.ToString();
                 }
                 break;
-            case 2009:
+            case (ushort)AccoutAttributeType.AccoutAttributeType_ExchangeTimes:
                 {
                     Protohbexchange data = Singleton<ProtoManager>.instance.ProtoHbExchangeTable.get(1);
                     m_textTimes.text = AccountInfoMgr.Instance().m_attr.nExchangeTimes + "/" + data.maxtimes;

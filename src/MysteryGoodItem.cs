@@ -178,15 +178,15 @@ public class MysteryGoodItem : MonoBehaviour
         {
             // Types 1 to 3 are account currencies with no owned-amount label; any other type
             // counts bag items and shows "(n)" only when nonzero.
-            case 1:
+            case (ushort)PriceType.PriceType_Money:
                 m_nHaveMoneyAmount = AccountInfoMgr.Instance().Money;
                 m_textHaveMoneyAmount.text = string.Empty;
                 break;
-            case 2:
+            case (ushort)PriceType.PriceType_Gold:
                 m_nHaveMoneyAmount = AccountInfoMgr.Instance().Gold;
                 m_textHaveMoneyAmount.text = string.Empty;
                 break;
-            case 3:
+            case (ushort)PriceType.PriceType_Token:
                 m_nHaveMoneyAmount = AccountInfoMgr.Instance().Token;
                 m_textHaveMoneyAmount.text = string.Empty;
                 break;

@@ -252,7 +252,7 @@ public class MysteryStorePanel : UIPanel
         {
             // Only currency type 2 leads to the recharge prompt; other shortages just show a
             // notice.
-            if (m_moneyType == 2)
+            if (m_moneyType == (int)PriceType.PriceType_Gold)
             {
                 m_tfChargeSurePanel.transform.gameObject.SetActive(true);
             }
@@ -312,21 +312,21 @@ public class MysteryStorePanel : UIPanel
 
     private bool HaveEnoughMoney()
     {
-        if (m_moneyType == 1)
+        if (m_moneyType == (int)PriceType.PriceType_Money)
         {
             if (AccountInfoMgr.Instance().Money >= m_uMoneyAmount)
             {
                 return true;
             }
         }
-        else if (m_moneyType == 2)
+        else if (m_moneyType == (int)PriceType.PriceType_Gold)
         {
             if (AccountInfoMgr.Instance().Gold >= m_uMoneyAmount)
             {
                 return true;
             }
         }
-        else if (m_moneyType == 3)
+        else if (m_moneyType == (int)PriceType.PriceType_Token)
         {
             if (AccountInfoMgr.Instance().Token >= m_uMoneyAmount)
             {

@@ -120,8 +120,8 @@ public class PiFuPanel : SubPanel
     }
     bool CheckExtendNotice()
     {
-        List<int> idlist = ItemsMgr.Instance().GetCanSynthesisWithType(1);
-        List<int> idlistup = ItemsMgr.Instance().GetCanEvolutionWithType(1);
+        List<int> idlist = ItemsMgr.Instance().GetCanSynthesisWithType((int)ItemTypeMode.ItemTypeMode_Item);
+        List<int> idlistup = ItemsMgr.Instance().GetCanEvolutionWithType((int)ItemTypeMode.ItemTypeMode_Item);
         if (idlist.Count != 0||idlistup.Count!=0)
             return true;
         else
