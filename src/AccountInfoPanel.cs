@@ -219,7 +219,7 @@ public class AccountInfoPanel : MonoBehaviour
 
     void AddChildPanel<T>(string strPanelName) where T:Component
     {
-        GameObject prefabPanel = Instantiate(Resources.Load(strPanelName) as GameObject) as GameObject;
+        GameObject prefabPanel = Instantiate(Resources.Load(strPanelName) as GameObject);
         prefabPanel.AddComponent<T>();
         Vector3 posLocal = prefabPanel.transform.localPosition;
         Vector3 posScale = prefabPanel.transform.localScale;

@@ -103,7 +103,7 @@ public class FeastActivityPanel : UIPanel
     // A row of a feast's rewards, made from the list's hidden first row.
     void AddRow(Transform tfList, ushort nType, int nID, string strNeed, eActiveItemState eState)
     {
-        GameObject go = Instantiate(tfList.GetChild(0).gameObject) as GameObject;
+        GameObject go = Instantiate(tfList.GetChild(0).gameObject);
         go.transform.SetParent(tfList);
         go.SetActive(true);
         go.transform.Find("Text").GetComponent<Text>().text = strNeed;

@@ -310,7 +310,7 @@ public class MyHongBaoPanel : UIPanel
 
     private HBExchangeItem GetExChangeItem()
     {
-        GameObject go = GameObject.Instantiate(m_tfTemplate.gameObject) as GameObject;
+        GameObject go = GameObject.Instantiate(m_tfTemplate.gameObject);
         go.SetActive(true);
         go.transform.SetParent(m_tfParent, false);
         // SetParent with false keeps local values, so the template's scale is copied explicitly to

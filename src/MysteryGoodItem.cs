@@ -128,7 +128,7 @@ public class MysteryGoodItem : MonoBehaviour
                     {
                         return;
                     }
-                    iconImage.sprite = Sprite.Create(tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f));
+                    iconImage.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 });
             // The icon is shown straight away; the sprite is set only when the load callback
             // supplies a Texture2D.

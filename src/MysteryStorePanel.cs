@@ -203,7 +203,7 @@ public class MysteryStorePanel : UIPanel
                 {
                     return;
                 }
-                iconImage.sprite = Sprite.Create(tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f));
+                iconImage.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             });
             iconImage.gameObject.SetActive(true);
         }

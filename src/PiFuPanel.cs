@@ -145,7 +145,7 @@ public class PiFuPanel : SubPanel
    /// <returns></returns>
     PiFuContainer NewContainer()
     {
-        GameObject newObj = GameObject.Instantiate(m_objPifu as GameObject) as GameObject;
+        GameObject newObj = GameObject.Instantiate(m_objPifu as GameObject);
         PiFuContainer newIcon = newObj.AddComponent<PiFuContainer>();
         newIcon.transform.SetParent(m_tfContainerParent);
         newIcon.transform.localScale = Vector3.one;
@@ -254,7 +254,7 @@ public class PiFuPanel : SubPanel
     }
     void InitData()
     {
-        m_nLastShowType = (ePiFuType)m_nShowType;
+        m_nLastShowType = m_nShowType;
 
         //添加未拥有皮肤  所有皮肤原型
         Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_nShowType);
