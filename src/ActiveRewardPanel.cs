@@ -95,8 +95,7 @@ public class ActiveRewardPanel : UIPanel
         }
 
         m_textInfo.text = m_ptData.gossip;
-        string strLimit = string.Format("每日活跃度达到{0:d}可领取", m_ptData.activevlue);
-        m_textLimit.text = strLimit;
+        m_textLimit.text = string.Format("每日活跃度达到{0:d}可领取", m_ptData.activevlue);
         m_textActiveValue.text = DailyMissonMgr.Instance().GetActiveValue().ToString();
 
         switch (m_eState)

@@ -1156,8 +1156,7 @@ public class MainPanel : UIPanel
 
     void RefreshSevenLand()
     {
-        bool bActive = SevenLandMgr.Instance().IsActiveTime();
-        m_btnSevenland.gameObject.SetActive(bActive);
+        m_btnSevenland.gameObject.SetActive(SevenLandMgr.Instance().IsActiveTime());
     }
 
     void OnAddActivityBox(ushort uSlot)

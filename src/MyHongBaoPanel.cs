@@ -316,8 +316,7 @@ public class MyHongBaoPanel : UIPanel
         // SetParent with false keeps local values, so the template's scale is copied explicitly to
         // match.
         go.transform.localScale = m_tfTemplate.localScale;
-        HBExchangeItem comp = go.AddComponent<HBExchangeItem>();
-        return comp;
+        return go.AddComponent<HBExchangeItem>();
     }
 
     private void OnAttrChange(msg_class.kv msgKV)

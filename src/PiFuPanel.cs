@@ -249,8 +249,7 @@ public class PiFuPanel : SubPanel
         }
         if (ps2 == null) return -1;
 
-        int ret = ps1.sortid.CompareTo(ps2.sortid);
-        return ret;
+        return ps1.sortid.CompareTo(ps2.sortid);
     }
     void InitData()
     {

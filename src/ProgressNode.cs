@@ -52,8 +52,7 @@ public class ProgressNode : MonoBehaviour
                 }
                 Texture2D tex = br.m_resObj as Texture2D;
                 // Builds a sprite spanning the whole texture with its pivot at the centre.
-                Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-                m_img.sprite = sp;
+                m_img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             });
     }
 
