@@ -219,16 +219,16 @@ public class AccountInfoPanel : MonoBehaviour
 
     void AddChildPanel<T>(string strPanelName) where T:Component
     {
-        GameObject prefabPanel = Instantiate(Resources.Load(strPanelName) as GameObject);
-        prefabPanel.AddComponent<T>();
-        Vector3 posLocal = prefabPanel.transform.localPosition;
-        Vector3 posScale = prefabPanel.transform.localScale;
-        Vector3 posEuler = prefabPanel.transform.localEulerAngles;
-        prefabPanel.transform.SetParent(m_tfParent);
-        prefabPanel.transform.localScale = posScale;
-        prefabPanel.transform.localPosition = posLocal;
-        prefabPanel.transform.localEulerAngles = posEuler;
-        prefabPanel.SetActive(false);
+        GameObject goPanel = Instantiate(Resources.Load(strPanelName) as GameObject);
+        goPanel.AddComponent<T>();
+        Vector3 posLocal = goPanel.transform.localPosition;
+        Vector3 vecScale = goPanel.transform.localScale;
+        Vector3 vecEuler = goPanel.transform.localEulerAngles;
+        goPanel.transform.SetParent(m_tfParent);
+        goPanel.transform.localScale = vecScale;
+        goPanel.transform.localPosition = posLocal;
+        goPanel.transform.localEulerAngles = vecEuler;
+        goPanel.SetActive(false);
     }
 
     /// <summary>

@@ -34,8 +34,8 @@ public class AutoCD : MonoBehaviour {
 		if( !m_bCD ) {
 			return;
 		}
-		float fDelaTime = Time.realtimeSinceStartup - m_fCDTime;
-		if( fDelaTime > fCD ) {
+		float fDeltaTime = Time.realtimeSinceStartup - m_fCDTime;
+		if( fDeltaTime > fCD ) {
 			EndCD();
 		}
 	}

@@ -31,13 +31,13 @@ public class FireChangeRecordPanel : UIPanel
         }
     }
 
-    public void RefreshData(List<FireChangeRecord> listFR)
+    public void RefreshData(List<FireChangeRecord> listRecord)
     {
-        string str = string.Empty;
-        foreach (FireChangeRecord fr in listFR)
+        string strRecords = string.Empty;
+        foreach (FireChangeRecord record in listRecord)
         {
-            str += fr.uChangeCode + "  " + fr.dMoney + "元\n";
+            strRecords += record.uChangeCode + "  " + record.dMoney + "元\n";
         }
-        m_textRecords.text = str;
+        m_textRecords.text = strRecords;
     }
 }

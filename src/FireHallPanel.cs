@@ -43,14 +43,14 @@ public class FireHallPanel : UIPanel
 
     void Refresh()
     {
-        string str = string.Empty;
-        foreach (FireActivety fa in FireHallMgr.Instance().GetAllData().Values)
+        string strTimes = string.Empty;
+        foreach (FireActivety activity in FireHallMgr.Instance().GetAllData().Values)
         {
-            if (fa.uModel == m_nModel)
+            if (activity.uModel == m_nModel)
             {
-                str += GameDefine.GetDateTime(fa.uStartTime) + " - " + GameDefine.GetDateTime(fa.uEndTime) + "\n";
+                strTimes += GameDefine.GetDateTime(activity.uStartTime) + " - " + GameDefine.GetDateTime(activity.uEndTime) + "\n";
             }
         }
-        m_textTime.text = str;
+        m_textTime.text = strTimes;
     }
 }

@@ -254,10 +254,10 @@ public class MainPanel : UIPanel
 
         // SetUp is optional in the prefab, so it is null-checked. Every other path here must
         // exist, or GetComponent throws.
-        Transform trans = base.transform.Find("ExCtrl/parent/bg/SetUp");
-        if (trans != null)
+        Transform tfSetUp = base.transform.Find("ExCtrl/parent/bg/SetUp");
+        if (tfSetUp != null)
         {
-            Button btnSetUp = trans.GetComponent<Button>();
+            Button btnSetUp = tfSetUp.GetComponent<Button>();
             btnSetUp.onClick.AddListener(OnClickSetUp);
         }
 
@@ -372,9 +372,9 @@ public class MainPanel : UIPanel
 
         {
             
-            server server = ServerMsgMgr.Instance().ServerList[m_nCurSelect];
+            server serverInfo = ServerMsgMgr.Instance().ServerList[m_nCurSelect];
             
-            ServerMsgMgr.Instance().ConnectServer(server.serverip, server.port, OnConnect);
+            ServerMsgMgr.Instance().ConnectServer(serverInfo.serverip, serverInfo.port, OnConnect);
             GameLoadingPanel.Instance().SetEnable(true);
             MainPanel.Instance().SetEnable(false);
             
@@ -456,10 +456,10 @@ public class MainPanel : UIPanel
         }
 
             
-        Dictionary<int,Protomaskingword> dict =  Singleton<ProtoManager>.instance.ProtoMaskwordTable.get();
-        foreach( var pr in dict)
+        Dictionary<int,Protomaskingword> dictMaskWord =  Singleton<ProtoManager>.instance.ProtoMaskwordTable.get();
+        foreach( var kvWord in dictMaskWord)
         {
-            if (strName.Contains(pr.Value.word))
+            if (strName.Contains(kvWord.Value.word))
             {
                 return false;
             }
@@ -728,14 +728,14 @@ public class MainPanel : UIPanel
     /// </summary>
     void OnClickRandomName()
     {
-        Dictionary<int,Protothird_name> f =    Singleton<ProtoManager>.instance.ProtoThirdNameTable.get();
-        int nf = f.Count - 1;
-        int nRand1 = UnityEngine.Random.Range(1, nf);
-        int nRand2 = UnityEngine.Random.Range(1, nf);
-        Dictionary<int, Protosecond_name> s = Singleton<ProtoManager>.instance.ProtoSecondNameTable.get();
-        int ns = s.Count - 1;
-        int nRand3 = UnityEngine.Random.Range(1, ns);
-        string strRandName = f[nRand1].name + s[nRand3].name + f[nRand2].name;
+        Dictionary<int,Protothird_name> dictThirdName =    Singleton<ProtoManager>.instance.ProtoThirdNameTable.get();
+        int nThirdMax = dictThirdName.Count - 1;
+        int nRand1 = UnityEngine.Random.Range(1, nThirdMax);
+        int nRand2 = UnityEngine.Random.Range(1, nThirdMax);
+        Dictionary<int, Protosecond_name> dictSecondName = Singleton<ProtoManager>.instance.ProtoSecondNameTable.get();
+        int nSecondMax = dictSecondName.Count - 1;
+        int nRand3 = UnityEngine.Random.Range(1, nSecondMax);
+        string strRandName = dictThirdName[nRand1].name + dictSecondName[nRand3].name + dictThirdName[nRand2].name;
         m_inputCtrl.text = strRandName;
         AccountInfoMgr.Instance().RoomName = strRandName;
     }
@@ -1088,20 +1088,20 @@ public class MainPanel : UIPanel
         // Options are rebuilt on every enable, in ServerList order. Dropdown indices therefore
         // equal ServerList indices.
         m_dpCtrl.ClearOptions();
-        List<string> ldd = new List<string>();
-        var  list    = ServerMsgMgr.Instance().ServerList;
+        List<string> listServerName = new List<string>();
+        var  listServer    = ServerMsgMgr.Instance().ServerList;
         // 默认加载第一个服务器
-        for (int i = 0; i < list.Count; ++i)
+        for (int i = 0; i < listServer.Count; ++i)
         {
-            ldd.Add(list[i].servername);
+            listServerName.Add(listServer[i].servername);
         }
         
-        m_dpCtrl.AddOptions(ldd);
+        m_dpCtrl.AddOptions(listServerName);
         // The caption is only set when the list has entries. An empty list leaves the dropdown
         // blank.
-        if (list.Count>0)
+        if (listServer.Count>0)
         {
-            m_dpCtrl.itemText.text = ldd[0];
+            m_dpCtrl.itemText.text = listServerName[0];
         }
         var activityBox = AccountInfoMgr.Instance().GetActivityBoxSlotList();
         if (AccountInfoMgr.Instance().m_attr.sFirstChargeState == 2 )
@@ -1187,12 +1187,12 @@ public class MainPanel : UIPanel
         {
             ResLoadMgr.Instance().LoadRes(protograde.icon, BundleResType.BundleResType_Icon, delegate(BundleRes br)
                 {
-                    Texture2D t = br.m_resObj as Texture2D;
-                    if (t == null)
+                    Texture2D tex = br.m_resObj as Texture2D;
+                    if (tex == null)
                     {
                         return;
                     }
-                m_imgGradeIcon.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+                m_imgGradeIcon.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 m_imgGradeIcon.gameObject.SetActive(true);
             });
         }

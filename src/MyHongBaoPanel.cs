@@ -276,9 +276,9 @@ public class MyHongBaoPanel : UIPanel
         Protohbexchange data = Singleton<ProtoManager>.instance.ProtoHbExchangeTable.get(1);
         m_textTimes.text = AccountInfoMgr.Instance().m_attr.nExchangeTimes + "/" + data.maxtimes;
         RectTransform rectParent = m_tfParent.GetComponent<RectTransform>();
-        Vector2 vector = rectParent.sizeDelta;
-        vector.x = data.stall.Count * Item_Width;
-        rectParent.sizeDelta = vector;
+        Vector2 vecSize = rectParent.sizeDelta;
+        vecSize.x = data.stall.Count * Item_Width;
+        rectParent.sizeDelta = vecSize;
         m_tfParent.localPosition = Vector3.zero;
         m_strUrl = data.urlhelp;
 

@@ -54,12 +54,12 @@ public class PiFuPanel : SubPanel
         for(int i=0;i<5;i++)
         {
            var tog = transform.Find("title/tg"+i).GetComponent<Toggle>();
-           int nLocal = i + 1;
+           int nType = i + 1;
             tog.onValueChanged.AddListener((bool bSelect)=>
                 {
                     if(bSelect)
                     {
-                        m_nShowType = (ePiFuType)nLocal;
+                        m_nShowType = (ePiFuType)nType;
                     }
                    
                     // Refreshes even when a toggle turns off, but since m_nShowType is unchanged
@@ -120,9 +120,9 @@ public class PiFuPanel : SubPanel
     }
     bool CheckExtendNotice()
     {
-        List<int> idlist = ItemsMgr.Instance().GetCanSynthesisWithType((int)ItemTypeMode.ItemTypeMode_Item);
-        List<int> idlistup = ItemsMgr.Instance().GetCanEvolutionWithType((int)ItemTypeMode.ItemTypeMode_Item);
-        if (idlist.Count != 0||idlistup.Count!=0)
+        List<int> listSynthesis = ItemsMgr.Instance().GetCanSynthesisWithType((int)ItemTypeMode.ItemTypeMode_Item);
+        List<int> listEvolution = ItemsMgr.Instance().GetCanEvolutionWithType((int)ItemTypeMode.ItemTypeMode_Item);
+        if (listSynthesis.Count != 0||listEvolution.Count!=0)
             return true;
         else
             return false;
@@ -272,26 +272,26 @@ public class PiFuPanel : SubPanel
         }
 
         //添加未拥有皮肤 
-        List<Protoskin> tMallItemList = new List<Protoskin>();
+        List<Protoskin> listSkin = new List<Protoskin>();
         var it = data.GetEnumerator();
 
         while (it.MoveNext())
         {
             if (!IsNeedShow(it.Current.Value.id)) continue;
             
-            tMallItemList.Add(it.Current.Value);
+            listSkin.Add(it.Current.Value);
         }
 
-        tMallItemList.Sort(new Comparison<Protoskin>(CompareByID));
+        listSkin.Sort(new Comparison<Protoskin>(CompareByID));
 
-        for (int i = 0; i < tMallItemList.Count;i++ )
+        for (int i = 0; i < listSkin.Count;i++ )
         {
             if(nNum>=nMax)
             {
 
                 PiFuContainer newItem = NewContainer();
                 newItem.SetEnable(true);
-                newItem.SetData(tMallItemList[i]);
+                newItem.SetData(listSkin[i]);
                 newItem.SetIndexPos(nNum);
                 m_listItem.Add(newItem);
             }
@@ -299,18 +299,18 @@ public class PiFuPanel : SubPanel
             {
                 PiFuContainer oldItem = m_listItem[nNum];
                 oldItem.SetEnable(true);
-                oldItem.SetData(tMallItemList[i]);
+                oldItem.SetData(listSkin[i]);
             }
 
             nNum++;
         }
         //计算高度
         RectTransform rectTransform = m_tfContainerParent.transform.GetComponent<RectTransform>();
-        Vector2 v = rectTransform.sizeDelta;
+        Vector2 vecSize = rectTransform.sizeDelta;
         // Rows hold four items at 530 units each, rounding up; e.g. 9 items give 9/4 = 2 plus 1
         // for the remainder, so 3 rows and 1590 units.
-        v.y = (nNum / 4 + (nNum%4==0?0:1)) * 530;
-        rectTransform.sizeDelta = v;
+        vecSize.y = (nNum / 4 + (nNum%4==0?0:1)) * 530;
+        rectTransform.sizeDelta = vecSize;
         m_tfContainerParent.localPosition = Vector3.zero;
 
     }

@@ -30,10 +30,10 @@ public class ProgressNode : MonoBehaviour
         
     }
 
-    public void SetData(int i)
+    public void SetData(int nIndex)
     {
-        // Reward table IDs are 1-based, so node index i reads entry i + 1.
-        m_ptData = Singleton<ProtoManager>.instance.ProtoActRewardTable.get(i+1);
+        // Reward table IDs are 1-based, so node index nIndex reads entry nIndex + 1.
+        m_ptData = Singleton<ProtoManager>.instance.ProtoActRewardTable.get(nIndex+1);
         Refresh();
     }
 
