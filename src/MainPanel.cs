@@ -230,7 +230,7 @@ public class MainPanel : UIPanel
 
         //Extend7
         m_btnE7 = base.transform.Find("ButtonExtend3").GetComponent<Button>();
-        m_btnE7.onClick.AddListener(OnClickEntend7);
+        m_btnE7.onClick.AddListener(OnClickExtend7);
 
         //SevenLandButton
         m_btnSevenland = base.transform.Find("ButtonSevenLand").GetComponent<Button>();
@@ -686,7 +686,7 @@ public class MainPanel : UIPanel
         BuyGoldPanel.Instance().SetEnable(true);
     }
 
-    void OnClickEntend7()
+    void OnClickExtend7()
     {
         DalyActivityPanel.Instance().SetEnable(true);
     }
