@@ -27,7 +27,7 @@ public class MainPanel : UIPanel
     /// both read it.
     /// </summary>
     int m_nCurSelect = 0;
-    Text m_LevelNum;
+    Text m_textLevelNum;
     Text m_textMoney;
     Text m_textGold;
     Text m_textToken;
@@ -269,7 +269,7 @@ public class MainPanel : UIPanel
 
         m_imgGradeIcon = base.transform.FindChild("ButtonInfo/GradeIcon").GetComponent<Image>();
         m_imgGradeIcon.gameObject.SetActive(false);
-        m_LevelNum = base.transform.Find("ButtonInfo/Icon/GradeImage/GradeNum").GetComponent<Text>();
+        m_textLevelNum = base.transform.Find("ButtonInfo/Icon/GradeImage/GradeNum").GetComponent<Text>();
 
         m_inputCtrl = base.transform.FindChild("one/InputField").GetComponent<InputField>();
         m_inputCtrl.onValueChanged.AddListener(OnNameChange);
@@ -1181,7 +1181,7 @@ public class MainPanel : UIPanel
             Debug.LogWarning("Get sGrade is 0 and modify to 1");
             return;
         }
-        m_LevelNum.text = AccountInfoMgr.Instance().m_attr.sLevel.ToString();
+        m_textLevelNum.text = AccountInfoMgr.Instance().m_attr.sLevel.ToString();
         Protograde protograde = Singleton<ProtoManager>.instance.ProtoGradeTable.get(sGrade);
         if (protograde != null)
         {
