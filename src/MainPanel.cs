@@ -52,7 +52,7 @@ public class MainPanel : UIPanel
     Button m_btnTotalExUp;
     Button m_btnSevenland;
     Button m_btnActivty;
-    Button m_btnRela;
+    Button m_btnRelation;
     Button m_btnCharmActivty;
     Button m_btnNewGift;
 
@@ -170,8 +170,8 @@ public class MainPanel : UIPanel
         facescoreButton.onClick.AddListener(OnClickFaceScore);
 
         //RelationButton
-        m_btnRela = base.transform.Find("ButtonRelation").GetComponent<Button>();
-        m_btnRela.onClick.AddListener(OnClickRelation);
+        m_btnRelation = base.transform.Find("ButtonRelation").GetComponent<Button>();
+        m_btnRelation.onClick.AddListener(OnClickRelation);
 
         //RankButton
         var rankButton = base.transform.Find("ButtonRank").GetComponent<Button>();
@@ -962,7 +962,7 @@ public class MainPanel : UIPanel
                 FocusMgr.Instance().RemoveFocusNotice(m_uRelationID);
                 m_uRelationID = 0;
             }
-            m_uRelationID = FocusMgr.Instance().RegisterFocusNotice(m_btnRela.transform.Find("FocusTag"), RelationshipMgr.Instance().CheckNew, FocusType.eFocusType_RedDot);
+            m_uRelationID = FocusMgr.Instance().RegisterFocusNotice(m_btnRelation.transform.Find("FocusTag"), RelationshipMgr.Instance().CheckNew, FocusType.eFocusType_RedDot);
 
             //SevenLand
             if (m_uSevenLandID != 0)
