@@ -57,7 +57,7 @@ public class MainPanel : UIPanel
     Button m_btnNewGift;
 
     Button m_btnZD;
-    Button m_btnSurvial;
+    Button m_btnSurvival;
     Button m_btnFireHall;
     Button m_btnGroup;
     Button m_btnZDFire;
@@ -72,7 +72,7 @@ public class MainPanel : UIPanel
     uint m_uMailID = 0;
     uint m_uFireHallID = 0;
     uint m_uFireHallGuideID = 0;
-    uint m_uSurvialHallID = 0;
+    uint m_uSurvivalHallID = 0;
     uint m_uChargeID = 0;
     uint m_uTotalId = 0;
     uint m_uLimitBuyID = 0;
@@ -150,9 +150,9 @@ public class MainPanel : UIPanel
         infobutton.onClick.AddListener(OnClickInfo);
 
         //ButtonZD
-        m_btnSurvial = base.transform.Find("one/ButtonSurvivalMode").GetComponent<Button>();
-        m_btnSurvial.onClick.AddListener(OnClickSurvial);
-        m_btnSurvial.gameObject.SetActive(true);
+        m_btnSurvival = base.transform.Find("one/ButtonSurvivalMode").GetComponent<Button>();
+        m_btnSurvival.onClick.AddListener(OnClickSurvival);
+        m_btnSurvival.gameObject.SetActive(true);
 
         m_btnFireHall = base.transform.Find("one/ButtonFireHall").GetComponent<Button>();
         m_btnFireHall.onClick.AddListener(OnClickFireHall);
@@ -578,7 +578,7 @@ public class MainPanel : UIPanel
     /// Both hall buttons open the same panel. The argument picks the mode: 0 for survival, 1 for
     /// fire hall.
     /// </summary>
-    void OnClickSurvial()
+    void OnClickSurvival()
     {
         FireHallPanel.Instance().RefreshData(0);
     }
@@ -922,13 +922,13 @@ public class MainPanel : UIPanel
 
             // The timed modes' badges answer from their times, asked for on each entry to the hall.
             FireHallMgr.Instance().RequestFireData();
-            if (m_uSurvialHallID != 0)
+            if (m_uSurvivalHallID != 0)
             {
-                FocusMgr.Instance().RemoveFocusNotice(m_uSurvialHallID);
-                m_uSurvialHallID = 0;
+                FocusMgr.Instance().RemoveFocusNotice(m_uSurvivalHallID);
+                m_uSurvivalHallID = 0;
             }
             // Select-style registration takes only a tag and a check, without a FocusType.
-            m_uSurvialHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvial.transform.Find("FocusTag")
+            m_uSurvivalHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvival.transform.Find("FocusTag")
                 , FireHallMgr.Instance().CheckSurvial);
 
             if (m_uFireHallID != 0)
@@ -1032,7 +1032,7 @@ public class MainPanel : UIPanel
             FocusMgr.Instance().RemoveFocusNotice(m_uDiscountID);
             FocusMgr.Instance().RemoveFocusNotice(m_uChargeID);
             FocusMgr.Instance().RemoveFocusNotice(m_uRelationID);
-            FocusMgr.Instance().RemoveFocusNotice(m_uSurvialHallID);
+            FocusMgr.Instance().RemoveFocusNotice(m_uSurvivalHallID);
             FocusMgr.Instance().RemoveFocusNotice(m_uVipID);
             FocusMgr.Instance().RemoveFocusNotice(m_uSevenLandID);
             FocusMgr.Instance().RemoveFocusNotice(m_uFeastActiveID);
@@ -1052,7 +1052,7 @@ public class MainPanel : UIPanel
             m_uDiscountID = 0;
             m_uChargeID = 0;
             m_uRelationID = 0;
-            m_uSurvialHallID = 0;
+            m_uSurvivalHallID = 0;
             m_uVipID = 0;
             m_uSevenLandID = 0;
             m_uFeastActiveID = 0;
