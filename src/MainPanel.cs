@@ -51,9 +51,9 @@ public class MainPanel : UIPanel
     Button m_btnTotalExDown;
     Button m_btnTotalExUp;
     Button m_btnSevenland;
-    Button m_btnActivty;
+    Button m_btnActivity;
     Button m_btnRelation;
-    Button m_btnCharmActivty;
+    Button m_btnCharmActivity;
     Button m_btnNewGift;
 
     Button m_btnZD;
@@ -236,8 +236,8 @@ public class MainPanel : UIPanel
         m_btnSevenland = base.transform.Find("ButtonSevenLand").GetComponent<Button>();
         m_btnSevenland.onClick.AddListener(OnClickSevenland);
 
-        m_btnCharmActivty = base.transform.Find("ButtonCharmActivity").GetComponent<Button>();
-        m_btnCharmActivty.onClick.AddListener(OnClickCharmActivty);
+        m_btnCharmActivity = base.transform.Find("ButtonCharmActivity").GetComponent<Button>();
+        m_btnCharmActivity.onClick.AddListener(OnClickCharmActivity);
 
         m_btnNewGift = base.transform.Find("Buttonactivity").GetComponent<Button>();
         m_btnNewGift.onClick.AddListener(OnClickNewGift);
@@ -598,7 +598,7 @@ public class MainPanel : UIPanel
         OrganizePanel.Instance().SetEnable(true);
     }
 
-    void OnClickActivty()
+    void OnClickActivity()
     {
         ServerMsgMgr.Instance().OpenBox(GameDefine.ACTIVITY_BOX_SLOT);
     }
@@ -691,7 +691,7 @@ public class MainPanel : UIPanel
         DalyActivityPanel.Instance().SetEnable(true);
     }
 
-    void OnClickCharmActivty()
+    void OnClickCharmActivity()
     {
         FeastActivityPanel.Instance().SetEnable(true);
     }
@@ -977,7 +977,7 @@ public class MainPanel : UIPanel
                 FocusMgr.Instance().RemoveFocusNotice(m_uFeastActiveID);
                 m_uFeastActiveID = 0;
             }
-            m_uFeastActiveID = FocusMgr.Instance().RegisterFocusNotice(m_btnCharmActivty.transform.Find("FocusTag"), CheckFeastActive, FocusType.eFocusType_RedDot);
+            m_uFeastActiveID = FocusMgr.Instance().RegisterFocusNotice(m_btnCharmActivity.transform.Find("FocusTag"), CheckFeastActive, FocusType.eFocusType_RedDot);
 
             if (m_uDayActiveID != 0)
             {
@@ -1135,21 +1135,21 @@ public class MainPanel : UIPanel
 
         RefreshSevenLand();
 
-        RefreshFeastActivety();
+        RefreshFeastActivity();
     }
 
     /// <summary>
     /// The button shows while any of the three feast activities is in its time window.
     /// </summary>
-    void RefreshFeastActivety()
+    void RefreshFeastActivity()
     {
         if(FeastChargeMgr.Instance().IsActiveInTime() || FeastCostMgr.Instance().IsActiveInTime() || FeastLotteryMgr.Instance().IsActiveInTime())
         {
-            m_btnCharmActivty.gameObject.SetActive(true);
+            m_btnCharmActivity.gameObject.SetActive(true);
         }
         else
         {
-            m_btnCharmActivty.gameObject.SetActive(false);
+            m_btnCharmActivity.gameObject.SetActive(false);
         }
 
     }
