@@ -19,8 +19,8 @@ public class PiFuPanel : SubPanel
     //////////////////////////////////////////////////////////////////////////
     // 皮肤类型选择
     //////////////////////////////////////////////////////////////////////////
-    ePiFuType m_nShowType = ePiFuType.ePiFuType_None;
-    ePiFuType m_nLastShowType = ePiFuType.ePiFuType_None;
+    ePiFuType m_eShowType = ePiFuType.ePiFuType_None;
+    ePiFuType m_eLastShowType = ePiFuType.ePiFuType_None;
     Transform m_tfContainerParent;
     Transform m_tfNormalView;
     UnityEngine.Object m_objPifu;
@@ -59,10 +59,10 @@ public class PiFuPanel : SubPanel
                 {
                     if(bSelect)
                     {
-                        m_nShowType = (ePiFuType)nType;
+                        m_eShowType = (ePiFuType)nType;
                     }
                    
-                    // Refreshes even when a toggle turns off, but since m_nShowType is unchanged
+                    // Refreshes even when a toggle turns off, but since m_eShowType is unchanged
                     // by the deselect, RefreshPanel takes the UpdateData path.
                     RefreshPanel();
                  
@@ -105,8 +105,8 @@ public class PiFuPanel : SubPanel
 
         // Clearing the last type forces the next RefreshPanel to rebuild through InitData instead
         // of only updating items.
-        m_nLastShowType = ePiFuType.ePiFuType_None;
-        if(m_nShowType == ePiFuType.ePiFuType_None)
+        m_eLastShowType = ePiFuType.ePiFuType_None;
+        if(m_eShowType == ePiFuType.ePiFuType_None)
         {
             //默认显示坦克
             m_listTog[0].isOn = true;
@@ -157,7 +157,7 @@ public class PiFuPanel : SubPanel
 
         // A changed category rebuilds the whole list; the same category only rebinds the existing
         // containers.
-        if (m_nShowType != m_nLastShowType)
+        if (m_eShowType != m_eLastShowType)
         {
             InitData();
         }
@@ -253,10 +253,10 @@ public class PiFuPanel : SubPanel
     }
     void InitData()
     {
-        m_nLastShowType = m_nShowType;
+        m_eLastShowType = m_eShowType;
 
         //添加未拥有皮肤  所有皮肤原型
-        Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_nShowType);
+        Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_eShowType);
 
         // Containers are pooled: all are hidden first, then reused by index, and new ones are
         // created only past the pool size.
