@@ -9,7 +9,7 @@ using System;
 /// </summary>
 public class MysteryGoodItem : MonoBehaviour
 {
-    private Button m_btnCharge;			// 购买按钮
+    private Button m_btnBuy;			// 购买按钮
     private Image m_imgMoneyIcon;		// 购买所用货币
     private Text m_textMoneyAmount;		// 货币数量
     private Text m_textBuyText;			// 按钮文字
@@ -25,10 +25,10 @@ public class MysteryGoodItem : MonoBehaviour
 
     void Awake()
     {
-        m_btnCharge = transform.Find("BtnBuy").GetComponent<Button>();
-        m_btnCharge.onClick.AddListener(BuyGood);
+        m_btnBuy = transform.Find("BtnBuy").GetComponent<Button>();
+        m_btnBuy.onClick.AddListener(BuyGood);
         // Stays disabled until Refresh has received the bought-items list and set the real state.
-        m_btnCharge.interactable = false;
+        m_btnBuy.interactable = false;
         m_textBuyText = transform.Find("BtnBuy/Text").GetComponent<Text>();
 
         m_imgMoneyIcon = transform.Find("Money/MoneyIcon").GetComponent<Image>();
@@ -144,12 +144,12 @@ public class MysteryGoodItem : MonoBehaviour
         if (buyShopIds.Contains(m_shopId))
         {
             m_textBuyText.text = "已购买";
-            m_btnCharge.interactable = false;
+            m_btnBuy.interactable = false;
         }
         else
         {
             m_textBuyText.text = "购买";
-            m_btnCharge.interactable = true;
+            m_btnBuy.interactable = true;
         }
     }
 
@@ -161,7 +161,7 @@ public class MysteryGoodItem : MonoBehaviour
         if (shopId == m_shopId)
         {
             m_textBuyText.text = "已购买";
-            m_btnCharge.interactable = false;
+            m_btnBuy.interactable = false;
         }
         // Any purchase can change balances, so every slot refreshes its owned amount and its price
         // colour, not just the bought one.
