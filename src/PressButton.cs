@@ -15,7 +15,7 @@ public class PressButton : MonoBehaviour, IPointerUpHandler, IDragHandler, IPoin
 
     public UnityEngine.Events.UnityEvent onTrigger;
     /// <summary>
-    /// While pressed, FixedUpdate fires onTrigger every OneceActionTime seconds after the initial
+    /// While pressed, FixedUpdate fires onTrigger every OnceActionTime seconds after the initial
     /// press fire.
     /// </summary>
     private bool m_bPressed = false;
@@ -45,7 +45,7 @@ public class PressButton : MonoBehaviour, IPointerUpHandler, IDragHandler, IPoin
         }
     }
 
-    public float OneceActionTime
+    public float OnceActionTime
     {
         get
         {
@@ -120,11 +120,11 @@ public class PressButton : MonoBehaviour, IPointerUpHandler, IDragHandler, IPoin
         {
             m_fCurrentUpdateTime += Time.fixedDeltaTime;
 
-            if (m_fCurrentUpdateTime >= OneceActionTime)
+            if (m_fCurrentUpdateTime >= OnceActionTime)
             {
                 // Subtracting rather than zeroing keeps leftover time; e.g. interval 0.1 with 0.02
                 // ticks stays on a steady 5-tick rhythm.
-                m_fCurrentUpdateTime -= OneceActionTime;
+                m_fCurrentUpdateTime -= OnceActionTime;
 
                 onTrigger.Invoke();
             }
