@@ -115,15 +115,15 @@ public class MainPanel : UIPanel
         m_textMoney = base.transform.Find("MoneyInfo/Money/Text").GetComponent<Text>();
         m_textGold = base.transform.Find("MoneyInfo/Gold/Text").GetComponent<Text>();
         m_textToken = base.transform.Find("MoneyInfo/Token/Text").GetComponent<Text>();
-        Button tmpButton = base.transform.Find("MoneyInfo/Money/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        Button btnAdd = base.transform.Find("MoneyInfo/Money/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
         });
-        tmpButton = base.transform.Find("MoneyInfo/Gold/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        btnAdd = base.transform.Find("MoneyInfo/Gold/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
                BuyGoldPanel.Instance().SetEnable(true); 
         });
-        tmpButton = base.transform.Find("MoneyInfo/Token/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        btnAdd = base.transform.Find("MoneyInfo/Token/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
         });
 
         //ButtonCtrl
