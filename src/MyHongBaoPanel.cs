@@ -35,7 +35,7 @@ public class MyHongBaoPanel : UIPanel
     private Text m_textRollContent_1;         // 兑换信息滚动回圈内容1
     private Text m_textRollContent_2;         // 兑换信息滚动回圈内容2
     private Text m_textRollContent_3;         // 兑换信息滚动回圈内容3
-    private float rollSpeed = 35;             // 滚动速度
+    private float m_fRollSpeed = 35;             // 滚动速度
     private float m_rollSizeDeltaY;
     private float m_rollPosYOffset_1;
     /// <summary>
@@ -55,7 +55,7 @@ public class MyHongBaoPanel : UIPanel
     private uint m_newid;
     private int m_index;
     private int m_listLength;
-    private bool targetPointMove = true;
+    private bool m_bTargetPointMove = true;
 
     void Awake()
     {
@@ -152,12 +152,12 @@ public class MyHongBaoPanel : UIPanel
         if (m_bRollPause && rollState)
         {
             // 用一个TargetPoint来获取每次从下方滚动到m_rollPosYOffset_3位置的时候，然后重新获取兑换信息
-            if (targetPointMove)
+            if (m_bTargetPointMove)
             {
                 // The target point rises from its start until y reaches 20, then snaps to -160;
                 // that snap is the signal to re-read the list once and stop moving it.
                 m_y4 = m_tfTarget.localPosition.y < 20f ?
-                    m_tfTarget.localPosition.y + rollSpeed * Time.deltaTime : m_rollPosYOffset_3;
+                    m_tfTarget.localPosition.y + m_fRollSpeed * Time.deltaTime : m_rollPosYOffset_3;
 
                 m_tfTarget.localPosition = new Vector3(0f, m_y4, 0f);
             }
@@ -167,17 +167,17 @@ public class MyHongBaoPanel : UIPanel
                 m_listHBNews = ExchangeHongBaoNewMgr.Instance().GetHBNewsList();
                 // Zero here also forces lines 2 and 3 to refill their text on this same frame.
                 m_y4 = 0f;
-                targetPointMove = false;
+                m_bTargetPointMove = false;
             }
 
-            // Each line rises at rollSpeed units per second (35/s, so 240 units take about 6.9 s)
+            // Each line rises at m_fRollSpeed units per second (35/s, so 240 units take about 6.9 s)
             // and wraps to -160 once it reaches +80.
             m_y1 = m_tfRoll_1.localPosition.y < -m_rollPosYOffset_2 ? 
-                m_tfRoll_1.localPosition.y + rollSpeed * Time.deltaTime : m_rollPosYOffset_3;
+                m_tfRoll_1.localPosition.y + m_fRollSpeed * Time.deltaTime : m_rollPosYOffset_3;
             m_y2 = m_tfRoll_2.localPosition.y < -m_rollPosYOffset_2 ? 
-                m_tfRoll_2.localPosition.y + rollSpeed * Time.deltaTime : m_rollPosYOffset_3;
+                m_tfRoll_2.localPosition.y + m_fRollSpeed * Time.deltaTime : m_rollPosYOffset_3;
             m_y3 = m_tfRoll_3.localPosition.y < -m_rollPosYOffset_2 ? 
-                m_tfRoll_3.localPosition.y + rollSpeed * Time.deltaTime : m_rollPosYOffset_3;
+                m_tfRoll_3.localPosition.y + m_fRollSpeed * Time.deltaTime : m_rollPosYOffset_3;
 
             m_tfRoll_1.localPosition = new Vector3(0f, m_y1, 0f);
             m_tfRoll_2.localPosition = new Vector3(0f, m_y2, 0f);
