@@ -9,11 +9,11 @@ public class Joystick : MonoBehaviour, IDragHandler
 {
     public void OnDrag(PointerEventData eventData)
     {
-        MainRoomPlayer mrp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
+        MainRoomPlayer mainPlayer = RoomPlayerMgr.Instance().GetMainRoomPlayer();
         Vector2 dir = eventData.position - eventData.pressPosition;
-        if (mrp != null && dir != Vector2.zero)
+        if (mainPlayer != null && dir != Vector2.zero)
         {
-            mrp.ForceDir = dir.normalized;
+            mainPlayer.ForceDir = dir.normalized;
         }
     }
 }
