@@ -27,7 +27,7 @@ public class MainPanel : UIPanel
     /// both read it.
     /// </summary>
     int m_nCurSelect = 0;
-    Text m_LevelNum;
+    Text m_textLevelNum;
     Text m_textMoney;
     Text m_textGold;
     Text m_textToken;
@@ -51,13 +51,13 @@ public class MainPanel : UIPanel
     Button m_btnTotalExDown;
     Button m_btnTotalExUp;
     Button m_btnSevenland;
-    Button m_btnActivty;
-    Button m_btnRela;
-    Button m_btnCharmActivty;
+    Button m_btnActivity;
+    Button m_btnRelation;
+    Button m_btnCharmActivity;
     Button m_btnNewGift;
 
     Button m_btnZD;
-    Button m_btnSurvial;
+    Button m_btnSurvival;
     Button m_btnFireHall;
     Button m_btnGroup;
     Button m_btnZDFire;
@@ -72,7 +72,7 @@ public class MainPanel : UIPanel
     uint m_uMailID = 0;
     uint m_uFireHallID = 0;
     uint m_uFireHallGuideID = 0;
-    uint m_uSurvialHallID = 0;
+    uint m_uSurvivalHallID = 0;
     uint m_uChargeID = 0;
     uint m_uTotalId = 0;
     uint m_uLimitBuyID = 0;
@@ -115,15 +115,15 @@ public class MainPanel : UIPanel
         m_textMoney = base.transform.Find("MoneyInfo/Money/Text").GetComponent<Text>();
         m_textGold = base.transform.Find("MoneyInfo/Gold/Text").GetComponent<Text>();
         m_textToken = base.transform.Find("MoneyInfo/Token/Text").GetComponent<Text>();
-        Button tmpButton = base.transform.Find("MoneyInfo/Money/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        Button btnAdd = base.transform.Find("MoneyInfo/Money/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
         });
-        tmpButton = base.transform.Find("MoneyInfo/Gold/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        btnAdd = base.transform.Find("MoneyInfo/Gold/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
                BuyGoldPanel.Instance().SetEnable(true); 
         });
-        tmpButton = base.transform.Find("MoneyInfo/Token/AddButton").GetComponent<Button>();
-        tmpButton.onClick.AddListener(delegate() { 
+        btnAdd = base.transform.Find("MoneyInfo/Token/AddButton").GetComponent<Button>();
+        btnAdd.onClick.AddListener(delegate() { 
         });
 
         //ButtonCtrl
@@ -150,9 +150,9 @@ public class MainPanel : UIPanel
         infobutton.onClick.AddListener(OnClickInfo);
 
         //ButtonZD
-        m_btnSurvial = base.transform.Find("one/ButtonSurvivalMode").GetComponent<Button>();
-        m_btnSurvial.onClick.AddListener(OnClickSurvial);
-        m_btnSurvial.gameObject.SetActive(true);
+        m_btnSurvival = base.transform.Find("one/ButtonSurvivalMode").GetComponent<Button>();
+        m_btnSurvival.onClick.AddListener(OnClickSurvival);
+        m_btnSurvival.gameObject.SetActive(true);
 
         m_btnFireHall = base.transform.Find("one/ButtonFireHall").GetComponent<Button>();
         m_btnFireHall.onClick.AddListener(OnClickFireHall);
@@ -170,8 +170,8 @@ public class MainPanel : UIPanel
         facescoreButton.onClick.AddListener(OnClickFaceScore);
 
         //RelationButton
-        m_btnRela = base.transform.Find("ButtonRelation").GetComponent<Button>();
-        m_btnRela.onClick.AddListener(OnClickRelation);
+        m_btnRelation = base.transform.Find("ButtonRelation").GetComponent<Button>();
+        m_btnRelation.onClick.AddListener(OnClickRelation);
 
         //RankButton
         var rankButton = base.transform.Find("ButtonRank").GetComponent<Button>();
@@ -230,14 +230,14 @@ public class MainPanel : UIPanel
 
         //Extend7
         m_btnE7 = base.transform.Find("ButtonExtend3").GetComponent<Button>();
-        m_btnE7.onClick.AddListener(OnClickEntend7);
+        m_btnE7.onClick.AddListener(OnClickExtend7);
 
         //SevenLandButton
         m_btnSevenland = base.transform.Find("ButtonSevenLand").GetComponent<Button>();
         m_btnSevenland.onClick.AddListener(OnClickSevenland);
 
-        m_btnCharmActivty = base.transform.Find("ButtonCharmActivity").GetComponent<Button>();
-        m_btnCharmActivty.onClick.AddListener(OnClickCharmActivty);
+        m_btnCharmActivity = base.transform.Find("ButtonCharmActivity").GetComponent<Button>();
+        m_btnCharmActivity.onClick.AddListener(OnClickCharmActivity);
 
         m_btnNewGift = base.transform.Find("Buttonactivity").GetComponent<Button>();
         m_btnNewGift.onClick.AddListener(OnClickNewGift);
@@ -254,10 +254,10 @@ public class MainPanel : UIPanel
 
         // SetUp is optional in the prefab, so it is null-checked. Every other path here must
         // exist, or GetComponent throws.
-        Transform trans = base.transform.Find("ExCtrl/parent/bg/SetUp");
-        if (trans != null)
+        Transform tfSetUp = base.transform.Find("ExCtrl/parent/bg/SetUp");
+        if (tfSetUp != null)
         {
-            Button btnSetUp = trans.GetComponent<Button>();
+            Button btnSetUp = tfSetUp.GetComponent<Button>();
             btnSetUp.onClick.AddListener(OnClickSetUp);
         }
 
@@ -269,7 +269,7 @@ public class MainPanel : UIPanel
 
         m_imgGradeIcon = base.transform.FindChild("ButtonInfo/GradeIcon").GetComponent<Image>();
         m_imgGradeIcon.gameObject.SetActive(false);
-        m_LevelNum = base.transform.Find("ButtonInfo/Icon/GradeImage/GradeNum").GetComponent<Text>();
+        m_textLevelNum = base.transform.Find("ButtonInfo/Icon/GradeImage/GradeNum").GetComponent<Text>();
 
         m_inputCtrl = base.transform.FindChild("one/InputField").GetComponent<InputField>();
         m_inputCtrl.onValueChanged.AddListener(OnNameChange);
@@ -372,9 +372,9 @@ public class MainPanel : UIPanel
 
         {
             
-            server server = ServerMsgMgr.Instance().ServerList[m_nCurSelect];
+            server serverInfo = ServerMsgMgr.Instance().ServerList[m_nCurSelect];
             
-            ServerMsgMgr.Instance().ConnectServer(server.serverip, server.port, OnConnect);
+            ServerMsgMgr.Instance().ConnectServer(serverInfo.serverip, serverInfo.port, OnConnect);
             GameLoadingPanel.Instance().SetEnable(true);
             MainPanel.Instance().SetEnable(false);
             
@@ -456,10 +456,10 @@ public class MainPanel : UIPanel
         }
 
             
-        Dictionary<int,Protomaskingword> dict =  Singleton<ProtoManager>.instance.ProtoMaskwordTable.get();
-        foreach( var pr in dict)
+        Dictionary<int,Protomaskingword> dictMaskWord =  Singleton<ProtoManager>.instance.ProtoMaskwordTable.get();
+        foreach( var kvWord in dictMaskWord)
         {
-            if (strName.Contains(pr.Value.word))
+            if (strName.Contains(kvWord.Value.word))
             {
                 return false;
             }
@@ -578,7 +578,7 @@ public class MainPanel : UIPanel
     /// Both hall buttons open the same panel. The argument picks the mode: 0 for survival, 1 for
     /// fire hall.
     /// </summary>
-    void OnClickSurvial()
+    void OnClickSurvival()
     {
         FireHallPanel.Instance().RefreshData(0);
     }
@@ -598,7 +598,7 @@ public class MainPanel : UIPanel
         OrganizePanel.Instance().SetEnable(true);
     }
 
-    void OnClickActivty()
+    void OnClickActivity()
     {
         ServerMsgMgr.Instance().OpenBox(GameDefine.ACTIVITY_BOX_SLOT);
     }
@@ -686,12 +686,12 @@ public class MainPanel : UIPanel
         BuyGoldPanel.Instance().SetEnable(true);
     }
 
-    void OnClickEntend7()
+    void OnClickExtend7()
     {
         DalyActivityPanel.Instance().SetEnable(true);
     }
 
-    void OnClickCharmActivty()
+    void OnClickCharmActivity()
     {
         FeastActivityPanel.Instance().SetEnable(true);
     }
@@ -728,14 +728,14 @@ public class MainPanel : UIPanel
     /// </summary>
     void OnClickRandomName()
     {
-        Dictionary<int,Protothird_name> f =    Singleton<ProtoManager>.instance.ProtoThirdNameTable.get();
-        int nf = f.Count - 1;
-        int nRand1 = UnityEngine.Random.Range(1, nf);
-        int nRand2 = UnityEngine.Random.Range(1, nf);
-        Dictionary<int, Protosecond_name> s = Singleton<ProtoManager>.instance.ProtoSecondNameTable.get();
-        int ns = s.Count - 1;
-        int nRand3 = UnityEngine.Random.Range(1, ns);
-        string strRandName = f[nRand1].name + s[nRand3].name + f[nRand2].name;
+        Dictionary<int,Protothird_name> dictThirdName =    Singleton<ProtoManager>.instance.ProtoThirdNameTable.get();
+        int nThirdMax = dictThirdName.Count - 1;
+        int nRand1 = UnityEngine.Random.Range(1, nThirdMax);
+        int nRand2 = UnityEngine.Random.Range(1, nThirdMax);
+        Dictionary<int, Protosecond_name> dictSecondName = Singleton<ProtoManager>.instance.ProtoSecondNameTable.get();
+        int nSecondMax = dictSecondName.Count - 1;
+        int nRand3 = UnityEngine.Random.Range(1, nSecondMax);
+        string strRandName = dictThirdName[nRand1].name + dictSecondName[nRand3].name + dictThirdName[nRand2].name;
         m_inputCtrl.text = strRandName;
         AccountInfoMgr.Instance().RoomName = strRandName;
     }
@@ -922,13 +922,13 @@ public class MainPanel : UIPanel
 
             // The timed modes' badges answer from their times, asked for on each entry to the hall.
             FireHallMgr.Instance().RequestFireData();
-            if (m_uSurvialHallID != 0)
+            if (m_uSurvivalHallID != 0)
             {
-                FocusMgr.Instance().RemoveFocusNotice(m_uSurvialHallID);
-                m_uSurvialHallID = 0;
+                FocusMgr.Instance().RemoveFocusNotice(m_uSurvivalHallID);
+                m_uSurvivalHallID = 0;
             }
             // Select-style registration takes only a tag and a check, without a FocusType.
-            m_uSurvialHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvial.transform.Find("FocusTag")
+            m_uSurvivalHallID = FocusMgr.Instance().RegisterFocusSelectNotice(m_btnSurvival.transform.Find("FocusTag")
                 , FireHallMgr.Instance().CheckSurvival);
 
             if (m_uFireHallID != 0)
@@ -962,7 +962,7 @@ public class MainPanel : UIPanel
                 FocusMgr.Instance().RemoveFocusNotice(m_uRelationID);
                 m_uRelationID = 0;
             }
-            m_uRelationID = FocusMgr.Instance().RegisterFocusNotice(m_btnRela.transform.Find("FocusTag"), RelationshipMgr.Instance().CheckNew, FocusType.eFocusType_RedDot);
+            m_uRelationID = FocusMgr.Instance().RegisterFocusNotice(m_btnRelation.transform.Find("FocusTag"), RelationshipMgr.Instance().CheckNew, FocusType.eFocusType_RedDot);
 
             //SevenLand
             if (m_uSevenLandID != 0)
@@ -977,7 +977,7 @@ public class MainPanel : UIPanel
                 FocusMgr.Instance().RemoveFocusNotice(m_uFeastActiveID);
                 m_uFeastActiveID = 0;
             }
-            m_uFeastActiveID = FocusMgr.Instance().RegisterFocusNotice(m_btnCharmActivty.transform.Find("FocusTag"), CheckFeastActive, FocusType.eFocusType_RedDot);
+            m_uFeastActiveID = FocusMgr.Instance().RegisterFocusNotice(m_btnCharmActivity.transform.Find("FocusTag"), CheckFeastActive, FocusType.eFocusType_RedDot);
 
             if (m_uDayActiveID != 0)
             {
@@ -1032,7 +1032,7 @@ public class MainPanel : UIPanel
             FocusMgr.Instance().RemoveFocusNotice(m_uDiscountID);
             FocusMgr.Instance().RemoveFocusNotice(m_uChargeID);
             FocusMgr.Instance().RemoveFocusNotice(m_uRelationID);
-            FocusMgr.Instance().RemoveFocusNotice(m_uSurvialHallID);
+            FocusMgr.Instance().RemoveFocusNotice(m_uSurvivalHallID);
             FocusMgr.Instance().RemoveFocusNotice(m_uVipID);
             FocusMgr.Instance().RemoveFocusNotice(m_uSevenLandID);
             FocusMgr.Instance().RemoveFocusNotice(m_uFeastActiveID);
@@ -1052,7 +1052,7 @@ public class MainPanel : UIPanel
             m_uDiscountID = 0;
             m_uChargeID = 0;
             m_uRelationID = 0;
-            m_uSurvialHallID = 0;
+            m_uSurvivalHallID = 0;
             m_uVipID = 0;
             m_uSevenLandID = 0;
             m_uFeastActiveID = 0;
@@ -1088,20 +1088,20 @@ public class MainPanel : UIPanel
         // Options are rebuilt on every enable, in ServerList order. Dropdown indices therefore
         // equal ServerList indices.
         m_dpCtrl.ClearOptions();
-        List<string> ldd = new List<string>();
-        var  list    = ServerMsgMgr.Instance().ServerList;
+        List<string> listServerName = new List<string>();
+        var  listServer    = ServerMsgMgr.Instance().ServerList;
         // 默认加载第一个服务器
-        for (int i = 0; i < list.Count; ++i)
+        for (int i = 0; i < listServer.Count; ++i)
         {
-            ldd.Add(list[i].servername);
+            listServerName.Add(listServer[i].servername);
         }
         
-        m_dpCtrl.AddOptions(ldd);
+        m_dpCtrl.AddOptions(listServerName);
         // The caption is only set when the list has entries. An empty list leaves the dropdown
         // blank.
-        if (list.Count>0)
+        if (listServer.Count>0)
         {
-            m_dpCtrl.itemText.text = ldd[0];
+            m_dpCtrl.itemText.text = listServerName[0];
         }
         var activityBox = AccountInfoMgr.Instance().GetActivityBoxSlotList();
         if (AccountInfoMgr.Instance().m_attr.sFirstChargeState == 2 )
@@ -1135,29 +1135,28 @@ public class MainPanel : UIPanel
 
         RefreshSevenLand();
 
-        RefreshFeastActivety();
+        RefreshFeastActivity();
     }
 
     /// <summary>
     /// The button shows while any of the three feast activities is in its time window.
     /// </summary>
-    void RefreshFeastActivety()
+    void RefreshFeastActivity()
     {
         if(FeastChargeMgr.Instance().IsActiveInTime() || FeastCostMgr.Instance().IsActiveInTime() || FeastLotteryMgr.Instance().IsActiveInTime())
         {
-            m_btnCharmActivty.gameObject.SetActive(true);
+            m_btnCharmActivity.gameObject.SetActive(true);
         }
         else
         {
-            m_btnCharmActivty.gameObject.SetActive(false);
+            m_btnCharmActivity.gameObject.SetActive(false);
         }
 
     }
 
     void RefreshSevenLand()
     {
-        bool bActive = SevenLandMgr.Instance().IsActiveTime();
-        m_btnSevenland.gameObject.SetActive(bActive);
+        m_btnSevenland.gameObject.SetActive(SevenLandMgr.Instance().IsActiveTime());
     }
 
     void OnAddActivityBox(ushort uSlot)
@@ -1182,18 +1181,18 @@ public class MainPanel : UIPanel
             Debug.LogWarning("Get sGrade is 0 and modify to 1");
             return;
         }
-        m_LevelNum.text = AccountInfoMgr.Instance().m_attr.sLevel.ToString();
+        m_textLevelNum.text = AccountInfoMgr.Instance().m_attr.sLevel.ToString();
         Protograde protograde = Singleton<ProtoManager>.instance.ProtoGradeTable.get(sGrade);
         if (protograde != null)
         {
             ResLoadMgr.Instance().LoadRes(protograde.icon, BundleResType.BundleResType_Icon, delegate(BundleRes br)
                 {
-                    Texture2D t = br.m_resObj as Texture2D;
-                    if (t == null)
+                    Texture2D tex = br.m_resObj as Texture2D;
+                    if (tex == null)
                     {
                         return;
                     }
-                m_imgGradeIcon.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+                m_imgGradeIcon.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                 m_imgGradeIcon.gameObject.SetActive(true);
             });
         }

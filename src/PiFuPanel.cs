@@ -19,8 +19,8 @@ public class PiFuPanel : SubPanel
     //////////////////////////////////////////////////////////////////////////
     // 皮肤类型选择
     //////////////////////////////////////////////////////////////////////////
-    ePiFuType m_nShowType = ePiFuType.ePiFuType_None;
-    ePiFuType m_nLastShowType = ePiFuType.ePiFuType_None;
+    ePiFuType m_eShowType = ePiFuType.ePiFuType_None;
+    ePiFuType m_eLastShowType = ePiFuType.ePiFuType_None;
     Transform m_tfContainerParent;
     Transform m_tfNormalView;
     UnityEngine.Object m_objPifu;
@@ -54,15 +54,15 @@ public class PiFuPanel : SubPanel
         for(int i=0;i<5;i++)
         {
            var tog = transform.Find("title/tg"+i).GetComponent<Toggle>();
-           int nLocal = i + 1;
+           int nType = i + 1;
             tog.onValueChanged.AddListener((bool bSelect)=>
                 {
                     if(bSelect)
                     {
-                        m_nShowType = (ePiFuType)nLocal;
+                        m_eShowType = (ePiFuType)nType;
                     }
                    
-                    // Refreshes even when a toggle turns off, but since m_nShowType is unchanged
+                    // Refreshes even when a toggle turns off, but since m_eShowType is unchanged
                     // by the deselect, RefreshPanel takes the UpdateData path.
                     RefreshPanel();
                  
@@ -105,8 +105,8 @@ public class PiFuPanel : SubPanel
 
         // Clearing the last type forces the next RefreshPanel to rebuild through InitData instead
         // of only updating items.
-        m_nLastShowType = ePiFuType.ePiFuType_None;
-        if(m_nShowType == ePiFuType.ePiFuType_None)
+        m_eLastShowType = ePiFuType.ePiFuType_None;
+        if(m_eShowType == ePiFuType.ePiFuType_None)
         {
             //默认显示坦克
             m_listTog[0].isOn = true;
@@ -120,9 +120,9 @@ public class PiFuPanel : SubPanel
     }
     bool CheckExtendNotice()
     {
-        List<int> idlist = ItemsMgr.Instance().GetCanSynthesisWithType(1);
-        List<int> idlistup = ItemsMgr.Instance().GetCanEvolutionWithType(1);
-        if (idlist.Count != 0||idlistup.Count!=0)
+        List<int> listSynthesis = ItemsMgr.Instance().GetCanSynthesisWithType((int)ItemTypeMode.ItemTypeMode_Item);
+        List<int> listEvolution = ItemsMgr.Instance().GetCanEvolutionWithType((int)ItemTypeMode.ItemTypeMode_Item);
+        if (listSynthesis.Count != 0||listEvolution.Count!=0)
             return true;
         else
             return false;
@@ -145,7 +145,7 @@ public class PiFuPanel : SubPanel
    /// <returns></returns>
     PiFuContainer NewContainer()
     {
-        GameObject newObj = GameObject.Instantiate(m_objPifu as GameObject) as GameObject;
+        GameObject newObj = GameObject.Instantiate(m_objPifu as GameObject);
         PiFuContainer newIcon = newObj.AddComponent<PiFuContainer>();
         newIcon.transform.SetParent(m_tfContainerParent);
         newIcon.transform.localScale = Vector3.one;
@@ -157,7 +157,7 @@ public class PiFuPanel : SubPanel
 
         // A changed category rebuilds the whole list; the same category only rebinds the existing
         // containers.
-        if (m_nShowType != m_nLastShowType)
+        if (m_eShowType != m_eLastShowType)
         {
             InitData();
         }
@@ -249,15 +249,14 @@ public class PiFuPanel : SubPanel
         }
         if (ps2 == null) return -1;
 
-        int ret = ps1.sortid.CompareTo(ps2.sortid);
-        return ret;
+        return ps1.sortid.CompareTo(ps2.sortid);
     }
     void InitData()
     {
-        m_nLastShowType = (ePiFuType)m_nShowType;
+        m_eLastShowType = m_eShowType;
 
         //添加未拥有皮肤  所有皮肤原型
-        Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_nShowType);
+        Dictionary<int, Protoskin> data = Singleton<ProtoManager>.instance.GetTypedSkin((int)m_eShowType);
 
         // Containers are pooled: all are hidden first, then reused by index, and new ones are
         // created only past the pool size.
@@ -273,26 +272,26 @@ public class PiFuPanel : SubPanel
         }
 
         //添加未拥有皮肤 
-        List<Protoskin> tMallItemList = new List<Protoskin>();
+        List<Protoskin> listSkin = new List<Protoskin>();
         var it = data.GetEnumerator();
 
         while (it.MoveNext())
         {
             if (!IsNeedShow(it.Current.Value.id)) continue;
             
-            tMallItemList.Add(it.Current.Value);
+            listSkin.Add(it.Current.Value);
         }
 
-        tMallItemList.Sort(new Comparison<Protoskin>(CompareByID));
+        listSkin.Sort(new Comparison<Protoskin>(CompareByID));
 
-        for (int i = 0; i < tMallItemList.Count;i++ )
+        for (int i = 0; i < listSkin.Count;i++ )
         {
             if(nNum>=nMax)
             {
 
                 PiFuContainer newItem = NewContainer();
                 newItem.SetEnable(true);
-                newItem.SetData(tMallItemList[i]);
+                newItem.SetData(listSkin[i]);
                 newItem.SetIndexPos(nNum);
                 m_listItem.Add(newItem);
             }
@@ -300,18 +299,18 @@ public class PiFuPanel : SubPanel
             {
                 PiFuContainer oldItem = m_listItem[nNum];
                 oldItem.SetEnable(true);
-                oldItem.SetData(tMallItemList[i]);
+                oldItem.SetData(listSkin[i]);
             }
 
             nNum++;
         }
         //计算高度
         RectTransform rectTransform = m_tfContainerParent.transform.GetComponent<RectTransform>();
-        Vector2 v = rectTransform.sizeDelta;
+        Vector2 vecSize = rectTransform.sizeDelta;
         // Rows hold four items at 530 units each, rounding up; e.g. 9 items give 9/4 = 2 plus 1
         // for the remainder, so 3 rows and 1590 units.
-        v.y = (nNum / 4 + (nNum%4==0?0:1)) * 530;
-        rectTransform.sizeDelta = v;
+        vecSize.y = (nNum / 4 + (nNum%4==0?0:1)) * 530;
+        rectTransform.sizeDelta = vecSize;
         m_tfContainerParent.localPosition = Vector3.zero;
 
     }

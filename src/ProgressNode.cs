@@ -30,10 +30,10 @@ public class ProgressNode : MonoBehaviour
         
     }
 
-    public void SetData(int i)
+    public void SetData(int nIndex)
     {
-        // Reward table IDs are 1-based, so node index i reads entry i + 1.
-        m_ptData = Singleton<ProtoManager>.instance.ProtoActRewardTable.get(i+1);
+        // Reward table IDs are 1-based, so node index nIndex reads entry nIndex + 1.
+        m_ptData = Singleton<ProtoManager>.instance.ProtoActRewardTable.get(nIndex+1);
         Refresh();
     }
 
@@ -52,8 +52,7 @@ public class ProgressNode : MonoBehaviour
                 }
                 Texture2D tex = br.m_resObj as Texture2D;
                 // Builds a sprite spanning the whole texture with its pivot at the centre.
-                Sprite sp = Sprite.Create(tex, new Rect(0, 0, (float)(tex.width), (float)(tex.height)), new Vector2(0.5f, 0.5f));
-                m_img.sprite = sp;
+                m_img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             });
     }
 
