@@ -26,7 +26,7 @@ public class UIItem : MonoBehaviour
 
     private ulong m_uEffectID = 0;
 
-    public ValueChanged m_evnetSelected = null;
+    public ValueChanged m_eventSelected = null;
     public delegate void ValueChanged(bool bOn, Protoitem data);
 
     void Awake()
@@ -39,9 +39,9 @@ public class UIItem : MonoBehaviour
         m_tog = transform.GetComponent<Toggle>();
         m_tog.isOn = false;
         m_tog.onValueChanged.AddListener(delegate (bool bOn) {
-            if(m_evnetSelected != null)
+            if(m_eventSelected != null)
             {
-                m_evnetSelected(bOn, m_data);
+                m_eventSelected(bOn, m_data);
             }
         });
         m_tog.interactable = false;
