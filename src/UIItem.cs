@@ -15,7 +15,7 @@ public class UIItem : MonoBehaviour
     private int m_nNum = 0;
     private Protoitem m_data = null;
 
-    private bool m_bExchang = false;        //是否需要置换
+    private bool m_bExchange = false;        //是否需要置换
     private uint m_nMoney = 0;              //要置换的金钱
     private uint m_nMoneyType = 0;       //要置换的类型
 
@@ -82,13 +82,13 @@ public class UIItem : MonoBehaviour
 
     void ResetChange()
     {
-        m_bExchang = false;
+        m_bExchange = false;
         m_nMoney = 0;
         m_nMoneyType = 0;
     }
-    public void SetExchange(bool m_bExchange, uint uMoney, uint uType)
+    public void SetExchange(bool bExchange, uint uMoney, uint uType)
     {
-        m_bExchang = m_bExchange;
+        m_bExchange = bExchange;
         m_nMoney = uMoney;
         m_nMoneyType = uType;
     }
@@ -162,9 +162,9 @@ public class UIItem : MonoBehaviour
         m_tog.isOn = bSelected;
     }
 
-    public void SetInteractable(bool b)
+    public void SetInteractable(bool bInteractable)
     {
-        m_tog.interactable = b;
+        m_tog.interactable = bInteractable;
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void DoChange()
     {
-        if (m_bExchang == true)
+        if (m_bExchange == true)
         {
             if (m_nMoneyType != 0)
             {
