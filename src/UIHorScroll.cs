@@ -33,7 +33,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	private float 			m_fHasUseTime;
 
 	private Vector2 		m_originalLocalPointerPosition;
-	private Vector2 		m_currentLocalPosinterPosition;
+	private Vector2 		m_currentLocalPointerPosition;
 
 	private Vector2 		m_posContentStart	    = Vector2.zero;
 
@@ -79,7 +79,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	{
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_originalLocalPointerPosition);
 		
-		m_currentLocalPosinterPosition = m_originalLocalPointerPosition;
+		m_currentLocalPointerPosition = m_originalLocalPointerPosition;
 		// A press stops the easing, so the drag moves the content from where it is now.
 		m_bResting = false;
 
@@ -101,7 +101,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPosinterPosition);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPointerPosition);
 
 		SetToCurrent();
 
@@ -112,14 +112,14 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	public void OnDrag(PointerEventData eventData)
 	{
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPosinterPosition);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPointerPosition);
         
 		SetToCurrent();
 	}
 
 	void SetToCurrent()
 	{
-		Vector2 tempDis = m_currentLocalPosinterPosition-m_originalLocalPointerPosition;
+		Vector2 tempDis = m_currentLocalPointerPosition-m_originalLocalPointerPosition;
 		tempDis *= m_fOffsetParam;
 		tempDis.y = 0f;
 		// Release always moves exactly one page in the last drag direction, however short the drag
