@@ -12,14 +12,14 @@ using System.IO;
 public class YanHuaCtrl : MonoBehaviour {
     private Button m_btnCur; // 当前选择
     private Button m_btnMore; // 看看还有什么别的烟花呀
-    private Transform m_tfScorllRect;
+    private Transform m_tfScrollRect;
     private Transform m_tfParent;
-    private Transform m_tfTempleta;
+    private Transform m_tfTemplate;
     private Image m_imgCur;
 
     private Text m_textCur;
     private Text m_textLeftMoney;
-    private float m_fHeigt;
+    private float m_fHeight;
     private float m_fWidth;
     private bool m_bInit;
     private Dictionary<int, Protofireworks> m_dicData = new Dictionary<int, Protofireworks>();
@@ -43,14 +43,14 @@ public class YanHuaCtrl : MonoBehaviour {
         m_btnMore = transform.Find("ButtonMore").GetComponent<Button>();
         m_btnMore.onClick.AddListener(OnClickMore);
 
-        m_tfScorllRect = transform.Find("Scroll View");
-        m_tfParent = m_tfScorllRect.Find("Viewport/Content");
-        m_tfTempleta = m_tfParent.Find("Button");
-        LayoutElement le = m_tfTempleta.GetComponent<LayoutElement>();
+        m_tfScrollRect = transform.Find("Scroll View");
+        m_tfParent = m_tfScrollRect.Find("Viewport/Content");
+        m_tfTemplate = m_tfParent.Find("Button");
+        LayoutElement le = m_tfTemplate.GetComponent<LayoutElement>();
         // The template's minimum size is used to size the drop-down to fit every entry.
-        m_fHeigt = le.minHeight;
+        m_fHeight = le.minHeight;
         m_fWidth = le.minWidth;
-        m_tfTempleta.gameObject.SetActive(false);
+        m_tfTemplate.gameObject.SetActive(false);
 
         AccountInfoMgr.Instance().m_eventMoneyChange += OnMoneyChange;
     }
@@ -83,7 +83,7 @@ public class YanHuaCtrl : MonoBehaviour {
         }
         foreach (KeyValuePair<int, Protofireworks> pair in m_dicData)
         {
-            GameObject go = GameObject.Instantiate<GameObject>(m_tfTempleta.gameObject);
+            GameObject go = GameObject.Instantiate<GameObject>(m_tfTemplate.gameObject);
             go.SetActive(true);
             // The scale is restored after reparenting, since SetParent keeps world scale by
             // default.
@@ -123,10 +123,10 @@ public class YanHuaCtrl : MonoBehaviour {
             m_dicDrop.Add(pair.Key, btn);
         }
 
-        RectTransform rtf = m_tfScorllRect.GetComponent<RectTransform>();
+        RectTransform rtf = m_tfScrollRect.GetComponent<RectTransform>();
         // Height is one entry per firework plus 20, e.g. 4 entries of 40 give 180.
-        rtf.sizeDelta = new Vector2(m_fWidth + 10, m_fHeigt * m_dicData.Count + 20);
-        m_tfScorllRect.gameObject.SetActive(false);
+        rtf.sizeDelta = new Vector2(m_fWidth + 10, m_fHeight * m_dicData.Count + 20);
+        m_tfScrollRect.gameObject.SetActive(false);
 
         m_bInit = true;
     }
@@ -138,14 +138,14 @@ public class YanHuaCtrl : MonoBehaviour {
 
     public void OnClickMore()
     {
-        if(m_tfScorllRect.gameObject.activeSelf)
+        if(m_tfScrollRect.gameObject.activeSelf)
         {
-            m_tfScorllRect.gameObject.SetActive(false);
+            m_tfScrollRect.gameObject.SetActive(false);
         }
         else
         {
             GamePanel.Instance().ResetFocus();
-            m_tfScorllRect.gameObject.SetActive(true);
+            m_tfScrollRect.gameObject.SetActive(true);
             transform.SetAsLastSibling();
         }
         // Every interaction restarts the parent's idle timer.
@@ -154,7 +154,7 @@ public class YanHuaCtrl : MonoBehaviour {
 
     public void OnClickCur()
     {
-        m_tfScorllRect.gameObject.SetActive(false);
+        m_tfScrollRect.gameObject.SetActive(false);
         Protofireworks pro = m_dicData[m_nCurSelect];
         // Gold is checked here before sending, and a short balance shows notice 102 instead.
         if (pro.money > AccountInfoMgr.Instance().Gold)
@@ -183,13 +183,13 @@ public class YanHuaCtrl : MonoBehaviour {
             m_textCur.text = m_dicData[id].money.ToString();
         }
 
-        m_tfScorllRect.gameObject.SetActive(false);
+        m_tfScrollRect.gameObject.SetActive(false);
         SendMessageUpwards("ResetIdleTime");
     }
 
     public void LoseFocus()
     {
-        m_tfScorllRect.gameObject.SetActive(false);
+        m_tfScrollRect.gameObject.SetActive(false);
     }
 
 }
