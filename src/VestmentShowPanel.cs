@@ -303,7 +303,7 @@ public class VestmentShowPanel : MonoBehaviour {
 
     public void SetVestmentShow(List<int> vestments)
     {
-        ClearItmes();
+        ClearItems();
 
         for (int i = 0; i < vestments.Count; ++i )
         {
@@ -381,7 +381,7 @@ public class VestmentShowPanel : MonoBehaviour {
         return gameObject.activeSelf;
     }
 
-    void ClearItmes()
+    void ClearItems()
     {
         // Destroy is deferred to the end of the frame, so the old items are still children while
         // the new ones are added.
