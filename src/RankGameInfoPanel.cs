@@ -13,7 +13,7 @@ public class RankGameInfoPanel : MonoBehaviour
 
     private int m_nIndex;
 
-    List<Transform> m_listScroeView = new List<Transform>();
+    List<Transform> m_listScrollView = new List<Transform>();
     List<Transform> m_listParent = new List<Transform>();
     List<Transform> m_listNoneFlag = new List<Transform>();
     List<Toggle> m_listTog = new List<Toggle>();
@@ -54,12 +54,12 @@ public class RankGameInfoPanel : MonoBehaviour
                                            });
             m_listTog.Add(tog);
 
-            Transform scroeView = transform.Find("SV"+i);
-            Transform noneFlag = scroeView.Find("none");
-            Transform parent = scroeView.Find("Viewport/Content");
+            Transform scrollView = transform.Find("SV"+i);
+            Transform noneFlag = scrollView.Find("none");
+            Transform parent = scrollView.Find("Viewport/Content");
             m_listNoneFlag.Add(noneFlag);
             m_listParent.Add(parent);
-            m_listScroeView.Add(scroeView);
+            m_listScrollView.Add(scrollView);
         }
 
         // *************************************************
@@ -125,7 +125,7 @@ public class RankGameInfoPanel : MonoBehaviour
         for(int i = 0; i < PAGENUM;++i)
         {
             // Only the scroll view for the current page is shown.
-            m_listScroeView[i].gameObject.SetActive(i == m_nIndex);
+            m_listScrollView[i].gameObject.SetActive(i == m_nIndex);
         }
 
         // 清理
