@@ -5,7 +5,7 @@ public class RankFace
 {
     public uint uRankNo;
     public string strName;
-    public uint uFaceScroe;
+    public uint uFaceScore;
     public ulong uRoleID;
     public ushort uIconID;
 }

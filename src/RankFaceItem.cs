@@ -48,7 +48,7 @@ public class RankFaceItem : MonoBehaviour
 
         m_textRank.text = m_data.uRankNo.ToString();
         m_textName.text = m_data.strName;
-        m_textScore.text = m_data.uFaceScroe.ToString();
+        m_textScore.text = m_data.uFaceScore.ToString();
         // The icon id is narrowed to short, so ids above 32767 wrap.
         m_headItem.SetData(m_data.uRoleID, (short)m_data.uIconID);
         // The title depends on rank position, not on the score value.
