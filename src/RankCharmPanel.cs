@@ -140,8 +140,8 @@ public class RankCharmPanel : MonoBehaviour
 			m_listCharmValues.Add(charmValue);
 
             int nIndex = i;
-            Button buttoHeadIcon = tf.Find("HeadIcon").GetComponent<Button>();
-            buttoHeadIcon.onClick.AddListener(() => { OnClickHeadIcon(nIndex); });
+            Button btnHeadIcon = tf.Find("HeadIcon").GetComponent<Button>();
+            btnHeadIcon.onClick.AddListener(() => { OnClickHeadIcon(nIndex); });
             // Head icon items are created lazily in RefreshUI; the null placeholder keeps this
             // list aligned with the row index.
             m_listHeadItem.Add(null);
