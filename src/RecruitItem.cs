@@ -12,7 +12,7 @@ public class RecruitItem : MonoBehaviour
     Image m_imgIcon = null;
     Text m_textName = null;         //战队名
     Text m_textID = null;           //ID
-    Text m_textLeavel = null;       //等级
+    Text m_textLevel = null;       //等级
     Text m_textFans = null;         //粉丝数
     Text m_textMembers = null;      //队员总数
     Text m_textCondition = null;    //加入条件
@@ -24,7 +24,7 @@ public class RecruitItem : MonoBehaviour
         m_imgIcon = transform.Find("IconBg/Icon").GetComponent<Image>();
         m_textName = transform.Find("Name").GetComponent<Text>();
         m_textID = transform.Find("ID").GetComponent<Text>();
-        m_textLeavel = transform.Find("Leavl").GetComponent<Text>();
+        m_textLevel = transform.Find("Leavl").GetComponent<Text>();
         m_textFans = transform.Find("Fans").GetComponent<Text>();
         m_textMembers = transform.Find("Members").GetComponent<Text>();
         m_textCondition = transform.Find("Condition").GetComponent<Text>();
@@ -55,7 +55,7 @@ public class RecruitItem : MonoBehaviour
         m_textID.text = info.nID.ToString();
         m_textName.text = info.strName;
         m_textLeadername.text = info.strLeaderName;
-        m_textLeavel.text = info.uLevel.ToString();
+        m_textLevel.text = info.uLevel.ToString();
         m_textMembers.text = string.Format("{0:d}/{1:d}", info.uCurNum, info.uMaxNum);
         // Unlike the profile panel, this lookup is not checked for null before pro.icon is used.
         Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get((int)info.uIconID);
