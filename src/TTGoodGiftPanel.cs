@@ -26,8 +26,8 @@ public class TTGoodGiftPanel : UIPanel
     private List<UIItem> m_listItem = new List<UIItem>();
 	private List<msg_class.itemdata> m_rewardItemList = new List<msg_class.itemdata>();
 
-	private Transform m_tfParentWards = null;
-	private GameObject m_gWardItem = null;
+	private Transform m_tfParentRewards = null;
+	private GameObject m_gRewardItem = null;
 
 	//已充值
 	private ushort m_uChargeProgress = 0;
@@ -36,7 +36,7 @@ public class TTGoodGiftPanel : UIPanel
 	//运行时间
 	private ulong m_cutTime = 0;
 	private ushort m_uIsReward = 0;
-	private bool m_bIsGetWard = false;
+	private bool m_bIsGetReward = false;
 	private bool m_bShowRedDot = false;
     public static TTGoodGiftPanel Instance()
     {
@@ -60,15 +60,15 @@ public class TTGoodGiftPanel : UIPanel
 		m_btnCharge = transform.Find("ButtonCharge").GetComponent<Button>();
 		m_btnCharge.onClick.AddListener(Charge);
 		m_btnGet = transform.Find("ButtonGet").GetComponent<Button>();
-		m_btnGet.onClick.AddListener(GetWard);
+		m_btnGet.onClick.AddListener(GetReward);
 		m_textHadGet = transform.Find("ButtonGet/Text").GetComponent<Text>();
 
-		m_tfParentWards = transform.Find("ChargeReward/Rewards");
+		m_tfParentRewards = transform.Find("ChargeReward/Rewards");
 		// The first child of Rewards is hidden at startup, and the six slots below are looked up
 		// by the names UIItem0 to UIItem5, so all six children must exist or the Find result is
 		// null.
-		m_gWardItem = m_tfParentWards.GetChild(0).gameObject;
-		m_gWardItem.gameObject.SetActive(false);
+		m_gRewardItem = m_tfParentRewards.GetChild(0).gameObject;
+		m_gRewardItem.gameObject.SetActive(false);
 		//生成6个位置
 		for(int i=0;i<6;i++)
 		{
@@ -138,7 +138,7 @@ public class TTGoodGiftPanel : UIPanel
 		// and the countdown below are always updated.
 		if (SelfIsActive ()) {
 			Init ();
-			RefreshWardItem(data.listItems);
+			RefreshRewardItem(data.listItems);
 		}
 
 		// Progress and target must be stored before RefreshButtonState runs, because that method
@@ -219,7 +219,7 @@ public class TTGoodGiftPanel : UIPanel
 		BuyGoldPanel.Instance().SetEnable(true);
 	}
 
-	void GetWard()
+	void GetReward()
 	{
 		ServerMsgMgr.Instance().DDayReward();
 	}
@@ -228,7 +228,7 @@ public class TTGoodGiftPanel : UIPanel
 	/// The slots are hidden first so a shorter list leaves no stale slots. More than six items
 	/// would index past the slot list.
 	/// </summary>
-	void RefreshWardItem(List<msg_class.itemdata> itemList)
+	void RefreshRewardItem(List<msg_class.itemdata> itemList)
 	{
 		m_rewardItemList = itemList;
 		for(int i=0;i<m_listItem.Count;i++)
@@ -253,12 +253,12 @@ public class TTGoodGiftPanel : UIPanel
         if (dayChargeGold >= protoChargeGold)
         {
             chargeTmp = protoChargeGold;
-            m_bIsGetWard = true;
+            m_bIsGetReward = true;
         }
         else
         {
             chargeTmp = dayChargeGold;
-            m_bIsGetWard = false;
+            m_bIsGetReward = false;
         }
 
 		m_textChargeProgress.text = "( " + chargeTmp + " / " + protoChargeGold+ " )";
