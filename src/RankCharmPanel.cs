@@ -125,10 +125,10 @@ public class RankCharmPanel : MonoBehaviour
 			m_listTf.Add(tf);
 			tf.gameObject.SetActive(false);
 
-			Slider s = tf.Find("Value").GetComponent<Slider>();
-			m_listValues.Add(s);
+			Slider slider = tf.Find("Value").GetComponent<Slider>();
+			m_listValues.Add(slider);
 
-			m_listValuesFillImage.Add(s.fillRect.GetComponent<Image>());
+			m_listValuesFillImage.Add(slider.fillRect.GetComponent<Image>());
 
 			Image headIcon = tf.Find("HeadIcon").GetComponent<Image>();
 			m_listHeadIcons.Add(headIcon);

@@ -187,12 +187,12 @@ public class RankGameInfoPanel : MonoBehaviour
     private void OnReceiveGameResultLog(List<LogResult> listData)
     {
         Transform parent = m_listParent[1];
-        RectTransform rlRt = parent.GetComponent<RectTransform>();
-        Vector2 size = rlRt.sizeDelta;
+        RectTransform rtParent = parent.GetComponent<RectTransform>();
+        Vector2 size = rtParent.sizeDelta;
         // Each log row takes 160 units of content height; for example, 5 logs give a height of
         // 800.
         size.y = listData.Count * 160;
-        rlRt.sizeDelta = size;
+        rtParent.sizeDelta = size;
         // Scroll back to the top after resizing.
         parent.localPosition = Vector3.zero;
 
@@ -251,12 +251,12 @@ public class RankGameInfoPanel : MonoBehaviour
         }
 
         Transform parent = m_listParent[2];
-        RectTransform rlRt = parent.GetComponent<RectTransform>();
-        Vector2 size = rlRt.sizeDelta;
+        RectTransform rtParent = parent.GetComponent<RectTransform>();
+        Vector2 size = rtParent.sizeDelta;
         // Honours sit three per row at 650 units per row, rounding up; for example, 7 honours give
         // 3 rows and a height of 1950.
         size.y = (listData.Count / 3 + (listData.Count%3 == 0 ? 0 : 1)) * 650;
-        rlRt.sizeDelta = size;
+        rtParent.sizeDelta = size;
         parent.localPosition = Vector3.zero;
 
         m_listNoneFlag[2].gameObject.SetActive(listData.Count == 0);

@@ -247,21 +247,21 @@ public class TTGoodGiftPanel : UIPanel
     {
 		m_textTotalCharge.text = "累积充值<color=#EA3737FF> "+protoChargeGold+"元</color>  即可获得";
 
-        ushort chargeTmp = 0;
+        ushort uShownCharge = 0;
         // The shown progress is capped at the target. For example, 80 charged against a target of
         // 50 shows "( 50 / 50 )".
         if (dayChargeGold >= protoChargeGold)
         {
-            chargeTmp = protoChargeGold;
+            uShownCharge = protoChargeGold;
             m_bIsGetReward = true;
         }
         else
         {
-            chargeTmp = dayChargeGold;
+            uShownCharge = dayChargeGold;
             m_bIsGetReward = false;
         }
 
-		m_textChargeProgress.text = "( " + chargeTmp + " / " + protoChargeGold+ " )";
+		m_textChargeProgress.text = "( " + uShownCharge + " / " + protoChargeGold+ " )";
     }
 
     void Close()

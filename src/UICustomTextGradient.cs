@@ -25,20 +25,20 @@ public class UICustomTextGradient : BaseMeshEffect
 		if (count == 0)
 			return;
 		
-		List<UIVertex> list=new List<UIVertex>();
+		List<UIVertex> listVertex=new List<UIVertex>();
 		for (int i = 0; i < count; i++)
 	{
 		UIVertex uiv=new UIVertex();
 		vh.PopulateUIVertex(ref uiv, i);
-		list.Add(uiv);
+		listVertex.Add(uiv);
 	}
 	// The vertex y range is used to turn each vertex's height into a 0..1 fraction. For example,
 	// with minY -10 and maxY 10, a vertex at 0 gives 0.5.
-	float minY=list[0].position.y;    //顶点最小值
-	float maxY=list[0].position.y;    //顶点最大值
+	float minY=listVertex[0].position.y;    //顶点最小值
+	float maxY=listVertex[0].position.y;    //顶点最大值
 	for (int i = 1; i < count; i++)
 	{
-		float y=list[i].position.y;
+		float y=listVertex[i].position.y;
 		if(y>maxY)
 		{
 			maxY=y;
@@ -52,7 +52,7 @@ public class UICustomTextGradient : BaseMeshEffect
 	float height = maxY - minY;        //文字顶点高度
 	for (int i = 0; i < count; i++)
 	{
-        UIVertex uiVertex = list[i];
+        UIVertex uiVertex = listVertex[i];
         Color32 newColor = CenterColor(bottomColor, topColor, (uiVertex.position.y - minY) / height);
         uiVertex.color = newColor;
         vh.SetUIVertex(uiVertex, i);
@@ -77,15 +77,15 @@ public class UICustomTextGradient : BaseMeshEffect
             return Color32.Lerp (bc, Color32.Lerp (bc, tc, 0.5f), time);
         }
 
-		Color32 c = Color32.Lerp (bottomColor, topColor, 0.5f);
+		Color32 midColor = Color32.Lerp (bottomColor, topColor, 0.5f);
 		Color32 resultColor = tc;
         if (time < center)
 		{
-			resultColor = Color32.Lerp (bottomColor, c, time / center);
+			resultColor = Color32.Lerp (bottomColor, midColor, time / center);
         }
         else
 		{
-			resultColor = Color32.Lerp (c, topColor, (time - center) / (1.0f - center));			
+			resultColor = Color32.Lerp (midColor, topColor, (time - center) / (1.0f - center));			
         }
 		return resultColor;
     }

@@ -16,9 +16,9 @@ public class UIDepth : MonoBehaviour {
 		Refresh ();
 	}
 
-	public void SetOrder(int or)
+	public void SetOrder(int nOrder)
 	{
-		order = or;
+		order = nOrder;
 		Refresh ();
 	}
 

@@ -90,18 +90,18 @@ public class UISwitchSkill : MonoBehaviour
         // sprite as it is.
         ResLoadMgr.Instance().LoadRes(m_data.icon, BundleResType.BundleResType_Icon, delegate(BundleRes br)
         {
-            Texture2D t = br.m_resObj as Texture2D;
-            if (t == null)
+            Texture2D texture = br.m_resObj as Texture2D;
+            if (texture == null)
                 return;
-            m_imgIconOpen.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+            m_imgIconOpen.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         });
 
         ResLoadMgr.Instance().LoadRes(m_data.icon_back, BundleResType.BundleResType_Icon, delegate(BundleRes br)
         {
-            Texture2D t = br.m_resObj as Texture2D;
-            if (t == null)
+            Texture2D texture = br.m_resObj as Texture2D;
+            if (texture == null)
                 return;
-            m_imgIconClose.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+            m_imgIconClose.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         });
     }
 
@@ -145,10 +145,10 @@ public class UISwitchSkill : MonoBehaviour
         if (m_bCD)
             return;
         StartCD();
-        MainRoomPlayer mp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        if(mp != null)
+        MainRoomPlayer player = RoomPlayerMgr.Instance().GetMainRoomPlayer();
+        if(player != null)
         {
-            mp.UseVestmentSkill();
+            player.UseVestmentSkill();
             CheckOpenClose();
         }
     }
@@ -158,10 +158,10 @@ public class UISwitchSkill : MonoBehaviour
         if (m_bCD)
             return;
         StartCD();
-        MainRoomPlayer mp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        if (mp != null)
+        MainRoomPlayer player = RoomPlayerMgr.Instance().GetMainRoomPlayer();
+        if (player != null)
         {
-            mp.CloseVestmentSkill();
+            player.CloseVestmentSkill();
             CheckOpenClose();
         }
     }
@@ -172,11 +172,11 @@ public class UISwitchSkill : MonoBehaviour
     /// </summary>
     public void CheckOpenClose()
     {
-        MainRoomPlayer mp = RoomPlayerMgr.Instance().GetMainRoomPlayer();
-        if (mp != null)
+        MainRoomPlayer player = RoomPlayerMgr.Instance().GetMainRoomPlayer();
+        if (player != null)
         {
-            m_btnOpen.gameObject.SetActive(!mp.SwhitchSkillOpen);
-            m_btnClose.gameObject.SetActive(mp.SwhitchSkillOpen);
+            m_btnOpen.gameObject.SetActive(!player.SwhitchSkillOpen);
+            m_btnClose.gameObject.SetActive(player.SwhitchSkillOpen);
         }
     }
     void OnEnable()
@@ -354,14 +354,14 @@ public class VestmentShowPanel : MonoBehaviour {
             {
                 if (rtf == null)
                     return;
-                GameObject o = Instantiate(br.m_resObj) as GameObject;
-                o.transform.SetParent(rtf);
+                GameObject goModel = Instantiate(br.m_resObj) as GameObject;
+                goModel.transform.SetParent(rtf);
                 // The model is moved to the VestmentShow layer, set at 20× scale and turned 180°
                 // to face the camera.
-                GameDefine.SetObjsLayer(o, "VestmentShow");
-                o.transform.localScale = Vector3.one * (m_fModelScale);
-                o.transform.localRotation = Quaternion.Euler(0, 180, 0);
-                o.transform.localPosition = new Vector3(0, 100.0f, 0);
+                GameDefine.SetObjsLayer(goModel, "VestmentShow");
+                goModel.transform.localScale = Vector3.one * (m_fModelScale);
+                goModel.transform.localRotation = Quaternion.Euler(0, 180, 0);
+                goModel.transform.localPosition = new Vector3(0, 100.0f, 0);
 
             });
         }

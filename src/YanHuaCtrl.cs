@@ -105,11 +105,11 @@ public class YanHuaCtrl : MonoBehaviour {
             }
             ResLoadMgr.Instance().LoadRes(pair.Value.icon, BundleResType.BundleResType_Icon, (BundleRes br) =>
             {
-                Texture2D t = br.m_resObj as Texture2D;
-                if (t == null)
+                Texture2D texture = br.m_resObj as Texture2D;
+                if (texture == null)
                     return;
 
-                Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
                 img.sprite = sprite;
                 // Icons load asynchronously, so the current choice takes its sprite only once its
@@ -169,18 +169,18 @@ public class YanHuaCtrl : MonoBehaviour {
         SendMessageUpwards("ResetIdleTime");
     }
 
-    private void OnClickButton(int  id)
+    private void OnClickButton(int nID)
     {
         // Unknown ids or the current choice only close the list.
-        if (m_dicData.ContainsKey(id) && m_nCurSelect != id)
+        if (m_dicData.ContainsKey(nID) && m_nCurSelect != nID)
         {
-            m_nCurSelect = id;
+            m_nCurSelect = nID;
 
-            Button btn = m_dicDrop[id];
+            Button btn = m_dicDrop[nID];
             Image img = btn.GetComponent<Image>();
             m_imgCur.sprite = img.sprite;
 
-            m_textCur.text = m_dicData[id].money.ToString();
+            m_textCur.text = m_dicData[nID].money.ToString();
         }
 
         m_tfScrollRect.gameObject.SetActive(false);

@@ -170,10 +170,10 @@ public class ZDCareItem : MonoBehaviour
         Protozdicon icon = Singleton<ProtoManager>.instance.ProtoZDIconTable.get(info.icon);
         ResLoadMgr.Instance().LoadRes(icon.icon, BundleResType.BundleResType_Icon, (BundleRes br) =>
         {
-            Texture2D t = br.m_resObj as Texture2D;
-            if (t == null)
+            Texture2D texture = br.m_resObj as Texture2D;
+            if (texture == null)
                 return;
-            m_imgIcon.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+            m_imgIcon.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         });
     }
 }

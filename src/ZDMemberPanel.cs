@@ -165,9 +165,9 @@ public class ZDMemberPanel : MonoBehaviour
         goMem.gameObject.SetActive(true);
         // The scale is saved before SetParent and restored after it, so the parent's transform
         // does not change the row's size.
-        Vector3 v = goMem.transform.localScale;
+        Vector3 lastScale = goMem.transform.localScale;
         goMem.transform.SetParent(m_tfParent);
-        goMem.transform.localScale = v;
+        goMem.transform.localScale = lastScale;
 
         ZDMemberContainer con = goMem.GetComponent<ZDMemberContainer>();
         return con;

@@ -124,15 +124,15 @@ public class ZDRecruitPanel : MonoBehaviour
 
     RecruitItem NewRecruitItem()
     {
-        GameObject goMem = Instantiate(m_tfRecruit.gameObject) as GameObject;
-        goMem.gameObject.SetActive(true);
-        Vector3 v = goMem.transform.localScale;
-        goMem.transform.SetParent(m_tfParent);
-        goMem.transform.localScale = v;
+        GameObject goItem = Instantiate(m_tfRecruit.gameObject) as GameObject;
+        goItem.gameObject.SetActive(true);
+        Vector3 lastScale = goItem.transform.localScale;
+        goItem.transform.SetParent(m_tfParent);
+        goItem.transform.localScale = lastScale;
 
         // The clones carry no RecruitItem of their own, so the component is added here, and its
         // Awake binds the child widgets.
-        RecruitItem item = goMem.AddComponent<RecruitItem>();
+        RecruitItem item = goItem.AddComponent<RecruitItem>();
         return item;
     }
 }

@@ -225,13 +225,13 @@ public class ZDViewRecuitInfoPanel : UIPanel
 
     ZDHonorContainer NewHonor()
     {
-        GameObject goMem = Object.Instantiate(m_objHonor) as GameObject;
-        goMem.gameObject.SetActive(true);
-        Vector3 v = goMem.transform.localScale;
-        goMem.transform.SetParent(m_tfHonorParent);
-        goMem.transform.localScale = v;
+        GameObject goHonor = Object.Instantiate(m_objHonor) as GameObject;
+        goHonor.gameObject.SetActive(true);
+        Vector3 lastScale = goHonor.transform.localScale;
+        goHonor.transform.SetParent(m_tfHonorParent);
+        goHonor.transform.localScale = lastScale;
 
-        ZDHonorContainer con = goMem.GetComponent<ZDHonorContainer>();
+        ZDHonorContainer con = goHonor.GetComponent<ZDHonorContainer>();
         return con;
     }
 }
