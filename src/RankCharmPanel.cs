@@ -264,7 +264,7 @@ public class RankCharmPanel : MonoBehaviour
 			// color of animation fly bar
 			m_listValuesFillImage[i].color = (listFriendly[i].m_lPlayerID == AccountInfoMgr.Instance().PlayerID) ? m_selfColor : Color.white;
 			// slider values
-			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / (float)maxCharm;
+			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / maxCharm;
 
             int nLocal = i;
             if (m_listHeadItem[nLocal] == null)
@@ -291,7 +291,7 @@ public class RankCharmPanel : MonoBehaviour
         {
             return;
         }
-        Sprite sprHeadSprite = Sprite.Create(texHeadIcon, new Rect(0, 0, (float)(texHeadIcon.width), (float)(texHeadIcon.height)), new Vector2(0.5f, 0.5f));
+        Sprite sprHeadSprite = Sprite.Create(texHeadIcon, new Rect(0, 0, texHeadIcon.width, texHeadIcon.height), new Vector2(0.5f, 0.5f));
 
         for (int i = 0; i < m_listHeadIcons.Count; i++)
         {

@@ -58,7 +58,7 @@ public class RecruitItem : MonoBehaviour
         m_textLevel.text = info.uLevel.ToString();
         m_textMembers.text = string.Format("{0:d}/{1:d}", info.uCurNum, info.uMaxNum);
         // Unlike the profile panel, this lookup is not checked for null before pro.icon is used.
-        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get((int)info.uIconID);
+        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get(info.uIconID);
         ResLoadMgr.Instance().LoadRes(pro.icon, BundleResType.BundleResType_Icon, delegate (BundleRes br)
         {
             Texture2D resTexture = br.m_resObj as Texture2D;

@@ -192,7 +192,7 @@ public class ZDViewRecuitInfoPanel : UIPanel
             }
         }
 
-        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get((int)info.uIconID);
+        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get(info.uIconID);
         if (pro != null)
         {
             ResLoadMgr.Instance().LoadRes(pro.icon, BundleResType.BundleResType_Icon, delegate (BundleRes br)
