@@ -266,10 +266,9 @@ public class RankCharmPanel : MonoBehaviour
 			// slider values
 			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / maxCharm;
 
-            int nLocal = i;
-            if (m_listHeadItem[nLocal] == null)
-                m_listHeadItem[nLocal] = HeadIconMgr.Instance.NewHeadIconItem(m_listHeadIcons[nLocal].transform);
-            m_listHeadItem[nLocal].SetData(listFriendly[i].m_lPlayerID, (short)listFriendly[i].m_nIcon);
+            if (m_listHeadItem[i] == null)
+                m_listHeadItem[i] = HeadIconMgr.Instance.NewHeadIconItem(m_listHeadIcons[i].transform);
+            m_listHeadItem[i].SetData(listFriendly[i].m_lPlayerID, (short)listFriendly[i].m_nIcon);
 
             m_listTf[i].gameObject.SetActive(true);
             m_listPlayerID.Add(listFriendly[i].m_lPlayerID);
