@@ -134,9 +134,9 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	/// </summary>
 	public float GetStepPos(int n)
 	{
-		float x = m_rtfContent.sizeDelta.x/ContentChildSizeX;
-		float r = ContentChildSizeX / 2f * x - x * 0.5f;
-		return r - x * n;
+		float fStep = m_rtfContent.sizeDelta.x/ContentChildSizeX;
+		float fFirst = ContentChildSizeX / 2f * fStep - fStep * 0.5f;
+		return fFirst - fStep * n;
 	}
 
 	public void ResetStep(int n)
