@@ -141,8 +141,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	public void ResetStep(int n)
 	{
-		float r = GetStepPos(n);
-		m_rtfContent.anchoredPosition = new Vector2(r, m_rtfContent.anchoredPosition.y);
+		m_rtfContent.anchoredPosition = new Vector2(GetStepPos(n), m_rtfContent.anchoredPosition.y);
 
 		m_fDir = 1f;
 		m_bResting = false;
@@ -170,9 +169,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 		m_nCurrent = Mathf.Clamp(m_nCurrent, 0, m_nXContentChildSize -	1);
 
-		float x = GetStepPos(m_nCurrent);
-
-		m_fRestTargetPosition = x;
+		m_fRestTargetPosition = GetStepPos(m_nCurrent);
 
 		m_fRestInitPosition = m_rtfContent.anchoredPosition.x;
 		m_bResting = true;
