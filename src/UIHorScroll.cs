@@ -119,13 +119,13 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	void SetToCurrent()
 	{
-		Vector2 tempDis = m_currentLocalPointerPosition-m_originalLocalPointerPosition;
-		tempDis *= m_fOffsetParam;
-		tempDis.y = 0f;
+		Vector2 vecDrag = m_currentLocalPointerPosition-m_originalLocalPointerPosition;
+		vecDrag *= m_fOffsetParam;
+		vecDrag.y = 0f;
 		// Release always moves exactly one page in the last drag direction, however short the drag
 		// was. A zero drag gives a sign of 1, which moves to the previous page.
-		m_fDir = Mathf.Sign(tempDis.x);
-		m_rtfContent.anchoredPosition = m_posContentStart + tempDis;
+		m_fDir = Mathf.Sign(vecDrag.x);
+		m_rtfContent.anchoredPosition = m_posContentStart + vecDrag;
 	}
 
 	/// <summary>
