@@ -16,8 +16,8 @@ public class UIItem : MonoBehaviour
     private Protoitem m_data = null;
 
     private bool m_bExchange = false;        //是否需要置换
-    private uint m_nMoney = 0;              //要置换的金钱
-    private uint m_nMoneyType = 0;       //要置换的类型
+    private uint m_uMoney = 0;              //要置换的金钱
+    private uint m_uMoneyType = 0;       //要置换的类型
 
     /// <summary>
     /// The background is indexed by data.quality, so quality has to be between 0 and 3.
@@ -83,14 +83,14 @@ public class UIItem : MonoBehaviour
     void ResetChange()
     {
         m_bExchange = false;
-        m_nMoney = 0;
-        m_nMoneyType = 0;
+        m_uMoney = 0;
+        m_uMoneyType = 0;
     }
     public void SetExchange(bool bExchange, uint uMoney, uint uType)
     {
         m_bExchange = bExchange;
-        m_nMoney = uMoney;
-        m_nMoneyType = uType;
+        m_uMoney = uMoney;
+        m_uMoneyType = uType;
     }
 
     void ClearItem()
@@ -175,10 +175,10 @@ public class UIItem : MonoBehaviour
     {
         if (m_bExchange == true)
         {
-            if (m_nMoneyType != 0)
+            if (m_uMoneyType != 0)
             {
-                Protoitem protoData = Singleton<ProtoManager>.instance.ProtoItemTable.get((int)m_nMoneyType);
-                SetItemData((int)m_nMoney, protoData);
+                Protoitem protoData = Singleton<ProtoManager>.instance.ProtoItemTable.get((int)m_uMoneyType);
+                SetItemData((int)m_uMoney, protoData);
             }
 
             if (m_uEffectID != 0)
