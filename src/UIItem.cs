@@ -95,7 +95,7 @@ public class UIItem : MonoBehaviour
 
     void ClearItem()
     {
-        m_textNum.text = string.Empty; ;
+        m_textNum.text = string.Empty;
         m_textName.text = string.Empty;
         m_imgIcon.sprite = null;
         m_imgIcon.gameObject.SetActive(false);
