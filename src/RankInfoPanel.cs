@@ -195,24 +195,24 @@ public class RankInfoPanel : MonoBehaviour
     private void AddChildPanel<T>(string strPanelName) where T:Component
     {
         // The component is added at runtime because the prefab does not carry the script.
-        GameObject prefabPanelRank = Object.Instantiate(Resources.Load(strPanelName) as GameObject);
-        prefabPanelRank.AddComponent<T>();
+        GameObject goPanel = Object.Instantiate(Resources.Load(strPanelName) as GameObject);
+        goPanel.AddComponent<T>();
 
         // 保持prefab的信息
-        Vector3 vecLP = prefabPanelRank.transform.localPosition;
-        Vector3 vecSize = prefabPanelRank.transform.localScale;
-        Vector3 vecEular = prefabPanelRank.transform.localEulerAngles;
+        Vector3 vecLP = goPanel.transform.localPosition;
+        Vector3 vecScale = goPanel.transform.localScale;
+        Vector3 vecEuler = goPanel.transform.localEulerAngles;
 
         // 设置父物体
-        prefabPanelRank.transform.SetParent(m_tfParent);
+        goPanel.transform.SetParent(m_tfParent);
 
         // 恢复信息
-        prefabPanelRank.transform.localScale = vecSize;
-        prefabPanelRank.transform.localPosition = vecLP;
-        prefabPanelRank.transform.localEulerAngles = vecEular;
+        goPanel.transform.localScale = vecScale;
+        goPanel.transform.localPosition = vecLP;
+        goPanel.transform.localEulerAngles = vecEuler;
 
         // Child panels start hidden until their toggle selects them.
-        prefabPanelRank.SetActive(false);
+        goPanel.SetActive(false);
     }
 
     public void Refresh()
