@@ -46,10 +46,10 @@ public class YanHuaCtrl : MonoBehaviour {
         m_tfScrollRect = transform.Find("Scroll View");
         m_tfParent = m_tfScrollRect.Find("Viewport/Content");
         m_tfTemplate = m_tfParent.Find("Button");
-        LayoutElement le = m_tfTemplate.GetComponent<LayoutElement>();
+        LayoutElement layoutElement = m_tfTemplate.GetComponent<LayoutElement>();
         // The template's minimum size is used to size the drop-down to fit every entry.
-        m_fHeight = le.minHeight;
-        m_fWidth = le.minWidth;
+        m_fHeight = layoutElement.minHeight;
+        m_fWidth = layoutElement.minWidth;
         m_tfTemplate.gameObject.SetActive(false);
 
         AccountInfoMgr.Instance().m_eventMoneyChange += OnMoneyChange;

@@ -25,8 +25,8 @@ public class ZDYulanPanel : UIPanel
         m_instance = this; 
 
         // 右上关闭按钮
-        Button btClose = transform.Find("ButtonBack").GetComponent<Button>();
-        btClose.onClick.AddListener(delegate() {
+        Button btnClose = transform.Find("ButtonBack").GetComponent<Button>();
+        btnClose.onClick.AddListener(delegate() {
             SetEnable(false);
         });
         // Each tab handler ignores the deselect event and only refreshes when the tab differs from
