@@ -109,8 +109,7 @@ public class ZDCarePanel : MonoBehaviour
         go.transform.SetParent(m_tfParent);
         go.transform.localScale = lastScale;
         // The row script is added at runtime, so the template is not expected to carry it.
-        ZDCareItem item = go.AddComponent<ZDCareItem>();
-        return item;
+        return go.AddComponent<ZDCareItem>();
     }
 
 }

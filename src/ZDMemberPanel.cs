@@ -169,7 +169,6 @@ public class ZDMemberPanel : MonoBehaviour
         goMem.transform.SetParent(m_tfParent);
         goMem.transform.localScale = lastScale;
 
-        ZDMemberContainer con = goMem.GetComponent<ZDMemberContainer>();
-        return con;
+        return goMem.GetComponent<ZDMemberContainer>();
     }
 }

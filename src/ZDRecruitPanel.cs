@@ -132,7 +132,6 @@ public class ZDRecruitPanel : MonoBehaviour
 
         // The clones carry no RecruitItem of their own, so the component is added here, and its
         // Awake binds the child widgets.
-        RecruitItem item = goItem.AddComponent<RecruitItem>();
-        return item;
+        return goItem.AddComponent<RecruitItem>();
     }
 }

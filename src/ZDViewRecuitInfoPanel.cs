@@ -231,7 +231,6 @@ public class ZDViewRecuitInfoPanel : UIPanel
         goHonor.transform.SetParent(m_tfHonorParent);
         goHonor.transform.localScale = lastScale;
 
-        ZDHonorContainer con = goHonor.GetComponent<ZDHonorContainer>();
-        return con;
+        return goHonor.GetComponent<ZDHonorContainer>();
     }
 }
