@@ -96,8 +96,8 @@ public class YanHuaCtrl : MonoBehaviour {
             btn.onClick.AddListener(()=>{OnClickButton(nLocalID);});
             Image img = go.GetComponent<Image>();
             
-            Text text = go.transform.Find("Label").GetComponent<Text>();
-            text.text = pair.Value.money.ToString();
+            Text textMoney = go.transform.Find("Label").GetComponent<Text>();
+            textMoney.text = pair.Value.money.ToString();
 
             if (m_nCurSelect == pair.Key)
             {
