@@ -125,10 +125,10 @@ public class RankCharmPanel : MonoBehaviour
 			m_listTf.Add(tf);
 			tf.gameObject.SetActive(false);
 
-			Slider s = tf.Find("Value").GetComponent<Slider>();
-			m_listValues.Add(s);
+			Slider slider = tf.Find("Value").GetComponent<Slider>();
+			m_listValues.Add(slider);
 
-			m_listValuesFillImage.Add(s.fillRect.GetComponent<Image>());
+			m_listValuesFillImage.Add(slider.fillRect.GetComponent<Image>());
 
 			Image headIcon = tf.Find("HeadIcon").GetComponent<Image>();
 			m_listHeadIcons.Add(headIcon);
@@ -140,8 +140,8 @@ public class RankCharmPanel : MonoBehaviour
 			m_listCharmValues.Add(charmValue);
 
             int nIndex = i;
-            Button buttoHeadIcon = tf.Find("HeadIcon").GetComponent<Button>();
-            buttoHeadIcon.onClick.AddListener(() => { OnClickHeadIcon(nIndex); });
+            Button btnHeadIcon = tf.Find("HeadIcon").GetComponent<Button>();
+            btnHeadIcon.onClick.AddListener(() => { OnClickHeadIcon(nIndex); });
             // Head icon items are created lazily in RefreshUI; the null placeholder keeps this
             // list aligned with the row index.
             m_listHeadItem.Add(null);
@@ -264,12 +264,11 @@ public class RankCharmPanel : MonoBehaviour
 			// color of animation fly bar
 			m_listValuesFillImage[i].color = (listFriendly[i].m_lPlayerID == AccountInfoMgr.Instance().PlayerID) ? m_selfColor : Color.white;
 			// slider values
-			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / (float)maxCharm;
+			m_listValues[i].value = maxCharm == 0 ? 0f : (float)listFriendly[i].m_nFriendly / maxCharm;
 
-            int nLocal = i;
-            if (m_listHeadItem[nLocal] == null)
-                m_listHeadItem[nLocal] = HeadIconMgr.Instance.NewHeadIconItem(m_listHeadIcons[nLocal].transform);
-            m_listHeadItem[nLocal].SetData(listFriendly[i].m_lPlayerID, (short)listFriendly[i].m_nIcon);
+            if (m_listHeadItem[i] == null)
+                m_listHeadItem[i] = HeadIconMgr.Instance.NewHeadIconItem(m_listHeadIcons[i].transform);
+            m_listHeadItem[i].SetData(listFriendly[i].m_lPlayerID, (short)listFriendly[i].m_nIcon);
 
             m_listTf[i].gameObject.SetActive(true);
             m_listPlayerID.Add(listFriendly[i].m_lPlayerID);
@@ -291,7 +290,7 @@ public class RankCharmPanel : MonoBehaviour
         {
             return;
         }
-        Sprite sprHeadSprite = Sprite.Create(texHeadIcon, new Rect(0, 0, (float)(texHeadIcon.width), (float)(texHeadIcon.height)), new Vector2(0.5f, 0.5f));
+        Sprite sprHeadSprite = Sprite.Create(texHeadIcon, new Rect(0, 0, texHeadIcon.width, texHeadIcon.height), new Vector2(0.5f, 0.5f));
 
         for (int i = 0; i < m_listHeadIcons.Count; i++)
         {

@@ -13,7 +13,7 @@ public class RankGameInfoPanel : MonoBehaviour
 
     private int m_nIndex;
 
-    List<Transform> m_listScroeView = new List<Transform>();
+    List<Transform> m_listScrollView = new List<Transform>();
     List<Transform> m_listParent = new List<Transform>();
     List<Transform> m_listNoneFlag = new List<Transform>();
     List<Toggle> m_listTog = new List<Toggle>();
@@ -54,12 +54,12 @@ public class RankGameInfoPanel : MonoBehaviour
                                            });
             m_listTog.Add(tog);
 
-            Transform scroeView = transform.Find("SV"+i);
-            Transform noneFlag = scroeView.Find("none");
-            Transform parent = scroeView.Find("Viewport/Content");
+            Transform scrollView = transform.Find("SV"+i);
+            Transform noneFlag = scrollView.Find("none");
+            Transform parent = scrollView.Find("Viewport/Content");
             m_listNoneFlag.Add(noneFlag);
             m_listParent.Add(parent);
-            m_listScroeView.Add(scroeView);
+            m_listScrollView.Add(scrollView);
         }
 
         // *************************************************
@@ -125,7 +125,7 @@ public class RankGameInfoPanel : MonoBehaviour
         for(int i = 0; i < PAGENUM;++i)
         {
             // Only the scroll view for the current page is shown.
-            m_listScroeView[i].gameObject.SetActive(i == m_nIndex);
+            m_listScrollView[i].gameObject.SetActive(i == m_nIndex);
         }
 
         // 清理
@@ -187,12 +187,12 @@ public class RankGameInfoPanel : MonoBehaviour
     private void OnReceiveGameResultLog(List<LogResult> listData)
     {
         Transform parent = m_listParent[1];
-        RectTransform rlRt = parent.GetComponent<RectTransform>();
-        Vector2 size = rlRt.sizeDelta;
+        RectTransform rtParent = parent.GetComponent<RectTransform>();
+        Vector2 size = rtParent.sizeDelta;
         // Each log row takes 160 units of content height; for example, 5 logs give a height of
         // 800.
         size.y = listData.Count * 160;
-        rlRt.sizeDelta = size;
+        rtParent.sizeDelta = size;
         // Scroll back to the top after resizing.
         parent.localPosition = Vector3.zero;
 
@@ -251,12 +251,12 @@ public class RankGameInfoPanel : MonoBehaviour
         }
 
         Transform parent = m_listParent[2];
-        RectTransform rlRt = parent.GetComponent<RectTransform>();
-        Vector2 size = rlRt.sizeDelta;
+        RectTransform rtParent = parent.GetComponent<RectTransform>();
+        Vector2 size = rtParent.sizeDelta;
         // Honours sit three per row at 650 units per row, rounding up; for example, 7 honours give
         // 3 rows and a height of 1950.
         size.y = (listData.Count / 3 + (listData.Count%3 == 0 ? 0 : 1)) * 650;
-        rlRt.sizeDelta = size;
+        rtParent.sizeDelta = size;
         parent.localPosition = Vector3.zero;
 
         m_listNoneFlag[2].gameObject.SetActive(listData.Count == 0);

@@ -33,7 +33,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	private float 			m_fHasUseTime;
 
 	private Vector2 		m_originalLocalPointerPosition;
-	private Vector2 		m_currentLocalPosinterPosition;
+	private Vector2 		m_currentLocalPointerPosition;
 
 	private Vector2 		m_posContentStart	    = Vector2.zero;
 
@@ -79,7 +79,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	{
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_originalLocalPointerPosition);
 		
-		m_currentLocalPosinterPosition = m_originalLocalPointerPosition;
+		m_currentLocalPointerPosition = m_originalLocalPointerPosition;
 		// A press stops the easing, so the drag moves the content from where it is now.
 		m_bResting = false;
 
@@ -101,7 +101,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPosinterPosition);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPointerPosition);
 
 		SetToCurrent();
 
@@ -112,20 +112,20 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 	public void OnDrag(PointerEventData eventData)
 	{
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPosinterPosition);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out m_currentLocalPointerPosition);
         
 		SetToCurrent();
 	}
 
 	void SetToCurrent()
 	{
-		Vector2 tempDis = m_currentLocalPosinterPosition-m_originalLocalPointerPosition;
-		tempDis *= m_fOffsetParam;
-		tempDis.y = 0f;
+		Vector2 vecDrag = m_currentLocalPointerPosition-m_originalLocalPointerPosition;
+		vecDrag *= m_fOffsetParam;
+		vecDrag.y = 0f;
 		// Release always moves exactly one page in the last drag direction, however short the drag
 		// was. A zero drag gives a sign of 1, which moves to the previous page.
-		m_fDir = Mathf.Sign(tempDis.x);
-		m_rtfContent.anchoredPosition = m_posContentStart + tempDis;
+		m_fDir = Mathf.Sign(vecDrag.x);
+		m_rtfContent.anchoredPosition = m_posContentStart + vecDrag;
 	}
 
 	/// <summary>
@@ -134,15 +134,14 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 	/// </summary>
 	public float GetStepPos(int n)
 	{
-		float x = m_rtfContent.sizeDelta.x/ContentChildSizeX;
-		float r = ContentChildSizeX / 2f * x - x * 0.5f;
-		return r - x * n;
+		float fStep = m_rtfContent.sizeDelta.x/ContentChildSizeX;
+		float fFirst = ContentChildSizeX / 2f * fStep - fStep * 0.5f;
+		return fFirst - fStep * n;
 	}
 
 	public void ResetStep(int n)
 	{
-		float r = GetStepPos(n);
-		m_rtfContent.anchoredPosition = new Vector2(r, m_rtfContent.anchoredPosition.y);
+		m_rtfContent.anchoredPosition = new Vector2(GetStepPos(n), m_rtfContent.anchoredPosition.y);
 
 		m_fDir = 1f;
 		m_bResting = false;
@@ -170,9 +169,7 @@ public class UIHorScroll : MonoBehaviour, IPointerDownHandler, IDragHandler, IPo
 
 		m_nCurrent = Mathf.Clamp(m_nCurrent, 0, m_nXContentChildSize -	1);
 
-		float x = GetStepPos(m_nCurrent);
-
-		m_fRestTargetPosition = x;
+		m_fRestTargetPosition = GetStepPos(m_nCurrent);
 
 		m_fRestInitPosition = m_rtfContent.anchoredPosition.x;
 		m_bResting = true;

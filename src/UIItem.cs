@@ -15,9 +15,9 @@ public class UIItem : MonoBehaviour
     private int m_nNum = 0;
     private Protoitem m_data = null;
 
-    private bool m_bExchang = false;        //是否需要置换
-    private uint m_nMoney = 0;              //要置换的金钱
-    private uint m_nMoneyType = 0;       //要置换的类型
+    private bool m_bExchange = false;        //是否需要置换
+    private uint m_uMoney = 0;              //要置换的金钱
+    private uint m_uMoneyType = 0;       //要置换的类型
 
     /// <summary>
     /// The background is indexed by data.quality, so quality has to be between 0 and 3.
@@ -26,7 +26,7 @@ public class UIItem : MonoBehaviour
 
     private ulong m_uEffectID = 0;
 
-    public ValueChanged m_evnetSelected = null;
+    public ValueChanged m_eventSelected = null;
     public delegate void ValueChanged(bool bOn, Protoitem data);
 
     void Awake()
@@ -39,9 +39,9 @@ public class UIItem : MonoBehaviour
         m_tog = transform.GetComponent<Toggle>();
         m_tog.isOn = false;
         m_tog.onValueChanged.AddListener(delegate (bool bOn) {
-            if(m_evnetSelected != null)
+            if(m_eventSelected != null)
             {
-                m_evnetSelected(bOn, m_data);
+                m_eventSelected(bOn, m_data);
             }
         });
         m_tog.interactable = false;
@@ -82,20 +82,20 @@ public class UIItem : MonoBehaviour
 
     void ResetChange()
     {
-        m_bExchang = false;
-        m_nMoney = 0;
-        m_nMoneyType = 0;
+        m_bExchange = false;
+        m_uMoney = 0;
+        m_uMoneyType = 0;
     }
-    public void SetExchange(bool m_bExchange, uint uMoney, uint uType)
+    public void SetExchange(bool bExchange, uint uMoney, uint uType)
     {
-        m_bExchang = m_bExchange;
-        m_nMoney = uMoney;
-        m_nMoneyType = uType;
+        m_bExchange = bExchange;
+        m_uMoney = uMoney;
+        m_uMoneyType = uType;
     }
 
     void ClearItem()
     {
-        m_textNum.text = string.Empty; ;
+        m_textNum.text = string.Empty;
         m_textName.text = string.Empty;
         m_imgIcon.sprite = null;
         m_imgIcon.gameObject.SetActive(false);
@@ -162,9 +162,9 @@ public class UIItem : MonoBehaviour
         m_tog.isOn = bSelected;
     }
 
-    public void SetInteractable(bool b)
+    public void SetInteractable(bool bInteractable)
     {
-        m_tog.interactable = b;
+        m_tog.interactable = bInteractable;
     }
 
     /// <summary>
@@ -173,12 +173,12 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void DoChange()
     {
-        if (m_bExchang == true)
+        if (m_bExchange == true)
         {
-            if (m_nMoneyType != 0)
+            if (m_uMoneyType != 0)
             {
-                Protoitem protoData = Singleton<ProtoManager>.instance.ProtoItemTable.get((int)m_nMoneyType);
-                SetItemData((int)m_nMoney, protoData);
+                Protoitem protoData = Singleton<ProtoManager>.instance.ProtoItemTable.get((int)m_uMoneyType);
+                SetItemData((int)m_uMoney, protoData);
             }
 
             if (m_uEffectID != 0)

@@ -192,7 +192,7 @@ public class ZDViewRecuitInfoPanel : UIPanel
             }
         }
 
-        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get((int)info.uIconID);
+        Protozdicon pro = Singleton<ProtoManager>.instance.ProtoZDIconTable.get(info.uIconID);
         if (pro != null)
         {
             ResLoadMgr.Instance().LoadRes(pro.icon, BundleResType.BundleResType_Icon, delegate (BundleRes br)
@@ -225,13 +225,12 @@ public class ZDViewRecuitInfoPanel : UIPanel
 
     ZDHonorContainer NewHonor()
     {
-        GameObject goMem = Object.Instantiate(m_objHonor) as GameObject;
-        goMem.gameObject.SetActive(true);
-        Vector3 v = goMem.transform.localScale;
-        goMem.transform.SetParent(m_tfHonorParent);
-        goMem.transform.localScale = v;
+        GameObject goHonor = Object.Instantiate(m_objHonor) as GameObject;
+        goHonor.gameObject.SetActive(true);
+        Vector3 lastScale = goHonor.transform.localScale;
+        goHonor.transform.SetParent(m_tfHonorParent);
+        goHonor.transform.localScale = lastScale;
 
-        ZDHonorContainer con = goMem.GetComponent<ZDHonorContainer>();
-        return con;
+        return goHonor.GetComponent<ZDHonorContainer>();
     }
 }
