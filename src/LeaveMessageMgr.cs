@@ -45,7 +45,7 @@ public class LeaveMessageMgr
         }
     }
 
-    public bool IsMyFabalousItem(string strID)
+    public bool IsMyFabulousItem(string strID)
     {
         return m_listFabulous.Contains(strID);
     }

@@ -72,12 +72,12 @@ public class MessageItem : MonoBehaviour
 	{
 		if (bSelect)
 		{
-			if (!LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+			if (!LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 			{
 				ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, true);
 			}
 		}
-		else if (LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+		else if (LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 		{
 			ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, false);
 		}
@@ -219,7 +219,7 @@ public class MessageItem : MonoBehaviour
 				this.m_tfC1DisableFlag.gameObject.SetActive(false);
 			}
 		}
-		this.m_togFabulous.isOn = LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID);
+		this.m_togFabulous.isOn = LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID);
 		this.m_tfPrivceFlag.gameObject.SetActive(this.m_stData.bPrivce);
 	}
 

@@ -41,12 +41,12 @@ public class MessageReply : MonoBehaviour
 	{
 		if (bSelect)
 		{
-			if (!LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+			if (!LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 			{
 				ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, true);
 			}
 		}
-		else if (LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+		else if (LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 		{
 			ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, false);
 		}

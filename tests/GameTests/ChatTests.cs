@@ -390,7 +390,7 @@ public class ChatTests : IDisposable
         StandIn.Click(m2.Find("ToggleFabulous"));
         StandIn.RunFrames(10);
         Assert.Equal("1", m2.Find("Text").GetComponent<Text>().text);
-        Assert.True(LeaveMessageMgr.Instance().IsMyFabalousItem("m2"));
+        Assert.True(LeaveMessageMgr.Instance().IsMyFabulousItem("m2"));
 
         Dropdown more = rows.GetChild(0).Find("MoreOper").GetComponent<Dropdown>();
         Assert.Equal("删除此人全部", more.options[3].text);
