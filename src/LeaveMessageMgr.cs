@@ -11,7 +11,7 @@ public class LeaveMessageMgr
     public delegate void EventMessageChange();
     public delegate void EventFabulousChange(string strID, bool bLike);
 
-    public EventInsertNewReply m_eventInserNewReply;
+    public EventInsertNewReply m_eventInsertNewReply;
     public EventGetReplyData m_eventNewReplyData;
     public EventMessageChange m_eventMessageChange;
     public EventFabulousChange m_eventFabulousChange;
@@ -153,8 +153,8 @@ public class LeaveMessageMgr
         if (uStart == 0)
         {
             m_listReply = listPage;
-            if (m_eventInserNewReply != null)
-                m_eventInserNewReply(m_listReply);
+            if (m_eventInsertNewReply != null)
+                m_eventInsertNewReply(m_listReply);
         }
         else
         {

@@ -85,13 +85,13 @@ public class MessageReplyPanel : UIPanel
 
 	private void Start()
 	{
-		LeaveMessageMgr.Instance().m_eventInserNewReply += new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
+		LeaveMessageMgr.Instance().m_eventInsertNewReply += new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
 		LeaveMessageMgr.Instance().m_eventNewReplyData += new LeaveMessageMgr.EventGetReplyData(this.OnAddNewData);
 	}
 
 	private void OnDestroy()
 	{
-		LeaveMessageMgr.Instance().m_eventInserNewReply -= new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
+		LeaveMessageMgr.Instance().m_eventInsertNewReply -= new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
 		LeaveMessageMgr.Instance().m_eventNewReplyData -= new LeaveMessageMgr.EventGetReplyData(this.OnAddNewData);
 	}
 
