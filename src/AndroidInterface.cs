@@ -154,7 +154,7 @@ public class AndroidInterface : MonoBehaviour
 
     ushort nIcon = (ushort)(AccountInfoMgr.Instance().m_attr.sFrameID << 8);
     ushort nCIcon = (ushort)(nIcon + GameDefine.CustomHeadIcon);
-    ServerMsgMgr.Instance().RequetUpdateIcon(nCIcon);
+    ServerMsgMgr.Instance().RequestUpdateIcon(nCIcon);
   }
 
   public void UploadedErrorCallback(string strError)

@@ -83,7 +83,7 @@ public partial class ServerMsgMgr
         LuaFramework.NetworkManager.Instance().SendHttpMsg(chat_trumpet_c2s.MSGID, new chat_trumpet_c2s.Data(strText).ToBytes());
     }
 
-    public void RequetUpdateIcon(ushort uIconID)
+    public void RequestUpdateIcon(ushort uIconID)
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(update_icon_c2s.MSGID, new update_icon_c2s.Data(uIconID).ToBytes());
     }
