@@ -9,7 +9,7 @@ public class MessageReplyPanel : UIPanel
 {
 	private static MessageReplyPanel m_instance;
 	private Transform m_tfItemParent;
-	private Transform m_tfTemplete;
+	private Transform m_tfTemplate;
 	private ScrollRect m_sr;
 	private ScrollRectHelper m_srHelp;
 	private Transform m_tfNoneFlag;
@@ -30,8 +30,8 @@ public class MessageReplyPanel : UIPanel
 		this.m_sr.onValueChanged.AddListener(new UnityAction<Vector2>(this.OnScrollValueChange));
 		this.m_srHelp = this.m_sr.transform.GetComponent<ScrollRectHelper>();
 		this.m_tfItemParent = base.transform.Find("one/SV/Viewport/Content");
-		this.m_tfTemplete = this.m_tfItemParent.Find("MessageReply");
-		this.m_tfTemplete.gameObject.SetActive(false);
+		this.m_tfTemplate = this.m_tfItemParent.Find("MessageReply");
+		this.m_tfTemplate.gameObject.SetActive(false);
 		this.m_tfNoneFlag = base.transform.Find("one/SV/bg/none");
 		this.m_btnClose = base.transform.Find("ButtonClose").GetComponent<Button>();
 		this.m_btnClose.onClick.AddListener(delegate()
@@ -117,7 +117,7 @@ public class MessageReplyPanel : UIPanel
 
 	private MessageReply NewMessageReply()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplete.gameObject);
+		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplate.gameObject);
 		gameObject.transform.SetParent(this.m_tfItemParent);
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.gameObject.SetActive(true);
