@@ -14,7 +14,7 @@ public class LeaveMessage
     public bool bReply;
     public string strReplyName;
     public string strReplyContent;
-    public bool bPrivce;
+    public bool bPrivate;
 
     public LeaveMessage(msg_class.leavemsg data)
     {
@@ -29,6 +29,6 @@ public class LeaveMessage
         bReply = data.reply == 1;
         strReplyName = data.replyname;
         strReplyContent = data.replycontent;
-        bPrivce = data.privce == 1;
+        bPrivate = data.privce == 1;
     }
 }

@@ -20,7 +20,7 @@ public class MessageItem : MonoBehaviour
 	private Text m_textCtrl2;
 	private Text m_textCtrl2ForReturn;
 	private Button m_btnSelf;
-	private Transform m_tfPrivceFlag;
+	private Transform m_tfPrivateFlag;
 	private Transform m_tfC1DisableFlag;
 	private Transform m_tfC2DisableContentFlag;
 	private Transform m_tfC2DisableReplyFlag;
@@ -50,7 +50,7 @@ public class MessageItem : MonoBehaviour
 		this.m_textCtrl2 = this.m_tfCtrl2.Find("Text").GetComponent<Text>();
 		this.m_btnSelf = base.transform.GetComponent<Button>();
 		this.m_btnSelf.onClick.AddListener(new UnityAction(this.OnClickSelf));
-		this.m_tfPrivceFlag = base.transform.Find("PrivateFlag");
+		this.m_tfPrivateFlag = base.transform.Find("PrivateFlag");
 		this.m_tfC1DisableFlag = this.m_tfCtrl1_NoReturn.Find("DisableFlag");
 		this.m_tfC2DisableContentFlag = this.m_tfCtrl2.Find("DisableFlag");
 		this.m_tfC2DisableReplyFlag = this.m_tfCtrl2.Find("BgReturn/DisableFlag");
@@ -205,7 +205,7 @@ public class MessageItem : MonoBehaviour
 			this.m_tfCtrl1_NoReturn.gameObject.SetActive(true);
 			this.m_tfCtrl2.gameObject.SetActive(false);
 			this.m_textCtrl1.text = this.m_stData.strContent;
-			if (this.m_stData.bPrivce)
+			if (this.m_stData.bPrivate)
 			{
 				bool flag = false;
 				if (this.m_stData.uPlayerID == AccountInfoMgr.Instance().PlayerID || AccountInfoMgr.Instance().PlayerID == LeaveMessageMgr.Instance().CurOwner)
@@ -220,7 +220,7 @@ public class MessageItem : MonoBehaviour
 			}
 		}
 		this.m_togFabulous.isOn = LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID);
-		this.m_tfPrivceFlag.gameObject.SetActive(this.m_stData.bPrivce);
+		this.m_tfPrivateFlag.gameObject.SetActive(this.m_stData.bPrivate);
 	}
 
 	public void SetData(LeaveMessage data)

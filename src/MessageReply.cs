@@ -14,7 +14,7 @@ public class MessageReply : MonoBehaviour
 	private Text m_textCtrl2;
 	private Text m_textCtrl2ForReturn;
 	private Button m_btnView;
-	private Transform m_tfPrivceFlag;
+	private Transform m_tfPrivateFlag;
 	private LeaveMessage m_stData;
 	private HeadIconItem m_hItem;
 
@@ -30,7 +30,7 @@ public class MessageReply : MonoBehaviour
 		this.m_textCtrl2 = this.m_tfCtrl2.Find("Text").GetComponent<Text>();
 		this.m_btnView = base.transform.Find("ButtonView").GetComponent<Button>();
 		this.m_btnView.onClick.AddListener(new UnityAction(this.OnClickView));
-		this.m_tfPrivceFlag = base.transform.Find("PrivateFlag");
+		this.m_tfPrivateFlag = base.transform.Find("PrivateFlag");
 		if (this.m_hItem == null)
 		{
 			this.m_hItem = HeadIconMgr.Instance.NewHeadIconItem(this.m_imgHeadIcon.transform);
@@ -79,7 +79,7 @@ public class MessageReply : MonoBehaviour
 			this.m_textCtrl2ForReturn.text = text;
 			this.m_textCtrl2.text = this.m_stData.strContent;
 		}
-		this.m_tfPrivceFlag.gameObject.SetActive(this.m_stData.bPrivce);
+		this.m_tfPrivateFlag.gameObject.SetActive(this.m_stData.bPrivate);
 	}
 
 	public void SetData(LeaveMessage data)
