@@ -38,7 +38,7 @@ public class ChatPanel : UIPanel
 
     Button m_btnTrumpetIcon;
     Button m_btnVoice;
-    InputField m_inputFied;
+    InputField m_inputField;
     Button m_btnSendMsg;
 
 
@@ -108,9 +108,9 @@ public class ChatPanel : UIPanel
         m_btnTrumpetIcon = transform.Find("BackGround/InputMsg/ButtonTrumpet").GetComponent<Button>();
         m_btnTrumpetIcon.gameObject.SetActive(false);
 
-        m_inputFied = transform.Find("BackGround/InputMsg/InputField").GetComponent<InputField>();
-        m_inputFied.onValueChanged.AddListener(OnTextChange);
-        m_inputFied.characterLimit = ChatDefine.InputStrLength;
+        m_inputField = transform.Find("BackGround/InputMsg/InputField").GetComponent<InputField>();
+        m_inputField.onValueChanged.AddListener(OnTextChange);
+        m_inputField.characterLimit = ChatDefine.InputStrLength;
 
         m_btnSendMsg = transform.Find("BackGround/InputMsg/ButtonSend").GetComponent<Button>();
         m_btnSendMsg.onClick.AddListener(SendTextMessage);
@@ -410,7 +410,7 @@ public class ChatPanel : UIPanel
 
         m_inputText = string.Empty;
         m_strSendMsg = string.Empty;
-        m_inputFied.text = string.Empty;
+        m_inputField.text = string.Empty;
     }
 
     void DestoryMsgItem()
@@ -1425,7 +1425,7 @@ public class ChatPanel : UIPanel
 
         // Appending to the field raises onValueChanged, which copies the new text into m_inputText
         // for sending.
-        m_inputFied.text += m_EmojiStr;
+        m_inputField.text += m_EmojiStr;
         m_imgEmojiPanel.gameObject.SetActive(false);
         m_bEmojiIsOpen = true;
     }
