@@ -413,7 +413,7 @@ public class ChatPanel : UIPanel
         m_inputField.text = string.Empty;
     }
 
-    void DestoryMsgItem()
+    void DestroyMsgItem()
     {
         // item个数大于10时，删掉队列里的item
         if (m_chatItemQueue.Count > 10)
@@ -913,7 +913,7 @@ public class ChatPanel : UIPanel
 
         // Trimming happens after the enqueue, so the queue can briefly hold 11 items before the
         // oldest one is removed.
-        DestoryMsgItem();
+        DestroyMsgItem();
 
 
     }
