@@ -156,7 +156,7 @@ public class ChatPanel : UIPanel
         m_btnDelConv.gameObject.SetActive(false);
 
         m_btnNoDistub = transform.Find("BackGround/MsgNotice/BtnNoDistub").GetComponent<Button>();
-        m_btnNoDistub.onClick.AddListener(() => { RemoveUsersToBlackList(AppKey, Receiver); });
+        m_btnNoDistub.onClick.AddListener(() => { RemoveUsersFromBlackList(AppKey, Receiver); });
         m_btnNoDistub.gameObject.SetActive(false);
 
         m_btnDistub = transform.Find("BackGround/MsgNotice/BtnDistub").GetComponent<Button>();
@@ -1446,7 +1446,7 @@ public class ChatPanel : UIPanel
         m_btnDistub.gameObject.SetActive(false);
         m_btnNoDistub.gameObject.SetActive(true);
     }
-    void RemoveUsersToBlackList(string appKey, string userName)
+    void RemoveUsersFromBlackList(string appKey, string userName)
     {
         string strId = ChatMgr.Instance.SplitString(userName)[0];
         ulong targetId = ulong.Parse(strId);
