@@ -1110,7 +1110,7 @@ public class ChatPanel : UIPanel
 
     public void RefreshTitleBar(string convType, string nickName)
     {
-        string titileName = string.Empty;
+        string strTitle = string.Empty;
         if (convType == "trumpet")
         {
             SetTrumpetMoneyIcon(2, m_imgTrumpetMoneyIcon);
@@ -1133,13 +1133,13 @@ public class ChatPanel : UIPanel
             // friendship.
             if (m_uTempIsFriend == (ushort)FriendType.FRIEND_TYPE_FRIEND)
             {
-                titileName = "正在与" + nickName + "聊天中";
+                strTitle = "正在与" + nickName + "聊天中";
                 //聊天框已经是好友，所以不需要加好友
                 m_btnFollow.gameObject.SetActive(false);
             }
             else
             {
-                titileName = "正在与" + nickName + "聊天中(对方还不是你的好友)";
+                strTitle = "正在与" + nickName + "聊天中(对方还不是你的好友)";
                 m_btnFollow.gameObject.SetActive(false);
             }
 
@@ -1163,7 +1163,7 @@ public class ChatPanel : UIPanel
         else if (convType == "corps")
         {
 
-            titileName = SelfCorpTitleName();
+            strTitle = SelfCorpTitleName();
 
             SetTrumpet(false);
             SetBtnExitGroupState(false);
@@ -1178,7 +1178,7 @@ public class ChatPanel : UIPanel
             m_btnDistub.gameObject.SetActive(false);
             m_btnNoDistub.gameObject.SetActive(false);
         }
-        SetTitleShowText(titileName);
+        SetTitleShowText(strTitle);
     }
 
     /// <summary>
@@ -1187,16 +1187,16 @@ public class ChatPanel : UIPanel
     /// </summary>
     public void FromSingleTitle(string nickName, ushort isFriend, string userName)
     {
-        string titileName = string.Empty;
+        string strTitle = string.Empty;
         if (isFriend == (ushort)FriendType.FRIEND_TYPE_FRIEND)
         {
-            titileName = "正在与" + nickName + "聊天中";
+            strTitle = "正在与" + nickName + "聊天中";
             //聊天框已经是好友，所以不需要加好友
             m_btnFollow.gameObject.SetActive(false);
         }
         else
         {
-            titileName = "正在与" + nickName + "聊天中(对方还不是你的好友)";
+            strTitle = "正在与" + nickName + "聊天中(对方还不是你的好友)";
             m_btnFollow.gameObject.SetActive(false);
         }
 
@@ -1211,7 +1211,7 @@ public class ChatPanel : UIPanel
         // 如果是与好友的聊天
         m_textNotifyText.gameObject.SetActive(true);
         m_tfTrumpetNotice.gameObject.SetActive(false);
-        SetTitleShowText(titileName);
+        SetTitleShowText(strTitle);
 
         // The user name must have the form "<roleId>_<zone>" with a numeric roleId, or ulong.Parse
         // throws.
