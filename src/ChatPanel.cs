@@ -49,8 +49,8 @@ public class ChatPanel : UIPanel
 
     Button m_btnConvTrumpet;
     Button m_btnConvCorps;
-    Button m_btnDistub;
-    Button m_btnNoDistub;
+    Button m_btnDisturb;
+    Button m_btnNoDisturb;
     Button m_btnFollow;
 
 
@@ -155,13 +155,13 @@ public class ChatPanel : UIPanel
         m_btnDelConv.onClick.AddListener(ReqDeleteConversation);
         m_btnDelConv.gameObject.SetActive(false);
 
-        m_btnNoDistub = transform.Find("BackGround/MsgNotice/BtnNoDistub").GetComponent<Button>();
-        m_btnNoDistub.onClick.AddListener(() => { RemoveUsersFromBlackList(AppKey, Receiver); });
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnNoDisturb = transform.Find("BackGround/MsgNotice/BtnNoDistub").GetComponent<Button>();
+        m_btnNoDisturb.onClick.AddListener(() => { RemoveUsersFromBlackList(AppKey, Receiver); });
+        m_btnNoDisturb.gameObject.SetActive(false);
 
-        m_btnDistub = transform.Find("BackGround/MsgNotice/BtnDistub").GetComponent<Button>();
-        m_btnDistub.onClick.AddListener(() => { AddUsersToBlackList(AppKey, Receiver); });
-        m_btnDistub.gameObject.SetActive(false);
+        m_btnDisturb = transform.Find("BackGround/MsgNotice/BtnDistub").GetComponent<Button>();
+        m_btnDisturb.onClick.AddListener(() => { AddUsersToBlackList(AppKey, Receiver); });
+        m_btnDisturb.gameObject.SetActive(false);
 
         m_btnFollow = transform.Find("BackGround/MsgNotice/BtnFollow").GetComponent<Button>();
         m_btnFollow.onClick.AddListener(FollowFriend);
@@ -1123,8 +1123,8 @@ public class ChatPanel : UIPanel
 
             // 发送喇叭行内容时，关闭关注好友的按钮不显示
             m_btnFollow.gameObject.SetActive(false);
-            m_btnDistub.gameObject.SetActive(false);
-            m_btnNoDistub.gameObject.SetActive(false);
+            m_btnDisturb.gameObject.SetActive(false);
+            m_btnNoDisturb.gameObject.SetActive(false);
 
         }
         else if (convType == "single")
@@ -1156,8 +1156,8 @@ public class ChatPanel : UIPanel
             string strId = ChatMgr.Instance.SplitString(Receiver)[0];
             ulong targetId = ulong.Parse(strId);
             bool isInBlackList = ChatMgr.Instance.CheckBlackList(targetId);
-            m_btnNoDistub.gameObject.SetActive(isInBlackList);
-            m_btnDistub.gameObject.SetActive(!isInBlackList);
+            m_btnNoDisturb.gameObject.SetActive(isInBlackList);
+            m_btnDisturb.gameObject.SetActive(!isInBlackList);
 
         }
         else if (convType == "corps")
@@ -1175,8 +1175,8 @@ public class ChatPanel : UIPanel
 
             // 军团频道不显示关注，拉黑按钮
             m_btnFollow.gameObject.SetActive(false);
-            m_btnDistub.gameObject.SetActive(false);
-            m_btnNoDistub.gameObject.SetActive(false);
+            m_btnDisturb.gameObject.SetActive(false);
+            m_btnNoDisturb.gameObject.SetActive(false);
         }
         SetTitleShowText(strTitle);
     }
@@ -1223,8 +1223,8 @@ public class ChatPanel : UIPanel
 
         SetSingleConvState(appKey, userName);
         //显示与他人聊天时添加拉黑按钮
-        m_btnNoDistub.gameObject.SetActive(isInBlackList);
-        m_btnDistub.gameObject.SetActive(!isInBlackList);
+        m_btnNoDisturb.gameObject.SetActive(isInBlackList);
+        m_btnDisturb.gameObject.SetActive(!isInBlackList);
     }
 
     void SetSingleConvState(string appKey, string targetUserName)
@@ -1248,8 +1248,8 @@ public class ChatPanel : UIPanel
         m_btnTrumpetIcon.gameObject.SetActive(false);
 
         m_btnFollow.gameObject.SetActive(false);
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(false);
 
     }
 
@@ -1443,8 +1443,8 @@ public class ChatPanel : UIPanel
         ulong targetId = ulong.Parse(strId);
 
         ServerMsgMgr.Instance().AddBlackList(targetId);
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(true);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(true);
     }
     void RemoveUsersFromBlackList(string appKey, string userName)
     {
@@ -1452,8 +1452,8 @@ public class ChatPanel : UIPanel
         ulong targetId = ulong.Parse(strId);
 
         ServerMsgMgr.Instance().DelBlackList(targetId);
-        m_btnNoDistub.gameObject.SetActive(false);
-        m_btnDistub.gameObject.SetActive(true);
+        m_btnNoDisturb.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(true);
     }
 
 
@@ -1479,8 +1479,8 @@ public class ChatPanel : UIPanel
         m_btnVoice.gameObject.SetActive(false);
         m_btnTrumpetIcon.gameObject.SetActive(true);
 
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(false);
 
         ClearInsMsgItem();
 
