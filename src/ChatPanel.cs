@@ -217,7 +217,7 @@ public class ChatPanel : UIPanel
             msgDic.Add("NickName", AccountInfoMgr.Instance().Name);
             msgDic.Add("Text", m_inputText);
             msgDic.Add("MsgMark", "000000");
-            string s = ChatMgr.Instance.DicToJsonString(msgDic);
+            string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
 
             InstantiateConv(target);
@@ -563,9 +563,9 @@ public class ChatPanel : UIPanel
         // The "_0000" suffix never equals mUserName, so the player's own trumpet message is drawn
         // on the receiving side by InstantiateMsg.
         msgDic.Add("MsgMark", AccountInfoMgr.Instance().PlayerID + "_0000");
-        string s = ChatMgr.Instance.DicToJsonString(msgDic);
+        string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
-        InstantiateMsg(AccountInfoMgr.Instance().PlayerID + "_0000", s, "123", ChatUtils.GetTimeStamp());
+        InstantiateMsg(AccountInfoMgr.Instance().PlayerID + "_0000", strMsg, "123", ChatUtils.GetTimeStamp());
     }
 
     public void ReceiveMsg(ChatRecMessage chatRecMsg)
@@ -932,11 +932,11 @@ public class ChatPanel : UIPanel
                 msgDic.Add("NickName", data.RoleName);
                 msgDic.Add("Text", data.Message);
                 msgDic.Add("MsgMark", data.RoleId+ "_0000");
-                string s = ChatMgr.Instance.DicToJsonString(msgDic);
+                string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
                 // ChatTime is multiplied by 1000 to give the same millisecond scale as the other
                 // message timestamps. For example, 1700000000 becomes 1700000000000.
-                InstantiateMsg(data.RoleId.ToString() + "_0000", s, "123", (data.ChatTime * 1000).ToString());
+                InstantiateMsg(data.RoleId.ToString() + "_0000", strMsg, "123", (data.ChatTime * 1000).ToString());
             }
         }
     }
@@ -1506,9 +1506,9 @@ public class ChatPanel : UIPanel
             msgDic.Add("NickName", m_listTrumpetMsgs[i].RoleName);
             msgDic.Add("Text", m_listTrumpetMsgs[i].Message);
             msgDic.Add("MsgMark", m_listTrumpetMsgs[i].RoleId + "_0000");
-            string s = ChatMgr.Instance.DicToJsonString(msgDic);
+            string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
-            InstantiateMsg(m_listTrumpetMsgs[i].RoleId.ToString() + "_0000", s, "123", (m_listTrumpetMsgs[i].ChatTime * 1000).ToString());
+            InstantiateMsg(m_listTrumpetMsgs[i].RoleId.ToString() + "_0000", strMsg, "123", (m_listTrumpetMsgs[i].ChatTime * 1000).ToString());
         }
 
         RefreshTitleBar("trumpet", m_tempUserNickName);
