@@ -599,9 +599,8 @@ public class ChatPanel : UIPanel
             // 是自己发送的消息
             if (chatRecMsg.FromUserName == mUserName)
             {
-                string s = chatRecMsg.Text;
                 //初始化在聊天框中实例化发送方的消息框
-                InstantiateMsg(chatRecMsg.FromUserName, s, "0", chatRecMsg.Date);
+                InstantiateMsg(chatRecMsg.FromUserName, chatRecMsg.Text, "0", chatRecMsg.Date);
             }
             else
             {
@@ -825,9 +824,7 @@ public class ChatPanel : UIPanel
     {
         // The message must be a JSON object with IconID, NickName, MsgMark and Text keys, as built
         // by PackSendMsgText and the trumpet builders. A missing key throws on the indexer.
-        var s = Json.Decode(message);
-
-        Dictionary<string, object> msgTemp = (Dictionary<string, object>)s;
+        Dictionary<string, object> msgTemp = (Dictionary<string, object>)Json.Decode(message);
 
         string iconIdStr = msgTemp["IconID"].ToString();
         string nickName = msgTemp["NickName"].ToString();
@@ -1312,10 +1309,7 @@ public class ChatPanel : UIPanel
         msgDic.Add("NickName", AccountInfoMgr.Instance().Name);
         msgDic.Add("Text", GameDefine.RepMaskChar(m_inputText));
         msgDic.Add("MsgMark", mUserName);
-        string s = ChatMgr.Instance.DicToJsonString(msgDic);
-
-
-        return s;
+        return ChatMgr.Instance.DicToJsonString(msgDic);
     }
 
     void ResetMsgContentSizeDelta()
