@@ -497,9 +497,9 @@ public class ChatPanel : UIPanel
         }
     }
 
-    void RefreshTrumpetNumber(uint num)
+    void RefreshTrumpetNumber(uint uTrumpetNum)
     {
-        m_textTrumpetCount.text = num.ToString() + "个<color=#0F72AEFF>)</color>";
+        m_textTrumpetCount.text = uTrumpetNum.ToString() + "个<color=#0F72AEFF>)</color>";
     }
 
     void SendTrumpetMessage()
@@ -509,7 +509,7 @@ public class ChatPanel : UIPanel
         // Fixed to 2, the same value as in SetTrumpetMoneyIcon, so the balance check and the shown
         // price icon agree.
         m_costtype = 2; //暂时先固定起来
-        uint usenum = ChatMgr.Instance.GetTrumpetTicketNum();
+        uint uTicketNum = ChatMgr.Instance.GetTrumpetTicketNum();
         // 是否有喇叭 
 
         if (m_costtype == (int)PriceType.PriceType_Money)
@@ -527,7 +527,7 @@ public class ChatPanel : UIPanel
 
         // Sending is allowed when the player holds at least one trumpet ticket or has at least 50
         // of the currency chosen by m_costtype. The 50 matches m_cost in SetTrumpetMoneyIcon.
-        if (usenum > 0 || m_tempCost >= 50)
+        if (uTicketNum > 0 || m_tempCost >= 50)
         {
             m_textTrumpetCount.text = (ChatMgr.Instance.GetTrumpetTicketNum()).ToString( ) + "个<color=#0F72AEFF>)</color>";
         }
@@ -1400,10 +1400,10 @@ public class ChatPanel : UIPanel
         ResLoadMgr.Instance().LoadRes(m_arrayImg[(int)(costType) - 1], BundleResType.BundleResType_Icon,
                     delegate (BundleRes br)
                     {
-                        Texture2D tec = br.m_resObj as Texture2D;
-                        if (tec != null)
+                        Texture2D tex = br.m_resObj as Texture2D;
+                        if (tex != null)
                         {
-                            Sprite sprite = Sprite.Create(tec, new Rect(0, 0, tec.width, tec.height), new Vector2(0.5f, 0.5f));
+                            Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                             icon.sprite = sprite;
                         }
 
