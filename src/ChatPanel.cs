@@ -1397,7 +1397,7 @@ public class ChatPanel : UIPanel
         // The cost type selects the image: 1 maps to index 0 of m_arrayImg, so valid values are 1
         // to 4. The sprite is assigned later, when the bundle finishes loading, and only if a
         // Texture2D was loaded.
-        ResLoadMgr.Instance().LoadRes(m_arrayImg[(int)(costType) - 1], BundleResType.BundleResType_Icon,
+        ResLoadMgr.Instance().LoadRes(m_arrayImg[costType - 1], BundleResType.BundleResType_Icon,
                     delegate (BundleRes br)
                     {
                         Texture2D tex = br.m_resObj as Texture2D;
