@@ -128,14 +128,14 @@ public class MessageItem : MonoBehaviour
 			}
 			else
 			{
-				List<string> list = new List<string>
+				List<string> options = new List<string>
 				{
 					"返回",
 					"删除",
 					"举报",
 					"删除此人全部"
 				};
-				this.m_dpMoreOp.AddOptions(list);
+				this.m_dpMoreOp.AddOptions(options);
 				RectTransform template2 = this.m_dpMoreOp.template;
 				template2.sizeDelta = new Vector2(120f, 300f);
 				this.m_eOper = DP_Mode.DP_Mode4;
@@ -143,24 +143,24 @@ public class MessageItem : MonoBehaviour
 		}
 		else if (this.m_stData.uPlayerID == AccountInfoMgr.Instance().PlayerID)
 		{
-			List<string> list2 = new List<string>
+			List<string> options = new List<string>
 			{
 				"返回",
 				"删除"
 			};
-			this.m_dpMoreOp.AddOptions(list2);
+			this.m_dpMoreOp.AddOptions(options);
 			RectTransform template3 = this.m_dpMoreOp.template;
 			template3.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode1;
 		}
 		else
 		{
-			List<string> list3 = new List<string>
+			List<string> options = new List<string>
 			{
 				"返回",
 				"举报"
 			};
-			this.m_dpMoreOp.AddOptions(list3);
+			this.m_dpMoreOp.AddOptions(options);
 			RectTransform template4 = this.m_dpMoreOp.template;
 			template4.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode2;
