@@ -122,8 +122,7 @@ public class MessageItem : MonoBehaviour
 					"删除此人全部"
 				};
 				this.m_dpMoreOp.AddOptions(options);
-				RectTransform template = this.m_dpMoreOp.template;
-				template.sizeDelta = new Vector2(120f, 210f);
+				this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 210f);
 				this.m_eOper = DP_Mode.DP_Mode3;
 			}
 			else
@@ -136,8 +135,7 @@ public class MessageItem : MonoBehaviour
 					"删除此人全部"
 				};
 				this.m_dpMoreOp.AddOptions(options);
-				RectTransform template2 = this.m_dpMoreOp.template;
-				template2.sizeDelta = new Vector2(120f, 300f);
+				this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 300f);
 				this.m_eOper = DP_Mode.DP_Mode4;
 			}
 		}
@@ -149,8 +147,7 @@ public class MessageItem : MonoBehaviour
 				"删除"
 			};
 			this.m_dpMoreOp.AddOptions(options);
-			RectTransform template3 = this.m_dpMoreOp.template;
-			template3.sizeDelta = new Vector2(120f, 100f);
+			this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode1;
 		}
 		else
@@ -161,8 +158,7 @@ public class MessageItem : MonoBehaviour
 				"举报"
 			};
 			this.m_dpMoreOp.AddOptions(options);
-			RectTransform template4 = this.m_dpMoreOp.template;
-			template4.sizeDelta = new Vector2(120f, 100f);
+			this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode2;
 		}
 	}
