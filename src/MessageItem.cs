@@ -179,7 +179,7 @@ public class MessageItem : MonoBehaviour
 			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2ForReturn.text = text;
 			this.m_textCtrl2.text = this.m_stData.strContent;
-			if (this.m_stData.strContent == "****")
+			if (this.m_stData.strContent == GameDefine.MASKWORD_SERVER)
 			{
 				this.m_tfC2DisableContentFlag.gameObject.SetActive(true);
 			}
