@@ -203,12 +203,12 @@ public class MessageItem : MonoBehaviour
 			this.m_textCtrl1.text = this.m_stData.strContent;
 			if (this.m_stData.bPrivate)
 			{
-				bool flag = false;
+				bool bCanRead = false;
 				if (this.m_stData.uPlayerID == AccountInfoMgr.Instance().PlayerID || AccountInfoMgr.Instance().PlayerID == LeaveMessageMgr.Instance().CurOwner)
 				{
-					flag = true;
+					bCanRead = true;
 				}
-				this.m_tfC1DisableFlag.gameObject.SetActive(!flag);
+				this.m_tfC1DisableFlag.gameObject.SetActive(!bCanRead);
 			}
 			else
 			{
@@ -307,13 +307,13 @@ public class MessageItem : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.FindRealOperIndex(nSelect);
-		if (num < 0)
+		int nOperIndex = this.FindRealOperIndex(nSelect);
+		if (nOperIndex < 0)
 		{
 			return;
 		}
-		int num2 = Mathf.FloorToInt(Mathf.Pow(2f, (float)num));
-		switch (num2)
+		int nOperBit = Mathf.FloorToInt(Mathf.Pow(2f, nOperIndex));
+		switch (nOperBit)
 		{
 		case 1:
 			if (LeaveMessageMgr.Instance().CurOwner != AccountInfoMgr.Instance().PlayerID && this.m_stData.uPlayerID != AccountInfoMgr.Instance().PlayerID)
