@@ -234,12 +234,12 @@ public class MessageItem : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 		else
 		{
-			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get((int)sID);
+			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get(sID);
 			ResLoadMgr.Instance().LoadRes(protoheadicon.sprite, BundleResType.BundleResType_Icon, delegate(BundleRes br)
 			{
 				Texture2D texture2D = br.m_resObj as Texture2D;
@@ -247,7 +247,7 @@ public class MessageItem : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 	}
