@@ -176,8 +176,7 @@ public class MessageItem : MonoBehaviour
 		{
 			this.m_tfCtrl1_NoReturn.gameObject.SetActive(false);
 			this.m_tfCtrl2.gameObject.SetActive(true);
-			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
-			this.m_textCtrl2ForReturn.text = text;
+			this.m_textCtrl2ForReturn.text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2.text = this.m_stData.strContent;
 			if (this.m_stData.strContent == GameDefine.MASKWORD_SERVER)
 			{

@@ -75,8 +75,7 @@ public class MessageReply : MonoBehaviour
 		this.m_tfCtrl2.gameObject.SetActive(this.m_stData.bReply);
 		if (this.m_stData.bReply)
 		{
-			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
-			this.m_textCtrl2ForReturn.text = text;
+			this.m_textCtrl2ForReturn.text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2.text = this.m_stData.strContent;
 		}
 		this.m_tfPrivateFlag.gameObject.SetActive(this.m_stData.bPrivate);
@@ -89,10 +88,8 @@ public class MessageReply : MonoBehaviour
 
 	private string GetDateTime(ulong uTime)
 	{
-		string text = string.Empty;
 		DateTime d = new DateTime(1970, 1, 1);
-		text = TimeZone.CurrentTimeZone.ToLocalTime(d.AddSeconds(uTime)).ToString("yyyy/MM/dd HH:mm:ss");
-		return text;
+		return TimeZone.CurrentTimeZone.ToLocalTime(d.AddSeconds(uTime)).ToString("yyyy/MM/dd HH:mm:ss");
 	}
 
 	private void SetIcon(short sID)
