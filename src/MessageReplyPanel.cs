@@ -39,7 +39,7 @@ public class MessageReplyPanel : UIPanel
 			this.SetEnable(false);
 		});
 		this.m_textTitle = base.transform.Find("one/Titile").GetComponent<Text>();
-		for (int i = 0; (long)i < (long)((ulong)GameDefine.NUM_SCROLLSIGMENT); i++)
+		for (int i = 0; i < GameDefine.NUM_SCROLLSIGMENT; i++)
 		{
 			MessageReply messageReply = this.NewMessageReply();
 			messageReply.gameObject.SetActive(false);
