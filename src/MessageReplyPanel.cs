@@ -117,11 +117,11 @@ public class MessageReplyPanel : UIPanel
 
 	private MessageReply NewMessageReply()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplate.gameObject);
-		gameObject.transform.SetParent(this.m_tfItemParent);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.gameObject.SetActive(true);
-		return gameObject.AddComponent<MessageReply>();
+		GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplate.gameObject);
+		go.transform.SetParent(this.m_tfItemParent);
+		go.transform.localScale = Vector3.one;
+		go.SetActive(true);
+		return go.AddComponent<MessageReply>();
 	}
 
 	public void Refresh(List<LeaveMessage> listData)
