@@ -162,8 +162,8 @@ public class TrumpetNotice : MonoBehaviour
             {   // 资源不存在则停止该方法
                 return;
             }
-            Texture2D m_Tex = br.m_resObj as Texture2D;
-            imgGrade.sprite = Sprite.Create(m_Tex, new Rect(0, 0, m_Tex.width, m_Tex.height), new Vector2(0.5f, 0.5f));
+            Texture2D tex = br.m_resObj as Texture2D;
+            imgGrade.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         });
 
         // At or above the top grade a number replaces the stars, since stars only go up to five.
