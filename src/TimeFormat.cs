@@ -18,27 +18,27 @@ public class TimeFormat
     public string getTime()
     {
         DateTime msgDateTime = GetDateTime(mTimeStamp);
-        string dateTime1 = msgDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        string strMsgTime = msgDateTime.ToString("yyyy-MM-dd HH:mm:ss");
 
         // Fields are cut from the fixed "yyyy-MM-dd HH:mm:ss" layout, so offsets 0, 5, 8, 11 and
         // 14 depend on that format.
-        string msgYear = dateTime1.Substring(0, 4);
-        int msgMonth = Int32.Parse(dateTime1.Substring(5, 2));
-        int msgDay = Int32.Parse(dateTime1.Substring(8, 2));
-        string msgHour = dateTime1.Substring(11, 2);
-        string msgMin = dateTime1.Substring(14, 2);
+        string msgYear = strMsgTime.Substring(0, 4);
+        int msgMonth = Int32.Parse(strMsgTime.Substring(5, 2));
+        int msgDay = Int32.Parse(strMsgTime.Substring(8, 2));
+        string msgHour = strMsgTime.Substring(11, 2);
+        string msgMin = strMsgTime.Substring(14, 2);
 
         long curTimeStamp = Int64.Parse(ChatUtils.GetTimeStamp());
 
         //得到当前的时间    
         DateTime curDateTime = GetDateTime(curTimeStamp);
         
-        string dateTime2 = curDateTime.ToString("yyyy-MM-dd HH:mm:ss");
-        string curYear = dateTime2.Substring(0, 4);
-        int curMonth = Int32.Parse(dateTime2.Substring(5, 2));
-        int curDay = Int32.Parse(dateTime2.Substring(8, 2));
-        string curHour = dateTime2.Substring(11, 2);
-        string curMin = dateTime2.Substring(14, 2);
+        string strCurTime = curDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        string curYear = strCurTime.Substring(0, 4);
+        int curMonth = Int32.Parse(strCurTime.Substring(5, 2));
+        int curDay = Int32.Parse(strCurTime.Substring(8, 2));
+        string curHour = strCurTime.Substring(11, 2);
+        string curMin = strCurTime.Substring(14, 2);
 
         string lastTime = string.Empty;
 
@@ -184,25 +184,25 @@ public class TimeFormat
     public string getDetailTime()
     {
         DateTime msgDateTime = GetDateTime(mTimeStamp);
-        string dateTime1 = msgDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        string strMsgTime = msgDateTime.ToString("yyyy-MM-dd HH:mm:ss");
 
-        string msgYear = dateTime1.Substring(0, 4);
-        int msgMonth = Int32.Parse(dateTime1.Substring(5, 2));
-        int msgDay = Int32.Parse(dateTime1.Substring(8, 2));
-        string msgHour = dateTime1.Substring(11, 2);
-        string msgMin = dateTime1.Substring(14, 2);
+        string msgYear = strMsgTime.Substring(0, 4);
+        int msgMonth = Int32.Parse(strMsgTime.Substring(5, 2));
+        int msgDay = Int32.Parse(strMsgTime.Substring(8, 2));
+        string msgHour = strMsgTime.Substring(11, 2);
+        string msgMin = strMsgTime.Substring(14, 2);
 
         long curTimeStamp = Int64.Parse(ChatUtils.GetTimeStamp());
 
         //得到当前的时间    
         DateTime curDateTime = GetDateTime(curTimeStamp);
 
-        string dateTime2 = curDateTime.ToString("yyyy-MM-dd HH:mm:ss");
-        string curYear = dateTime2.Substring(0, 4);
-        int curMonth = Int32.Parse(dateTime2.Substring(5, 2));
-        int curDay = Int32.Parse(dateTime2.Substring(8, 2));
-        string curHour = dateTime2.Substring(11, 2);
-        string curMin = dateTime2.Substring(14, 2);
+        string strCurTime = curDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        string curYear = strCurTime.Substring(0, 4);
+        int curMonth = Int32.Parse(strCurTime.Substring(5, 2));
+        int curDay = Int32.Parse(strCurTime.Substring(8, 2));
+        string curHour = strCurTime.Substring(11, 2);
+        string curMin = strCurTime.Substring(14, 2);
 
         string lastTime = string.Empty;
 
