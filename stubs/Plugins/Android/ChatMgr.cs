@@ -45,9 +45,9 @@ namespace com.mivenix.XXqqkp
         public static void CallChatMethod(com.unity3d.player.UnityPlayerActivity activity, int funId, string args)
         {
             Calls.Add(new KeyValuePair<int, string>(funId, args));
-            Dictionary<string, string> p = args == null ? new Dictionary<string, string>()
+            Dictionary<string, string> packet = args == null ? new Dictionary<string, string>()
                 : JsonSerializer.Deserialize<Dictionary<string, string>>(args);
-            string userName = Get(p, "UserName");
+            string userName = Get(packet, "UserName");
             switch (funId)
             {
                 case FUN_LOGIN:
@@ -56,13 +56,13 @@ namespace com.mivenix.XXqqkp
                             s_waiting = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string>>>>(seed);
                     List<Dictionary<string, string>> waiting;
                     if (s_waiting.Remove(userName, out waiting))
-                        foreach (Dictionary<string, string> m in waiting)
-                            Receive(Get(m, "FromUserName"), Get(m, "Text"), Get(m, "ExtraValue"));
+                        foreach (Dictionary<string, string> msg in waiting)
+                            Receive(Get(msg, "FromUserName"), Get(msg, "Text"), Get(msg, "ExtraValue"));
                     break;
                 case FUN_SEND:
                     // A team line is a send to each member: the sender is answered for his own copy only.
-                    Store(userName, Get(p, "ConvType"), Get(p, "FromUserName"), Get(p, "Text"), Get(p, "ExtraValue"), false,
-                        Get(p, "ConvType") != "corps" || userName == Get(p, "FromUserName"));
+                    Store(userName, Get(packet, "ConvType"), Get(packet, "FromUserName"), Get(packet, "Text"), Get(packet, "ExtraValue"), false,
+                        Get(packet, "ConvType") != "corps" || userName == Get(packet, "FromUserName"));
                     break;
                 case FUN_DELETE_CONV:
                     s_convs.Remove(userName);
@@ -78,10 +78,10 @@ namespace com.mivenix.XXqqkp
                     Conversation history;
                     if (s_convs.TryGetValue(userName, out history))
                     {
-                        foreach (Dictionary<string, string> m in history.Messages)
+                        foreach (Dictionary<string, string> msg in history.Messages)
                         {
-                            Dictionary<string, string> copy = new Dictionary<string, string>(m);
-                            copy["ReqType"] = Get(p, "ReqType");
+                            Dictionary<string, string> copy = new Dictionary<string, string>(msg);
+                            copy["ReqType"] = Get(packet, "ReqType");
                             Answer("History", copy);
                         }
                     }
@@ -91,14 +91,14 @@ namespace com.mivenix.XXqqkp
                     if (s_convs.TryGetValue(userName, out conv)) conv.Unread = 0;
                     break;
                 case FUN_CREATE_CONV:
-                    Conversation created = Conv(userName, Get(p, "ConvType"));
+                    Conversation created = Conv(userName, Get(packet, "ConvType"));
                     Dictionary<string, string> target = new Dictionary<string, string>();
                     target["ConvID"] = created.ConvID;
                     target["ConvType"] = created.ConvType;
                     target["UserName"] = userName;
-                    target["GroupID"] = Get(p, "GroupId");
-                    target["GroupName"] = Get(p, "GroupName");
-                    target["CreateConvType"] = Get(p, "CreateConvType");
+                    target["GroupID"] = Get(packet, "GroupId");
+                    target["GroupName"] = Get(packet, "GroupName");
+                    target["CreateConvType"] = Get(packet, "CreateConvType");
                     Answer("Conversation", target);
                     break;
             }
@@ -125,16 +125,16 @@ namespace com.mivenix.XXqqkp
             Conversation conv = Conv(convUser, convType);
             // Times are in milliseconds and never repeat.
             s_lastDate = Math.Max(s_lastDate + 1, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-            Dictionary<string, string> m = new Dictionary<string, string>();
-            m["Date"] = s_lastDate.ToString();
-            m["FromUserName"] = fromUserName;
-            m["ExtraValue"] = extraValue ?? string.Empty;
-            m["Text"] = text;
-            m["ConvID"] = conv.ConvID;
-            m["ConvType"] = conv.ConvType;
-            conv.Messages.Add(m);
+            Dictionary<string, string> msg = new Dictionary<string, string>();
+            msg["Date"] = s_lastDate.ToString();
+            msg["FromUserName"] = fromUserName;
+            msg["ExtraValue"] = extraValue ?? string.Empty;
+            msg["Text"] = text;
+            msg["ConvID"] = conv.ConvID;
+            msg["ConvType"] = conv.ConvType;
+            conv.Messages.Add(msg);
             if (unread) conv.Unread++;
-            if (answer) Answer("Receive", m);
+            if (answer) Answer("Receive", msg);
         }
 
         static Conversation Conv(string userName, string convType)
@@ -150,10 +150,10 @@ namespace com.mivenix.XXqqkp
             return conv;
         }
 
-        static string Get(Dictionary<string, string> p, string key)
+        static string Get(Dictionary<string, string> packet, string key)
         {
-            string v;
-            return p.TryGetValue(key, out v) ? v : string.Empty;
+            string value;
+            return packet.TryGetValue(key, out value) ? value : string.Empty;
         }
 
         static void Answer(string kind, Dictionary<string, string> data)
