@@ -130,14 +130,14 @@ namespace GameServer
                 var req = (leave_message_c2s.Data)request;
                 ChatRole role = Sender(req.auth.roleid);
                 GuestEntry quoted = m_chat.guestbook.Find(e => e.message.id == req.replyid);
-                var m = new leavemsg { id = "n" + (++m_uLeaveID), playerid = role.roleid, name = role.name, icon = role.iconid,
+                var msg = new leavemsg { id = "n" + (++m_uLeaveID), playerid = role.roleid, name = role.name, icon = role.iconid,
                     sex = role.sex, date = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), content = req.content };
-                var entry = new GuestEntry { owner = req.owner, message = m };
+                var entry = new GuestEntry { owner = req.owner, message = msg };
                 if (quoted != null)
                 {
-                    m.reply = 1;
-                    m.replyname = quoted.message.name;
-                    m.replycontent = quoted.message.content;
+                    msg.reply = 1;
+                    msg.replyname = quoted.message.name;
+                    msg.replycontent = quoted.message.content;
                     entry.replyto = quoted.message.playerid;
                 }
                 m_chat.guestbook.Add(entry);
@@ -165,9 +165,9 @@ namespace GameServer
             {
                 var req = (del_leave_message_c2s.Data)request;
                 // Only the board's owner or the message's author deletes it.
-                int n = m_chat.guestbook.RemoveAll(e => e.owner == req.owner && e.message.id == req.strid
+                int nRemoved = m_chat.guestbook.RemoveAll(e => e.owner == req.owner && e.message.id == req.strid
                     && (req.auth.roleid == req.owner || req.auth.roleid == e.message.playerid));
-                if (n > 0) replies.Add(new del_leave_message_s2c.Data(req.owner, req.strid));
+                if (nRemoved > 0) replies.Add(new del_leave_message_s2c.Data(req.owner, req.strid));
             });
             On(del_all_message_c2s.MSGID, (request, replies) =>
             {
