@@ -1329,16 +1329,16 @@ public class ChatPanel : UIPanel
     void OpenEmojiPanel()
     {
 
-        // m_bEmojiIsOpen is true while the panel is hidden, so the first click shows the panel.
-        if (m_bEmojiIsOpen == true)
+        // The panel starts hidden, so the first click shows it.
+        if (m_bEmojiIsHidden == true)
         {
             m_imgEmojiPanel.gameObject.SetActive(true);
-            m_bEmojiIsOpen = false;
+            m_bEmojiIsHidden = false;
         }
         else
         {
             m_imgEmojiPanel.gameObject.SetActive(false);
-            m_bEmojiIsOpen = true;
+            m_bEmojiIsHidden = true;
         }
 
 
@@ -1368,7 +1368,7 @@ public class ChatPanel : UIPanel
     string[] m_arrayImg = { "image_17", "image_18", "image_13", "image_89", };
     private bool m_bMsgIsNewConv = true;
     private bool m_bIsOpen = true;
-    private bool m_bEmojiIsOpen = true;
+    private bool m_bEmojiIsHidden = true;
 
     private Transform m_tfCorpsRedDot;
 
@@ -1421,7 +1421,7 @@ public class ChatPanel : UIPanel
         // for sending.
         m_inputField.text += m_EmojiStr;
         m_imgEmojiPanel.gameObject.SetActive(false);
-        m_bEmojiIsOpen = true;
+        m_bEmojiIsHidden = true;
     }
 
     void FollowFriend()
