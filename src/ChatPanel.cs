@@ -697,10 +697,10 @@ public class ChatPanel : UIPanel
     {
         foreach (KeyValuePair<string, GameObject> entry in m_dicConvObjects)
         {
-            Dictionary<string, string> convDellPacket = ChatMgr.Instance.NewDictionary();
-            convDellPacket.Add("UserName", entry.Key);
-            convDellPacket.Add("GroupId", string.Empty);
-            string strPacket = ChatMgr.Instance.DicToJsonString(convDellPacket);
+            Dictionary<string, string> convDelPacket = ChatMgr.Instance.NewDictionary();
+            convDelPacket.Add("UserName", entry.Key);
+            convDelPacket.Add("GroupId", string.Empty);
+            string strPacket = ChatMgr.Instance.DicToJsonString(convDelPacket);
             ChatMgr.Instance.CallChatJavaMethod(25, strPacket);
         }
     }
@@ -708,11 +708,11 @@ public class ChatPanel : UIPanel
     //删除会话中的某玩家聊天
     public void ReqDeleteConversation()
     {
-        Dictionary<string, string> convDellPacket = ChatMgr.Instance.NewDictionary();
-        convDellPacket.Add("AppKey", AppKey);
-        convDellPacket.Add("UserName", Receiver);
-        convDellPacket.Add("GroupId", string.Empty);
-        string strPacket = ChatMgr.Instance.DicToJsonString(convDellPacket);
+        Dictionary<string, string> convDelPacket = ChatMgr.Instance.NewDictionary();
+        convDelPacket.Add("AppKey", AppKey);
+        convDelPacket.Add("UserName", Receiver);
+        convDelPacket.Add("GroupId", string.Empty);
+        string strPacket = ChatMgr.Instance.DicToJsonString(convDelPacket);
         ChatMgr.Instance.CallChatJavaMethod(25, strPacket);
 
         // The row is removed only if it exists. Init then clears the messages and the send target.
