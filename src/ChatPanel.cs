@@ -122,8 +122,8 @@ public class ChatPanel : UIPanel
         m_imgEmojiPanel = transform.Find("BackGround/Emoji").GetComponent<Image>();
 
         // Button i uses the child named "emoji_i", so the emoji panel needs one child per entry in
-        // mEmojiStr. nIndex gives each lambda its own copy of i.
-        for (int i = 0; i < mEmojiStr.Length; i++)
+        // m_arrayEmojiStr. nIndex gives each lambda its own copy of i.
+        for (int i = 0; i < m_arrayEmojiStr.Length; i++)
         {
             Transform tf = m_imgEmojiPanel.transform.Find("emoji_" + i).transform;
             int nIndex = i;
@@ -1415,7 +1415,7 @@ public class ChatPanel : UIPanel
 
     public void OnClickEmoji(int index)
     {
-        m_EmojiStr = mEmojiStr[index];
+        m_EmojiStr = m_arrayEmojiStr[index];
 
         // Appending to the field raises onValueChanged, which copies the new text into m_inputText
         // for sending.
@@ -1656,7 +1656,7 @@ public class ChatPanel : UIPanel
 
 
 
-    string[] mEmojiStr = { "[1]", "[2]", "[3]", "[4]", "[5]", "[6]", "[7]", "[8]",
+    string[] m_arrayEmojiStr = { "[1]", "[2]", "[3]", "[4]", "[5]", "[6]", "[7]", "[8]",
     "[9]","[10]", "[11]", "[12]", "[13]", "[14]", "[15]", "[16]", "[17]", "[18]",
     "[19]", "[20]", "[21]", "[22]", "[23]", "[24]", "[25]", "[26]", "[27]", "[28]",
     "[29]", "[30]", "[31]","[32]"
