@@ -152,10 +152,10 @@ public class TrumpetNotice : MonoBehaviour
     // 设置段位
     private void SetGrade(Image imgGrade, Transform gradeMax, Transform gradeNormal, Text maxNum, List<Transform> listGradeStar, short grade, int star)
     {
-        // The grade must exist in the table; a missing row makes colCell null and the icon path
+        // The grade must exist in the table; a missing row makes protograde null and the icon path
         // lookup throws.
-        Protograde colCell = Singleton<ProtoManager>.instance.ProtoGradeTable.get(grade);
-        ResLoadMgr.Instance().LoadRes(colCell.icon, BundleResType.BundleResType_Icon, delegate (BundleRes br) {
+        Protograde protograde = Singleton<ProtoManager>.instance.ProtoGradeTable.get(grade);
+        ResLoadMgr.Instance().LoadRes(protograde.icon, BundleResType.BundleResType_Icon, delegate (BundleRes br) {
             // The sprite is set later when loading finishes; a load that is not a Texture2D leaves
             // the old sprite.
             if (null == (br.m_resObj as Texture2D))
