@@ -38,7 +38,7 @@ public class ChatPanel : UIPanel
 
     Button m_btnTrumpetIcon;
     Button m_btnVoice;
-    InputField m_inputFied;
+    InputField m_inputField;
     Button m_btnSendMsg;
 
 
@@ -49,8 +49,8 @@ public class ChatPanel : UIPanel
 
     Button m_btnConvTrumpet;
     Button m_btnConvCorps;
-    Button m_btnDistub;
-    Button m_btnNoDistub;
+    Button m_btnDisturb;
+    Button m_btnNoDisturb;
     Button m_btnFollow;
 
 
@@ -108,9 +108,9 @@ public class ChatPanel : UIPanel
         m_btnTrumpetIcon = transform.Find("BackGround/InputMsg/ButtonTrumpet").GetComponent<Button>();
         m_btnTrumpetIcon.gameObject.SetActive(false);
 
-        m_inputFied = transform.Find("BackGround/InputMsg/InputField").GetComponent<InputField>();
-        m_inputFied.onValueChanged.AddListener(OnTextChange);
-        m_inputFied.characterLimit = ChatDefine.InputStrLength;
+        m_inputField = transform.Find("BackGround/InputMsg/InputField").GetComponent<InputField>();
+        m_inputField.onValueChanged.AddListener(OnTextChange);
+        m_inputField.characterLimit = ChatDefine.InputStrLength;
 
         m_btnSendMsg = transform.Find("BackGround/InputMsg/ButtonSend").GetComponent<Button>();
         m_btnSendMsg.onClick.AddListener(SendTextMessage);
@@ -122,8 +122,8 @@ public class ChatPanel : UIPanel
         m_imgEmojiPanel = transform.Find("BackGround/Emoji").GetComponent<Image>();
 
         // Button i uses the child named "emoji_i", so the emoji panel needs one child per entry in
-        // mEmojiStr. nIndex gives each lambda its own copy of i.
-        for (int i = 0; i < mEmojiStr.Length; i++)
+        // m_arrayEmojiStr. nIndex gives each lambda its own copy of i.
+        for (int i = 0; i < m_arrayEmojiStr.Length; i++)
         {
             Transform tf = m_imgEmojiPanel.transform.Find("emoji_" + i).transform;
             int nIndex = i;
@@ -155,13 +155,13 @@ public class ChatPanel : UIPanel
         m_btnDelConv.onClick.AddListener(ReqDeleteConversation);
         m_btnDelConv.gameObject.SetActive(false);
 
-        m_btnNoDistub = transform.Find("BackGround/MsgNotice/BtnNoDistub").GetComponent<Button>();
-        m_btnNoDistub.onClick.AddListener(() => { RemoveUsersToBlackList(AppKey, Receiver); });
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnNoDisturb = transform.Find("BackGround/MsgNotice/BtnNoDistub").GetComponent<Button>();
+        m_btnNoDisturb.onClick.AddListener(() => { RemoveUsersFromBlackList(AppKey, Receiver); });
+        m_btnNoDisturb.gameObject.SetActive(false);
 
-        m_btnDistub = transform.Find("BackGround/MsgNotice/BtnDistub").GetComponent<Button>();
-        m_btnDistub.onClick.AddListener(() => { AddUsersToBlackList(AppKey, Receiver); });
-        m_btnDistub.gameObject.SetActive(false);
+        m_btnDisturb = transform.Find("BackGround/MsgNotice/BtnDistub").GetComponent<Button>();
+        m_btnDisturb.onClick.AddListener(() => { AddUsersToBlackList(AppKey, Receiver); });
+        m_btnDisturb.gameObject.SetActive(false);
 
         m_btnFollow = transform.Find("BackGround/MsgNotice/BtnFollow").GetComponent<Button>();
         m_btnFollow.onClick.AddListener(FollowFriend);
@@ -217,7 +217,7 @@ public class ChatPanel : UIPanel
             msgDic.Add("NickName", AccountInfoMgr.Instance().Name);
             msgDic.Add("Text", m_inputText);
             msgDic.Add("MsgMark", "000000");
-            string s = ChatMgr.Instance.DicToJsonString(msgDic);
+            string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
 
             InstantiateConv(target);
@@ -410,10 +410,10 @@ public class ChatPanel : UIPanel
 
         m_inputText = string.Empty;
         m_strSendMsg = string.Empty;
-        m_inputFied.text = string.Empty;
+        m_inputField.text = string.Empty;
     }
 
-    void DestoryMsgItem()
+    void DestroyMsgItem()
     {
         // item个数大于10时，删掉队列里的item
         if (m_chatItemQueue.Count > 10)
@@ -497,9 +497,9 @@ public class ChatPanel : UIPanel
         }
     }
 
-    void RefreshTrumpetNumber(uint num)
+    void RefreshTrumpetNumber(uint uTrumpetNum)
     {
-        m_textTrumpetCount.text = num.ToString() + "个<color=#0F72AEFF>)</color>";
+        m_textTrumpetCount.text = uTrumpetNum.ToString() + "个<color=#0F72AEFF>)</color>";
     }
 
     void SendTrumpetMessage()
@@ -509,7 +509,7 @@ public class ChatPanel : UIPanel
         // Fixed to 2, the same value as in SetTrumpetMoneyIcon, so the balance check and the shown
         // price icon agree.
         m_costtype = 2; //暂时先固定起来
-        uint usenum = ChatMgr.Instance.GetTrumpetTicketNum();
+        uint uTicketNum = ChatMgr.Instance.GetTrumpetTicketNum();
         // 是否有喇叭 
 
         if (m_costtype == (int)PriceType.PriceType_Money)
@@ -527,7 +527,7 @@ public class ChatPanel : UIPanel
 
         // Sending is allowed when the player holds at least one trumpet ticket or has at least 50
         // of the currency chosen by m_costtype. The 50 matches m_cost in SetTrumpetMoneyIcon.
-        if (usenum > 0 || m_tempCost >= 50)
+        if (uTicketNum > 0 || m_tempCost >= 50)
         {
             m_textTrumpetCount.text = (ChatMgr.Instance.GetTrumpetTicketNum()).ToString( ) + "个<color=#0F72AEFF>)</color>";
         }
@@ -563,9 +563,9 @@ public class ChatPanel : UIPanel
         // The "_0000" suffix never equals mUserName, so the player's own trumpet message is drawn
         // on the receiving side by InstantiateMsg.
         msgDic.Add("MsgMark", AccountInfoMgr.Instance().PlayerID + "_0000");
-        string s = ChatMgr.Instance.DicToJsonString(msgDic);
+        string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
-        InstantiateMsg(AccountInfoMgr.Instance().PlayerID + "_0000", s, "123", ChatUtils.GetTimeStamp());
+        InstantiateMsg(AccountInfoMgr.Instance().PlayerID + "_0000", strMsg, "123", ChatUtils.GetTimeStamp());
     }
 
     public void ReceiveMsg(ChatRecMessage chatRecMsg)
@@ -599,9 +599,8 @@ public class ChatPanel : UIPanel
             // 是自己发送的消息
             if (chatRecMsg.FromUserName == mUserName)
             {
-                string s = chatRecMsg.Text;
                 //初始化在聊天框中实例化发送方的消息框
-                InstantiateMsg(chatRecMsg.FromUserName, s, "0", chatRecMsg.Date);
+                InstantiateMsg(chatRecMsg.FromUserName, chatRecMsg.Text, "0", chatRecMsg.Date);
             }
             else
             {
@@ -698,10 +697,10 @@ public class ChatPanel : UIPanel
     {
         foreach (KeyValuePair<string, GameObject> entry in m_dicConvObjects)
         {
-            Dictionary<string, string> convDellPacket = ChatMgr.Instance.NewDictionary();
-            convDellPacket.Add("UserName", entry.Key);
-            convDellPacket.Add("GroupId", string.Empty);
-            string strPacket = ChatMgr.Instance.DicToJsonString(convDellPacket);
+            Dictionary<string, string> convDelPacket = ChatMgr.Instance.NewDictionary();
+            convDelPacket.Add("UserName", entry.Key);
+            convDelPacket.Add("GroupId", string.Empty);
+            string strPacket = ChatMgr.Instance.DicToJsonString(convDelPacket);
             ChatMgr.Instance.CallChatJavaMethod(25, strPacket);
         }
     }
@@ -709,11 +708,11 @@ public class ChatPanel : UIPanel
     //删除会话中的某玩家聊天
     public void ReqDeleteConversation()
     {
-        Dictionary<string, string> convDellPacket = ChatMgr.Instance.NewDictionary();
-        convDellPacket.Add("AppKey", AppKey);
-        convDellPacket.Add("UserName", Receiver);
-        convDellPacket.Add("GroupId", string.Empty);
-        string strPacket = ChatMgr.Instance.DicToJsonString(convDellPacket);
+        Dictionary<string, string> convDelPacket = ChatMgr.Instance.NewDictionary();
+        convDelPacket.Add("AppKey", AppKey);
+        convDelPacket.Add("UserName", Receiver);
+        convDelPacket.Add("GroupId", string.Empty);
+        string strPacket = ChatMgr.Instance.DicToJsonString(convDelPacket);
         ChatMgr.Instance.CallChatJavaMethod(25, strPacket);
 
         // The row is removed only if it exists. Init then clears the messages and the send target.
@@ -825,9 +824,7 @@ public class ChatPanel : UIPanel
     {
         // The message must be a JSON object with IconID, NickName, MsgMark and Text keys, as built
         // by PackSendMsgText and the trumpet builders. A missing key throws on the indexer.
-        var s = Json.Decode(message);
-
-        Dictionary<string, object> msgTemp = (Dictionary<string, object>)s;
+        Dictionary<string, object> msgTemp = (Dictionary<string, object>)Json.Decode(message);
 
         string iconIdStr = msgTemp["IconID"].ToString();
         string nickName = msgTemp["NickName"].ToString();
@@ -913,7 +910,7 @@ public class ChatPanel : UIPanel
 
         // Trimming happens after the enqueue, so the queue can briefly hold 11 items before the
         // oldest one is removed.
-        DestoryMsgItem();
+        DestroyMsgItem();
 
 
     }
@@ -932,11 +929,11 @@ public class ChatPanel : UIPanel
                 msgDic.Add("NickName", data.RoleName);
                 msgDic.Add("Text", data.Message);
                 msgDic.Add("MsgMark", data.RoleId+ "_0000");
-                string s = ChatMgr.Instance.DicToJsonString(msgDic);
+                string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
                 // ChatTime is multiplied by 1000 to give the same millisecond scale as the other
                 // message timestamps. For example, 1700000000 becomes 1700000000000.
-                InstantiateMsg(data.RoleId.ToString() + "_0000", s, "123", (data.ChatTime * 1000).ToString());
+                InstantiateMsg(data.RoleId.ToString() + "_0000", strMsg, "123", (data.ChatTime * 1000).ToString());
             }
         }
     }
@@ -1110,7 +1107,7 @@ public class ChatPanel : UIPanel
 
     public void RefreshTitleBar(string convType, string nickName)
     {
-        string titileName = string.Empty;
+        string strTitle = string.Empty;
         if (convType == "trumpet")
         {
             SetTrumpetMoneyIcon(2, m_imgTrumpetMoneyIcon);
@@ -1123,8 +1120,8 @@ public class ChatPanel : UIPanel
 
             // 发送喇叭行内容时，关闭关注好友的按钮不显示
             m_btnFollow.gameObject.SetActive(false);
-            m_btnDistub.gameObject.SetActive(false);
-            m_btnNoDistub.gameObject.SetActive(false);
+            m_btnDisturb.gameObject.SetActive(false);
+            m_btnNoDisturb.gameObject.SetActive(false);
 
         }
         else if (convType == "single")
@@ -1133,13 +1130,13 @@ public class ChatPanel : UIPanel
             // friendship.
             if (m_uTempIsFriend == (ushort)FriendType.FRIEND_TYPE_FRIEND)
             {
-                titileName = "正在与" + nickName + "聊天中";
+                strTitle = "正在与" + nickName + "聊天中";
                 //聊天框已经是好友，所以不需要加好友
                 m_btnFollow.gameObject.SetActive(false);
             }
             else
             {
-                titileName = "正在与" + nickName + "聊天中(对方还不是你的好友)";
+                strTitle = "正在与" + nickName + "聊天中(对方还不是你的好友)";
                 m_btnFollow.gameObject.SetActive(false);
             }
 
@@ -1156,14 +1153,14 @@ public class ChatPanel : UIPanel
             string strId = ChatMgr.Instance.SplitString(Receiver)[0];
             ulong targetId = ulong.Parse(strId);
             bool isInBlackList = ChatMgr.Instance.CheckBlackList(targetId);
-            m_btnNoDistub.gameObject.SetActive(isInBlackList);
-            m_btnDistub.gameObject.SetActive(!isInBlackList);
+            m_btnNoDisturb.gameObject.SetActive(isInBlackList);
+            m_btnDisturb.gameObject.SetActive(!isInBlackList);
 
         }
         else if (convType == "corps")
         {
 
-            titileName = SelfCorpTitleName();
+            strTitle = SelfCorpTitleName();
 
             SetTrumpet(false);
             SetBtnExitGroupState(false);
@@ -1175,10 +1172,10 @@ public class ChatPanel : UIPanel
 
             // 军团频道不显示关注，拉黑按钮
             m_btnFollow.gameObject.SetActive(false);
-            m_btnDistub.gameObject.SetActive(false);
-            m_btnNoDistub.gameObject.SetActive(false);
+            m_btnDisturb.gameObject.SetActive(false);
+            m_btnNoDisturb.gameObject.SetActive(false);
         }
-        SetTitleShowText(titileName);
+        SetTitleShowText(strTitle);
     }
 
     /// <summary>
@@ -1187,16 +1184,16 @@ public class ChatPanel : UIPanel
     /// </summary>
     public void FromSingleTitle(string nickName, ushort isFriend, string userName)
     {
-        string titileName = string.Empty;
+        string strTitle = string.Empty;
         if (isFriend == (ushort)FriendType.FRIEND_TYPE_FRIEND)
         {
-            titileName = "正在与" + nickName + "聊天中";
+            strTitle = "正在与" + nickName + "聊天中";
             //聊天框已经是好友，所以不需要加好友
             m_btnFollow.gameObject.SetActive(false);
         }
         else
         {
-            titileName = "正在与" + nickName + "聊天中(对方还不是你的好友)";
+            strTitle = "正在与" + nickName + "聊天中(对方还不是你的好友)";
             m_btnFollow.gameObject.SetActive(false);
         }
 
@@ -1211,7 +1208,7 @@ public class ChatPanel : UIPanel
         // 如果是与好友的聊天
         m_textNotifyText.gameObject.SetActive(true);
         m_tfTrumpetNotice.gameObject.SetActive(false);
-        SetTitleShowText(titileName);
+        SetTitleShowText(strTitle);
 
         // The user name must have the form "<roleId>_<zone>" with a numeric roleId, or ulong.Parse
         // throws.
@@ -1223,8 +1220,8 @@ public class ChatPanel : UIPanel
 
         SetSingleConvState(appKey, userName);
         //显示与他人聊天时添加拉黑按钮
-        m_btnNoDistub.gameObject.SetActive(isInBlackList);
-        m_btnDistub.gameObject.SetActive(!isInBlackList);
+        m_btnNoDisturb.gameObject.SetActive(isInBlackList);
+        m_btnDisturb.gameObject.SetActive(!isInBlackList);
     }
 
     void SetSingleConvState(string appKey, string targetUserName)
@@ -1248,8 +1245,8 @@ public class ChatPanel : UIPanel
         m_btnTrumpetIcon.gameObject.SetActive(false);
 
         m_btnFollow.gameObject.SetActive(false);
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(false);
 
     }
 
@@ -1312,10 +1309,7 @@ public class ChatPanel : UIPanel
         msgDic.Add("NickName", AccountInfoMgr.Instance().Name);
         msgDic.Add("Text", GameDefine.RepMaskChar(m_inputText));
         msgDic.Add("MsgMark", mUserName);
-        string s = ChatMgr.Instance.DicToJsonString(msgDic);
-
-
-        return s;
+        return ChatMgr.Instance.DicToJsonString(msgDic);
     }
 
     void ResetMsgContentSizeDelta()
@@ -1335,16 +1329,16 @@ public class ChatPanel : UIPanel
     void OpenEmojiPanel()
     {
 
-        // m_bEmojiIsOpen is true while the panel is hidden, so the first click shows the panel.
-        if (m_bEmojiIsOpen == true)
+        // The panel starts hidden, so the first click shows it.
+        if (m_bEmojiIsHidden == true)
         {
             m_imgEmojiPanel.gameObject.SetActive(true);
-            m_bEmojiIsOpen = false;
+            m_bEmojiIsHidden = false;
         }
         else
         {
             m_imgEmojiPanel.gameObject.SetActive(false);
-            m_bEmojiIsOpen = true;
+            m_bEmojiIsHidden = true;
         }
 
 
@@ -1374,7 +1368,7 @@ public class ChatPanel : UIPanel
     string[] m_arrayImg = { "image_17", "image_18", "image_13", "image_89", };
     private bool m_bMsgIsNewConv = true;
     private bool m_bIsOpen = true;
-    private bool m_bEmojiIsOpen = true;
+    private bool m_bEmojiIsHidden = true;
 
     private Transform m_tfCorpsRedDot;
 
@@ -1403,13 +1397,13 @@ public class ChatPanel : UIPanel
         // The cost type selects the image: 1 maps to index 0 of m_arrayImg, so valid values are 1
         // to 4. The sprite is assigned later, when the bundle finishes loading, and only if a
         // Texture2D was loaded.
-        ResLoadMgr.Instance().LoadRes(m_arrayImg[(int)(costType) - 1], BundleResType.BundleResType_Icon,
+        ResLoadMgr.Instance().LoadRes(m_arrayImg[costType - 1], BundleResType.BundleResType_Icon,
                     delegate (BundleRes br)
                     {
-                        Texture2D tec = br.m_resObj as Texture2D;
-                        if (tec != null)
+                        Texture2D tex = br.m_resObj as Texture2D;
+                        if (tex != null)
                         {
-                            Sprite sprite = Sprite.Create(tec, new Rect(0, 0, tec.width, tec.height), new Vector2(0.5f, 0.5f));
+                            Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                             icon.sprite = sprite;
                         }
 
@@ -1421,13 +1415,13 @@ public class ChatPanel : UIPanel
 
     public void OnClickEmoji(int index)
     {
-        m_EmojiStr = mEmojiStr[index];
+        m_EmojiStr = m_arrayEmojiStr[index];
 
         // Appending to the field raises onValueChanged, which copies the new text into m_inputText
         // for sending.
-        m_inputFied.text += m_EmojiStr;
+        m_inputField.text += m_EmojiStr;
         m_imgEmojiPanel.gameObject.SetActive(false);
-        m_bEmojiIsOpen = true;
+        m_bEmojiIsHidden = true;
     }
 
     void FollowFriend()
@@ -1443,17 +1437,17 @@ public class ChatPanel : UIPanel
         ulong targetId = ulong.Parse(strId);
 
         ServerMsgMgr.Instance().AddBlackList(targetId);
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(true);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(true);
     }
-    void RemoveUsersToBlackList(string appKey, string userName)
+    void RemoveUsersFromBlackList(string appKey, string userName)
     {
         string strId = ChatMgr.Instance.SplitString(userName)[0];
         ulong targetId = ulong.Parse(strId);
 
         ServerMsgMgr.Instance().DelBlackList(targetId);
-        m_btnNoDistub.gameObject.SetActive(false);
-        m_btnDistub.gameObject.SetActive(true);
+        m_btnNoDisturb.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(true);
     }
 
 
@@ -1479,8 +1473,8 @@ public class ChatPanel : UIPanel
         m_btnVoice.gameObject.SetActive(false);
         m_btnTrumpetIcon.gameObject.SetActive(true);
 
-        m_btnDistub.gameObject.SetActive(false);
-        m_btnNoDistub.gameObject.SetActive(false);
+        m_btnDisturb.gameObject.SetActive(false);
+        m_btnNoDisturb.gameObject.SetActive(false);
 
         ClearInsMsgItem();
 
@@ -1506,9 +1500,9 @@ public class ChatPanel : UIPanel
             msgDic.Add("NickName", m_listTrumpetMsgs[i].RoleName);
             msgDic.Add("Text", m_listTrumpetMsgs[i].Message);
             msgDic.Add("MsgMark", m_listTrumpetMsgs[i].RoleId + "_0000");
-            string s = ChatMgr.Instance.DicToJsonString(msgDic);
+            string strMsg = ChatMgr.Instance.DicToJsonString(msgDic);
 
-            InstantiateMsg(m_listTrumpetMsgs[i].RoleId.ToString() + "_0000", s, "123", (m_listTrumpetMsgs[i].ChatTime * 1000).ToString());
+            InstantiateMsg(m_listTrumpetMsgs[i].RoleId.ToString() + "_0000", strMsg, "123", (m_listTrumpetMsgs[i].ChatTime * 1000).ToString());
         }
 
         RefreshTitleBar("trumpet", m_tempUserNickName);
@@ -1662,7 +1656,7 @@ public class ChatPanel : UIPanel
 
 
 
-    string[] mEmojiStr = { "[1]", "[2]", "[3]", "[4]", "[5]", "[6]", "[7]", "[8]",
+    string[] m_arrayEmojiStr = { "[1]", "[2]", "[3]", "[4]", "[5]", "[6]", "[7]", "[8]",
     "[9]","[10]", "[11]", "[12]", "[13]", "[14]", "[15]", "[16]", "[17]", "[18]",
     "[19]", "[20]", "[21]", "[22]", "[23]", "[24]", "[25]", "[26]", "[27]", "[28]",
     "[29]", "[30]", "[31]","[32]"

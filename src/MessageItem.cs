@@ -20,7 +20,7 @@ public class MessageItem : MonoBehaviour
 	private Text m_textCtrl2;
 	private Text m_textCtrl2ForReturn;
 	private Button m_btnSelf;
-	private Transform m_tfPrivceFlag;
+	private Transform m_tfPrivateFlag;
 	private Transform m_tfC1DisableFlag;
 	private Transform m_tfC2DisableContentFlag;
 	private Transform m_tfC2DisableReplyFlag;
@@ -50,7 +50,7 @@ public class MessageItem : MonoBehaviour
 		this.m_textCtrl2 = this.m_tfCtrl2.Find("Text").GetComponent<Text>();
 		this.m_btnSelf = base.transform.GetComponent<Button>();
 		this.m_btnSelf.onClick.AddListener(new UnityAction(this.OnClickSelf));
-		this.m_tfPrivceFlag = base.transform.Find("PrivateFlag");
+		this.m_tfPrivateFlag = base.transform.Find("PrivateFlag");
 		this.m_tfC1DisableFlag = this.m_tfCtrl1_NoReturn.Find("DisableFlag");
 		this.m_tfC2DisableContentFlag = this.m_tfCtrl2.Find("DisableFlag");
 		this.m_tfC2DisableReplyFlag = this.m_tfCtrl2.Find("BgReturn/DisableFlag");
@@ -72,12 +72,12 @@ public class MessageItem : MonoBehaviour
 	{
 		if (bSelect)
 		{
-			if (!LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+			if (!LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 			{
 				ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, true);
 			}
 		}
-		else if (LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+		else if (LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 		{
 			ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, false);
 		}
@@ -122,47 +122,43 @@ public class MessageItem : MonoBehaviour
 					"删除此人全部"
 				};
 				this.m_dpMoreOp.AddOptions(options);
-				RectTransform template = this.m_dpMoreOp.template;
-				template.sizeDelta = new Vector2(120f, 210f);
+				this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 210f);
 				this.m_eOper = DP_Mode.DP_Mode3;
 			}
 			else
 			{
-				List<string> list = new List<string>
+				List<string> options = new List<string>
 				{
 					"返回",
 					"删除",
 					"举报",
 					"删除此人全部"
 				};
-				this.m_dpMoreOp.AddOptions(list);
-				RectTransform template2 = this.m_dpMoreOp.template;
-				template2.sizeDelta = new Vector2(120f, 300f);
+				this.m_dpMoreOp.AddOptions(options);
+				this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 300f);
 				this.m_eOper = DP_Mode.DP_Mode4;
 			}
 		}
 		else if (this.m_stData.uPlayerID == AccountInfoMgr.Instance().PlayerID)
 		{
-			List<string> list2 = new List<string>
+			List<string> options = new List<string>
 			{
 				"返回",
 				"删除"
 			};
-			this.m_dpMoreOp.AddOptions(list2);
-			RectTransform template3 = this.m_dpMoreOp.template;
-			template3.sizeDelta = new Vector2(120f, 100f);
+			this.m_dpMoreOp.AddOptions(options);
+			this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode1;
 		}
 		else
 		{
-			List<string> list3 = new List<string>
+			List<string> options = new List<string>
 			{
 				"返回",
 				"举报"
 			};
-			this.m_dpMoreOp.AddOptions(list3);
-			RectTransform template4 = this.m_dpMoreOp.template;
-			template4.sizeDelta = new Vector2(120f, 100f);
+			this.m_dpMoreOp.AddOptions(options);
+			this.m_dpMoreOp.template.sizeDelta = new Vector2(120f, 100f);
 			this.m_eOper = DP_Mode.DP_Mode2;
 		}
 	}
@@ -180,10 +176,9 @@ public class MessageItem : MonoBehaviour
 		{
 			this.m_tfCtrl1_NoReturn.gameObject.SetActive(false);
 			this.m_tfCtrl2.gameObject.SetActive(true);
-			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
-			this.m_textCtrl2ForReturn.text = text;
+			this.m_textCtrl2ForReturn.text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2.text = this.m_stData.strContent;
-			if (this.m_stData.strContent == "****")
+			if (this.m_stData.strContent == GameDefine.MASKWORD_SERVER)
 			{
 				this.m_tfC2DisableContentFlag.gameObject.SetActive(true);
 			}
@@ -205,22 +200,22 @@ public class MessageItem : MonoBehaviour
 			this.m_tfCtrl1_NoReturn.gameObject.SetActive(true);
 			this.m_tfCtrl2.gameObject.SetActive(false);
 			this.m_textCtrl1.text = this.m_stData.strContent;
-			if (this.m_stData.bPrivce)
+			if (this.m_stData.bPrivate)
 			{
-				bool flag = false;
+				bool bCanRead = false;
 				if (this.m_stData.uPlayerID == AccountInfoMgr.Instance().PlayerID || AccountInfoMgr.Instance().PlayerID == LeaveMessageMgr.Instance().CurOwner)
 				{
-					flag = true;
+					bCanRead = true;
 				}
-				this.m_tfC1DisableFlag.gameObject.SetActive(!flag);
+				this.m_tfC1DisableFlag.gameObject.SetActive(!bCanRead);
 			}
 			else
 			{
 				this.m_tfC1DisableFlag.gameObject.SetActive(false);
 			}
 		}
-		this.m_togFabulous.isOn = LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID);
-		this.m_tfPrivceFlag.gameObject.SetActive(this.m_stData.bPrivce);
+		this.m_togFabulous.isOn = LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID);
+		this.m_tfPrivateFlag.gameObject.SetActive(this.m_stData.bPrivate);
 	}
 
 	public void SetData(LeaveMessage data)
@@ -238,12 +233,12 @@ public class MessageItem : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 		else
 		{
-			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get((int)sID);
+			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get(sID);
 			ResLoadMgr.Instance().LoadRes(protoheadicon.sprite, BundleResType.BundleResType_Icon, delegate(BundleRes br)
 			{
 				Texture2D texture2D = br.m_resObj as Texture2D;
@@ -251,7 +246,7 @@ public class MessageItem : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 	}
@@ -311,13 +306,13 @@ public class MessageItem : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.FindRealOperIndex(nSelect);
-		if (num < 0)
+		int nOperIndex = this.FindRealOperIndex(nSelect);
+		if (nOperIndex < 0)
 		{
 			return;
 		}
-		int num2 = Mathf.FloorToInt(Mathf.Pow(2f, (float)num));
-		switch (num2)
+		int nOperBit = Mathf.FloorToInt(Mathf.Pow(2f, nOperIndex));
+		switch (nOperBit)
 		{
 		case 1:
 			if (LeaveMessageMgr.Instance().CurOwner != AccountInfoMgr.Instance().PlayerID && this.m_stData.uPlayerID != AccountInfoMgr.Instance().PlayerID)

@@ -14,7 +14,7 @@ public class MessageReply : MonoBehaviour
 	private Text m_textCtrl2;
 	private Text m_textCtrl2ForReturn;
 	private Button m_btnView;
-	private Transform m_tfPrivceFlag;
+	private Transform m_tfPrivateFlag;
 	private LeaveMessage m_stData;
 	private HeadIconItem m_hItem;
 
@@ -30,7 +30,7 @@ public class MessageReply : MonoBehaviour
 		this.m_textCtrl2 = this.m_tfCtrl2.Find("Text").GetComponent<Text>();
 		this.m_btnView = base.transform.Find("ButtonView").GetComponent<Button>();
 		this.m_btnView.onClick.AddListener(new UnityAction(this.OnClickView));
-		this.m_tfPrivceFlag = base.transform.Find("PrivateFlag");
+		this.m_tfPrivateFlag = base.transform.Find("PrivateFlag");
 		if (this.m_hItem == null)
 		{
 			this.m_hItem = HeadIconMgr.Instance.NewHeadIconItem(this.m_imgHeadIcon.transform);
@@ -41,12 +41,12 @@ public class MessageReply : MonoBehaviour
 	{
 		if (bSelect)
 		{
-			if (!LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+			if (!LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 			{
 				ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, true);
 			}
 		}
-		else if (LeaveMessageMgr.Instance().IsMyFabalousItem(this.m_stData.strID))
+		else if (LeaveMessageMgr.Instance().IsMyFabulousItem(this.m_stData.strID))
 		{
 			ServerMsgMgr.Instance().FabulousMessage(this.m_stData.strID, false);
 		}
@@ -75,11 +75,10 @@ public class MessageReply : MonoBehaviour
 		this.m_tfCtrl2.gameObject.SetActive(this.m_stData.bReply);
 		if (this.m_stData.bReply)
 		{
-			string text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
-			this.m_textCtrl2ForReturn.text = text;
+			this.m_textCtrl2ForReturn.text = string.Format("\"<Color=#{0:s}><B>{1:s}:</B></Color>{2:s}\"", GameDefine.REPLY_NAME_COLOR, this.m_stData.strReplyName, this.m_stData.strReplyContent);
 			this.m_textCtrl2.text = this.m_stData.strContent;
 		}
-		this.m_tfPrivceFlag.gameObject.SetActive(this.m_stData.bPrivce);
+		this.m_tfPrivateFlag.gameObject.SetActive(this.m_stData.bPrivate);
 	}
 
 	public void SetData(LeaveMessage data)
@@ -89,10 +88,8 @@ public class MessageReply : MonoBehaviour
 
 	private string GetDateTime(ulong uTime)
 	{
-		string text = string.Empty;
 		DateTime d = new DateTime(1970, 1, 1);
-		text = TimeZone.CurrentTimeZone.ToLocalTime(d.AddSeconds(uTime)).ToString("yyyy/MM/dd HH:mm:ss");
-		return text;
+		return TimeZone.CurrentTimeZone.ToLocalTime(d.AddSeconds(uTime)).ToString("yyyy/MM/dd HH:mm:ss");
 	}
 
 	private void SetIcon(short sID)
@@ -105,12 +102,12 @@ public class MessageReply : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create((Texture2D)tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 		else
 		{
-			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get((int)sID);
+			Protoheadicon protoheadicon = Singleton<ProtoManager>.instance.ProtoHeadIconTable.get(sID);
 			ResLoadMgr.Instance().LoadRes(protoheadicon.sprite, BundleResType.BundleResType_Icon, delegate(BundleRes br)
 			{
 				Texture2D texture2D = br.m_resObj as Texture2D;
@@ -118,7 +115,7 @@ public class MessageReply : MonoBehaviour
 				{
 					return;
 				}
-				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0.5f, 0.5f));
+				this.m_imgHeadIcon.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
 			});
 		}
 	}

@@ -9,7 +9,7 @@ public class MessageReplyPanel : UIPanel
 {
 	private static MessageReplyPanel m_instance;
 	private Transform m_tfItemParent;
-	private Transform m_tfTemplete;
+	private Transform m_tfTemplate;
 	private ScrollRect m_sr;
 	private ScrollRectHelper m_srHelp;
 	private Transform m_tfNoneFlag;
@@ -30,8 +30,8 @@ public class MessageReplyPanel : UIPanel
 		this.m_sr.onValueChanged.AddListener(new UnityAction<Vector2>(this.OnScrollValueChange));
 		this.m_srHelp = this.m_sr.transform.GetComponent<ScrollRectHelper>();
 		this.m_tfItemParent = base.transform.Find("one/SV/Viewport/Content");
-		this.m_tfTemplete = this.m_tfItemParent.Find("MessageReply");
-		this.m_tfTemplete.gameObject.SetActive(false);
+		this.m_tfTemplate = this.m_tfItemParent.Find("MessageReply");
+		this.m_tfTemplate.gameObject.SetActive(false);
 		this.m_tfNoneFlag = base.transform.Find("one/SV/bg/none");
 		this.m_btnClose = base.transform.Find("ButtonClose").GetComponent<Button>();
 		this.m_btnClose.onClick.AddListener(delegate()
@@ -39,7 +39,7 @@ public class MessageReplyPanel : UIPanel
 			this.SetEnable(false);
 		});
 		this.m_textTitle = base.transform.Find("one/Titile").GetComponent<Text>();
-		for (int i = 0; (long)i < (long)((ulong)GameDefine.NUM_SCROLLSEGMENT); i++)
+		for (int i = 0; i < GameDefine.NUM_SCROLLSEGMENT; i++)
 		{
 			MessageReply messageReply = this.NewMessageReply();
 			messageReply.gameObject.SetActive(false);
@@ -85,13 +85,13 @@ public class MessageReplyPanel : UIPanel
 
 	private void Start()
 	{
-		LeaveMessageMgr.Instance().m_eventInserNewReply += new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
+		LeaveMessageMgr.Instance().m_eventInsertNewReply += new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
 		LeaveMessageMgr.Instance().m_eventNewReplyData += new LeaveMessageMgr.EventGetReplyData(this.OnAddNewData);
 	}
 
 	private void OnDestroy()
 	{
-		LeaveMessageMgr.Instance().m_eventInserNewReply -= new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
+		LeaveMessageMgr.Instance().m_eventInsertNewReply -= new LeaveMessageMgr.EventInsertNewReply(this.OnDataChange);
 		LeaveMessageMgr.Instance().m_eventNewReplyData -= new LeaveMessageMgr.EventGetReplyData(this.OnAddNewData);
 	}
 
@@ -117,11 +117,11 @@ public class MessageReplyPanel : UIPanel
 
 	private MessageReply NewMessageReply()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplete.gameObject);
-		gameObject.transform.SetParent(this.m_tfItemParent);
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.gameObject.SetActive(true);
-		return gameObject.AddComponent<MessageReply>();
+		GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.m_tfTemplate.gameObject);
+		go.transform.SetParent(this.m_tfItemParent);
+		go.transform.localScale = Vector3.one;
+		go.SetActive(true);
+		return go.AddComponent<MessageReply>();
 	}
 
 	public void Refresh(List<LeaveMessage> listData)
