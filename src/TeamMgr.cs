@@ -49,7 +49,7 @@ public class TeamMgr
     public EventTeamInfoChange m_eventTeamInfoChange;
     public EventTeamPlayerLeave m_eventplayerLeave;
 
-    public EventAddRoomTeamPlayer m_evnetAddRoomTeamPlayer;
+    public EventAddRoomTeamPlayer m_eventAddRoomTeamPlayer;
     public EventDelRoomTeamPlayer m_eventDelRoomTeamPlayer;
 
     /// <summary>
@@ -98,8 +98,8 @@ public class TeamMgr
         // is known.
         if (m_uMainRoomTeamID != 0 && uTeamID == m_uMainRoomTeamID)
         {
-            if(m_evnetAddRoomTeamPlayer!=null)
-                m_evnetAddRoomTeamPlayer(uPlayerID,false);
+            if(m_eventAddRoomTeamPlayer!=null)
+                m_eventAddRoomTeamPlayer(uPlayerID,false);
         }
     }
     public void DelRoomPlayer(ulong uPlayerID)
@@ -143,16 +143,16 @@ public class TeamMgr
 
         if (m_uMainRoomTeamID != 0 && m_dicRoomTeam.ContainsKey(m_uMainRoomTeamID))
         {
-            if(m_evnetAddRoomTeamPlayer!=null)
-                m_evnetAddRoomTeamPlayer(uPlayerID,true );
+            if(m_eventAddRoomTeamPlayer!=null)
+                m_eventAddRoomTeamPlayer(uPlayerID,true );
 
             // Announces the rest of the team except self, who was already sent with true.
             foreach (var v in m_dicRoomTeam[m_uMainRoomTeamID])
             {
                 if (v != uPlayerID)
                 {
-                    if (m_evnetAddRoomTeamPlayer != null)
-                        m_evnetAddRoomTeamPlayer(v,false);
+                    if (m_eventAddRoomTeamPlayer != null)
+                        m_eventAddRoomTeamPlayer(v,false);
                 }
             }
         }

@@ -263,7 +263,7 @@ public class RoomTests : IDisposable
     public void AFollowJoinWithNoPlayerFiledUnderItsTeamFindsNoTeam()
     {
         int added = 0;
-        TeamMgr.Instance().m_evnetAddRoomTeamPlayer += (id, self) => added++;
+        TeamMgr.Instance().m_eventAddRoomTeamPlayer += (id, self) => added++;
         TeamMgr.Instance().DoJoinGameWithTeam("127.0.0.1", (uint)m_room.Port, "", GameDefine.ROOMTYPE_TEAM, 7);
 
         TeamMgr.Instance().FindMyRoomTeam();
