@@ -47,7 +47,7 @@ public class TeamMgr
     public delegate void EventDelRoomTeamPlayer(ulong uPlayerID);
 
     public EventTeamInfoChange m_eventTeamInfoChange;
-    public EventTeamPlayerLeave m_eventplayerLeave;
+    public EventTeamPlayerLeave m_eventPlayerLeave;
 
     public EventAddRoomTeamPlayer m_eventAddRoomTeamPlayer;
     public EventDelRoomTeamPlayer m_eventDelRoomTeamPlayer;
@@ -297,9 +297,9 @@ public class TeamMgr
         if (m_myTeam.dicPlayerInfo.ContainsKey(uPlayerID))
         {
             TeamPlayerInfo info = m_myTeam.dicPlayerInfo[uPlayerID];
-            if (m_eventplayerLeave != null)
+            if (m_eventPlayerLeave != null)
             {
-                m_eventplayerLeave(info.uTeamIndex);
+                m_eventPlayerLeave(info.uTeamIndex);
             }
             m_myTeam.dicPlayerInfo.Remove(uPlayerID);
       
