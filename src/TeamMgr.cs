@@ -105,12 +105,12 @@ public class TeamMgr
     public void DelRoomPlayer(ulong uPlayerID)
     {
         bool bFind = false;
-        foreach (var v in m_dicRoomTeam)
+        foreach (var kv in m_dicRoomTeam)
         {
-            if(v.Value.Contains(uPlayerID))
+            if(kv.Value.Contains(uPlayerID))
             {
                 bFind = true;
-                v.Value.Remove(uPlayerID);
+                kv.Value.Remove(uPlayerID);
             }
         }
 
@@ -122,15 +122,15 @@ public class TeamMgr
     }
     public void FindMyRoomTeam()
     {
-        foreach (var v in m_dicRoomTeam)
+        foreach (var kv in m_dicRoomTeam)
         {
-            foreach (var v2 in v.Value)
+            foreach (var uMemberID in kv.Value)
             {
                 // The inner break leaves only the member loop; outer scanning goes on, so the last
                 // team found to contain the main player wins.
-                if (v2 == RoomPlayerMgr.Instance().GetMainRoomPlayer().PlayerID)
+                if (uMemberID == RoomPlayerMgr.Instance().GetMainRoomPlayer().PlayerID)
                 {
-                    m_uMainRoomTeamID = v.Key;
+                    m_uMainRoomTeamID = kv.Key;
                     break;
                 }
             }
@@ -147,12 +147,12 @@ public class TeamMgr
                 m_eventAddRoomTeamPlayer(uPlayerID,true );
 
             // Announces the rest of the team except self, who was already sent with true.
-            foreach (var v in m_dicRoomTeam[m_uMainRoomTeamID])
+            foreach (var uMemberID in m_dicRoomTeam[m_uMainRoomTeamID])
             {
-                if (v != uPlayerID)
+                if (uMemberID != uPlayerID)
                 {
                     if (m_eventAddRoomTeamPlayer != null)
-                        m_eventAddRoomTeamPlayer(v,false);
+                        m_eventAddRoomTeamPlayer(uMemberID,false);
                 }
             }
         }
@@ -161,9 +161,9 @@ public class TeamMgr
     {
         m_uMainRoomTeamID = 0;
        
-        foreach(var v in m_dicRoomTeam)
+        foreach(var kv in m_dicRoomTeam)
         {
-            v.Value.Clear();
+            kv.Value.Clear();
         }
         m_dicRoomTeam.Clear();
     }
@@ -221,19 +221,19 @@ public class TeamMgr
     /// </summary>
     ushort GetSlot()
     {
-        ushort[] array = new ushort[GameDefine.TeamMemberNum];
+        ushort[] arraySlotUsed = new ushort[GameDefine.TeamMemberNum];
 		for(int i=0;i<GameDefine.TeamMemberNum;++i)
-		    array[i] = 0;
+		    arraySlotUsed[i] = 0;
 
-        foreach(var v in m_myTeam.dicPlayerInfo)
+        foreach(var kv in m_myTeam.dicPlayerInfo)
         {
-            if (v.Value.uTeamIndex < array.Length)
-                array[v.Value.uTeamIndex] = 1;
+            if (kv.Value.uTeamIndex < arraySlotUsed.Length)
+                arraySlotUsed[kv.Value.uTeamIndex] = 1;
         }
 
-        for (ushort i = 0; i < array.Length;++i )
+        for (ushort i = 0; i < arraySlotUsed.Length;++i )
         {
-            if (array[i] == 0)
+            if (arraySlotUsed[i] == 0)
                 return i;
         }
 
