@@ -9,7 +9,7 @@ using LitJson;
 public class RoomPlayer : MonoBehaviour
 {
     private ulong m_lPlayerID;
-    private string m_nStrName;
+    private string m_strName;
     private List<int> m_listSkins;
     private short m_sLifes;
     private int m_nLifeTimes;
@@ -74,10 +74,10 @@ public class RoomPlayer : MonoBehaviour
 
     public string StrName
     {
-        get { return m_nStrName; }
+        get { return m_strName; }
         set
         {
-            m_nStrName = value;
+            m_strName = value;
             if (m_gobjLoadObjectName == null)
             {
                 // The name template is created once and kept inactive; each ball's name component
@@ -97,7 +97,7 @@ public class RoomPlayer : MonoBehaviour
                 if (rb != null)
                 {
                     rb.m_nameComponent.Init();
-                    rb.m_nameComponent.SetRoomName(m_nStrName);
+                    rb.m_nameComponent.SetRoomName(m_strName);
                 }
             }
         }
