@@ -40,7 +40,7 @@ public class RoomPlayer : MonoBehaviour
     private ushort m_uZDIcon;
     private string m_strZDName = string.Empty;
     private ushort m_nCharmrankno;
-    private float m_nSumWeight;
+    private float m_fSumWeight;
     private Rect m_rect = new Rect();
 
     public delegate void EventHideStateOperate(bool bHide);
@@ -483,7 +483,7 @@ public class RoomPlayer : MonoBehaviour
 
     public float SumWeight
     {
-        get { return m_nSumWeight; }
+        get { return m_fSumWeight; }
     }
 
     public Rect Rect
@@ -767,7 +767,7 @@ public class RoomPlayer : MonoBehaviour
 
     private void ComputeSumWeight()
     {
-        m_nSumWeight = 0.0f;
+        m_fSumWeight = 0.0f;
 
         for (int i = 0; i < m_listBalls.Count; i++)
         {
@@ -776,7 +776,7 @@ public class RoomPlayer : MonoBehaviour
             {
                 continue;
             }
-            m_nSumWeight += rp.GetWeight();
+            m_fSumWeight += rp.GetWeight();
         }
     }
 
