@@ -218,7 +218,7 @@ public class RoomPlayer : MonoBehaviour
     private void InitPlayerComponentToShareMaterials()
     {
         // Falls back to the numbered default prefab when no base image skin is set.
-        string defaultprefab = DefalutSkin;
+        string defaultprefab = DefaultSkin;
 
         if (BaseImage != null)
         {
@@ -358,7 +358,7 @@ public class RoomPlayer : MonoBehaviour
         get { return m_protoSkinImage; }
     }
 
-    public string DefalutSkin
+    public string DefaultSkin
     {
         get
         {
