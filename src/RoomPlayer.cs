@@ -165,12 +165,12 @@ public class RoomPlayer : MonoBehaviour
         {
             // True only when the life count grows; this is what triggers the gain effect in
             // RefreshXin.
-            bool sss = m_sLifes < value;
+            bool bAdd = m_sLifes < value;
             m_sLifes = value;
             if (AccountInfoMgr.Instance().RoomType == GameDefine.ROOMTYPE_HONGBAO
                 || AccountInfoMgr.Instance().RoomType == GameDefine.ROOMTYPE_SHENGCUN)
             {
-                RefreshXin(sss);
+                RefreshXin(bAdd);
             }
         }
     }
