@@ -197,16 +197,16 @@ public class RoomPlayer : MonoBehaviour
         int nTrueAdd = 0;
         for (int i = 0; i < m_listBalls.Count; i++)
         {
-            RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-            if (rp == null)
+            RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+            if (rb == null)
             {
                 continue;
             }
 
             ++nTrueAdd;
 
-            m_center.x += rp.transform.position.x * rp.GetWeight();
-            m_center.y += rp.transform.position.y * rp.GetWeight();
+            m_center.x += rb.transform.position.x * rb.GetWeight();
+            m_center.y += rb.transform.position.y * rb.GetWeight();
         }
 
         if (nTrueAdd > 0)
@@ -243,10 +243,10 @@ public class RoomPlayer : MonoBehaviour
 
             for (int i = 0; i < m_listBalls.Count; i++)
             {
-                RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                if (rp != null)
+                RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                if (rb != null)
                 {
-                    rp.m_defaultSkinComponent.InitDefault();
+                    rb.m_defaultSkinComponent.InitDefault();
                 }
             }
         });
@@ -269,10 +269,10 @@ public class RoomPlayer : MonoBehaviour
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_vestmentComponent.InitVestment();
+                        rb.m_vestmentComponent.InitVestment();
                     }
                 }
             });
@@ -296,10 +296,10 @@ public class RoomPlayer : MonoBehaviour
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_trailComponent.InitTrail();
+                        rb.m_trailComponent.InitTrail();
                     }
                 }
             });
@@ -324,10 +324,10 @@ public class RoomPlayer : MonoBehaviour
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_haloComponent.InitHalo();
+                        rb.m_haloComponent.InitHalo();
                     }
                 }
             });
@@ -771,12 +771,12 @@ public class RoomPlayer : MonoBehaviour
 
         for (int i = 0; i < m_listBalls.Count; i++)
         {
-            RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-            if (rp == null)
+            RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+            if (rb == null)
             {
                 continue;
             }
-            m_fSumWeight += rp.GetWeight();
+            m_fSumWeight += rb.GetWeight();
         }
     }
 
