@@ -42,7 +42,7 @@ public class RoomBallMgr : MonoBehaviour
 
     void Start()
     {
-        InitFillPoll();
+        InitFillPool();
     }
 
     public RoomBall CreateRoomBall(ushort ballID, RoomPlayer rp)
@@ -145,7 +145,7 @@ public class RoomBallMgr : MonoBehaviour
     /// The start-up fill creates MainRoomBall instances only; the plain RoomBall queue fills
     /// through UpdateFillPool.
     /// </summary>
-    void InitFillPoll()
+    void InitFillPool()
     {
         for (int i = 0; i < GameDefine.BALLPOOLSIZE; ++i)
         {
