@@ -115,8 +115,7 @@ public class RoomBallMgr : MonoBehaviour
 
         rb.Initialize();
 
-        MainRoomBall t = rb.GetComponent<MainRoomBall>();
-        if (t != null)
+        if (rb.GetComponent<MainRoomBall>() != null)
         {
             m_dicPool[typeof(MainRoomBall)].Enqueue(rb);
         }
@@ -217,7 +216,6 @@ public class RoomBallMgr : MonoBehaviour
             ushort id = kvp.Key;
             if (m_dicRoomBalls.ContainsKey(id))
             {
-                RoomBall rb = m_dicRoomBalls[id];
                 PoolBall(m_dicRoomBalls[id]);
             }
         }
