@@ -6,7 +6,7 @@ public class SceneMgr : MonoBehaviour
     private static SceneMgr m_instance;
 
     private MainRoomPlayer m_trackMainRoomPlayer;
-    private GameObject m_sceneObje;
+    private GameObject m_sceneObj;
     private Transform m_tfLayerMiddle; //中景层
     private Transform m_tfLayerFar;    //远景层
 
@@ -61,22 +61,22 @@ public class SceneMgr : MonoBehaviour
     public void LoadScene( int nID = 0)
     {
         ResLoadMgr.Instance().LoadRes( "testscene", BundleResType.BundleResType_Prefab , ( br ) => {
-            m_sceneObje = GameObject.Instantiate( br.m_resObj ) as GameObject;
+            m_sceneObj = GameObject.Instantiate( br.m_resObj ) as GameObject;
             // Placed at z = 10 so the scene renders behind objects nearer z = 0.
-            m_sceneObje.transform.position = Vector3.forward * 10;
+            m_sceneObj.transform.position = Vector3.forward * 10;
 
             // The layers are only found once the asynchronous load finishes; until then
             // UpdateLayer skips them because they are null.
-            m_tfLayerMiddle = m_sceneObje.transform.Find( GameDefine.SCENELAYERMIDDLE );
-            m_tfLayerFar = m_sceneObje.transform.Find( GameDefine.SCENELAYERFAR );
+            m_tfLayerMiddle = m_sceneObj.transform.Find( GameDefine.SCENELAYERMIDDLE );
+            m_tfLayerFar = m_sceneObj.transform.Find( GameDefine.SCENELAYERFAR );
         } );
     }
     
     public void ClearScene()
     {
-        if (m_sceneObje != null)
+        if (m_sceneObj != null)
         {            
-            GameObject.Destroy( m_sceneObje );
+            GameObject.Destroy( m_sceneObj );
         }
         // Cleared even when there is no scene object, so UpdateLayer stops moving layers from a
         // destroyed scene.
