@@ -48,7 +48,7 @@ public partial class ServerMsgMgr
     }
 
     //关注列表
-    public void ZDGetAttentios()
+    public void ZDGetAttentions()
     {
         LuaFramework.NetworkManager.Instance().SendHttpMsg(zhandui_attentions_c2s.MSGID, new zhandui_attentions_c2s.Data().ToBytes());
     }

@@ -48,14 +48,14 @@ public class ZDCarePanel : MonoBehaviour
         if(bEnable)
         {
             // Every opening asks the server for the list again; the reply arrives through Refresh.
-            ServerMsgMgr.Instance().ZDGetAttentios();
+            ServerMsgMgr.Instance().ZDGetAttentions();
         }
     }
 
     private void OnAddCare(UInt64 uID)
     {
         // A newly followed team triggers a full reload instead of inserting one row.
-        ServerMsgMgr.Instance().ZDGetAttentios();
+        ServerMsgMgr.Instance().ZDGetAttentions();
     }
 
     private void OnRemoveCare(UInt64 uID)
