@@ -128,17 +128,17 @@ public class SevenLandMgr
 
     private eSevenLandState GetRealLandState( Int32 id )
     {
-        DateTime dtilsNow = GameDefine.ConvertIntDatetime( TimeSynchronization.ServerTimestamp );
+        DateTime dtNow = GameDefine.ConvertIntDatetime( TimeSynchronization.ServerTimestamp );
         // Removing TimeOfDay compares calendar days only; reward id 1 falls on the start day, id 3
         // on two days later.
-        dtilsNow = dtilsNow - dtilsNow.TimeOfDay;
-        DateTime dtilsStart = GameDefine.ConvertIntDatetime( m_uStartTime );
-        dtilsStart = dtilsStart - dtilsStart.TimeOfDay;
-        dtilsStart = dtilsStart.AddDays( id - 1 );
+        dtNow = dtNow - dtNow.TimeOfDay;
+        DateTime dtStart = GameDefine.ConvertIntDatetime( m_uStartTime );
+        dtStart = dtStart - dtStart.TimeOfDay;
+        dtStart = dtStart.AddDays( id - 1 );
 
         eSevenLandState es = eSevenLandState.eSevenLandState_not;
         //当前时间大于奖励时间
-        if ( dtilsNow > dtilsStart )
+        if ( dtNow > dtStart )
         {
             if (m_dicData[id] == 0)
             {
@@ -149,7 +149,7 @@ public class SevenLandMgr
                 es = eSevenLandState.eSevenLandState_already;
             }
         }//当前时间小于奖励时间
-        else if (dtilsNow < dtilsStart)
+        else if (dtNow < dtStart)
         {
             es = eSevenLandState.eSevenLandState_not;
         }//当前时间等于奖励时间
@@ -174,11 +174,11 @@ public class SevenLandMgr
             return false;
         }
 
-        DateTime dtilsNow = GameDefine.ConvertIntDatetime( TimeSynchronization.ServerTimestamp );
-        DateTime dtilsStart = GameDefine.ConvertIntDatetime( m_uStartTime );
+        DateTime dtNow = GameDefine.ConvertIntDatetime( TimeSynchronization.ServerTimestamp );
+        DateTime dtStart = GameDefine.ConvertIntDatetime( m_uStartTime );
         // Day number counted from 1: start on the 5th and now the 7th gives (7-5)+1 = 3, so ids
         // 1..3 are checked.
-        int nDateNow = (dtilsNow.Date - dtilsStart.Date).Days + 1;
+        int nDateNow = (dtNow.Date - dtStart.Date).Days + 1;
 
         foreach(KeyValuePair<int , int> kv in m_dicData)
         {
