@@ -103,8 +103,7 @@ public class SevenLandMgr
     {
         DateTime dtStart = GameDefine.ConvertIntDatetime( m_uStartTime );
         DateTime dtEnd = GameDefine.ConvertIntDatetime( m_uEndTime );  
-        string str = dtStart.Year + "年" + dtStart.Month + "月" + dtStart.Day + "日至" + dtEnd.Year + "年" + dtEnd.Month + "月" + dtEnd.Day + "日";
-        return str;
+        return dtStart.Year + "年" + dtStart.Month + "月" + dtStart.Day + "日至" + dtEnd.Year + "年" + dtEnd.Month + "月" + dtEnd.Day + "日";
     }
 
     public void RefreshData( Int16 id , Int16 state )
