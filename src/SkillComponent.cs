@@ -95,11 +95,11 @@ public class SkillComponent : MonoBehaviour
     public void UseBlastSkill()
     {
         // The skill's targetarea overrides the default radius when the player has a skill.
-        float radious = GameDefine.SKILLBODY_FLY_DISTANCE;
+        float fRadius = GameDefine.SKILLBODY_FLY_DISTANCE;
         Protoskill skill = m_roomBall.RoomPlayer.Skill;
         if (skill != null)
         {
-            radious = skill.targetarea;
+            fRadius = skill.targetarea;
         }
         listBalls.Clear();
         Dictionary<UInt16, RoomBall> dicBalls = RoomBallMgr.Instance().GetAllRoomBall();
@@ -113,7 +113,7 @@ public class SkillComponent : MonoBehaviour
             float distance = Vector2.Distance( m_roomBall.transform.position , pair.Value.transform.position );
             // A ball is hit when the gap between the two edges is less than the radius: centre
             // distance < radius + both radii.
-            if ( distance < ( radious + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2) )
+            if ( distance < ( fRadius + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2) )
             {
                 listBalls.Add( pair.Key );
             }
@@ -127,11 +127,11 @@ public class SkillComponent : MonoBehaviour
     /// </summary>
     public void UseFireSkill()
     {
-        float radious = GameDefine.SKILLBODY_FLY_DISTANCE;
+        float fRadius = GameDefine.SKILLBODY_FLY_DISTANCE;
         Protoskill skill = m_roomBall.RoomPlayer.Skill;
         if (skill != null)
         {
-            radious = skill.targetarea;
+            fRadius = skill.targetarea;
         }
         listBalls.Clear();
         Dictionary<UInt16, RoomBall> dicBalls = RoomBallMgr.Instance().GetAllRoomBall();
@@ -143,7 +143,7 @@ public class SkillComponent : MonoBehaviour
 
             //计算距离的圆心距和半径和
             float distance = Vector2.Distance(m_roomBall.transform.position, pair.Value.transform.position);
-            if (distance < (radious + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2))
+            if (distance < (fRadius + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2))
             {
                 listBalls.Add(pair.Key);
             }
@@ -157,11 +157,11 @@ public class SkillComponent : MonoBehaviour
     /// </summary>
     public void UseThunderSkill()
     {
-        float radious = GameDefine.SKILLBODY_FLY_DISTANCE;
+        float fRadius = GameDefine.SKILLBODY_FLY_DISTANCE;
         Protoskill skill = m_roomBall.RoomPlayer.Skill;
         if (skill != null)
         {
-            radious = skill.targetarea;
+            fRadius = skill.targetarea;
         }
         listBalls.Clear();
         Dictionary<UInt16, RoomBall> dicBalls = RoomBallMgr.Instance().GetAllRoomBall();
@@ -173,7 +173,7 @@ public class SkillComponent : MonoBehaviour
 
             //计算距离的圆心距和半径和
             float distance = Vector2.Distance(m_roomBall.transform.position, pair.Value.transform.position);
-            if (distance < (radious + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2))
+            if (distance < (fRadius + m_roomBall.Diameter / 2 + pair.Value.Diameter / 2))
             {
                 listBalls.Add(pair.Key);
             }
