@@ -16,12 +16,12 @@ public class SkillParsing
         {
             return;
         }
-        RoomPlayer room = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
-        if (room == null)
+        RoomPlayer rp = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
+        if (rp == null)
         {
             return;
         }
-        List<ushort> listBalls = room.GetPlayers();
+        List<ushort> listBalls = rp.GetPlayers();
 
         for (int i = 0; i < listBalls.Count; i++)
         {
@@ -50,15 +50,15 @@ public class SkillParsing
         {
             return;
         }
-        RoomPlayer room = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
-        if (room == null)
+        RoomPlayer rp = RoomPlayerMgr.Instance().GetRoomPlayer(playerID);
+        if (rp == null)
         {
             return;
         }
         // hidingTime comes in milliseconds and is passed on in seconds; any non-zero state means
         // hidden.
-        room.SetHideState(state == 0 ? false : true, hidingTime/1000.0f, weaken, speedOperate);
-        List<ushort> listBalls = room.GetPlayers();
+        rp.SetHideState(state == 0 ? false : true, hidingTime/1000.0f, weaken, speedOperate);
+        List<ushort> listBalls = rp.GetPlayers();
         for (int i = 0; i < listBalls.Count; i++)
         {
             RoomBall roomBall = RoomBallMgr.Instance().GetRoomBall(listBalls[i]);
