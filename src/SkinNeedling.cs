@@ -5,14 +5,14 @@ public class SkinNeedling : MonoBehaviour
     private ushort m_nBallID;
     public ushort BallID{ get{ return m_nBallID; } set{ m_nBallID = value; } }
 
-    private float m_nWeight;
-    public float Weight{ get{ return m_nWeight; } 
+    private float m_fWeight;
+    public float Weight{ get{ return m_fWeight; } 
 		set
 		{ 
-			m_nWeight = value; 
+			m_fWeight = value; 
 			// The ID is added as a tiny fraction to break ties: weight 5 with ID 123 becomes
 			// 5.0123. Setting BallID after Weight leaves the weight unchanged.
-			m_nWeight += m_nBallID / 10000f;
+			m_fWeight += m_nBallID / 10000f;
 		} 
 	}
 
