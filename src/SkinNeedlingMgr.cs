@@ -7,7 +7,7 @@ public class SkinNeedlingMgr : MonoBehaviour
 {
     private static SkinNeedlingMgr m_instance;
 
-    private Dictionary<UInt16, SkinNeedling> m_dicSkinNeedings = new Dictionary<UInt16, SkinNeedling>();
+    private Dictionary<UInt16, SkinNeedling> m_dicSkinNeedlings = new Dictionary<UInt16, SkinNeedling>();
     private List<SkinNeedling> m_listPool = new List<SkinNeedling>();
 
     public static SkinNeedlingMgr Instance()
@@ -23,7 +23,7 @@ public class SkinNeedlingMgr : MonoBehaviour
     public SkinNeedling CreateSkinNeedling( UInt16 nID)
     {
         // A duplicate ID returns null rather than replacing the existing needle.
-        if (m_dicSkinNeedings.ContainsKey( nID ))
+        if (m_dicSkinNeedlings.ContainsKey( nID ))
             return null;
 
         SkinNeedling sn = null;
@@ -47,49 +47,49 @@ public class SkinNeedlingMgr : MonoBehaviour
         // the weight.
         sn.BallID = nID;
 
-        m_dicSkinNeedings.Add( sn.BallID , sn );
+        m_dicSkinNeedlings.Add( sn.BallID , sn );
 
         return sn;
     }
 
     public void DestroySkinNeedling( UInt16 nID )
     {
-        if (m_dicSkinNeedings.ContainsKey( nID ))
+        if (m_dicSkinNeedlings.ContainsKey( nID ))
         {
-            m_dicSkinNeedings[nID].gameObject.SetActive(false);
+            m_dicSkinNeedlings[nID].gameObject.SetActive(false);
 
 			// Tracking components are stripped so a reused needle does not keep following its old
 			// target.
-			TrackPlayer trackPlayer = m_dicSkinNeedings[nID].GetComponent<TrackPlayer> ();
+			TrackPlayer trackPlayer = m_dicSkinNeedlings[nID].GetComponent<TrackPlayer> ();
 			if (trackPlayer != null) {
                 GameObject.Destroy(trackPlayer);
 			}
 
-			TrackAcceleratePlayer trackAcceleratePlayer = m_dicSkinNeedings[nID].GetComponent<TrackAcceleratePlayer> ();
+			TrackAcceleratePlayer trackAcceleratePlayer = m_dicSkinNeedlings[nID].GetComponent<TrackAcceleratePlayer> ();
 			if (trackAcceleratePlayer != null) {
                 GameObject.Destroy(trackAcceleratePlayer);
 			}
-            m_listPool.Add(m_dicSkinNeedings[nID]);
-            m_dicSkinNeedings.Remove( nID );
+            m_listPool.Add(m_dicSkinNeedlings[nID]);
+            m_dicSkinNeedlings.Remove( nID );
         }
     }
 
     public SkinNeedling GetSkinNeeding( UInt16 uID )
     {
-        if (m_dicSkinNeedings.ContainsKey( uID ))
-            return m_dicSkinNeedings[uID];
+        if (m_dicSkinNeedlings.ContainsKey( uID ))
+            return m_dicSkinNeedlings[uID];
         return null;
     }
 
     public Dictionary<UInt16 , SkinNeedling> GetAllSkinNeeding()
     {
-        return m_dicSkinNeedings;
+        return m_dicSkinNeedlings;
     }
 
     public void ClearAll()
     {
         // As in DestroySkinNeedling, tracking components are stripped from pooled objects here.
-        foreach ( KeyValuePair<UInt16 , SkinNeedling> pair in m_dicSkinNeedings )
+        foreach ( KeyValuePair<UInt16 , SkinNeedling> pair in m_dicSkinNeedlings )
         {
             pair.Value.gameObject.SetActive(false);
 			TrackPlayer trackPlayer = pair.Value.GetComponent<TrackPlayer> ();
@@ -102,6 +102,6 @@ public class SkinNeedlingMgr : MonoBehaviour
 			}
             m_listPool.Add( pair.Value );
         }
-        m_dicSkinNeedings.Clear();
+        m_dicSkinNeedlings.Clear();
     }
 }
