@@ -74,14 +74,14 @@ public class SkinNeedlingMgr : MonoBehaviour
         }
     }
 
-    public SkinNeedling GetSkinNeeding( UInt16 uID )
+    public SkinNeedling GetSkinNeedling( UInt16 uID )
     {
         if (m_dicSkinNeedlings.ContainsKey( uID ))
             return m_dicSkinNeedlings[uID];
         return null;
     }
 
-    public Dictionary<UInt16 , SkinNeedling> GetAllSkinNeeding()
+    public Dictionary<UInt16 , SkinNeedling> GetAllSkinNeedling()
     {
         return m_dicSkinNeedlings;
     }

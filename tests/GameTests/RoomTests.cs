@@ -219,15 +219,15 @@ public class RoomTests : IDisposable
     public void TheSeedsMapElementsAndPushesReachTheRoomWhichARejoinGetsAsTheyLeftIt()
     {
         Join();
-        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(100) != null));
-        Assert.Equal(new Vector2(78, 85), (Vector2)SkinNeedlingMgr.Instance().GetSkinNeeding(100).transform.position);
+        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeedling(100) != null));
+        Assert.Equal(new Vector2(78, 85), (Vector2)SkinNeedlingMgr.Instance().GetSkinNeedling(100).transform.position);
         Assert.Equal(new Vector2(40, 60), (Vector2)SurpriseMgr.Instance().GetSurprise(101).transform.position);
 
         Assert.True(Until(() => Ball(50) != null));   // the bot's ball 2 hit needle 100 and burst
 
-        Assert.NotNull(SkinNeedlingMgr.Instance().GetSkinNeeding(102));
+        Assert.NotNull(SkinNeedlingMgr.Instance().GetSkinNeedling(102));
         Assert.NotNull(SurpriseMgr.Instance().GetSurprise(103));
-        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeeding(100));
+        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeedling(100));
         Assert.Null(Ball(3));   // eaten by ball 2: Bot2 is out
         Assert.True(RoomPlayerMgr.Instance().GetRoomPlayer(9002).Die);
         Assert.Equal(10f, Ball(2).GetWeight());
@@ -235,8 +235,8 @@ public class RoomTests : IDisposable
 
         Quit();
         Join();
-        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(102) != null));
-        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeeding(100));
+        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeedling(102) != null));
+        Assert.Null(SkinNeedlingMgr.Instance().GetSkinNeedling(100));
         Assert.NotNull(SurpriseMgr.Instance().GetSurprise(103));
         Assert.Equal(new ushort[] { 1, 2, 50 }, RoomPlayerMgr.Instance().GetRoomPlayer(9001).GetPlayers());
     }
@@ -251,12 +251,12 @@ public class RoomTests : IDisposable
         StandIn.RunFrames(10);
         Assert.True(Vector2.Distance(new Vector2(44.5f, 60), pickup.transform.position) < 0.01f);
 
-        foreach (SkinNeedling needle in SkinNeedlingMgr.Instance().GetAllSkinNeeding().Values)
+        foreach (SkinNeedling needle in SkinNeedlingMgr.Instance().GetAllSkinNeedling().Values)
             TrackPlayer.TrackTransform(needle.gameObject, Ball(4).transform, 1, null);
         Quit();
         Join();
-        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeeding(102) != null));
-        Assert.All(SkinNeedlingMgr.Instance().GetAllSkinNeeding().Values, n => Assert.Null(n.GetComponent<TrackPlayer>()));
+        Assert.True(Until(() => SkinNeedlingMgr.Instance().GetSkinNeedling(102) != null));
+        Assert.All(SkinNeedlingMgr.Instance().GetAllSkinNeedling().Values, n => Assert.Null(n.GetComponent<TrackPlayer>()));
     }
 
     [Fact]
@@ -289,7 +289,7 @@ public class RoomTests : IDisposable
 
             Quit();
             Assert.Empty(RoomBallMgr.Instance().GetAllRoomBall());
-            Assert.Empty(SkinNeedlingMgr.Instance().GetAllSkinNeeding());
+            Assert.Empty(SkinNeedlingMgr.Instance().GetAllSkinNeedling());
             Assert.False(NetworkManager.Instance().RoomConnected);
         }
     }
