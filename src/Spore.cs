@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Spore : MonoBehaviour {
     private ushort m_nBallID                             = 0;
-    private ulong  m_nOwnerID                            = 0;
-    private float  m_nWeight                             = 1;
+    private ulong  m_uOwnerID                            = 0;
+    private float  m_fWeight                             = 1;
     private string m_strImageRes                         = string.Empty;
 
     public ushort BallID
@@ -13,13 +13,13 @@ public class Spore : MonoBehaviour {
     }
     public ulong OwnerID
     {
-        get{ return m_nOwnerID;}
-        set{ m_nOwnerID = value;}
+        get{ return m_uOwnerID;}
+        set{ m_uOwnerID = value;}
     }
     public float Weight
     {
-        get { return m_nWeight; }
-        set { m_nWeight = value; }
+        get { return m_fWeight; }
+        set { m_fWeight = value; }
     }
     public string StrImageRes
     {
