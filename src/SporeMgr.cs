@@ -23,7 +23,7 @@ public class SporeMgr : MonoBehaviour {
     /// Returns null when the ID is already live, so callers must handle a null spore for duplicate
     /// IDs.
     /// </summary>
-    public Spore CreateSpore(ushort nID, ulong nPlayerID)
+    public Spore CreateSpore(ushort nID, ulong uPlayerID)
     {
         if (m_dicSpores.ContainsKey(nID))
             return null;
@@ -33,7 +33,7 @@ public class SporeMgr : MonoBehaviour {
         // that name is also the pool key.
         string strImg = "spore";
 
-        RoomPlayer player = RoomPlayerMgr.Instance().GetRoomPlayer(nPlayerID);
+        RoomPlayer player = RoomPlayerMgr.Instance().GetRoomPlayer(uPlayerID);
         if (player != null)
         {
             Protoskin skin = player.Spore;
@@ -70,7 +70,7 @@ public class SporeMgr : MonoBehaviour {
 
 		
         spore.BallID                                 = nID;
-        spore.OwnerID                                = nPlayerID;
+        spore.OwnerID                                = uPlayerID;
         spore.SetImage(strImg);
 
         m_dicSpores.Add(spore.BallID, spore);
