@@ -6,7 +6,7 @@ public class Surprise : MonoBehaviour {
     /// <summary>
     /// Default weight is 10, against 1 for a spore.
     /// </summary>
-    private float m_nWeight                                     = 10;
+    private float m_fWeight                                     = 10;
     /// <summary>
     /// Set while the pickup overlaps the matching arena edge trigger; only then does
     /// CorrectPosition clamp on that side.
@@ -29,8 +29,8 @@ public class Surprise : MonoBehaviour {
     }
     public float Weight
     {
-        get { return m_nWeight; }
-        set { m_nWeight = value; }
+        get { return m_fWeight; }
+        set { m_fWeight = value; }
     }
 
     public void InitPosition(float x, float y)
