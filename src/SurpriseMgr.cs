@@ -34,16 +34,16 @@ public class SurpriseMgr : MonoBehaviour {
             return null;
 
     
-        Surprise spore = null;
+        Surprise surprise = null;
         int nCount = m_listPool.Count;
         if (nCount>0)
         {
             // Takes the last entry so RemoveAt does not shift the rest of the list.
-            spore = m_listPool[nCount -1];
-            spore.gameObject.SetActive(true);
-            spore.gameObject.tag = GameDefine.TAG_SURPRISE;
+            surprise = m_listPool[nCount -1];
+            surprise.gameObject.SetActive(true);
+            surprise.gameObject.tag = GameDefine.TAG_SURPRISE;
 
-            spore.Restart();
+            surprise.Restart();
             m_listPool.RemoveAt(nCount - 1);
         }
         else
@@ -54,13 +54,13 @@ public class SurpriseMgr : MonoBehaviour {
             obj.tag = GameDefine.TAG_SURPRISE;
             obj.transform.SetParent(this.transform);
 
-            spore = obj.AddComponent<Surprise>();
+            surprise = obj.AddComponent<Surprise>();
         }
-        spore.BallID                                 = nID;
+        surprise.BallID                                 = nID;
 
-        m_dicSurprise.Add(spore.BallID, spore);
+        m_dicSurprise.Add(surprise.BallID, surprise);
 		
-        return spore;
+        return surprise;
     }
 
     public void DestroySpore(ushort nID)
