@@ -69,7 +69,7 @@ public class ElementMgr
         if (type == GameDefine.ELEMENT_SKINNEEDLING)
             SkinNeedlingMgr.Instance().DestroySkinNeedling(nID);
         else if (type == GameDefine.ELEMENT_SURPRISE)
-            SurpriseMgr.Instance().DestroySpore(nID);
+            SurpriseMgr.Instance().DestroySurprise(nID);
         else
             SporeMgr.Instance().DestroySpore(nID);
         m_dicElementType.Remove(nID);

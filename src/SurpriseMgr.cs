@@ -63,18 +63,18 @@ public class SurpriseMgr : MonoBehaviour {
         return surprise;
     }
 
-    public void DestroySpore(ushort nID)
+    public void DestroySurprise(ushort nID)
     {
         if (m_dicSurprise.ContainsKey(nID))
         {
-            RecoverySpore(m_dicSurprise[nID]);
+            RecoverySurprise(m_dicSurprise[nID]);
             m_dicSurprise.Remove(nID);
         }
     }
     /// <summary>
     /// Collider goes off before deactivation so nothing collides with a pooled pickup.
     /// </summary>
-    void RecoverySpore(Surprise s)
+    void RecoverySurprise(Surprise s)
     {
         s.DisablePhysics();
         s.gameObject.SetActive(false);
@@ -87,7 +87,7 @@ public class SurpriseMgr : MonoBehaviour {
     {
         foreach (var v in m_dicSurprise)
         {
-            RecoverySpore(v.Value);
+            RecoverySurprise(v.Value);
         }
         m_dicSurprise.Clear();
 
