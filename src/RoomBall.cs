@@ -144,7 +144,7 @@ public class RoomBall : MonoBehaviour
     /// </summary>
     public void CheckImageShow()
     {
-        m_defaultSkinComponent.SetActive(!m_vestmentComponent.IsActive() || m_vestmentComponent.GetTransfrom() == null);
+        m_defaultSkinComponent.SetActive(!m_vestmentComponent.IsActive() || m_vestmentComponent.GetTransform() == null);
     }
 
     public void RefreshColor()

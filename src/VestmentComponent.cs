@@ -112,7 +112,7 @@ public class VestmentComponent : MonoBehaviour {
 
     }
 
-    public Transform GetTransfrom()
+    public Transform GetTransform()
     {
         if (m_gObj!=null)
         {
