@@ -67,9 +67,9 @@ public class TestDelayMgr : MonoBehaviour {
     {
         if (Singleton<ProtoManager>.instance.DoPing == 1)
         {
-            Thread youThread = new Thread(new ThreadStart(ThreadPing));
+            Thread pingThread = new Thread(new ThreadStart(ThreadPing));
             m_bPing = true;
-            youThread.Start();
+            pingThread.Start();
         }
     }
 
