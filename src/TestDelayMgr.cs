@@ -184,12 +184,12 @@ public class TestDelayMgr : MonoBehaviour {
 
         // Subtracting this frame's delta tests the time as of the previous frame, so one long
         // frame alone does not trip a threshold.
-        if (m_fDelayCurrentTime - Time.deltaTime > (float)GameDefine.ROOMPINGTESTTIME && m_bPing == false)
+        if (m_fDelayCurrentTime - Time.deltaTime > GameDefine.ROOMPINGTESTTIME && m_bPing == false)
         {
             StartPingThread();
         }
 
-        if (m_fDelayCurrentTime - Time.deltaTime > (float)GameDefine.ROOMRECONNECTTIME)
+        if (m_fDelayCurrentTime - Time.deltaTime > GameDefine.ROOMRECONNECTTIME)
         {
             Stop();
             ServerMsgMgr.Instance().ReconnectInRoom();//重连
