@@ -40,40 +40,40 @@ public class TrackPlayer : MonoBehaviour
     /// </summary>
     public static void TrackTransform(GameObject self, Transform tf, float fUseTime, MoveEnd actionMoveEnd)
     {
-        TrackPlayer m_instance = self.GetComponent<TrackPlayer>();
-        if (m_instance == null)
+        TrackPlayer trackPlayer = self.GetComponent<TrackPlayer>();
+        if (trackPlayer == null)
         {
-            m_instance = self.AddComponent<TrackPlayer>();
+            trackPlayer = self.AddComponent<TrackPlayer>();
         }
         else
         {
-            m_instance.Init();
+            trackPlayer.Init();
         }
 
-        m_instance.SetTarget(tf, fUseTime, actionMoveEnd);
+        trackPlayer.SetTarget(tf, fUseTime, actionMoveEnd);
     }
 
     public static void TrackPosition(GameObject self, Vector3 position, float fUseTime, MoveEnd actionMoveEnd)
     {
-        TrackPlayer m_instance = self.GetComponent<TrackPlayer>();
-        if (m_instance == null)
+        TrackPlayer trackPlayer = self.GetComponent<TrackPlayer>();
+        if (trackPlayer == null)
         {
-            m_instance = self.AddComponent<TrackPlayer>();
+            trackPlayer = self.AddComponent<TrackPlayer>();
         }
         else
         {
-            m_instance.Init();
+            trackPlayer.Init();
         }
 
-        m_instance.TargetPosition(position, fUseTime, actionMoveEnd);
+        trackPlayer.TargetPosition(position, fUseTime, actionMoveEnd);
     }
 
     public static void Stop(GameObject self)
     {
-        TrackPlayer m_instance = self.GetComponent<TrackPlayer>();
-        if (m_instance != null)
+        TrackPlayer trackPlayer = self.GetComponent<TrackPlayer>();
+        if (trackPlayer != null)
         {
-            m_instance.enabled = false;
+            trackPlayer.enabled = false;
         }
     }
 
