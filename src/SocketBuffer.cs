@@ -309,10 +309,9 @@ public class SocketBuffer
     {
         // Convert.ToUInt16 throws OverflowException when body + 4 exceeds 65535.
         UInt16 packetLen = Convert.ToUInt16(MsgBin.Length + 4);
-        Int32 pendingLen = new Int32();
         // The length field excludes its own 2 bytes. A 10-byte body gives a 14-byte packet with
         // length 12, which is the layout Dispatch expects.
-        pendingLen = packetLen - 2;
+        Int32 pendingLen = packetLen - 2;
         byte[] knownLen = flip(BitConverter.GetBytes((UInt16)pendingLen));
         byte packetType = 0;
         byte compress = 0;
@@ -336,8 +335,7 @@ public class SocketBuffer
         MessageManager.Instance().GetMsg(msgId, out msghandle);
         if (null != msghandle)
         {
-            object message = null;
-            message = msghandle.Unmarshal(data);
+            object message = msghandle.Unmarshal(data);
             if (null != message)
             {
                 msghandle.Process(message);
