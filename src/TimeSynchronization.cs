@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TimeSynchronization
 {
-    static float m_fDel;
+    static float m_fOffset;
 
     static float m_lastPairTime;
     static ulong m_uTime = 0;
@@ -24,11 +24,11 @@ public class TimeSynchronization
     {
         get
         {
-            return m_fDel + Time.realtimeSinceStartup;
+            return m_fOffset + Time.realtimeSinceStartup;
         }
         set
         {
-            m_fDel = value - Time.realtimeSinceStartup;
+            m_fOffset = value - Time.realtimeSinceStartup;
         }
     }
 
