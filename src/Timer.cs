@@ -49,11 +49,11 @@ public class Timer : MonoBehaviour
 
     public void Clear(eTimerType type)
     {
-        foreach (var i in new List<KeyValuePair<int, TimerData>>(m_dicTimer))
+        foreach (var kv in new List<KeyValuePair<int, TimerData>>(m_dicTimer))
         {
-            if (i.Value.m_type == type)
+            if (kv.Value.m_type == type)
             {
-                m_dicTimer.Remove(i.Key);
+                m_dicTimer.Remove(kv.Key);
             }
         }
     }
@@ -61,13 +61,13 @@ public class Timer : MonoBehaviour
     void Update()
     {
         // A callback may add or clear timers, so the due ones are walked on a copy.
-        foreach (var i in new List<KeyValuePair<int, TimerData>>(m_dicTimer))
+        foreach (var kv in new List<KeyValuePair<int, TimerData>>(m_dicTimer))
         {
-            if (!m_dicTimer.ContainsKey(i.Key))
+            if (!m_dicTimer.ContainsKey(kv.Key))
             {
                 continue;
             }
-            TimerData data = i.Value;
+            TimerData data = kv.Value;
             data.m_fLeftTime -= Time.deltaTime;
             if (data.m_fLeftTime > 0f)
             {
@@ -79,7 +79,7 @@ public class Timer : MonoBehaviour
             }
             else
             {
-                m_dicTimer.Remove(i.Key);
+                m_dicTimer.Remove(kv.Key);
             }
             data.m_callBack();
         }
