@@ -5,9 +5,9 @@ using msg_class;
 
 public class SkillComponent : MonoBehaviour
 { 
-    private msg_class.pos pos = new msg_class.pos();
-    private skill_ball skillball = new skill_ball();
-    private spit_ball sb = new spit_ball();
+    private msg_class.pos m_pos = new msg_class.pos();
+    private skill_ball m_skillBall = new skill_ball();
+    private spit_ball m_spitBall = new spit_ball();
     private List<UInt16> listBalls = new List<UInt16>();
 
     private bool m_bCanUseClothesSkill = false;
@@ -44,7 +44,7 @@ public class SkillComponent : MonoBehaviour
             return null;
         }
 
-        skillball.ballid = m_roomBall.BallID;
+        m_skillBall.ballid = m_roomBall.BallID;
 		// The new half is placed one half-weight diameter plus DIVISION_DISTANCE away in the aim
 		// direction.
 		float diameter = GameDefine.ComputeDiameter( m_roomBall.GetWeight() / 2 );
@@ -55,16 +55,16 @@ public class SkillComponent : MonoBehaviour
         {
             dir = ( (MainRoomPlayer)m_roomBall.RoomPlayer).ForceDir;
         }
-		pos.posx = m_roomBall.transform.position.x + dir.normalized.x * ( diameter + GameDefine.DIVISION_DISTANCE );
+		m_pos.posx = m_roomBall.transform.position.x + dir.normalized.x * ( diameter + GameDefine.DIVISION_DISTANCE );
 		// Kept inside the scene, with a lower bound of 0.1 rather than 0.
-		pos.posx = Mathf.Clamp( pos.posx , 0.1f , GameDefine.SCENE_WIDTH );
-		pos.posy = m_roomBall.transform.position.y + dir.normalized.y * ( diameter + GameDefine.DIVISION_DISTANCE );
-		pos.posy = Mathf.Clamp( pos.posy , 0.1f , GameDefine.SCENE_HEIGHT );
-        // skillball, pos and sb are reused fields, so each call overwrites the object returned by
-        // the previous one.
-        skillball.targetballpos.Clear();
-        skillball.targetballpos.Add( pos );
-        return skillball;
+		m_pos.posx = Mathf.Clamp( m_pos.posx , 0.1f , GameDefine.SCENE_WIDTH );
+		m_pos.posy = m_roomBall.transform.position.y + dir.normalized.y * ( diameter + GameDefine.DIVISION_DISTANCE );
+		m_pos.posy = Mathf.Clamp( m_pos.posy , 0.1f , GameDefine.SCENE_HEIGHT );
+        // m_skillBall, m_pos and m_spitBall are reused fields, so each call overwrites the object
+        // returned by the previous one.
+        m_skillBall.targetballpos.Clear();
+        m_skillBall.targetballpos.Add( m_pos );
+        return m_skillBall;
     }
     public spit_ball UseSpitSpore()
     {
@@ -73,21 +73,21 @@ public class SkillComponent : MonoBehaviour
             //防外挂验证
             return null;
         }
-        sb.ballid = m_roomBall.BallID;
-        sb.ballpos.posx = m_roomBall.transform.position.x;
-        sb.ballpos.posy = m_roomBall.transform.position.y;
+        m_spitBall.ballid = m_roomBall.BallID;
+        m_spitBall.ballpos.posx = m_roomBall.transform.position.x;
+        m_spitBall.ballpos.posy = m_roomBall.transform.position.y;
         Vector2 dir = ( (MainRoomPlayer)m_roomBall.RoomPlayer).GetTargetPosition() - (Vector2)m_roomBall.transform.position;
         if (dir.magnitude <= 0.1f)
         {
             dir = ( (MainRoomPlayer)m_roomBall.RoomPlayer).ForceDir;
         }
         // Only a unit direction is sent here, not a world position.
-        sb.targetballpos.posx = dir.normalized.x;
-        sb.targetballpos.posy = dir.normalized.y;
+        m_spitBall.targetballpos.posx = dir.normalized.x;
+        m_spitBall.targetballpos.posy = dir.normalized.y;
 
-        sb.feedballid = 0;
+        m_spitBall.feedballid = 0;
 
-        return sb;
+        return m_spitBall;
     }
     /// <summary>
     /// 爆破技能
