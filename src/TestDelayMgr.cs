@@ -89,21 +89,21 @@ public class TestDelayMgr : MonoBehaviour {
 
                 if (pingRet.Status == System.Net.NetworkInformation.IPStatus.Success )
                 {
-                    string strIp = "IP:";
-                    strIp += Network.player.ipAddress;
-                    strIp += "\n";
-                    strIp = strIp + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
-                    strIp = strIp + "Delay:" + pingRet.RoundtripTime;
-                    Debug.Log(strIp);
+                    string strLog = "IP:";
+                    strLog += Network.player.ipAddress;
+                    strLog += "\n";
+                    strLog = strLog + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
+                    strLog = strLog + "Delay:" + pingRet.RoundtripTime;
+                    Debug.Log(strLog);
                 }
                 else
                 {
-                    string strIp = "IP:";
-                    strIp += Network.player.ipAddress;
-                    strIp += "\n";
-                    strIp = strIp + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
-                    strIp += "ping 不通";
-                    Debug.Log(strIp);
+                    string strLog = "IP:";
+                    strLog += Network.player.ipAddress;
+                    strLog += "\n";
+                    strLog = strLog + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
+                    strLog += "ping 不通";
+                    Debug.Log(strLog);
                 }
             }
             catch (System.Exception e)
