@@ -109,9 +109,9 @@ public class SporeMgr : MonoBehaviour {
     /// </summary>
     public void ClearAll()
     {
-        foreach (var v in m_dicSpores)
+        foreach (var kv in m_dicSpores)
         {
-            RecoverySpore(v.Value);
+            RecoverySpore(kv.Value);
         }
         m_dicSpores.Clear();
     }

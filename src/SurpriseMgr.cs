@@ -85,9 +85,9 @@ public class SurpriseMgr : MonoBehaviour {
     /// </summary>
     public void ClearAll()
     {
-        foreach (var v in m_dicSurprise)
+        foreach (var kv in m_dicSurprise)
         {
-            RecoverySurprise(v.Value);
+            RecoverySurprise(kv.Value);
         }
         m_dicSurprise.Clear();
 
