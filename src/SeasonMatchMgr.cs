@@ -15,7 +15,7 @@ public class SeasonMatchData
 public class SeasonMatchMgr : MonoBehaviour
 {	
 	private static SeasonMatchMgr m_instance;
-	private SeasonMatchData smd;
+	private SeasonMatchData m_seasonData;
 	public bool isLoginOpen = true;
 
 	public static SeasonMatchMgr Instance()
@@ -35,21 +35,21 @@ public class SeasonMatchMgr : MonoBehaviour
 	{
 		// A new object is built each time, but the item list is shared with the caller rather than
 		// copied.
-		smd=new SeasonMatchData();
-		smd.hisgrade=d.hisgrade;
-		smd.hisstar=d.hisstar;
-		smd.nowgrade=d.nowgrade;
-		smd.nowstar=d.nowstar;
-		smd.hisrankno=d.hisrankno;
-		smd.list=d.list;
+		m_seasonData=new SeasonMatchData();
+		m_seasonData.hisgrade=d.hisgrade;
+		m_seasonData.hisstar=d.hisstar;
+		m_seasonData.nowgrade=d.nowgrade;
+		m_seasonData.nowstar=d.nowstar;
+		m_seasonData.hisrankno=d.hisrankno;
+		m_seasonData.list=d.list;
 	}
 	public void RefreshSeasonData()
 	{
 		// Stored data is shown once and then dropped; with nothing stored, the settlement
 		// procedure advances to its next step instead.
-		if (smd!=null) {
-			SeasonSettlementPanel.Instance().Refresh(smd);
-			smd=null;	
+		if (m_seasonData!=null) {
+			SeasonSettlementPanel.Instance().Refresh(m_seasonData);
+			m_seasonData=null;	
 		} 
 		else
 		{
