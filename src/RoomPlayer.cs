@@ -255,17 +255,17 @@ public class RoomPlayer : MonoBehaviour
         {
             ResLoadMgr.Instance().LoadRes(Vestment.prefab, BundleResType.BundleResType_Prefab, (BundleRes br) =>
             {
-                GameObject baseimagegoj = Instantiate(br.m_resObj) as GameObject;
-                Vector3 s = baseimagegoj.transform.localScale;
-                baseimagegoj.transform.parent = this.transform;
-                baseimagegoj.transform.localPosition = Vector3.zero;
-                baseimagegoj.transform.localScale = s;
-                baseimagegoj.SetActive(false);
+                GameObject vestmentgoj = Instantiate(br.m_resObj) as GameObject;
+                Vector3 s = vestmentgoj.transform.localScale;
+                vestmentgoj.transform.parent = this.transform;
+                vestmentgoj.transform.localPosition = Vector3.zero;
+                vestmentgoj.transform.localScale = s;
+                vestmentgoj.SetActive(false);
                 if (m_gobjLoadObjectVestmentSkin != null)
                 {
                     Destroy(m_gobjLoadObjectVestmentSkin);
                 }
-                m_gobjLoadObjectVestmentSkin = baseimagegoj;
+                m_gobjLoadObjectVestmentSkin = vestmentgoj;
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
