@@ -7,7 +7,7 @@ public class SkillBody : MonoBehaviour
 
     private float m_fSpeed  =   0f;
 
-    private Vector3 chaseDir = Vector3.zero;
+    private Vector3 m_v3ChaseDir = Vector3.zero;
 
 	public void InitPosition( float x , float y)
 	{
@@ -24,8 +24,8 @@ public class SkillBody : MonoBehaviour
 	{
         if (m_posChase != null)
         {
-            chaseDir.Set( m_posChase.fX , m_posChase.fY , 0 );
-            Vector3 dir = chaseDir - transform.position;
+            m_v3ChaseDir.Set( m_posChase.fX , m_posChase.fY , 0 );
+            Vector3 dir = m_v3ChaseDir - transform.position;
             // Moves at a constant speed set in Chase so the target is reached when usedTime runs
             // out.
             transform.position += dir.normalized * m_fSpeed * Time.deltaTime;

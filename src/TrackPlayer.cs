@@ -18,7 +18,7 @@ public class TrackPlayer : MonoBehaviour
 
     Vector2 m_currentPos = Vector2.zero;
     Vector2 m_v2lastTargetPosition = Vector2.zero;
-    Vector3 finalPos = Vector3.zero;
+    Vector3 m_v3FinalPos = Vector3.zero;
 
     // Use this for initialization
     void Start()
@@ -89,9 +89,9 @@ public class TrackPlayer : MonoBehaviour
         // For example, with m_fTrackTime 0.3, a frame at 0.15 covers half of the remaining gap,
         // and the motion reaches the target exactly when the time runs out.
         Vector2 tPos = Vector2.Lerp(m_currentPos, m_v2lastTargetPosition, m_fHasTrackTime / m_fTrackTime);
-        finalPos.Set(tPos.x, tPos.y, transform.position.z);
+        m_v3FinalPos.Set(tPos.x, tPos.y, transform.position.z);
 
-        transform.position = finalPos;
+        transform.position = m_v3FinalPos;
 
         if (m_fHasTrackTime >= m_fTrackTime)
         {
