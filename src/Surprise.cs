@@ -19,8 +19,8 @@ public class Surprise : MonoBehaviour {
     private float m_fSpeed                                      = 0;
     private Vector2 m_v2Dir                                     = Vector2.zero;
     private Vector2 m_v2EndPos                                  = Vector2.zero;
-    private Vector2 v2Cur                                       = Vector2.zero;
-    private Vector3 finalPosTemp                                = Vector3.zero;
+    private Vector2 m_v2Cur                                     = Vector2.zero;
+    private Vector3 m_v3FinalPos                                = Vector3.zero;
 
     public ushort BallID
     {
@@ -58,17 +58,17 @@ public class Surprise : MonoBehaviour {
             return;
 
         Vector3 v3Pos = transform.position;
-		v2Cur.Set(v3Pos.x, v3Pos.y);
+		m_v2Cur.Set(v3Pos.x, v3Pos.y);
         // Within 0.1 units of the target it stops advancing but keeps clamping each frame; speed
         // is never reset, so Update keeps running this check.
-        if (Vector2.Distance(v2Cur, m_v2EndPos) < 0.1f)
+        if (Vector2.Distance(m_v2Cur, m_v2EndPos) < 0.1f)
         {
             CorrectPosition();
             return;
         }
         Vector2 v2Step = m_v2Dir * m_fSpeed * Time.deltaTime;
-        if (Vector2.Distance(v2Cur, m_v2EndPos) <= v2Step.magnitude)
-            v2Step = m_v2EndPos - v2Cur;
+        if (Vector2.Distance(m_v2Cur, m_v2EndPos) <= v2Step.magnitude)
+            v2Step = m_v2EndPos - m_v2Cur;
         v3Pos.x += v2Step.x;
         v3Pos.y += v2Step.y;
         transform.position = v3Pos;
@@ -146,32 +146,32 @@ public class Surprise : MonoBehaviour {
         {
             if(transform.position.x<0)
             {
-                finalPosTemp.Set(0,transform.position.y,transform.position.z);
-                transform.position = finalPosTemp;
+                m_v3FinalPos.Set(0,transform.position.y,transform.position.z);
+                transform.position = m_v3FinalPos;
             }
         }
         if(m_bBoundRight)
         {
             if(transform.position.x>GameDefine.SCENE_WIDTH)
             {
-                finalPosTemp.Set(GameDefine.SCENE_WIDTH,transform.position.y,transform.position.z);
-                transform.position = finalPosTemp;
+                m_v3FinalPos.Set(GameDefine.SCENE_WIDTH,transform.position.y,transform.position.z);
+                transform.position = m_v3FinalPos;
             }
         }
         if(m_bBoundTop)
         {
             if(transform.position.y>GameDefine.SCENE_HEIGHT)
             {
-                finalPosTemp.Set(transform.position.x,GameDefine.SCENE_HEIGHT,transform.position.z);
-                transform.position = finalPosTemp;
+                m_v3FinalPos.Set(transform.position.x,GameDefine.SCENE_HEIGHT,transform.position.z);
+                transform.position = m_v3FinalPos;
             }
 
         }
         if(m_bBoundBottom){
             if (transform.position.y < 0)
             {
-                finalPosTemp.Set(transform.position.x, 0, transform.position.z);
-                transform.position = finalPosTemp;
+                m_v3FinalPos.Set(transform.position.x, 0, transform.position.z);
+                transform.position = m_v3FinalPos;
             }
         }
     }
