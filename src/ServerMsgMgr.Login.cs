@@ -29,13 +29,13 @@ public partial class ServerMsgMgr
 
     public void QueueLogin()
     {
-        login_queue_c2s.Data data = new login_queue_c2s.Data(m_nQueueID);
+        login_queue_c2s.Data data = new login_queue_c2s.Data(m_uQueueID);
         LuaFramework.NetworkManager.Instance().SendHttpMsg(data.msgid, data.ToBytes());
     }
 
     public void QuitQueue()
     {
-        quit_queue_c2s.Data data = new quit_queue_c2s.Data(m_nQueueID);
+        quit_queue_c2s.Data data = new quit_queue_c2s.Data(m_uQueueID);
         LuaFramework.NetworkManager.Instance().SendHttpMsg(data.msgid, data.ToBytes());
         ResetLoginQueueID();
     }
@@ -80,7 +80,7 @@ public partial class ServerMsgMgr
         m_listServer.AddRange(msg.servers);
         if (msg.queuenum > 0)
         {
-            m_nQueueID = msg.queueid;
+            m_uQueueID = msg.queueid;
             QueuePanel.Instance().RefreshNum((int)msg.queuenum);
         }
         else

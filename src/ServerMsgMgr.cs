@@ -14,7 +14,7 @@ public partial class ServerMsgMgr
     private int m_nLastPort;
 
     //排队相关
-    private uint m_nQueueID = 0;
+    private uint m_uQueueID = 0;
     private ushort m_uReconnectTimes = 0;
 
     private List<msg_class.server> m_listServer = new List<msg_class.server>();
@@ -74,6 +74,6 @@ public partial class ServerMsgMgr
 
     public void ResetLoginQueueID()
     {
-        m_nQueueID = 0;
+        m_uQueueID = 0;
     }
 }
