@@ -8,7 +8,7 @@ public class TimeSynchronization
 {
     static float m_fOffset;
 
-    static float m_lastPairTime;
+    static float m_fLastPairTime;
     static ulong m_uTime = 0;
     static float m_fLogTime;
 
@@ -38,11 +38,11 @@ public class TimeSynchronization
     {
         get
         {
-            return m_lastPairTime;
+            return m_fLastPairTime;
         }
         set
         {
-            m_lastPairTime = value;
+            m_fLastPairTime = value;
         }
     }
 
