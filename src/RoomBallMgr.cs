@@ -42,7 +42,7 @@ public class RoomBallMgr : MonoBehaviour
 
     void Start()
     {
-        InitFillPoll();
+        InitFillPool();
     }
 
     public RoomBall CreateRoomBall(ushort ballID, RoomPlayer rp)
@@ -115,8 +115,7 @@ public class RoomBallMgr : MonoBehaviour
 
         rb.Initialize();
 
-        MainRoomBall t = rb.GetComponent<MainRoomBall>();
-        if (t != null)
+        if (rb.GetComponent<MainRoomBall>() != null)
         {
             m_dicPool[typeof(MainRoomBall)].Enqueue(rb);
         }
@@ -145,7 +144,7 @@ public class RoomBallMgr : MonoBehaviour
     /// The start-up fill creates MainRoomBall instances only; the plain RoomBall queue fills
     /// through UpdateFillPool.
     /// </summary>
-    void InitFillPoll()
+    void InitFillPool()
     {
         for (int i = 0; i < GameDefine.BALLPOOLSIZE; ++i)
         {
@@ -217,7 +216,6 @@ public class RoomBallMgr : MonoBehaviour
             ushort id = kvp.Key;
             if (m_dicRoomBalls.ContainsKey(id))
             {
-                RoomBall rb = m_dicRoomBalls[id];
                 PoolBall(m_dicRoomBalls[id]);
             }
         }

@@ -9,7 +9,7 @@ using LitJson;
 public class RoomPlayer : MonoBehaviour
 {
     private ulong m_lPlayerID;
-    private string m_nStrName;
+    private string m_strName;
     private List<int> m_listSkins;
     private short m_sLifes;
     private int m_nLifeTimes;
@@ -40,7 +40,7 @@ public class RoomPlayer : MonoBehaviour
     private ushort m_uZDIcon;
     private string m_strZDName = string.Empty;
     private ushort m_nCharmrankno;
-    private float m_nSumWeight;
+    private float m_fSumWeight;
     private Rect m_rect = new Rect();
 
     public delegate void EventHideStateOperate(bool bHide);
@@ -74,10 +74,10 @@ public class RoomPlayer : MonoBehaviour
 
     public string StrName
     {
-        get { return m_nStrName; }
+        get { return m_strName; }
         set
         {
-            m_nStrName = value;
+            m_strName = value;
             if (m_gobjLoadObjectName == null)
             {
                 // The name template is created once and kept inactive; each ball's name component
@@ -97,7 +97,7 @@ public class RoomPlayer : MonoBehaviour
                 if (rb != null)
                 {
                     rb.m_nameComponent.Init();
-                    rb.m_nameComponent.SetRoomName(m_nStrName);
+                    rb.m_nameComponent.SetRoomName(m_strName);
                 }
             }
         }
@@ -165,12 +165,12 @@ public class RoomPlayer : MonoBehaviour
         {
             // True only when the life count grows; this is what triggers the gain effect in
             // RefreshXin.
-            bool sss = m_sLifes < value;
+            bool bAdd = m_sLifes < value;
             m_sLifes = value;
             if (AccountInfoMgr.Instance().RoomType == GameDefine.ROOMTYPE_HONGBAO
                 || AccountInfoMgr.Instance().RoomType == GameDefine.ROOMTYPE_SHENGCUN)
             {
-                RefreshXin(sss);
+                RefreshXin(bAdd);
             }
         }
     }
@@ -197,16 +197,16 @@ public class RoomPlayer : MonoBehaviour
         int nTrueAdd = 0;
         for (int i = 0; i < m_listBalls.Count; i++)
         {
-            RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-            if (rp == null)
+            RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+            if (rb == null)
             {
                 continue;
             }
 
             ++nTrueAdd;
 
-            m_center.x += rp.transform.position.x * rp.GetWeight();
-            m_center.y += rp.transform.position.y * rp.GetWeight();
+            m_center.x += rb.transform.position.x * rb.GetWeight();
+            m_center.y += rb.transform.position.y * rb.GetWeight();
         }
 
         if (nTrueAdd > 0)
@@ -218,7 +218,7 @@ public class RoomPlayer : MonoBehaviour
     private void InitPlayerComponentToShareMaterials()
     {
         // Falls back to the numbered default prefab when no base image skin is set.
-        string defaultprefab = DefalutSkin;
+        string defaultprefab = DefaultSkin;
 
         if (BaseImage != null)
         {
@@ -243,10 +243,10 @@ public class RoomPlayer : MonoBehaviour
 
             for (int i = 0; i < m_listBalls.Count; i++)
             {
-                RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                if (rp != null)
+                RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                if (rb != null)
                 {
-                    rp.m_defaultSkinComponent.InitDefault();
+                    rb.m_defaultSkinComponent.InitDefault();
                 }
             }
         });
@@ -255,24 +255,24 @@ public class RoomPlayer : MonoBehaviour
         {
             ResLoadMgr.Instance().LoadRes(Vestment.prefab, BundleResType.BundleResType_Prefab, (BundleRes br) =>
             {
-                GameObject baseimagegoj = Instantiate(br.m_resObj) as GameObject;
-                Vector3 s = baseimagegoj.transform.localScale;
-                baseimagegoj.transform.parent = this.transform;
-                baseimagegoj.transform.localPosition = Vector3.zero;
-                baseimagegoj.transform.localScale = s;
-                baseimagegoj.SetActive(false);
+                GameObject vestmentgoj = Instantiate(br.m_resObj) as GameObject;
+                Vector3 s = vestmentgoj.transform.localScale;
+                vestmentgoj.transform.parent = this.transform;
+                vestmentgoj.transform.localPosition = Vector3.zero;
+                vestmentgoj.transform.localScale = s;
+                vestmentgoj.SetActive(false);
                 if (m_gobjLoadObjectVestmentSkin != null)
                 {
                     Destroy(m_gobjLoadObjectVestmentSkin);
                 }
-                m_gobjLoadObjectVestmentSkin = baseimagegoj;
+                m_gobjLoadObjectVestmentSkin = vestmentgoj;
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_vestmentComponent.InitVestment();
+                        rb.m_vestmentComponent.InitVestment();
                     }
                 }
             });
@@ -296,10 +296,10 @@ public class RoomPlayer : MonoBehaviour
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_trailComponent.InitTrail();
+                        rb.m_trailComponent.InitTrail();
                     }
                 }
             });
@@ -324,10 +324,10 @@ public class RoomPlayer : MonoBehaviour
 
                 for (int i = 0; i < m_listBalls.Count; i++)
                 {
-                    RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-                    if (rp != null)
+                    RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+                    if (rb != null)
                     {
-                        rp.m_haloComponent.InitHalo();
+                        rb.m_haloComponent.InitHalo();
                     }
                 }
             });
@@ -358,7 +358,7 @@ public class RoomPlayer : MonoBehaviour
         get { return m_protoSkinImage; }
     }
 
-    public string DefalutSkin
+    public string DefaultSkin
     {
         get
         {
@@ -483,7 +483,7 @@ public class RoomPlayer : MonoBehaviour
 
     public float SumWeight
     {
-        get { return m_nSumWeight; }
+        get { return m_fSumWeight; }
     }
 
     public Rect Rect
@@ -767,16 +767,16 @@ public class RoomPlayer : MonoBehaviour
 
     private void ComputeSumWeight()
     {
-        m_nSumWeight = 0.0f;
+        m_fSumWeight = 0.0f;
 
         for (int i = 0; i < m_listBalls.Count; i++)
         {
-            RoomBall rp = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
-            if (rp == null)
+            RoomBall rb = RoomBallMgr.Instance().GetRoomBall(m_listBalls[i]);
+            if (rb == null)
             {
                 continue;
             }
-            m_nSumWeight += rp.GetWeight();
+            m_fSumWeight += rb.GetWeight();
         }
     }
 

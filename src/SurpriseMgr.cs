@@ -34,16 +34,16 @@ public class SurpriseMgr : MonoBehaviour {
             return null;
 
     
-        Surprise spore = null;
+        Surprise surprise = null;
         int nCount = m_listPool.Count;
         if (nCount>0)
         {
             // Takes the last entry so RemoveAt does not shift the rest of the list.
-            spore = m_listPool[nCount -1];
-            spore.gameObject.SetActive(true);
-            spore.gameObject.tag = GameDefine.TAG_SURPRISE;
+            surprise = m_listPool[nCount -1];
+            surprise.gameObject.SetActive(true);
+            surprise.gameObject.tag = GameDefine.TAG_SURPRISE;
 
-            spore.Restart();
+            surprise.Restart();
             m_listPool.RemoveAt(nCount - 1);
         }
         else
@@ -54,27 +54,27 @@ public class SurpriseMgr : MonoBehaviour {
             obj.tag = GameDefine.TAG_SURPRISE;
             obj.transform.SetParent(this.transform);
 
-            spore = obj.AddComponent<Surprise>();
+            surprise = obj.AddComponent<Surprise>();
         }
-        spore.BallID                                 = nID;
+        surprise.BallID                                 = nID;
 
-        m_dicSurprise.Add(spore.BallID, spore);
+        m_dicSurprise.Add(surprise.BallID, surprise);
 		
-        return spore;
+        return surprise;
     }
 
-    public void DestroySpore(ushort nID)
+    public void DestroySurprise(ushort nID)
     {
         if (m_dicSurprise.ContainsKey(nID))
         {
-            RecoverySpore(m_dicSurprise[nID]);
+            RecoverySurprise(m_dicSurprise[nID]);
             m_dicSurprise.Remove(nID);
         }
     }
     /// <summary>
     /// Collider goes off before deactivation so nothing collides with a pooled pickup.
     /// </summary>
-    void RecoverySpore(Surprise s)
+    void RecoverySurprise(Surprise s)
     {
         s.DisablePhysics();
         s.gameObject.SetActive(false);
@@ -85,9 +85,9 @@ public class SurpriseMgr : MonoBehaviour {
     /// </summary>
     public void ClearAll()
     {
-        foreach (var v in m_dicSurprise)
+        foreach (var kv in m_dicSurprise)
         {
-            RecoverySpore(v.Value);
+            RecoverySurprise(kv.Value);
         }
         m_dicSurprise.Clear();
 

@@ -67,9 +67,9 @@ public class TestDelayMgr : MonoBehaviour {
     {
         if (Singleton<ProtoManager>.instance.DoPing == 1)
         {
-            Thread youThread = new Thread(new ThreadStart(ThreadPing));
+            Thread pingThread = new Thread(new ThreadStart(ThreadPing));
             m_bPing = true;
-            youThread.Start();
+            pingThread.Start();
         }
     }
 
@@ -89,21 +89,21 @@ public class TestDelayMgr : MonoBehaviour {
 
                 if (pingRet.Status == System.Net.NetworkInformation.IPStatus.Success )
                 {
-                    string strIp = "IP:";
-                    strIp += Network.player.ipAddress;
-                    strIp += "\n";
-                    strIp = strIp + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
-                    strIp = strIp + "Delay:" + pingRet.RoundtripTime;
-                    Debug.Log(strIp);
+                    string strLog = "IP:";
+                    strLog += Network.player.ipAddress;
+                    strLog += "\n";
+                    strLog = strLog + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
+                    strLog = strLog + "Delay:" + pingRet.RoundtripTime;
+                    Debug.Log(strLog);
                 }
                 else
                 {
-                    string strIp = "IP:";
-                    strIp += Network.player.ipAddress;
-                    strIp += "\n";
-                    strIp = strIp + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
-                    strIp += "ping 不通";
-                    Debug.Log(strIp);
+                    string strLog = "IP:";
+                    strLog += Network.player.ipAddress;
+                    strLog += "\n";
+                    strLog = strLog + "Account:" + AccountInfoMgr.Instance().PlayerID + "\n";
+                    strLog += "ping 不通";
+                    Debug.Log(strLog);
                 }
             }
             catch (System.Exception e)
@@ -184,12 +184,12 @@ public class TestDelayMgr : MonoBehaviour {
 
         // Subtracting this frame's delta tests the time as of the previous frame, so one long
         // frame alone does not trip a threshold.
-        if (m_fDelayCurrentTime - Time.deltaTime > (float)GameDefine.ROOMPINGTESTTIME && m_bPing == false)
+        if (m_fDelayCurrentTime - Time.deltaTime > GameDefine.ROOMPINGTESTTIME && m_bPing == false)
         {
             StartPingThread();
         }
 
-        if (m_fDelayCurrentTime - Time.deltaTime > (float)GameDefine.ROOMRECONNECTTIME)
+        if (m_fDelayCurrentTime - Time.deltaTime > GameDefine.ROOMRECONNECTTIME)
         {
             Stop();
             ServerMsgMgr.Instance().ReconnectInRoom();//重连

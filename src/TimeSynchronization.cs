@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class TimeSynchronization
 {
-    static float m_fDel;
+    static float m_fOffset;
 
-    static float m_lastPairTime;
+    static float m_fLastPairTime;
     static ulong m_uTime = 0;
     static float m_fLogTime;
 
@@ -24,11 +24,11 @@ public class TimeSynchronization
     {
         get
         {
-            return m_fDel + Time.realtimeSinceStartup;
+            return m_fOffset + Time.realtimeSinceStartup;
         }
         set
         {
-            m_fDel = value - Time.realtimeSinceStartup;
+            m_fOffset = value - Time.realtimeSinceStartup;
         }
     }
 
@@ -38,11 +38,11 @@ public class TimeSynchronization
     {
         get
         {
-            return m_lastPairTime;
+            return m_fLastPairTime;
         }
         set
         {
-            m_lastPairTime = value;
+            m_fLastPairTime = value;
         }
     }
 
