@@ -9,8 +9,8 @@ public delegate void ProtocolDelegate(object data);
 /// </summary>
 public interface IProtocol
 {
-    void AddReciveListener(ProtocolDelegate p);
-    void RemoveReciveListener(ProtocolDelegate p);
+    void AddReceiveListener(ProtocolDelegate p);
+    void RemoveReceiveListener(ProtocolDelegate p);
     void Process(object data);
     byte[] Marshal(object data);
     object Unmarshal(byte[] stream);

@@ -21,7 +21,7 @@ public partial class ServerMsgMgr
     {
         IProtocol protocol;
         MessageManager.Instance().GetMsg(msgId, out protocol);
-        protocol.AddReciveListener(handler);
+        protocol.AddReceiveListener(handler);
     }
 
     public void ClearServerList()

@@ -29,14 +29,14 @@ namespace LuaFramework {
             m_httpClient = gameObject.AddComponent<HttpSocketClient>();
             IProtocol heartBeat;
             MessageManager.Instance().GetMsg(http_heart_beat_s2c.MSGID, out heartBeat);
-            heartBeat.AddReciveListener(m_httpClient.handle_heart_beat_s2c);
+            heartBeat.AddReceiveListener(m_httpClient.handle_heart_beat_s2c);
         }
 
         void OnDestroy() {
             DisConnectRoom();
             IProtocol heartBeat;
             MessageManager.Instance().GetMsg(http_heart_beat_s2c.MSGID, out heartBeat);
-            heartBeat.RemoveReciveListener(m_httpClient.handle_heart_beat_s2c);
+            heartBeat.RemoveReceiveListener(m_httpClient.handle_heart_beat_s2c);
         }
 
         public http_auth GetHttpAuth(ushort msgid) {

@@ -21,23 +21,23 @@ namespace msg_class {
 		{
 		}
 
-		private OctetsStream ummarshalOct = new OctetsStream();
+		private OctetsStream unmarshalOct = new OctetsStream();
 
 		private Data data = new Data();
 
-		private event ProtocolDelegate onReciveEvent;
-		public void AddReciveListener(ProtocolDelegate p)
+		private event ProtocolDelegate onReceiveEvent;
+		public void AddReceiveListener(ProtocolDelegate p)
 		{
-			onReciveEvent += p;
+			onReceiveEvent += p;
 		}
-		public void RemoveReciveListener(ProtocolDelegate p)
+		public void RemoveReceiveListener(ProtocolDelegate p)
 		{
-			onReciveEvent -= p;
+			onReceiveEvent -= p;
 		}
 		public void Process(object data)
 		{
-			if(onReciveEvent != null)
-				onReciveEvent(data);
+			if(onReceiveEvent != null)
+				onReceiveEvent(data);
 			else
 				UnityEngine.Debug.LogError("!!!!!!!! error: s2c " + " msgname:" + "create_element_s2c" + " no handle ");
 		}
@@ -53,9 +53,9 @@ namespace msg_class {
 		{
 			// The same stream and Data object are reused on each receive, so the returned object
 			// is overwritten by the next message and listeners must not keep it.
-			ummarshalOct.Replace(stream);
-			ummarshalOct.Init();
-			 data.Unmarshal(ummarshalOct);
+			unmarshalOct.Replace(stream);
+			unmarshalOct.Init();
+			 data.Unmarshal(unmarshalOct);
 			 return data;
 		}
 

@@ -18,20 +18,20 @@ namespace msg_class {
 		{
 		}
 
-		private OctetsStream ummarshalOct = new OctetsStream();
-		private event ProtocolDelegate onReciveEvent;
-		public void AddReciveListener(ProtocolDelegate p)
+		private OctetsStream unmarshalOct = new OctetsStream();
+		private event ProtocolDelegate onReceiveEvent;
+		public void AddReceiveListener(ProtocolDelegate p)
 		{
-			onReciveEvent += p;
+			onReceiveEvent += p;
 		}
-		public void RemoveReciveListener(ProtocolDelegate p)
+		public void RemoveReceiveListener(ProtocolDelegate p)
 		{
-			onReciveEvent -= p;
+			onReceiveEvent -= p;
 		}
 		public void Process(object data)
 		{
-			if(onReciveEvent != null)
-				onReciveEvent(data);
+			if(onReceiveEvent != null)
+				onReceiveEvent(data);
 			else
 				UnityEngine.Debug.LogError("!!!!!!!! error: s2c " + " msgname:" + "del_all_message_s2c" + " no handle ");
 		}
@@ -47,9 +47,9 @@ namespace msg_class {
 		{
 			// Each call decodes into a new Data, so listeners may keep it.
 			var data = new Data();
-			ummarshalOct.Replace(stream);
-			ummarshalOct.Init();
-			 data.Unmarshal(ummarshalOct);
+			unmarshalOct.Replace(stream);
+			unmarshalOct.Init();
+			 data.Unmarshal(unmarshalOct);
 			 return data;
 		}
 

@@ -11,22 +11,22 @@ namespace msg_class {
     public class eat_more_balls_s2c : IProtocol {
 
         public static readonly ushort MSGID = 2354;
-        private event ProtocolDelegate onReciveEvent;
+        private event ProtocolDelegate onReceiveEvent;
         public static ushort GetMsgId() {
             return MSGID;
         }
 
-        public void AddReciveListener(ProtocolDelegate p) {
-            onReciveEvent += p;
+        public void AddReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent += p;
         }
 
-        public void RemoveReciveListener(ProtocolDelegate p) {
-            onReciveEvent -= p;
+        public void RemoveReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent -= p;
         }
 
         public void Process(object data) {
-            if (onReciveEvent != null) {
-                onReciveEvent(data);
+            if (onReceiveEvent != null) {
+                onReceiveEvent(data);
             }
             else {
                 UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:eat_more_balls_s2c no handle ");
@@ -43,7 +43,7 @@ namespace msg_class {
         /// Reused for every incoming payload; Replace followed by Init points it at the new bytes
         /// before reading.
         /// </summary>
-        OctetsStream ummarshalOct = new OctetsStream();
+        OctetsStream unmarshalOct = new OctetsStream();
     
         /// <summary>
         /// Shared across calls. A handler that keeps the returned Data past its callback will see
@@ -51,8 +51,8 @@ namespace msg_class {
         /// </summary>
         Data data = new Data();
         public object Unmarshal(byte[] stream) {
-            ummarshalOct.Replace(stream);ummarshalOct.Init();
-            data.Unmarshal(ummarshalOct);
+            unmarshalOct.Replace(stream);unmarshalOct.Init();
+            data.Unmarshal(unmarshalOct);
 
             return data;
         }

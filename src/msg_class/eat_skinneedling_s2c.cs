@@ -11,22 +11,22 @@ namespace msg_class {
     public class eat_skinneedling_s2c : IProtocol {
 
         public static readonly ushort MSGID = 2326;
-        private event ProtocolDelegate onReciveEvent;
+        private event ProtocolDelegate onReceiveEvent;
         public static ushort GetMsgId() {
             return MSGID;
         }
 
-        public void AddReciveListener(ProtocolDelegate p) {
-            onReciveEvent += p;
+        public void AddReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent += p;
         }
 
-        public void RemoveReciveListener(ProtocolDelegate p) {
-            onReciveEvent -= p;
+        public void RemoveReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent -= p;
         }
 
         public void Process(object data) {
-            if (onReciveEvent != null) {
-                onReciveEvent(data);
+            if (onReceiveEvent != null) {
+                onReceiveEvent(data);
             }
             else {
                 UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:eat_skinneedling_s2c no handle ");
@@ -39,15 +39,15 @@ namespace msg_class {
             return os.GetBytes();
         }
 
-        OctetsStream ummarshalOct = new OctetsStream();
+        OctetsStream unmarshalOct = new OctetsStream();
     
         /// <summary>
         /// Overwritten by each decode, so handlers should copy what they need to keep.
         /// </summary>
         Data data = new Data();
         public object Unmarshal(byte[] stream) {
-            ummarshalOct.Replace(stream);ummarshalOct.Init();
-            data.Unmarshal(ummarshalOct);
+            unmarshalOct.Replace(stream);unmarshalOct.Init();
+            data.Unmarshal(unmarshalOct);
 
             return data;
         }

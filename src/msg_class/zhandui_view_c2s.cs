@@ -9,22 +9,22 @@ namespace msg_class {
     public class zhandui_view_c2s : IProtocol {
 
         public static readonly ushort MSGID = 1313;
-        private event ProtocolDelegate onReciveEvent;
+        private event ProtocolDelegate onReceiveEvent;
         public static ushort GetMsgId() {
             return MSGID;
         }
 
-        public void AddReciveListener(ProtocolDelegate p) {
-            onReciveEvent += p;
+        public void AddReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent += p;
         }
 
-        public void RemoveReciveListener(ProtocolDelegate p) {
-            onReciveEvent -= p;
+        public void RemoveReceiveListener(ProtocolDelegate p) {
+            onReceiveEvent -= p;
         }
 
         public void Process(object data) {
-            if (onReciveEvent != null) {
-                onReciveEvent(data);
+            if (onReceiveEvent != null) {
+                onReceiveEvent(data);
             }
             else {
                 UnityEngine.Debug.LogError("!!!!!!!! error: s2c  msgname:zhandui_view_c2s no handle ");
@@ -37,11 +37,11 @@ namespace msg_class {
             return os.GetBytes();
         }
 
-        OctetsStream ummarshalOct = new OctetsStream();
+        OctetsStream unmarshalOct = new OctetsStream();
         public object Unmarshal(byte[] stream) {
             Data data = new Data();
-            ummarshalOct.Replace(stream);ummarshalOct.Init();
-            data.Unmarshal(ummarshalOct);
+            unmarshalOct.Replace(stream);unmarshalOct.Init();
+            data.Unmarshal(unmarshalOct);
 
             return data;
         }

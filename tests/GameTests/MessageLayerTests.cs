@@ -40,7 +40,7 @@ public class MessageLayerTests : IDisposable
         var got = new List<ulong>();
         IProtocol protocol;
         MessageManager.Instance().GetMsg(msgId, out protocol);
-        protocol.AddReciveListener(d => got.Add(((del_attention_s2c.Data)d).delroleid));
+        protocol.AddReceiveListener(d => got.Add(((del_attention_s2c.Data)d).delroleid));
         return got;
     }
 
@@ -103,7 +103,7 @@ public class MessageLayerTests : IDisposable
         List<ulong> got = Listen(del_attention_s2c.MSGID);
         IProtocol protocol;
         MessageManager.Instance().GetMsg(del_attention_s2c.MSGID, out protocol);
-        protocol.AddReciveListener(d => { if (got.Count == 1) throw new InvalidOperationException(); });
+        protocol.AddReceiveListener(d => { if (got.Count == 1) throw new InvalidOperationException(); });
         var buffer = new SocketBuffer();
         buffer.WriteBytes(Compressed(9));
         buffer.WriteBytes(Compressed(10));
