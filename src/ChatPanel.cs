@@ -506,9 +506,9 @@ public class ChatPanel : UIPanel
     {
 
 
-        // Fixed to 2, the same value as in SetTrumpetMoneyIcon, so the balance check and the shown
-        // price icon agree.
-        m_costtype = 2; //暂时先固定起来
+        // Fixed to gold, as in SetTrumpetMoneyIcon, so the balance check and the shown price icon
+        // agree.
+        m_costtype = (int)PriceType.PriceType_Gold; //暂时先固定起来
         uint uTicketNum = ChatMgr.Instance.GetTrumpetTicketNum();
         // 是否有喇叭 
 
@@ -1110,7 +1110,7 @@ public class ChatPanel : UIPanel
         string strTitle = string.Empty;
         if (convType == "trumpet")
         {
-            SetTrumpetMoneyIcon(2, m_imgTrumpetMoneyIcon);
+            SetTrumpetMoneyIcon((int)PriceType.PriceType_Gold, m_imgTrumpetMoneyIcon);
             SetTrumpet(true);
             SetBtnExitGroupState(false);
             SetBtnDelConvState(false);
@@ -1389,8 +1389,8 @@ public class ChatPanel : UIPanel
 
     void SetTrumpetMoneyIcon(int costType, Image icon)
     {
-        // The cost type and cost are forced to 2 and 50 no matter which argument is passed.
-        m_costtype = 2;  // 临时处理
+        // The cost type and cost are forced to gold and 50 no matter which argument is passed.
+        m_costtype = (int)PriceType.PriceType_Gold;  // 临时处理
 
         m_cost = 50;
 
